@@ -1088,7 +1088,7 @@ public class Game : MonoBehaviour
 								pn.transform.position = Vector3.Lerp(pn.transform.position, p0.GetFollowerPosition(pn.lastFollowedIndex), lastDirectionTime);
 								pn.lastFollowerPosition = new Vector3(pn.transform.position.x, pn.transform.position.y, 0.00f);
 								
-								int direction = p0.GetFormerDirection(numFramesToBack);
+								int direction = p0.GetFormerDirection(pn.lastFollowedIndex);
 								if(direction == 1){
 									pn.forceLeft = true;
 									pn.forceRight = false;

@@ -71,6 +71,7 @@ public class SpawnWave
             category = this.category,
             weight = this.weight,
             max = this.max,
+            _max = this._max,
 			subwaves = SpawnSubWave.CloneList(this.subwaves),
 			spawners = SpawnSpawner.CloneList(this.spawners)
 		};

@@ -1,0 +1,420 @@
+// Stand-in for Unity's 3D physics (Rigidbody, colliders, Physics.Raycast, LayerMask), kept plain: bodies move by
+// velocity, gravity and forces; colliders are world axis-aligned boxes (scale applied, rotation ignored);
+// overlaps raise trigger/collision events; there is no collision response.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+
+	[Flags]
+	public enum RigidbodyConstraints
+	{
+		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
+		FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+	}
+
+	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
+
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity, angularVelocity;
+		public float mass = 1, drag, angularDrag = 0.05f;
+		public bool isKinematic, useGravity = true, freezeRotation, detectCollisions = true;
+		public RigidbodyConstraints constraints;
+		public RigidbodyInterpolation interpolation;
+		public CollisionDetectionMode collisionDetectionMode;
+		public float sleepVelocity, sleepAngularVelocity, maxAngularVelocity = 7;
+		[NonSerialized] internal Vector3 accel;
+		[NonSerialized] internal bool sleeping;
+
+		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+		public Vector3 worldCenterOfMass { get { return transform.position; } }
+		public Vector3 centerOfMass { get; set; }
+
+		public void AddForce (Vector3 force) { AddForce (force, ForceMode.Force); }
+		public void AddForce (float x, float y, float z) { AddForce (new Vector3 (x, y, z), ForceMode.Force); }
+		public void AddForce (float x, float y, float z, ForceMode mode) { AddForce (new Vector3 (x, y, z), mode); }
+		public void AddForce (Vector3 force, ForceMode mode)
+		{
+			float m = mass > 0 ? mass : 1;
+			switch (mode) {
+			case ForceMode.Force: accel += force / m; break;
+			case ForceMode.Acceleration: accel += force; break;
+			case ForceMode.Impulse: velocity += force / m; break;
+			case ForceMode.VelocityChange: velocity += force; break;
+			}
+			sleeping = false;
+		}
+		public void AddRelativeForce (Vector3 force) { AddForce (transform.TransformDirection (force)); }
+		public void AddRelativeForce (Vector3 force, ForceMode mode) { AddForce (transform.TransformDirection (force), mode); }
+		public void AddTorque (Vector3 torque) { }
+		public void AddTorque (Vector3 torque, ForceMode mode) { }
+		public void AddTorque (float x, float y, float z) { }
+		public void AddExplosionForce (float force, Vector3 pos, float radius) { AddExplosionForce (force, pos, radius, 0f, ForceMode.Force); }
+		public void AddExplosionForce (float force, Vector3 pos, float radius, float upwards) { AddExplosionForce (force, pos, radius, upwards, ForceMode.Force); }
+		public void AddExplosionForce (float force, Vector3 pos, float radius, float upwards, ForceMode mode)
+		{
+			Vector3 d = transform.position - pos;
+			if (radius > 0 && d.magnitude > radius) return;
+			AddForce (d.normalized * force * (radius > 0 ? 1 - d.magnitude / radius : 1), mode);
+		}
+		public void WakeUp () { sleeping = false; }
+		public void Sleep () { sleeping = true; }
+		public bool IsSleeping () { return sleeping; }
+		public void MovePosition (Vector3 p) { transform.position = p; }
+		public void MoveRotation (Quaternion r) { transform.rotation = r; }
+		public Vector3 GetPointVelocity (Vector3 p) { return velocity; }
+
+		internal void Integrate (float dt)
+		{
+			if (isKinematic || sleeping) { accel = Vector3.zero; return; }
+			Vector3 v = velocity;
+			if (useGravity) v += Physics.gravity * dt;
+			v += accel * dt;
+			accel = Vector3.zero;
+			if (drag > 0) v *= 1f / (1f + drag * dt);
+			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
+			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
+			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
+			velocity = v;
+			transform.position += v * dt;
+		}
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+		public PhysicMaterial material, sharedMaterial;
+
+		public Rigidbody attachedRigidbody {
+			get {
+				for (Transform t = transform; t != null; t = t.par) {
+					Rigidbody r = t.go.GetComponent<Rigidbody> ();
+					if (r != null) return r;
+				}
+				return null;
+			}
+		}
+		internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
+		internal virtual Vector3 LocalSize { get { return Vector3.one; } }
+		public Bounds bounds {
+			get {
+				Vector3 s = transform.lossyScale;
+				s = new Vector3 (Math.Abs (s.x), Math.Abs (s.y), Math.Abs (s.z));
+				return new Bounds (transform.TransformPoint (LocalCenter), Vector3.Scale (LocalSize, s));
+			}
+		}
+		public Vector3 ClosestPointOnBounds (Vector3 p) { Bounds b = bounds; return Vector3.Min (Vector3.Max (p, b.min), b.max); }
+		public bool Raycast (Ray ray, out RaycastHit hit, float distance)
+		{
+			hit = new RaycastHit ();
+			float d; Vector3 n;
+			if (!Physics.RayBox (ray.origin, ray.direction, bounds, out d, out n) || d > distance) return false;
+			hit = new RaycastHit { point = ray.GetPoint (d), distance = d, normal = n, collider = this };
+			return true;
+		}
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center, size = Vector3.one;
+		public Vector3 extents { get { return size * 0.5f; } set { size = value * 2; } }
+		internal override Vector3 LocalCenter { get { return center; } }
+		internal override Vector3 LocalSize { get { return size; } }
+	}
+
+	public class SphereCollider : Collider
+	{
+		public Vector3 center;
+		public float radius = 0.5f;
+		internal override Vector3 LocalCenter { get { return center; } }
+		internal override Vector3 LocalSize { get { return Vector3.one * radius * 2; } }
+		// a sphere grows with the largest scale axis
+		internal Vector3 UniformScale ()
+		{
+			Vector3 s = transform.lossyScale;
+			float m = Math.Max (Math.Abs (s.x), Math.Max (Math.Abs (s.y), Math.Abs (s.z)));
+			return new Vector3 (m, m, m);
+		}
+	}
+
+	public class CapsuleCollider : Collider
+	{
+		public Vector3 center;
+		public float radius = 0.5f, height = 2;
+		public int direction = 1;
+		internal override Vector3 LocalCenter { get { return center; } }
+		internal override Vector3 LocalSize {
+			get {
+				float d = radius * 2, h = Math.Max (height, d);
+				return direction == 0 ? new Vector3 (h, d, d) : direction == 2 ? new Vector3 (d, d, h) : new Vector3 (d, h, d);
+			}
+		}
+	}
+
+	public class MeshCollider : Collider
+	{
+		public Mesh sharedMesh;
+		public bool convex, smoothSphereCollisions;
+	}
+
+	public class WheelCollider : Collider { public float radius = 0.5f; }
+
+	public class PhysicMaterial : Object
+	{
+		public float dynamicFriction = 0.6f, staticFriction = 0.6f, bounciness;
+		public PhysicMaterial () { }
+		public PhysicMaterial (string name) { this.name = name; }
+	}
+
+	public struct ContactPoint
+	{
+		public Vector3 point, normal;
+		public Collider thisCollider, otherCollider;
+	}
+
+	public class Collision
+	{
+		public Collider collider;
+		public Rigidbody rigidbody;
+		public Vector3 relativeVelocity;
+		public ContactPoint[] contacts = new ContactPoint[0];
+		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
+		public Transform transform { get { return collider == null ? null : collider.transform; } }
+		public Vector3 impulse { get { return Vector3.zero; } }
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point, normal;
+		public float distance;
+		public Collider collider;
+		public Transform transform { get { return collider == null ? null : collider.transform; } }
+		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
+		public Vector2 textureCoord { get { return Vector2.zero; } }
+		public int triangleIndex { get { return -1; } }
+	}
+
+	public static class Physics
+	{
+		public const int IgnoreRaycastLayer = 4;
+		public const int DefaultRaycastLayers = -5;
+		public const int AllLayers = -1;
+		public static Vector3 gravity = new Vector3 (0, -9.81f, 0);
+
+		class Pair { public Collider a, b; public bool trigger; }
+		static Dictionary<long, Pair> pairs = new Dictionary<long, Pair> ();
+		static HashSet<long> ignored = new HashSet<long> ();
+
+		static long Key (Collider a, Collider b)
+		{
+			int x = a.instanceID, y = b.instanceID;
+			if (x > y) { int t = x; x = y; y = t; }
+			return ((long)x << 32) | (uint)y;
+		}
+
+		internal static void Reset () { gravity = new Vector3 (0, -9.81f, 0); pairs.Clear (); ignored.Clear (); }
+
+		public static void IgnoreCollision (Collider a, Collider b) { IgnoreCollision (a, b, true); }
+		public static void IgnoreCollision (Collider a, Collider b, bool ignore) { if (ignore) ignored.Add (Key (a, b)); else ignored.Remove (Key (a, b)); }
+		public static void IgnoreLayerCollision (int a, int b) { }
+		public static void IgnoreLayerCollision (int a, int b, bool ignore) { }
+
+		static bool Live (Collider c) { return !c.destroyed && c.enabled && c.go.activeInHierarchy && !c.go.IsAsset; }
+
+		internal static Bounds BoundsOf (Collider c)
+		{
+			Bounds b = c.bounds;
+			SphereCollider s = c as SphereCollider;
+			if (s != null) b = new Bounds (b.center, Vector3.Scale (s.LocalSize, s.UniformScale ()));
+			return b;
+		}
+
+		internal static void Simulate (float dt)
+		{
+			foreach (Rigidbody r in Engine.rigidbodies.ToArray ())
+				if (!r.destroyed && r.go.activeInHierarchy && !r.go.IsAsset) r.Integrate (dt);
+
+			List<Collider> live = new List<Collider> ();
+			foreach (Collider c in Engine.colliders) if (Live (c)) live.Add (c);
+			int n = live.Count;
+			Bounds[] bs = new Bounds[n];
+			Rigidbody[] rbs = new Rigidbody[n];
+			for (int i = 0; i < n; i++) { bs [i] = BoundsOf (live [i]); rbs [i] = live [i].attachedRigidbody; }
+
+			Dictionary<long, Pair> now = new Dictionary<long, Pair> ();
+			for (int i = 0; i < n; i++) {
+				for (int j = i + 1; j < n; j++) {
+					Rigidbody ra = rbs [i], rb = rbs [j];
+					if (ra == null && rb == null) continue;
+					if (ra != null && ra == rb) continue;
+					if ((ra != null && !ra.detectCollisions) || (rb != null && !rb.detectCollisions)) continue;
+					Collider a = live [i], b = live [j];
+					bool trig = a.isTrigger || b.isTrigger;
+					// like Unity: a collision (not a trigger) needs a non-kinematic body
+					if (!trig && !((ra != null && !ra.isKinematic) || (rb != null && !rb.isKinematic))) continue;
+					if (!bs [i].Intersects (bs [j])) continue;
+					long k = Key (a, b);
+					if (ignored.Contains (k)) continue;
+					now [k] = new Pair { a = a, b = b, trigger = trig };
+				}
+			}
+			Dictionary<long, Pair> old = pairs;
+			pairs = now;
+			foreach (KeyValuePair<long, Pair> p in now) {
+				Pair old1;
+				bool stay = old.TryGetValue (p.Key, out old1) && old1.trigger == p.Value.trigger;
+				Raise (p.Value, stay ? "Stay" : "Enter");
+			}
+			foreach (KeyValuePair<long, Pair> p in old)
+				if (!now.ContainsKey (p.Key)) Raise (p.Value, "Exit");
+		}
+
+		static void Raise (Pair p, string phase)
+		{
+			if (p.trigger) {
+				Engine.SendPhysics (p.a, "OnTrigger" + phase, p.b);
+				Engine.SendPhysics (p.b, "OnTrigger" + phase, p.a);
+			} else {
+				Engine.SendPhysics (p.a, "OnCollision" + phase, MakeCollision (p.a, p.b));
+				Engine.SendPhysics (p.b, "OnCollision" + phase, MakeCollision (p.b, p.a));
+			}
+		}
+
+		static Collision MakeCollision (Collider self, Collider other)
+		{
+			Rigidbody rs = Object.IsNull (self) ? null : self.attachedRigidbody;
+			Rigidbody ro = Object.IsNull (other) ? null : other.attachedRigidbody;
+			Collision c = new Collision { collider = other, rigidbody = ro };
+			c.relativeVelocity = (ro != null ? ro.velocity : Vector3.zero) - (rs != null ? rs.velocity : Vector3.zero);
+			if (!Object.IsNull (self) && !Object.IsNull (other)) {
+				Bounds a = BoundsOf (self), b = BoundsOf (other);
+				Vector3 mn = Vector3.Max (a.min, b.min), mx = Vector3.Min (a.max, b.max);
+				Vector3 ov = mx - mn;
+				Vector3 d = a.center - b.center;
+				Vector3 normal = ov.x <= ov.y && ov.x <= ov.z ? new Vector3 (Mathf.Sign (d.x), 0, 0)
+					: ov.y <= ov.z ? new Vector3 (0, Mathf.Sign (d.y), 0) : new Vector3 (0, 0, Mathf.Sign (d.z));
+				c.contacts = new ContactPoint[] { new ContactPoint { point = (mn + mx) * 0.5f, normal = normal, thisCollider = self, otherCollider = other } };
+			}
+			return c;
+		}
+
+		// slab test; false when the origin is inside the box (like Unity)
+		internal static bool RayBox (Vector3 o, Vector3 d, Bounds b, out float dist, out Vector3 normal)
+		{
+			dist = 0; normal = Vector3.zero;
+			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
+			int axis = -1;
+			Vector3 mn = b.min, mx = b.max;
+			for (int i = 0; i < 3; i++) {
+				if (Math.Abs (d [i]) < 1e-9f) {
+					if (o [i] < mn [i] || o [i] > mx [i]) return false;
+					continue;
+				}
+				float t1 = (mn [i] - o [i]) / d [i], t2 = (mx [i] - o [i]) / d [i];
+				if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
+				if (t1 > tmin) { tmin = t1; axis = i; }
+				if (t2 < tmax) tmax = t2;
+				if (tmin > tmax) return false;
+			}
+			if (tmin < 0 || axis < 0) return false;
+			dist = tmin;
+			Vector3 n = Vector3.zero;
+			n [axis] = d [axis] > 0 ? -1 : 1;
+			normal = n;
+			return true;
+		}
+
+		public static RaycastHit[] RaycastAll (Vector3 origin, Vector3 direction) { return RaycastAll (origin, direction, Mathf.Infinity, DefaultRaycastLayers); }
+		public static RaycastHit[] RaycastAll (Vector3 origin, Vector3 direction, float distance) { return RaycastAll (origin, direction, distance, DefaultRaycastLayers); }
+		public static RaycastHit[] RaycastAll (Ray ray) { return RaycastAll (ray.origin, ray.direction, Mathf.Infinity, DefaultRaycastLayers); }
+		public static RaycastHit[] RaycastAll (Ray ray, float distance) { return RaycastAll (ray.origin, ray.direction, distance, DefaultRaycastLayers); }
+		public static RaycastHit[] RaycastAll (Ray ray, float distance, int layerMask) { return RaycastAll (ray.origin, ray.direction, distance, layerMask); }
+		public static RaycastHit[] RaycastAll (Vector3 origin, Vector3 direction, float distance, int layerMask)
+		{
+			List<RaycastHit> l = new List<RaycastHit> ();
+			Vector3 dir = direction.normalized;
+			foreach (Collider c in Engine.colliders.ToArray ()) {
+				if (!Live (c) || ((1 << c.go.layer) & layerMask) == 0) continue;
+				float d; Vector3 n;
+				if (!RayBox (origin, dir, BoundsOf (c), out d, out n) || d > distance) continue;
+				l.Add (new RaycastHit { point = origin + dir * d, normal = n, distance = d, collider = c });
+			}
+			l.Sort ((a, b) => a.distance.CompareTo (b.distance));
+			return l.ToArray ();
+		}
+
+		public static bool Raycast (Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast (origin, direction, out h, Mathf.Infinity, DefaultRaycastLayers); }
+		public static bool Raycast (Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Raycast (origin, direction, out h, distance, DefaultRaycastLayers); }
+		public static bool Raycast (Vector3 origin, Vector3 direction, float distance, int layerMask) { RaycastHit h; return Raycast (origin, direction, out h, distance, layerMask); }
+		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast (origin, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
+		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) { return Raycast (origin, direction, out hitInfo, distance, DefaultRaycastLayers); }
+		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
+		{
+			RaycastHit[] a = RaycastAll (origin, direction, distance, layerMask);
+			hitInfo = a.Length > 0 ? a [0] : new RaycastHit ();
+			return a.Length > 0;
+		}
+		public static bool Raycast (Ray ray) { return Raycast (ray.origin, ray.direction); }
+		public static bool Raycast (Ray ray, float distance) { return Raycast (ray.origin, ray.direction, distance); }
+		public static bool Raycast (Ray ray, float distance, int layerMask) { return Raycast (ray.origin, ray.direction, distance, layerMask); }
+		public static bool Raycast (Ray ray, out RaycastHit hitInfo) { return Raycast (ray.origin, ray.direction, out hitInfo); }
+		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float distance) { return Raycast (ray.origin, ray.direction, out hitInfo, distance); }
+		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Raycast (ray.origin, ray.direction, out hitInfo, distance, layerMask); }
+		public static bool Linecast (Vector3 start, Vector3 end) { return Raycast (start, end - start, (end - start).magnitude); }
+		public static bool Linecast (Vector3 start, Vector3 end, out RaycastHit hitInfo) { return Raycast (start, end - start, out hitInfo, (end - start).magnitude); }
+		public static Collider[] OverlapSphere (Vector3 position, float radius) { return OverlapSphere (position, radius, AllLayers); }
+		public static Collider[] OverlapSphere (Vector3 position, float radius, int layerMask)
+		{
+			Bounds s = new Bounds (position, Vector3.one * radius * 2);
+			List<Collider> l = new List<Collider> ();
+			foreach (Collider c in Engine.colliders.ToArray ())
+				if (Live (c) && ((1 << c.go.layer) & layerMask) != 0 && BoundsOf (c).Intersects (s)) l.Add (c);
+			return l.ToArray ();
+		}
+	}
+
+	public struct LayerMask
+	{
+		int mask;
+		public int value { get { return mask; } set { mask = value; } }
+		public static implicit operator int (LayerMask m) { return m.mask; }
+		public static implicit operator LayerMask (int i) { LayerMask m = new LayerMask (); m.mask = i; return m; }
+
+		static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
+		static Dictionary<string, int> custom = new Dictionary<string, int> ();
+		internal static void Reset () { custom.Clear (); }
+
+		/// <summary>Built-in layers as in Unity; any other name gets the next free index from 8, the same each time.</summary>
+		public static int NameToLayer (string layerName)
+		{
+			if (string.IsNullOrEmpty (layerName)) return -1;
+			int i = Array.IndexOf (builtIn, layerName);
+			if (i >= 0) return i;
+			int v;
+			if (!custom.TryGetValue (layerName, out v)) {
+				v = 8 + custom.Count;
+				if (v > 31) return -1;
+				custom [layerName] = v;
+			}
+			return v;
+		}
+		public static string LayerToName (int layer)
+		{
+			if (layer >= 0 && layer < builtIn.Length && builtIn [layer] != null) return builtIn [layer];
+			foreach (KeyValuePair<string, int> p in custom) if (p.Value == layer) return p.Key;
+			return "";
+		}
+		public static int GetMask (params string[] layerNames)
+		{
+			int m = 0;
+			foreach (string n in layerNames) { int l = NameToLayer (n); if (l >= 0) m |= 1 << l; }
+			return m;
+		}
+	}
+}
