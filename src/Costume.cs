@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Shows a costume on a character model: when isDirty, each renderer's texture is swapped for the
 /// same texture of costume costumeStringNumber ("c1".."c4"), as ParticleUpdate.UpdateMaterialsToCostume
-/// does, e.g. "mordecai_c1_2x" with "c3" loads "Textures/mordecai_c3_2x". With usePrefsCostume the
+/// does, e.g. "hero_c1_2x" with "c3" loads "Textures/hero_c3_2x". With usePrefsCostume the
 /// costume is the one saved as equipped for characterName.
 /// </summary>
 public class Costume : MonoBehaviour {

@@ -1569,11 +1569,19 @@ public class Game : MonoBehaviour
 			tmpClone.SetActive(true);
 			Destroy(tmpClone, 5.00f);
 			SaveSystem.UsePowerUp("Keyboard");
+			NPC.RemoveNPC();
+			StartCoroutine(ClearRemoveNPC());
 			SaveSystem.UnlockAchievementId(SaveSystem.RSGT_thepower);
 		}
 		else {
 			OpenPowerUpShop();
 		}
+	}
+	
+	//the enemies present go in this frame's LateUpdate; later ones live
+	IEnumerator ClearRemoveNPC() {
+		yield return new WaitForEndOfFrame();
+		NPC.RemoveFromGame = false;
 	}
 	
 	private void OpenPowerUpShop(){ //messageBox needs to be shown
@@ -2415,7 +2423,7 @@ public class Game : MonoBehaviour
 	}
 	public static int BiasedRandom(params int[] chances) {
 		int total = Sum(chances);
-		int choice = RandomRange(0, total);
+		int choice = RandomRange(0, total - 1);
 		for (int i = 0; i < chances.Length - 1; i++) {
 			if (choice < chances[i]) {
 				return i;

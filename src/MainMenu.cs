@@ -166,6 +166,7 @@ public class MainMenu : MonoBehaviour {
 				
 				// Frees assets that are no longer referenced after the sprites were re-pointed.
 				Resources.UnloadUnusedAssets();
+			}
 				
 				// A nonzero chapter jumps straight to the scroller and is reset to 0, so this
 				// happens once. Chapters are 1-based and pages 0-based, so chapter 3 opens page 2.
@@ -178,7 +179,6 @@ public class MainMenu : MonoBehaviour {
 					scroller.GetComponent<Scroller>().ScrollToPage((previousChapter-1));
 				}
 				Debug.Log ("Finish start menu");
-			}
 		}
 	}
 

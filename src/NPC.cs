@@ -266,6 +266,8 @@ public class NPC : MonoBehaviour
 			teleportStarted = true;
 			
 			prefabSpinAnimation.SetActive(false);
+			attackDelay = UnityEngine.Random.Range(Game.game.spawnController.levels[SpawnController.currentLevel].bossMinAttackRate, 
+			                                       Game.game.spawnController.levels[SpawnController.currentLevel].bossMaxAttackRate);
 			return;
 		}
 		
@@ -306,12 +308,6 @@ public class NPC : MonoBehaviour
         // The integer overload of Random.Range excludes its upper bound, so this gives an attack
         // delay of 3 or 4 seconds.
         attackDelay = UnityEngine.Random.Range(3, 5);
-        
-        if (type == Type.Jebediah)
-        {
-            attackDelay = UnityEngine.Random.Range(Game.game.spawnController.levels[SpawnController.currentLevel].bossMinAttackRate, 
-                                                   Game.game.spawnController.levels[SpawnController.currentLevel].bossMaxAttackRate);
-        }
     }
     
     /// <summary>
@@ -832,8 +828,8 @@ public class NPC : MonoBehaviour
 			                                      spawnedEnemy.spawnerEnemyCount * ZPositionOffset);
 		}
         
-        // RemoveFromGame is static and is never cleared here, so once set, every living NPC
-        // removes itself on its next LateUpdate.
+        // RemoveFromGame is set by the keyboard power-up and cleared by Game at the end of that
+        // frame, so every living NPC removes itself on this LateUpdate.
         if (RemoveFromGame == true)
         {
             if (health > 0)

@@ -153,6 +153,11 @@ public class Pickup : MonoBehaviour
                         }
                     }
 
+                    if (this.type == Type.DeathSandwich)
+                    {
+                        PickupManager.manager.pickupDeathSandwichCount--;
+                    }
+
                     Destroy(this.gameObject);
                 }
             }

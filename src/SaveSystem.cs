@@ -952,9 +952,9 @@ public class SaveSystem : MonoBehaviour
             {
                 PlayerPrefs.SetInt(ScoreSystem.GetChapterLevelScoreString(a, b), 0);
                 PlayerPrefs.SetInt(ScoreSystem.GetChapterLevelGhostToastedString(a, b), 0);
-                PlayerPrefs.SetInt(ScoreSystem.GetChapterLevelGhostToastedString(a, b) + "_Previously_Awarded_Star_1", 0);
-                PlayerPrefs.SetInt(ScoreSystem.GetChapterLevelGhostToastedString(a, b) + "_Previously_Awarded_Star_2", 0);
-                PlayerPrefs.SetInt(ScoreSystem.GetChapterLevelGhostToastedString(a, b) + "_Previously_Awarded_Star_3", 0);
+                PlayerPrefs.SetInt(ScoreSystem.GetChapterLevelScoreString(a, b) + "_Previously_Awarded_Star_1", 0);
+                PlayerPrefs.SetInt(ScoreSystem.GetChapterLevelScoreString(a, b) + "_Previously_Awarded_Star_2", 0);
+                PlayerPrefs.SetInt(ScoreSystem.GetChapterLevelScoreString(a, b) + "_Previously_Awarded_Star_3", 0);
 
             }
         }

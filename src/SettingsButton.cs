@@ -284,8 +284,8 @@ public class SettingsButton : MonoBehaviour
 		{
 			int value = SaveSystem.GetControlTypePrefNumber();
 			value --;
-			// Going back wraps only below 0, so from 0 it goes to 4.
-			if ( value < 0 )
+			// Wraps back from 1 to ControlTypeMax (4).
+			if ( value < 1 )
 				value = ControlTypeMax;
 			
 			SaveSystem.SettingsControlTypePref( value );

@@ -143,6 +143,7 @@ public class TextUpdate : MonoBehaviour {
 			else{
 				string stageName =  Language.Get("RecordScore_StageNumber");
 				stageName = stageName.Replace("#", ScoreSystem.CurrentLevel.ToString());
+				GetComponent<tk2dTextMesh>().text = stageName;
 				GetComponent<tk2dTextMesh>().Commit();
 			}
 		}

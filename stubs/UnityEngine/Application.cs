@@ -56,11 +56,11 @@ namespace UnityEngine
 
 		public static void LoadLevel (string name) { Engine.RequestLoad (name, -1, false); }
 		public static void LoadLevel (int index) { Engine.RequestLoad (null, index, false); }
-		public static AsyncOperation LoadLevelAsync (string name) { return Engine.RequestLoad (name, -1, false); }
-		public static AsyncOperation LoadLevelAsync (int index) { return Engine.RequestLoad (null, index, false); }
+		public static AsyncOperation LoadLevelAsync (string name) { return Engine.RequestLoad (name, -1, false, true); }
+		public static AsyncOperation LoadLevelAsync (int index) { return Engine.RequestLoad (null, index, false, true); }
 		public static void LoadLevelAdditive (string name) { Engine.RequestLoad (name, -1, true); }
 		public static void LoadLevelAdditive (int index) { Engine.RequestLoad (null, index, true); }
-		public static AsyncOperation LoadLevelAdditiveAsync (string name) { return Engine.RequestLoad (name, -1, true); }
+		public static AsyncOperation LoadLevelAdditiveAsync (string name) { return Engine.RequestLoad (name, -1, true, true); }
 
 		internal static void Reset ()
 		{

@@ -22,7 +22,7 @@ namespace UnityEngine
 	///   Handheld.lastMovie, Application.quitRequested / lastOpenedURL: recorded for the host.
 	///   Engine.Log (every Debug line: "message", "Warning: message", "Error: message", "Exception: ..."), Engine.Verbose.
 	/// Application.LoadLevel during a frame step (or inside a builder) happens at the end of that step (or after the
-	/// build); called by the host between steps it happens at once.
+	/// build); called by the host between steps it happens at once. LoadLevelAsync always waits for the end of a step.
 	/// </summary>
 	public static class Engine
 	{
@@ -83,12 +83,13 @@ namespace UnityEngine
 			return go;
 		}
 
-		internal static AsyncOperation RequestLoad (string name, int index, bool additive)
+		internal static AsyncOperation RequestLoad (string name, int index, bool additive, bool async = false)
 		{
 			if (name == null && index >= 0 && index < sceneNames.Count) name = sceneNames [index];
 			if (name != null && index < 0) index = sceneNames.IndexOf (name);
 			LoadRequest r = new LoadRequest { name = name, index = index, additive = additive, op = new AsyncOperation () };
-			if (inStep || loading > 0) pendingLoads.Add (r); else DoLoad (r);
+			// An async load never completes within the call: it waits for the end of this or the next step.
+			if (inStep || loading > 0 || async) pendingLoads.Add (r); else DoLoad (r);
 			return r.op;
 		}
 

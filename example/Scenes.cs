@@ -1,0 +1,410 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Builders for the scenes the run visits, holding the objects and inspector values that the game's scripts read there.
+/// Call them inside Engine.BuildScene (Awake runs after the values are set), or register them with Register ().
+/// Menu: "Main Camera", "SaveSystem", "Game", "MainMenu", the scroller "Scroller" with the chapter button
+/// "scene_parkentrance" (chapter 1) and the level buttons "Level_1".."Level_10" under "LevelButtons/Levels_Group".
+/// Chapter: "Main Camera", "Game", "SpawnController", "PickupManager", "PortalGreen", "PortalPurple", "Floor",
+/// "PlayerSpawn", the pads "PadMove"/"PadFire"/"PadJump", the screens "ResultsScreen" (its "ButtonMenu",
+/// "ButtonRetry", "ButtonNext", its next button "NextScreen", its clips ResultsClips on its animationObject), "ShopUpgrades"
+/// (its "Menu" button), "StageClearScreen", "GameOverScreen", "AlmostThereScreen", "PauseScreen", ...
+/// </summary>
+public static class Scenes
+{
+	public const string ChapterScene = "scene_parkentrance";
+	public static readonly Vector3 SpawnPoint = new Vector3 (0, 20, 0);
+
+	public static void Register ()
+	{
+		Engine.RegisterScene ("menu", Menu);
+		Engine.RegisterScene (ChapterScene, Chapter);
+	}
+
+	// ---------- pieces ----------
+
+	public static GameObject Obj (string name, GameObject parent = null)
+	{
+		GameObject go = new GameObject (name);
+		if (parent != null) go.transform.parent = parent.transform;
+		return go;
+	}
+
+	public static T Add<T> (string name, GameObject parent = null) where T : Component
+	{
+		return Obj (name, parent).AddComponent<T> ();
+	}
+
+	/// <summary>Sets every empty public GameObject / engine or tk2d component field (no game class) to a child of its own.</summary>
+	public static void Fill (Component c)
+	{
+		foreach (FieldInfo f in c.GetType ().GetFields (BindingFlags.Public | BindingFlags.Instance)) {
+			if (f.GetValue (c) != null && !(f.GetValue (c) is UnityEngine.Object && (UnityEngine.Object)f.GetValue (c) == null)) continue;
+			if (f.FieldType == typeof (GameObject)) f.SetValue (c, Obj (f.Name, c.gameObject));
+			else if (typeof (Component).IsAssignableFrom (f.FieldType) && f.FieldType.Assembly != typeof (Game).Assembly && !f.FieldType.IsAbstract) {
+				if (f.FieldType == typeof (Transform)) f.SetValue (c, Obj (f.Name, c.gameObject).transform);
+				else f.SetValue (c, Obj (f.Name, c.gameObject).AddComponent (f.FieldType));
+			}
+		}
+	}
+
+	public static BoxCollider Box (GameObject go, Vector3 size, bool trigger)
+	{
+		BoxCollider b = go.AddComponent<BoxCollider> ();
+		b.size = size;
+		b.isTrigger = trigger;
+		return b;
+	}
+
+	/// <summary>Finds a GameObject by name and clicks its tk2dUIItem.</summary>
+	public static void Tap (string objectName)
+	{
+		GameObject go = GameObject.Find (objectName);
+		if (go == null) throw new Exception ("no object " + objectName);
+		go.GetComponent<tk2dUIItem> ().SimulateClick ();
+	}
+
+	static GameObject MainCamera (float orthographicSize)
+	{
+		GameObject cam = Obj ("Main Camera");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera> ().orthographicSize = orthographicSize;
+		cam.AddComponent<tk2dCamera> ();
+		return cam;
+	}
+
+	// ---------- menu ----------
+
+	public static void Menu ()
+	{
+		GameObject cam = MainCamera (1);
+		Obj ("SaveSystem").AddComponent<SaveSystem> ();
+
+		MainMenu menu = Add<MainMenu> ("MainMenu");
+		menu.cameraObject = cam;
+		menu.loadingScreen = Obj ("LoadingScreen", menu.gameObject);
+		menu.loadingScreen.SetActive (false);
+		menu.chapterLabel = Obj ("ChapterLabel", menu.gameObject);
+		menu.chapterLabel.AddComponent<tk2dTextMesh> ();
+		menu.titleScreen = Obj ("TitleScreen", menu.gameObject);
+		menu.UnlockAllLevelsButton = Obj ("UnlockAllLevelsButton", menu.gameObject);
+		menu.LogoSpriteEN = Obj ("LogoSpriteEN", menu.gameObject);
+		menu.LogoSpriteTranslate = Obj ("LogoSpriteTranslate", Obj ("LogoTranslate", menu.gameObject));
+		menu.MoreCNLogoSpriteEN = Obj ("MoreCNLogoSpriteEN", menu.gameObject);
+		menu.MoreCNLogoSpriteTranslate = Obj ("MoreCNLogoSpriteTranslate", Obj ("MoreCNLogoTranslate", menu.gameObject));
+
+		// level buttons: LevelButtons/Levels_Group/Level_n
+		menu.levelButtons = Obj ("LevelButtons", menu.gameObject);
+		GameObject levelsGroup = Obj ("Levels_Group", menu.levelButtons);
+		for (int n = 1; n <= 10; n++) {
+			GameObject b = Obj ("Level_" + n, levelsGroup);
+			b.AddComponent<tk2dUIItem> ();
+			b.AddComponent<tk2dSprite> ();
+			b.AddComponent<tk2dUITweenItem> ();
+			LevelButton lb = b.AddComponent<LevelButton> ();
+			lb.levelNumber = n;
+			lb.star1 = Obj ("Star1", b);
+			lb.star2 = Obj ("Star2", b);
+			lb.star3 = Obj ("Star3", b);
+			lb.lockedGroup = Obj ("Locked", b);
+			lb.lockedGroupText = Obj ("LockedText", lb.lockedGroup);
+			lb.lockedGroupText.AddComponent<tk2dTextMesh> ();
+		}
+		menu.levelButtons.SetActive (false);
+
+		// the scroller with the chapter 1 button, named after its scene
+		menu.scroller = Obj ("Scroller", menu.gameObject);
+		tk2dUIScrollableArea area = menu.scroller.AddComponent<tk2dUIScrollableArea> ();
+		area.contentContainer = Obj ("Content", menu.scroller);
+		menu.scroller.AddComponent<Scroller> ();
+		menu.scroller.AddComponent<GameControllerSelection> ();
+		GameObject chapter = Obj (ChapterScene, area.contentContainer);
+		ChapterButton cb = chapter.AddComponent<ChapterButton> ();
+		cb.uiItem = chapter.AddComponent<tk2dUIItem> ();
+		cb.chapterNumber = 1;
+		cb.scroller = menu.scroller;
+		cb.levelButtons = menu.levelButtons;
+		cb.buttonGraphic = Obj ("Graphic", chapter);
+		cb.buttonGraphic.AddComponent<tk2dSprite> ();
+		cb.buttonGroup = chapter;
+		chapter.AddComponent<tk2dUITweenItem> ();
+		cb.lockedGroup = Obj ("Locked", chapter);
+		// the scroller is shown at boot (the title screen's play animation is not played here)
+
+		Game game = Add<Game> ("Game");
+		game.inMainMenu = true;
+		game.cameraObject = cam;
+		game.shopMessageBox = Obj ("ShopMessageBox", game.gameObject);
+		game.titleScreenIntroBG = Obj ("TitleScreenIntroBG", game.gameObject);
+		game.titleScreenIntroBG.AddComponent<Animation> ();
+		game.titleScreenMordecaiRigbyAnimator = Obj ("TitleScreenAnimator", game.gameObject);
+		game.titleScreenMordecaiRigbyAnimator.AddComponent<Animator> ();
+		game.titleScreenMordecaiRigbyAnimator.SetActive (false);
+	}
+
+	// ---------- chapter 1 ----------
+
+	/// <summary>A character prefab (Player, rigidbody, collider, model) whose pads are the given ones (or none).</summary>
+	public static GameObject Character (Player.Type type)
+	{
+		GameObject go = null;
+		Engine.BuildScene (delegate {
+			go = Obj (Player.TypeToName (type));
+			go.AddComponent<Rigidbody> ();
+			Box (go, new Vector3 (20, 40, 20), false);
+			go.AddComponent<Effects> ();
+			Player p = go.AddComponent<Player> ();
+			p.type = type;
+			p.moveTouchPad = pads [0];
+			p.fireTouchPad = pads [1];
+			p.jumpTouchPad = pads [2];
+			p.playerModel = Obj ("Model", go);
+			p.playerModel.AddComponent<Costume> ();
+			p.playerAnimator = p.playerModel.AddComponent<Animator> ();
+			p.playerArrow = Obj ("Arrow", go);
+			p.gunObject = Obj ("Gun", go);
+			Engine.Prefab (go);
+		});
+		return go;
+	}
+
+	static PlayerJoystick[] pads = new PlayerJoystick[3];
+
+	/// <summary>A projectile prototype in the scene, tagged "Attack" (the portal finds it by name and hides it).</summary>
+	public static GameObject ProjectileProto (string name)
+	{
+		GameObject go = Obj (name);
+		go.tag = "Attack";
+		go.AddComponent<Rigidbody> ().useGravity = false;
+		Box (go, new Vector3 (10, 10, 20), false);
+		Projectile p = go.AddComponent<Projectile> ();
+		p.prototype = true;
+		p.speed = 300;
+		p.timed = true;
+		p.lifeTime = 2;
+		p.disableTime = 2;
+		return go;
+	}
+
+	/// <summary>An enemy prefab of a type, tagged "Enemy".</summary>
+	public static GameObject Enemy (NPC.Type type)
+	{
+		GameObject go = Obj ("NPC_" + type);
+		go.tag = "Enemy";
+		go.AddComponent<Rigidbody> ().isKinematic = true;
+		Box (go, new Vector3 (30, 30, 20), false);
+		go.AddComponent<Effects> ();
+		NPC npc = go.AddComponent<NPC> ();
+		npc.type = type;
+		npc.prototype = true;
+		npc.health = 10;
+		npc.deathClips = new AudioClip[1];
+		npc.explosionPrefab = Engine.Prefab (Obj ("Explosion"));
+		npc.animatorGameObject = Obj ("Model", go);
+		npc.animator = npc.animatorGameObject.AddComponent<Animator> ();
+		return Engine.Prefab (go);
+	}
+
+	/// <summary>Level data of chapter 1: level n lasts 40 s with one wave of three enemies along "path1"; level 10 is endless;
+	/// level 1 has no hot dog guy.</summary>
+	public static SpawnLevel Level (int n, Transform enemy, Transform door)
+	{
+		SpawnLevel level = new SpawnLevel ();
+		level.level = n;
+		level.timed = n != 10;
+		level.length = 40;
+		level.playerType = Player.Type.Mordecai;
+		if (n == 1) level.hotDogGuyCap = 0;
+		SpawnWave wave = new SpawnWave ();
+		wave.name = "wave1";
+		wave.length = 0;
+		SpawnSpawner spawner = new SpawnSpawner ();
+		spawner.door = door;
+		spawner.pathnames.Add ("path1");
+		spawner.pathTime = 8;
+		spawner.rate = 3;
+		spawner.cap = 3;
+		spawner.enemiesTotal = 3;
+		SpawnEnemy e = new SpawnEnemy ();
+		e.cap = 3;
+		e._cap = 3;
+		e.objects.Add (enemy);
+		spawner.enemies.Add (e);
+		wave.spawners.Add (spawner);
+		level.waves.Add (wave);
+		return level;
+	}
+
+	public static GameObject PickupPrefab (string name, Pickup.Type type)
+	{
+		GameObject go = Obj (name);
+		go.AddComponent<Rigidbody> ();
+		// a solid capsule: the pickup is collected on a collision and floats down onto the ground
+		CapsuleCollider c = go.AddComponent<CapsuleCollider> ();
+		c.radius = 6;
+		c.height = 12;
+		Pickup p = go.AddComponent<Pickup> ();
+		p.type = type;
+		p.floats = true;
+		return Engine.Prefab (go);
+	}
+
+	static Portal PortalObj (string name, string type, Game game, GameObject container)
+	{
+		GameObject go = Obj (name);
+		go.transform.position = new Vector3 (200, 20, 0);
+		Box (go, new Vector3 (30, 40, 20), true);
+		Portal p = go.AddComponent<Portal> ();
+		p.game = game;
+		p.portalType = type;
+		p.portalDelay = 5;
+		p.animationSprite = Add<tk2dAnimatedSprite> ("Sprite", go);
+		p.animationFBX = Obj ("Model", go);
+		p.portalsContainer = container;
+		p.portalClosedParticles = Obj ("ClosedParticles", go);
+		p.portalClosedParticles.AddComponent<ParticleSystem> ();
+		p.prefabExplosion = Engine.Prefab (Obj ("Explosion"));
+		p.prefabMordecai = Character (Player.Type.Mordecai);
+		p.prefabRigby = Character (Player.Type.Rigby);
+		p.tutorialGreenPortal = Obj ("TutorialGreenPortal", go);
+		p.tutorialPurplePortal = Obj ("TutorialPurplePortal", go);
+		return p;
+	}
+
+	public static void Chapter ()
+	{
+		GameObject cam = MainCamera (160);
+		cam.AddComponent<CameraFollow> ();
+
+		Game game = Add<Game> ("Game");
+		game.cameraObject = cam;
+
+		// the three pads, on screen fractions
+		PlayerJoystick.TouchType[] types = { PlayerJoystick.TouchType.touchMove, PlayerJoystick.TouchType.touchFire, PlayerJoystick.TouchType.touchJump };
+		string[] padNames = { "PadMove", "PadFire", "PadJump" };
+		for (int i = 0; i < 3; i++) {
+			GameObject pad = Obj (padNames [i]);
+			pad.AddComponent<GUITexture> ();
+			pads [i] = pad.AddComponent<PlayerJoystick> ();
+			pads [i].touchType = types [i];
+			pads [i].touchPad = true;
+		}
+
+		// the floor and the spawn point
+		GameObject floor = Obj ("Floor");
+		floor.tag = "Floor";
+		floor.transform.position = new Vector3 (0, -10, 0);
+		Box (floor, new Vector3 (4000, 20, 100), false);
+		Obj ("PlayerSpawn").transform.position = SpawnPoint;
+
+		// the scene's stand-in character until the green portal brings the level's one
+		GameObject placeholder = Obj ("PlayerPlaceholder");
+		placeholder.AddComponent<Rigidbody> ().isKinematic = true;
+		Box (placeholder, new Vector3 (20, 40, 20), false);
+		Player pp = placeholder.AddComponent<Player> ();
+		pp.moveTouchPad = pads [0];
+		pp.fireTouchPad = pads [1];
+		pp.jumpTouchPad = pads [2];
+		pp.playerModel = Obj ("Model", placeholder);
+		pp.playerAnimator = pp.playerModel.AddComponent<Animator> ();
+		pp.playerArrow = Obj ("Arrow", placeholder);
+		game.playersInGame.Add (placeholder.transform);
+
+		ProjectileProto ("ProjectileMordecai");
+		ProjectileProto ("ProjectileRigby");
+
+		// enemies: one prefab, a door and a path across the floor
+		GameObject enemy = Enemy (NPC.Type.GhostIce);
+		GameObject door = Obj ("Door");
+		door.transform.position = new Vector3 (500, 20, 0);
+		iTweenPath path = Add<iTweenPath> ("Path1");
+		path.pathName = "path1";
+		path.nodes = new List<Vector3> { new Vector3 (500, 20, 0), new Vector3 (-100, 20, 0) };
+		path.nodeCount = 2;
+
+		SpawnController sc = Add<SpawnController> ("SpawnController");
+		sc.npcPrefabs.Add (enemy.transform);
+		for (int n = 1; n <= 10; n++) sc.levels.Add (Level (n, enemy.transform, door.transform));
+		game.spawnController = sc;
+
+		// portals
+		GameObject portals = Obj ("Portals");
+		for (int i = 0; i < 3; i++) Obj ("Portal" + i, portals).transform.position = new Vector3 (60 + 60 * i, 20, 0);
+		game.greenPortalPrefab = PortalObj ("PortalGreen", "Green", game, portals).gameObject;
+		PortalObj ("PortalPurple", "Purple", game, portals);
+
+		// pickups
+		PickupManager pm = Add<PickupManager> ("PickupManager");
+		pm.spawnLocations = Obj ("PickupLocations", pm.gameObject);
+		Obj ("Location1", pm.spawnLocations).transform.position = new Vector3 (150, 20, 0);
+		pm.hotDogGuyLocations = Obj ("HotDogGuyLocations", pm.gameObject);
+		Obj ("Location1", pm.hotDogGuyLocations).transform.position = new Vector3 (250, 20, 0);
+		pm.prefabCoin = PickupPrefab ("Coin", Pickup.Type.Coin);
+		pm.prefabDeathSandwich = PickupPrefab ("DeathSandwich", Pickup.Type.DeathSandwich);
+
+		// HUD and screens
+		GameObject gui = Obj ("GUI");
+		game.gameUI = Obj ("GameUI", gui);
+		GameComponent hud = game.gameUI.AddComponent<GameComponent> ();
+		Fill (hud);
+		hud.gameUIPowerUpKeyboardButtonFill.AddComponent<tk2dClippedSprite> ();
+		hud.gameUIPowerUpGolfCartButtonFill.AddComponent<tk2dClippedSprite> ();
+		hud.gameUIPowerUpDoubleJumpFill.AddComponent<tk2dClippedSprite> ();
+		game.controlsUI = Obj ("ControlsUI", gui);
+		Fill (game.controlsUI.AddComponent<GameComponent> ());
+		game.almostThereScreen = ScreenObj ("AlmostThereScreen", gui, false);
+		game.stageClearScreen = ScreenObj ("StageClearScreen", gui, false);
+		game.gameOverScreen = ScreenObj ("GameOverScreen", gui, false);
+		game.pauseScreen = ScreenObj ("PauseScreen", gui, false);
+		game.popsBoxScreen = ScreenObj ("PopsBoxScreen", gui, false);
+		game.shopInGame = ScreenObj ("ShopInGame", gui, false);
+		game.iapScreen = ScreenObj ("IAPScreen", gui, false);
+		game.loadingScreen = ScreenObj ("LoadingScreen", gui, false);
+		game.settingsScreen = ScreenObj ("SettingsScreen", gui, false);
+		game.resultsScreen = ScreenObj ("ResultsScreen", gui, true);
+		game.shopMessageBox = Obj ("ShopMessageBox", gui);
+		game.shopMessageBox.SetActive (false);
+		game.shop = ScreenObj ("Shop", gui, false);
+		game.shopUpgrades = ScreenObj ("ShopUpgrades", gui, false);
+		ResultsButton (Obj ("Menu", game.shopUpgrades), ShopButton.Type.MainMenu);
+		game.shopPlayerScroller = ScreenObj ("ShopPlayerScroller", gui, false);
+		game.shopPlayerUpgrades = ScreenObj ("ShopPlayerUpgrades", gui, false);
+	}
+
+	static void ResultsButton (GameObject button, ShopButton.Type type)
+	{
+		button.AddComponent<tk2dUIItem> ();
+		button.AddComponent<ShopButton> ().type = type;
+	}
+
+	/// <summary>The results screen's clips (on its animationObject, which has an AnimationCallback for their events).</summary>
+	public static readonly string[] ResultsClips = { "results_intro", "results_finish_icontrigger", "results_ghost_icontrigger",
+		"results_portals_icontrigger", "results_largeGhost_countupintro", "results_largePortal_countupintro", "results_outro" };
+
+	static GameObject ScreenObj (string name, GameObject parent, bool results)
+	{
+		GameObject go = Obj (name, parent);
+		if (results) {
+			GUIScreen s = go.AddComponent<GUIScreen> ();
+			s.resultsScreen = true;
+			go.AddComponent<GameControllerSelection> ();
+			Fill (s);
+			Animation a = s.animationObject.AddComponent<Animation> ();
+			foreach (string clip in ResultsClips) a.AddClip (new AnimationClip { name = clip }, clip);
+			s.animationObject.AddComponent<AnimationCallback> ();
+			foreach (GameObject g in new [] { s.StarGold1, s.StarGold2, s.StarGold3, s.resultsScreenStarReward1, s.resultsScreenStarReward2, s.resultsScreenStarReward3 })
+				g.SetActive (false);
+			ResultsButton (Obj ("NextScreen", go), ShopButton.Type.NextScreen);
+			ResultsButton (s.ButtonMenu, ShopButton.Type.MainMenu);
+			ResultsButton (s.ButtonRetry, ShopButton.Type.Retry);
+			ResultsButton (s.ButtonNext, ShopButton.Type.Next);
+		} else {
+			go.AddComponent<AnimationCallback> ();
+		}
+		go.SetActive (false);
+		return go;
+	}
+}

@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Playing a level (issue 11, items 1-4): portals, coins and the death sandwich, the hot-dog-guy shop, shelf power-ups.</summary>
+public class LevelPickupTests : EngineTest
+{
+	// chapter 1 level 7 (no tutorial); the enemies' path runs high above the floor, out of the leader's reach
+	static void Level (Action extra = null)
+	{
+		Screen.SetResolution (1136, 640, true);
+		ScoreSystem.CurrentChapter = 1;
+		ScoreSystem.CurrentLevel = 7;
+		Build (delegate {
+			Scenes.Chapter ();
+			GameObject.Find ("Path1").GetComponent<iTweenPath> ().nodes = new List<Vector3> { new Vector3 (400, 300, 0), new Vector3 (-100, 300, 0) };
+			GameObject banner = Scenes.Obj ("AchievementBanner");
+			banner.AddComponent<AchievementBanner> ();
+			GameObject.Find ("Game").GetComponent<Game> ().achievementBanner = Engine.Prefab (banner);
+			if (extra != null) extra ();
+		});
+		// the animators that Game.Pause and the double jump button drive
+		foreach (Portal p in UnityEngine.Object.FindObjectsOfType<Portal> ())
+			foreach (GameObject c in new [] { p.prefabMordecai, p.prefabRigby, p.prefabGolfCart })
+				if (c != null) c.GetComponent<Player> ().gunObject.AddComponent<Animator> ();
+		Game.game.gameUI.GetComponent<GameComponent> ().gameUIPowerUpDoubleJumpActivate.AddComponent<Animation> ();
+	}
+
+	static SpawnLevel Rates { get { return Game.game.spawnController.levels [6]; } }
+	static PickupManager Manager { get { return GameObject.Find ("PickupManager").GetComponent<PickupManager> (); } }
+	static Player Leader { get { return Game.game.playersInGame [0].GetComponent<Player> (); } }
+	static Portal PortalOf (string type) { return GameObject.Find ("Portal" + type).GetComponent<Portal> (); }
+
+	// frames until the condition holds; portal clips end as they start (the engine's part)
+	static void Until (Func<bool> done, int max = 600)
+	{
+		for (int i = 0; i < max && !done (); i++) {
+			Frames (1);
+			foreach (Portal p in UnityEngine.Object.FindObjectsOfType<Portal> ())
+				if (p.animationSprite.Playing) p.animationSprite.CompleteAnimation ();
+		}
+		Assert.True (done ());
+	}
+
+	static NPC[] Enemies () { return UnityEngine.Object.FindObjectsOfType<SpawnedEnemy> ().Select (e => e.GetComponent<NPC> ()).Where (n => n.health > 0).ToArray (); }
+
+	static void Touch (Transform t) { Leader.transform.position = t.position; Frames (2); }
+
+	static GameObject Button (string name, ShopButton.Type type)
+	{
+		GameObject b = Scenes.Obj (name);
+		b.AddComponent<tk2dUIItem> ();
+		b.AddComponent<ShopButton> ().type = type;
+		return b;
+	}
+
+	[Fact]
+	public void PortalsOpenByRatesAndTheLeaderClosesThem ()
+	{
+		SaveSystem.UnlockCharacter ("Mordecai");
+		SaveSystem.UnlockCharacter ("Rigby");
+		Level ();
+		Rates.purplePortalInitialDelay = 8;
+		Portal green = PortalOf ("Green"), purple = PortalOf ("Purple");
+		purple.collider.enabled = false;                          // closed until its intro arms it
+		Until (() => green.animationSprite.CurrentClipName == "Portal_Green_Intro");
+		Assert.InRange (Time.time, 5f, 5.5f);                     // the green portal's delay after the level's first swap
+		Until (() => green.collider.enabled);
+		Assert.Equal (Player.Type.Mordecai, Leader.type);
+
+		Touch (green.transform);
+		Assert.Equal (Player.Type.Rigby, Leader.type);           // the other unlocked character leads
+		Assert.Single (Game.game.playersInGame);
+		Assert.Equal (1, Game.game.portalsClosed);
+		Assert.Equal ("1", Game.game.gameUI.GetComponent<GameComponent> ().gameUIPortalLabel.text);
+
+		Until (() => purple.animationSprite.CurrentClipName == "Portal_Purple_Intro");
+		Assert.InRange (Time.time, 8f, 8.5f);                     // the level's purple initial delay
+		Until (() => purple.collider.enabled);
+		Touch (purple.transform);
+		Assert.Equal (2, Game.game.playersInGame.Count);
+		Assert.Equal (Player.Type.Rigby, Leader.type);
+		Assert.Equal (Player.Type.Mordecai, Game.game.playersInGame [1].GetComponent<Player> ().type);
+		Assert.Equal ("2", Game.game.gameUI.GetComponent<GameComponent> ().gameUIPortalLabel.text);
+	}
+
+	[Fact]
+	public void ToastedEnemyDropsCoinsTheLeaderCollectsDoubled ()
+	{
+		CryptoPlayerPrefs.SetInt ("IAP_Unlocked_Coin_Doubler", 1);
+		Level (delegate {
+			GameObject coin = Scenes.Obj ("Coin");
+			coin.AddComponent<Rigidbody> ();
+			Scenes.Box (coin, new Vector3 (10, 10, 20), false);
+			coin.AddComponent<Pickup> ().type = Pickup.Type.Coin;
+			GameObject.Find ("PickupManager").GetComponent<PickupManager> ().prefabCoin = Engine.Prefab (coin);
+		});
+		Manager.pickupCoinChance = 100;
+		Until (() => Enemies ().Length > 0);
+		NPC npc = Enemies () [0];
+		npc.Hit (npc.health, false);
+		Assert.Equal (1, Game.game.ghostsToasted);
+		Pickup[] coins = UnityEngine.Object.FindObjectsOfType<Pickup> ();
+		Assert.InRange (coins.Length, 2, 4);
+		Assert.Equal (coins.Length, Manager.coinsCount);
+
+		Touch (coins [0].transform);
+		int left = UnityEngine.Object.FindObjectsOfType<Pickup> ().Length;
+		Assert.True (left < coins.Length);
+		Assert.Equal (2 * (coins.Length - left), Game.game.coinsCollected);
+		Assert.Equal (Game.game.coinsCollected, SaveSystem.TotalLooseChange ());
+		Assert.Equal ("" + Game.game.coinsCollected, Game.game.gameUI.GetComponent<GameComponent> ().gameUICoinsLabel.text);
+		Assert.Equal (left, Manager.coinsCount);
+	}
+
+	// a death sandwich whose pickup sets off a melee hit all around it
+	static void Sandwich ()
+	{
+		GameObject s = Scenes.Obj ("DeathSandwich");
+		s.AddComponent<Rigidbody> ().useGravity = false;
+		Scenes.Box (s, new Vector3 (20, 20, 20), false);
+		Pickup p = s.AddComponent<Pickup> ();
+		p.type = Pickup.Type.DeathSandwich;
+		p.timed = true;
+		p.time = 2;
+		p.blinkSprite = Scenes.Obj ("Blink", s);
+		p.activateCollider = Scenes.Obj ("Blast", s);
+		p.activateCollider.AddComponent<Rigidbody> ().isKinematic = true;
+		Scenes.Box (p.activateCollider, new Vector3 (2000, 2000, 100), true);
+		Projectile blast = p.activateCollider.AddComponent<Projectile> ();
+		blast.melee = true;
+		blast.damage = 100;
+		p.activateCollider.SetActive (false);
+		GameObject.Find ("PickupManager").GetComponent<PickupManager> ().prefabDeathSandwich = Engine.Prefab (s);
+	}
+
+	static Pickup[] Sandwiches () { return UnityEngine.Object.FindObjectsOfType<Pickup> ().Where (p => p.type == Pickup.Type.DeathSandwich).ToArray (); }
+
+	[Fact]
+	public void DeathSandwichSpawnsByRateAndItsPickupToastsTheEnemiesAround ()
+	{
+		Level (Sandwich);
+		Rates.pickupInitialDelay = 4;
+		Rates.pickupRate = 1;
+		Until (() => Sandwiches ().Length > 0);
+		Assert.InRange (Time.time, 4f, 4.5f);
+		Assert.Equal (1, Manager.pickupDeathSandwichCount);
+		Frames (30);
+		Assert.Single (Sandwiches ());                            // one at a time
+		NPC[] around = Enemies ();
+		Assert.NotEmpty (around);
+
+		Touch (Sandwiches () [0].transform);
+		Assert.Equal (0, Manager.pickupDeathSandwichCount);
+		Assert.All (around, n => Assert.Equal (0, n.health));
+		Assert.Equal (around.Length, Game.game.ghostsToasted);
+	}
+
+	[Fact]
+	public void ExpiredDeathSandwichLetsTheNextOneSpawn ()
+	{
+		Level (Sandwich);
+		Rates.pickupInitialDelay = 1;
+		Rates.pickupRate = 2;
+		Until (() => Sandwiches ().Length > 0);
+		Pickup first = Sandwiches () [0];
+		Until (() => first == null);                              // 2 s, then 3 s of blinking
+		Assert.Equal (0, Manager.pickupDeathSandwichCount);
+		Until (() => Sandwiches ().Length > 0, 60);
+	}
+
+	[Fact]
+	public void KeyboardShowsItsCloneAndTheEnemiesOnScreenGo ()
+	{
+		SaveSystem.AddToPowerup (1, "Keyboard");
+		Level (() => Button ("ShelfKeyboard", ShopButton.Type.PowerUpKeyboard));
+		Until (() => Enemies ().Length >= 2);
+		NPC[] present = Enemies ();
+		Assert.Equal (0, Game.game.ghostsToasted);
+
+		Scenes.Tap ("ShelfKeyboard");
+		Frames (1);
+		Assert.All (present, n => Assert.Equal (0, n.health));
+		Assert.Equal (0, Game.game.ghostsToasted);                 // they go silently
+		Assert.Equal (0, SaveSystem.GetCountForPowerUp ("Keyboard"));
+		GameObject clone = GameObject.Find (Game.game.gameUI.GetComponent<GameComponent> ().gameUIPowerUpKeyboard.name + "(Clone)");
+		Assert.True (clone.activeSelf);
+		Frames (151);
+		Assert.Null (GameObject.Find (clone.name));                // shown for 5 s
+
+		Until (() => Enemies ().Length > 0);                        // later enemies live
+		Frames (30);
+		Assert.NotEmpty (Enemies ());
+		Assert.False (Game.game.shop.activeSelf);
+		Scenes.Tap ("ShelfKeyboard");                               // none left: the power-up shop
+		Assert.True (Game.game.shop.activeSelf);
+		Assert.True (Game.isPaused ());
+	}
+
+	[Fact]
+	public void GolfCartLeadsImmuneForItsTimeThenCoolsDown ()
+	{
+		SaveSystem.AddToPowerup (2, "GolfCart");
+		Level (delegate {
+			Button ("ShelfGolfCart", ShopButton.Type.PowerUpGolfCart);
+			GameObject.Find ("PortalGreen").GetComponent<Portal> ().prefabGolfCart = Scenes.Character (Player.Type.GolfCart);
+		});
+		Frames (5);
+		Until (() => Enemies ().Length > 0);
+		Scenes.Tap ("ShelfGolfCart");
+		Frames (1);
+		Assert.Equal (Player.Type.GolfCart, Leader.type);
+		Assert.Equal (1, SaveSystem.GetCountForPowerUp ("GolfCart"));
+		NPC npc = Enemies () [0];
+		Leader.transform.position = npc.transform.position;
+		Frames (2);
+		Assert.False (Game.gameOver);                               // contact does not hurt the cart
+		Frames (300);
+		Assert.Equal (Player.Type.Mordecai, Leader.type);         // back after 10 s
+
+		Scenes.Tap ("ShelfGolfCart");                               // cooling down: the shop instead
+		Assert.True (Game.game.shop.activeSelf);
+		Assert.Equal (1, SaveSystem.GetCountForPowerUp ("GolfCart"));
+	}
+
+	[Fact]
+	public void DoubleJumpUsesOneUntilItIsSpent ()
+	{
+		SaveSystem.AddToPowerup (1, "DoubleJump");
+		Level (() => Button ("ShelfDoubleJump", ShopButton.Type.PowerUpDoubleJump));
+		Frames (5);
+		Scenes.Tap ("ShelfDoubleJump");
+		Assert.True (Player.doubleJumpActivated);
+		Assert.Equal (0, SaveSystem.GetCountForPowerUp ("DoubleJump"));
+		Assert.False (Game.game.shop.activeSelf);
+		Scenes.Tap ("ShelfDoubleJump");                             // still armed: the shop instead
+		Assert.True (Game.game.shop.activeSelf);
+	}
+}

@@ -1,0 +1,314 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The example's menu plus what the menu's and settings' scripts read there: the CN menu and its screens, a locked
+/// chapter 2 button, a back button, the settings screens, the message box with its confirm and cancel buttons.
+/// </summary>
+static class MenuScene
+{
+	public static GameObject Button<T> (string name, GameObject parent) where T : Component
+	{
+		GameObject go = Scenes.Obj (name, parent);
+		go.AddComponent<tk2dUIItem> ();
+		go.AddComponent<tk2dSprite> ();
+		go.AddComponent<T> ();
+		return go;
+	}
+
+	static void Text (GameObject go) { go.AddComponent<tk2dTextMesh> (); }
+
+	/// <summary>Builds the menu and steps its first frame.</summary>
+	public static MainMenu Build ()
+	{
+		Engine.BuildScene (delegate {
+			Scenes.Menu ();
+			MainMenu menu = GameObject.Find ("MainMenu").GetComponent<MainMenu> ();
+			Game game = GameObject.Find ("Game").GetComponent<Game> ();
+			game.gameObject.AddComponent<AudioSource> ();
+			game.achievementBanner = PresentationTests.Banner ();
+			game.shopPlayerUpgrades = Scenes.Obj ("ShopPlayerUpgrades", game.gameObject);
+			game.shopPlayerScroller = Scenes.Obj ("ShopPlayerScroller", game.gameObject);
+			game.shopPlayerUpgrades.SetActive (false);
+			game.shopPlayerScroller.SetActive (false);
+
+			// chapter 2, a page to the right of chapter 1, and the back button of the level list
+			GameObject content = menu.scroller.GetComponent<tk2dUIScrollableArea> ().contentContainer;
+			GameObject chapter = Scenes.Obj ("scene_house", content);
+			chapter.transform.localPosition = new Vector3 (165, 0, 0);
+			ChapterButton cb = chapter.AddComponent<ChapterButton> ();
+			cb.uiItem = chapter.AddComponent<tk2dUIItem> ();
+			cb.chapterNumber = 2;
+			cb.scroller = menu.scroller;
+			cb.levelButtons = menu.levelButtons;
+			cb.buttonGraphic = Scenes.Obj ("Graphic", chapter);
+			cb.buttonGraphic.AddComponent<tk2dSprite> ();
+			cb.buttonGroup = chapter;
+			chapter.AddComponent<tk2dUITweenItem> ();
+			cb.lockedGroup = Scenes.Obj ("Locked", chapter);
+			Button<BackButton> ("Back", menu.levelButtons);
+
+			// the CN menu, its screens and the web view's close button
+			menu.CNMenuCommon = Scenes.Obj ("CNMenuCommon", menu.gameObject);
+			menu.CNMenu = Scenes.Obj ("CNMenu", menu.CNMenuCommon);
+			foreach (string n in new [] { "credits", "settings", "instructions", "ShopButton", "close", "privacy_policy", "terms_of_use" })
+				Button<CNMenuButton> (n, menu.CNMenu);
+			menu.CreditsScreen = Scenes.Obj ("CreditsScreen", menu.gameObject);
+			Button<CNMenuButton> ("close", menu.CreditsScreen);
+			menu.InstructionsScreen = Scenes.Obj ("InstructionsScreen", menu.gameObject);
+			Button<CNMenuButton> ("close", menu.InstructionsScreen);
+			menu.SettingsScreen = Scenes.Obj ("SettingsScreen", menu.gameObject);
+			menu.UpgradeShop = Scenes.Obj ("UpgradeShop", menu.gameObject);
+			menu.UpgradeShopScroller = Scenes.Obj ("UpgradeShopScroller", menu.gameObject);
+			menu.CloseWebView = Button<CNMenuButton> ("CloseWebView", menu.gameObject);
+			foreach (GameObject s in new [] { menu.CreditsScreen, menu.InstructionsScreen, menu.SettingsScreen, menu.UpgradeShop, menu.UpgradeShopScroller, menu.CloseWebView })
+				s.SetActive (false);
+
+			// the settings screen that SettingsButton refreshes
+			game.settingsScreen = Scenes.Obj ("GameSettingsScreen", game.gameObject);
+			GUIScreen gs = game.settingsScreen.AddComponent<GUIScreen> ();
+			gs.settingsScreenControlOption1 = Scenes.Obj ("Option1", game.settingsScreen);
+			gs.settingsScreenControlOption2 = Scenes.Obj ("Option2", game.settingsScreen);
+			gs.settingsScreenControlOption3 = Scenes.Obj ("Option3", game.settingsScreen);
+			gs.settingsScreenControlOption4 = Scenes.Obj ("Option4", game.settingsScreen);
+			game.settingsScreen.SetActive (false);
+
+			// the message box
+			MessageBox box = game.shopMessageBox.AddComponent<MessageBox> ();
+			Scenes.Fill (box);
+			Text (box.title);
+			Text (box.text);
+			Text (box.cost);
+			foreach (GameObject b in new [] { box.ButtonConfirmRight, box.ButtonConfirmCenter, box.ButtonCancel }) {
+				b.AddComponent<tk2dUIItem> ();
+				ShopButton sb = b.AddComponent<ShopButton> ();
+				sb.type = b == box.ButtonCancel ? ShopButton.Type.Cancel : ShopButton.Type.Confirm;
+				sb.priceText = Scenes.Obj ("Price", b);
+				Text (sb.priceText);
+			}
+			game.shopMessageBox.SetActive (false);
+		});
+		Engine.Run (1, 1f / 30f);
+		return MainMenu.menu;
+	}
+
+	public static GameObject Child (GameObject parent, string name) { return parent.transform.Find (name).gameObject; }
+
+	public static string BoxTitle () { return Game.game.shopMessageBox.GetComponent<MessageBox> ().title.GetComponent<tk2dTextMesh> ().committedText; }
+
+	/// <summary>Gives every normal level of chapter 1 up to last its three stars (portal, ghost and completed).</summary>
+	public static void Stars (int last)
+	{
+		for (int l = 1; l <= last; l++) {
+			PlayerPrefs.SetInt ("Chapter_1_Level_" + l + "_Score", 9999);
+			PlayerPrefs.SetInt ("Chapter_1_Level_" + l + "_Toasted", 9999);
+			ScoreSystem.CompleteLevel (1, l);
+		}
+	}
+}
+
+public class MenuTests : EngineTest
+{
+	[Fact]
+	public void MenuAndLevelFitTheCameraAndTk2dScaleToTheScreen ()
+	{
+		// 1136x640 on "2x" is the reference: the size stays, tk2d scales by 2
+		MainMenu menu = MenuScene.Build ();
+		tk2dCameraResolutionOverride o = menu.cameraObject.GetComponent<tk2dCamera> ().resolutionOverride [0];
+		Assert.Equal (1f, Camera.main.orthographicSize, 4);
+		Assert.Equal (2f, o.scale, 4);
+		Assert.Equal (1136, o.width);
+
+		// a level at 2048x1536 on "4x" fits by height: 1536/4 = 384 against 320
+		Engine.Reset ();
+		Screen.SetResolution (2048, 1536, true);
+		tk2dSystem.CurrentPlatform = "4x";
+		Build (Scenes.Chapter);
+		o = Game.game.cameraObject.GetComponent<tk2dCamera> ().resolutionOverride [0];
+		Assert.Equal (160f * 1.2f, Camera.main.orthographicSize, 3);
+		Assert.Equal (4f, o.scale, 4);
+		Assert.Equal (1536, o.height);
+		Assert.Equal (4f, Game.lastScaleFactor, 4);
+	}
+
+	[Fact]
+	public void ResolutionAdjustSwapsTheTextureToThePlatformsOne ()
+	{
+		tk2dSystem.CurrentPlatform = "2x";
+		ResolutionAdjust ra = null;
+		Build (delegate {
+			GameObject go = Scenes.Obj ("Model");
+			MeshRenderer r = go.AddComponent<MeshRenderer> ();
+			r.enabled = false;
+			r.sharedMaterial = new Material ((Shader)null);
+			r.sharedMaterial.mainTexture = new Texture2D (1, 1) { name = "model_c2_1x" };
+			ra = go.AddComponent<ResolutionAdjust> ();
+		});
+		Assert.Equal ("model_c2_2x", ra.CurrentTextureName ());
+		Assert.Equal ("model_c2_2x", ra.CurrentTexture.name);
+		Assert.True (ra.GetComponent<MeshRenderer> ().enabled);
+	}
+
+	[Fact]
+	public void LocalizedTextIsTheLanguagesTextLowercasedInEnglish ()
+	{
+		Language.SwitchLanguage (LanguageCode.EN);
+		tk2dTextMesh mesh = null;
+		Build (delegate {
+			Scenes.Obj ("SaveSystem").AddComponent<SaveSystem> ();
+			GameObject go = Scenes.Obj ("Label");
+			mesh = go.AddComponent<tk2dTextMesh> ();
+			go.AddComponent<LocalizedTk2dTextMesh> ().keyValue = "PauseSettings_ResetData";
+		});
+		Frames (1);
+		Assert.Equal ("reset data", mesh.committedText);
+		Assert.Equal (-3f, mesh.LineSpacing);
+	}
+
+	[Fact]
+	public void TheMenuShowsTheEnglishLogoOrTheTranslatedOne ()
+	{
+		MainMenu menu = MenuScene.Build ();
+		Assert.True (menu.LogoSpriteEN.activeSelf);
+		Assert.False (menu.LogoSpriteTranslate.transform.parent.gameObject.activeSelf);
+
+		Restart ();
+		Language.SwitchLanguage (LanguageCode.ES);
+		menu = MenuScene.Build ();
+		Assert.Equal (LanguageCode.ES, SaveSystem.currentLanguage);
+		Assert.False (menu.LogoSpriteEN.activeSelf);
+		Assert.True (menu.LogoSpriteTranslate.activeInHierarchy);
+		Assert.True (menu.MoreCNLogoSpriteTranslate.activeInHierarchy);
+	}
+
+	[Fact]
+	public void TappingTheChapterThenALevelLoadsTheChaptersSceneAtThatLevel ()
+	{
+		bool loaded = false;
+		Engine.RegisterScene (Scenes.ChapterScene, delegate { loaded = true; });
+		MainMenu menu = MenuScene.Build ();
+		Scenes.Tap (Scenes.ChapterScene);
+		Assert.True (menu.levelButtons.activeSelf);
+		Assert.False (menu.scroller.activeSelf);
+		Assert.Equal ("chapter 1", menu.chapterLabel.GetComponent<tk2dTextMesh> ().committedText);
+
+		Scenes.Tap ("Level_1");
+		Assert.True (menu.loadingScreen.activeSelf);
+		Frames (1);
+		Assert.True (loaded);
+		Assert.Equal (Scenes.ChapterScene, Application.loadedLevelName);
+		Assert.Equal (1, ScoreSystem.CurrentChapter);
+		Assert.Equal (1, ScoreSystem.CurrentLevel);
+	}
+
+	[Fact]
+	public void LockedLevelsAndChaptersStayShutUntilTheirStarsAreThere ()
+	{
+		MainMenu menu = MenuScene.Build ();
+		GameObject chapter2 = GameObject.Find ("scene_house");
+		Assert.True (MenuScene.Child (chapter2, "Locked").activeSelf);
+		chapter2.GetComponent<tk2dUIItem> ().SimulateClick ();
+		Assert.Equal (0, menu.scroller.GetComponent<Scroller> ().CurrentPage ());
+
+		Scenes.Tap (Scenes.ChapterScene);
+		GameObject endless = GameObject.Find ("Level_10");
+		Assert.Equal ("40", MenuScene.Child (MenuScene.Child (endless, "Locked"), "LockedText").GetComponent<tk2dTextMesh> ().committedText);
+		Assert.Equal ("menus_levelselect_lockedlevel", GameObject.Find ("Level_2").GetComponent<tk2dSprite> ().CurrentSprite.name);
+		Scenes.Tap ("Level_2");
+		Assert.False (menu.loadingScreen.activeSelf);
+
+		// back to the chapters: 21 stars open chapter 2 (20 needed) and its level 1; the endless level needs 40
+		Scenes.Tap ("Back");
+		Assert.True (menu.scroller.activeSelf);
+		MenuScene.Stars (7);
+		menu.scroller.SetActive (false);
+		menu.scroller.SetActive (true);
+		Assert.False (MenuScene.Child (chapter2, "Locked").activeSelf);
+		Assert.True (ScoreSystem.CheckUnlockedLevel (2, 1));
+		Assert.False (ScoreSystem.CheckUnlockedLevel (1, 10));
+		chapter2.GetComponent<tk2dUIItem> ().SimulateClick ();
+		Frames (10);
+		Assert.Equal (1, menu.scroller.GetComponent<Scroller> ().CurrentPage ());
+	}
+
+	[Fact]
+	public void CNMenuButtonsOpenAndCloseTheirScreens ()
+	{
+		MainMenu menu = MenuScene.Build ();
+		MenuScene.Child (menu.CNMenu, "credits").GetComponent<tk2dUIItem> ().SimulateClick ();
+		Assert.True (menu.CreditsScreen.activeSelf);
+		Assert.False (menu.CNMenu.activeSelf);
+		MenuScene.Child (menu.CreditsScreen, "close").GetComponent<tk2dUIItem> ().SimulateClick ();
+		Assert.False (menu.CreditsScreen.activeSelf);
+		Assert.True (menu.CNMenu.activeSelf);
+
+		MenuScene.Child (menu.CNMenu, "instructions").GetComponent<tk2dUIItem> ().SimulateClick ();
+		Assert.True (menu.InstructionsScreen.activeSelf);
+		MenuScene.Child (menu.InstructionsScreen, "close").GetComponent<tk2dUIItem> ().SimulateClick ();
+		Assert.True (menu.CNMenu.activeSelf);
+
+		// with settings open the other buttons do nothing
+		MenuScene.Child (menu.CNMenu, "settings").GetComponent<tk2dUIItem> ().SimulateClick ();
+		Assert.True (menu.SettingsScreen.activeSelf);
+		MenuScene.Child (menu.CNMenu, "credits").GetComponent<tk2dUIItem> ().SimulateClick ();
+		Assert.False (menu.CreditsScreen.activeSelf);
+		menu.SettingsScreen.SetActive (false);
+
+		MenuScene.Child (menu.CNMenu, "ShopButton").GetComponent<tk2dUIItem> ().SimulateClick ();
+		Assert.True (menu.UpgradeShop.activeSelf);
+		Assert.True (menu.UpgradeShopScroller.activeSelf);
+		Assert.False (menu.titleScreen.activeSelf);
+
+		MenuScene.Child (menu.CNMenu, "close").GetComponent<tk2dUIItem> ().SimulateClick ();
+		Assert.False (menu.CNMenuCommon.activeSelf);
+		Assert.True (menu.titleScreen.activeSelf);
+	}
+
+	[Fact]
+	public void PrivacyAndTermsOpenTheWebViewOrTheNoInternetBox ()
+	{
+		MainMenu menu = MenuScene.Build ();
+		MenuScene.Child (menu.CNMenu, "privacy_policy").GetComponent<tk2dUIItem> ().SimulateClick ();
+		Assert.EndsWith ("app_privacy.html", WebViewObject.Instance.url);
+		Assert.True (WebViewObject.Instance.visible);
+		Assert.Equal (120, WebViewObject.Instance.marginTop);
+		Assert.True (menu.CloseWebView.activeSelf);
+		Scenes.Tap ("CloseWebView");
+		Assert.False (WebViewObject.Instance.visible);
+		Assert.Equal ("about:blank", WebViewObject.Instance.url);
+		Assert.False (menu.CloseWebView.activeSelf);
+
+		Application.internetReachability = NetworkReachability.NotReachable;
+		MenuScene.Child (menu.CNMenu, "terms_of_use").GetComponent<tk2dUIItem> ().SimulateClick ();
+		Assert.Equal ("about:blank", WebViewObject.Instance.url);
+		Assert.True (Game.game.shopMessageBox.activeSelf);
+		Assert.Equal ("No Internet Connection", MenuScene.BoxTitle ());
+	}
+
+	[Fact]
+	public void ComingBackFromAChapterOpensItsPageInEnglishToo ()
+	{
+		PlayerPrefs.SetInt ("Game_Progress_Chapter_Dirty", 2);
+		MainMenu menu = MenuScene.Build ();
+		Frames (10);
+		Assert.False (menu.titleScreen.activeSelf);
+		Assert.True (menu.scroller.activeSelf);
+		Assert.Equal (0, PlayerPrefs.GetInt ("Game_Progress_Chapter_Dirty"));
+		Assert.Equal (1, menu.scroller.GetComponent<Scroller> ().CurrentPage ());
+	}
+
+	[Fact]
+	public void TheStageLabelShowsItsNumberFromTheFirstFrame ()
+	{
+		ScoreSystem.CurrentChapter = 2;
+		ScoreSystem.CurrentLevel = 3;
+		tk2dTextMesh mesh = null;
+		Build (delegate {
+			GameObject go = Scenes.Obj ("StageLabel");
+			mesh = go.AddComponent<tk2dTextMesh> ();
+			mesh.text = "old";
+			go.AddComponent<TextUpdate> ().type = TextUpdate.Type.StageStartNumber;
+		});
+		Assert.Equal ("Stage 3", mesh.committedText);
+	}
+}

@@ -1,0 +1,186 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Effects, Costume, CameraFollow and AchievementBanner, through the shop cards, the menu and the level.</summary>
+public class PresentationTests : EngineTest, System.IDisposable
+{
+	/// <summary>SaveSystem's achievement queue is a static list, which the restart of EngineTest keeps: empty it.</summary>
+	public static void ClearAchievementQueue ()
+	{
+		((System.Collections.Generic.List<string>)typeof (SaveSystem).GetField ("AchievementQueue", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue (null)).Clear ();
+	}
+
+	public PresentationTests () { ClearAchievementQueue (); }
+	public void Dispose () { ClearAchievementQueue (); }
+
+	/// <summary>The achievement banner prefab: title, text, icon, and the clip's object that fires its end event.</summary>
+	public static GameObject Banner ()
+	{
+		GameObject go = Scenes.Obj ("AchievementBanner");
+		AchievementBanner b = go.AddComponent<AchievementBanner> ();
+		b.titleText = Scenes.Add<tk2dTextMesh> ("Title", go);
+		b.descriptionText = Scenes.Add<tk2dTextMesh> ("Text", go);
+		b.iconSprite = Scenes.Add<tk2dSprite> ("Icon", go);
+		Scenes.Add<AnimationCallback> ("Clip", go);
+		return Engine.Prefab (go);
+	}
+
+	/// <summary>A model with one textured renderer, the way the shop and the characters carry Effects and Costume.</summary>
+	static GameObject Model (string name, GameObject parent, string texture)
+	{
+		GameObject model = Scenes.Obj (name, parent);
+		MeshRenderer r = model.AddComponent<MeshRenderer> ();
+		r.sharedMaterial = new Material ((Shader)null);
+		r.sharedMaterial.mainTexture = new Texture2D (1, 1) { name = texture };
+		model.AddComponent<Effects> ();
+		model.AddComponent<Costume> ().characterName = "Mordecai";
+		return model;
+	}
+
+	static Color Tint (string card)
+	{
+		return GameObject.Find (card).transform.Find ("Group/PlayerModel").GetComponent<Renderer> ().material.GetColor ("_TintColor");
+	}
+
+	static void Boot ()
+	{
+		Build (() => Scenes.Obj ("SaveSystem").AddComponent<SaveSystem> ());
+		Frames (1);
+	}
+
+	[Fact]
+	public void ALockedCharactersCardIsABlackSilhouetteUntilItUnlocks ()
+	{
+		Boot ();
+		Build (delegate {
+			GameObject content = Scenes.Obj ("Content", Scenes.Obj ("CharacterScroller"));
+			foreach (string name in new [] { "Mordecai", "Skips" }) {
+				GameObject card = Scenes.Obj (name, content);
+				card.AddComponent<tk2dUIItem> ();
+				ShopButton b = card.AddComponent<ShopButton> ();
+				b.type = ShopButton.Type.UpgradeCharacter;
+				b.exclamationMark = Scenes.Obj ("New", card);
+				GameObject group = Scenes.Obj ("Group", card);
+				Model ("PlayerModel", group, "card_c1");
+				Scenes.Add<tk2dTextMesh> ("Level", group);
+			}
+		});
+		Frames (1);
+		Assert.Equal (0f, Tint ("Mordecai").a);
+		Assert.Equal (new Color (0f, 0f, 0f, 1f), Tint ("Skips"));
+
+		SaveSystem.UnlockCharacter ("Skips");
+		Assert.Equal (0f, Tint ("Skips").a);
+		Assert.True (GameObject.Find ("Skips/New").activeSelf);
+	}
+
+	[Fact]
+	public void EquippingCostume2PutsItsTexturesOnTheModel ()
+	{
+		Boot ();
+		Build (delegate {
+			GameObject scroller = Scenes.Obj ("CostumeScroller");
+			scroller.AddComponent<tk2dUIScrollableArea> ().contentContainer = Scenes.Obj ("Content", scroller);
+			scroller.AddComponent<Scroller> ();
+			GameObject equip = Scenes.Obj ("Equip");
+			equip.AddComponent<tk2dUIItem> ();
+			ShopButton b = equip.AddComponent<ShopButton> ();
+			b.type = ShopButton.Type.EquipCostume;
+			b.currentCostume = 2;
+			b.scroller = scroller.GetComponent<tk2dUIScrollableArea> ();
+		});
+		Frames (1);
+		ShopButton.CurrentCharacterName = "Mordecai";
+		Scenes.Tap ("Equip");
+
+		Build (() => Model ("Model", null, "model_c1_2x"));
+		Frames (1);
+		Costume costume = GameObject.Find ("Model").GetComponent<Costume> ();
+		Assert.Equal ("c2", costume.costumeStringNumber);
+		Assert.Equal ("model_c2_2x", costume.GetComponent<Renderer> ().material.mainTexture.name);
+	}
+
+	[Fact]
+	public void AnUnlockedAchievementShowsItsBannerAndItsEndShowsTheNextQueuedOne ()
+	{
+		Build (delegate {
+			Scenes.Menu ();
+			GameObject.Find ("Game").GetComponent<Game> ().achievementBanner = Banner ();
+		});
+		Frames (2);
+
+		SaveSystem.UnlockAchievementId (SaveSystem.RSGT_thepower);
+		SaveSystem.UnlockAchievementId (SaveSystem.RSGT_sweetkicks);
+		AchievementBanner[] banners = Object.FindObjectsOfType<AchievementBanner> ();
+		Assert.Single (banners);
+		Assert.Equal (SaveSystem.RSGT_thepower, banners [0].achievementId);
+		Assert.Equal (SaveSystem.AchievementTitleForId (SaveSystem.RSGT_thepower), banners [0].titleText.text);
+		Assert.Equal (SaveSystem.AchievementTextForId (SaveSystem.RSGT_thepower), banners [0].descriptionText.text);
+		Assert.NotEqual (banners [0].titleText.text, SaveSystem.AchievementTitleForId (SaveSystem.RSGT_sweetkicks));
+		Assert.Equal (2, SaveSystem.AchievementQueueCount ());
+
+		banners [0].transform.Find ("Clip").GetComponent<AnimationCallback> ().FinishedAchievementBanner ();
+		Object.Destroy (banners [0].gameObject);
+		Frames (1);
+		Assert.Equal (1, SaveSystem.AchievementQueueCount ());
+		banners = Object.FindObjectsOfType<AchievementBanner> ();
+		Assert.Single (banners);
+		Assert.Equal (SaveSystem.RSGT_sweetkicks, banners [0].achievementId);
+		Assert.Equal (SaveSystem.AchievementTitleForId (SaveSystem.RSGT_sweetkicks), banners [0].titleText.text);
+	}
+
+	[Fact]
+	public void TheCameraFollowsTheLeaderAsItMoves ()
+	{
+		ScoreSystem.CurrentLevel = 4;
+		Build (Scenes.Chapter);
+		SpawnController.PauseWave ();
+		Frames (3);
+		Transform leader = Game.game.playersInGame [0];
+		Camera cam = Camera.main;
+		Assert.Same (leader.gameObject, cam.GetComponent<CameraFollow> ().player);
+		float y = cam.transform.position.y;
+		Assert.Equal (leader.position.x, cam.transform.position.x);
+
+		Input.SetTouches (new Touch (0, new Vector2 (300, 100), TouchPhase.Began));
+		Frames (1);
+		Input.SetTouches (new Touch (0, new Vector2 (400, 100), TouchPhase.Moved));
+		Frames (20);
+		Assert.True (leader.position.x > Scenes.SpawnPoint.x + 30, "x " + leader.position.x);
+		Assert.Equal (leader.position.x, cam.transform.position.x);
+		Assert.Equal (y, cam.transform.position.y);
+		// the visible area, which the keyboard power-up places itself by: 2 x 160 high at 1136 x 640
+		Rect view = cam.GetComponent<CameraFollow> ().screenExtents;
+		Assert.Equal (320f * 1136f / 640f, view.width, 2);
+		Assert.Equal (leader.position.x - view.width / 2f, view.x, 2);
+	}
+
+	[Fact]
+	public void AHitEnemyFlashesWhiteForAMomentThenShowsItsOwnColours ()
+	{
+		ScoreSystem.CurrentLevel = 4;
+		Build (Scenes.Chapter);
+		SpawnController.PauseWave ();
+		Frames (2);
+		GameObject prefab = null;
+		Build (delegate {
+			prefab = Scenes.Enemy (NPC.Type.GhostIce);
+			MeshRenderer r = prefab.transform.Find ("Model").gameObject.AddComponent<MeshRenderer> ();
+			r.sharedMaterial = new Material ((Shader)null);
+			NPC p = prefab.GetComponent<NPC> ();
+			p.hitParticle = Engine.Prefab (Scenes.Obj ("HitParticle")).transform;
+			p.hurtClips = new AudioClip[] { new AudioClip () };
+		});
+		NPC npc = ((GameObject)Object.Instantiate (prefab, new Vector3 (300, 20, 0), Quaternion.identity)).GetComponent<NPC> ();
+		npc.prototype = false;
+		npc.health = 300;
+		Frames (1);
+		Material m = npc.GetComponent<Effects> ().renderers [0].material;
+
+		npc.Hit (10, false);
+		Assert.Equal (290, npc.health);
+		Assert.Equal (Color.white, m.GetColor ("_TintColor"));
+		Frames (6);
+		Assert.Equal (0f, m.GetColor ("_TintColor").a);
+	}
+}

@@ -1,0 +1,216 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SpawnTests : EngineTest
+{
+	/// <summary>Chapter 1 at the given level; the scene's level data is replaced by the one the test gives.</summary>
+	static SpawnController Chapter (int n, SpawnLevel level, Action<SpawnLevel> waves = null)
+	{
+		ScoreSystem.CurrentChapter = 1;
+		ScoreSystem.CurrentLevel = n;
+		SpawnController sc = null;
+		Build (() => {
+			Scenes.Chapter ();
+			sc = GameObject.Find ("SpawnController").GetComponent<SpawnController> ();
+			sc.levels.Clear ();
+			sc.levels.Add (level);
+			if (waves != null) waves (level);
+		});
+		return sc;
+	}
+
+	static SpawnLevel Level (int n, bool timed, float length)
+	{
+		SpawnLevel level = new SpawnLevel ();
+		level.level = n;
+		level.timed = timed;
+		level.length = length;
+		level.playerType = Player.Type.Mordecai;
+		return level;
+	}
+
+	/// <summary>
+	/// A wave of one spawner at a door of the test's own, high above the floor, bringing total enemies of a prefab
+	/// every rate s along "spawnpath" (from the door through two points 150 units apart to its left, in 6 s).
+	/// </summary>
+	static SpawnWave Wave (int rank, Transform prefab, int total, float rate)
+	{
+		if (GameObject.Find ("SpawnDoor") == null) {
+			Scenes.Obj ("SpawnDoor").transform.position = new Vector3 (300, 200, 0);
+			iTweenPath path = Scenes.Add<iTweenPath> ("SpawnPath");
+			path.pathName = "spawnpath";
+			path.nodes = new List<Vector3> { new Vector3 (150, 200, 0), new Vector3 (0, 200, 0) };
+		}
+		SpawnWave wave = new SpawnWave ();
+		wave.rank = rank;
+		SpawnSpawner spawner = new SpawnSpawner ();
+		spawner.door = GameObject.Find ("SpawnDoor").transform;
+		spawner.pathnames.Add ("spawnpath");
+		spawner.pathTime = 6;
+		spawner.rate = rate;
+		spawner.enemiesTotal = total;
+		SpawnEnemy e = new SpawnEnemy ();
+		e.cap = e._cap = total;
+		e.objects.Add (prefab);
+		spawner.enemies.Add (e);
+		wave.spawners.Add (spawner);
+		return wave;
+	}
+
+	static Transform Ghost { get { return GameObject.Find ("SpawnController").GetComponent<SpawnController> ().npcPrefabs [0]; } }
+
+	static List<NPC> Enemies ()
+	{
+		foreach (string l in UnityEngine.Engine.Log) if (l.StartsWith ("Exc") || l.StartsWith ("Err")) Console.WriteLine ("LOG " + l.Substring (0, System.Math.Min (300, l.Length)));
+		UnityEngine.Engine.Log.Clear ();
+		return UnityEngine.Object.FindObjectsOfType<SpawnedEnemy> ().Select (s => s.GetComponent<NPC> ()).OrderBy (n => n.GetComponent<SpawnedEnemy> ().spawnerEnemyCount).ToList ();
+	}
+
+	[Fact]
+	public void TimedLevelShowsAlmostThereThenStageClearAtItsLengthAndRecordsTheLevel ()
+	{
+		SpawnController sc = Chapter (3, Level (3, true, 20));
+		Frames (95, 0.1f);
+		Assert.False (Game.game.almostThereScreen.activeSelf);
+		Frames (10, 0.1f);
+		Assert.True (Game.game.almostThereScreen.activeSelf);
+		Assert.False (Game.game.stageClearScreen.activeSelf);
+		Assert.False (Game.gameWon);
+		Frames (100, 0.1f);
+		Assert.True (Game.game.stageClearScreen.activeSelf);
+		Assert.True (Game.gameWon);
+		Assert.InRange (sc.levelTimer, 20f, 20.2f);
+		Assert.Equal (1, PlayerPrefs.GetInt ("Chapter_1_Level_3_Completed"));
+		Assert.True (ScoreSystem.CheckUnlocked (1, 4));
+	}
+
+	[Fact]
+	public void SpawnerBringsEnemiesAlongTheirPathAndTheNextWaveFollowsOnceTheyAreKilled ()
+	{
+		Chapter (3, Level (3, true, 100), l => {
+			l.waves.Add (Wave (0, Ghost, 2, 1));
+			l.waves.Add (Wave (1, Ghost, 1, 1));
+		});
+		Frames (2);
+		NPC a = Assert.Single (Enemies ());
+		Assert.Equal (new Vector3 (300, 200, 0), a.transform.position);
+		Frames (30);
+		Assert.Equal (2, Enemies ().Count);
+		Assert.Equal ("spawnpath", a.PathName);
+		Assert.InRange (a.transform.position.x, 245f, 255f);
+		Assert.Equal (200f, a.transform.position.y, 1f);
+
+		a.Hit (a.health, false);
+		Frames (30);
+		Assert.Equal (0, SpawnController.currentWave);
+		Assert.Single (Enemies (), n => n.health > 0);
+		NPC b = Enemies ().First (n => n.health > 0);
+		b.Hit (b.health, false);
+		Frames (2);
+		Assert.Equal (1, SpawnController.currentWave);
+		SpawnedEnemy c = Assert.Single (Enemies (), n => n.health > 0).GetComponent<SpawnedEnemy> ();
+		Assert.Equal (1, c.waveIndex);
+		Assert.Equal (1, c.rankIndex);
+		Assert.Equal (2, Game.game.ghostsToasted);
+	}
+
+	[Fact]
+	public void EndlessStageNeverWinsAndItsGameOverLeadsToResultsKeepingTheBestScore ()
+	{
+		Chapter (10, Level (10, false, 5));
+		SaveSystem.SetBestPortalsForCurrent (9);
+		Frames (100, 0.1f);
+		Assert.True (SpawnController.endless);
+		Assert.False (Game.gameWon);
+		Assert.False (Game.game.almostThereScreen.activeSelf);
+
+		Game.game.portalsClosed = 7;
+		Game.game.ghostsToasted = 4;
+		Game.game.playersInGame [0].GetComponent<Player> ().Hit (1);
+		Assert.True (Game.gameOver);
+		Frames (30);
+		Assert.True (Game.game.resultsScreen.activeSelf);
+		Assert.False (Game.game.gameOverScreen.activeSelf);
+		Assert.Equal (9, SaveSystem.GetBestPortalsForCurrent ());
+		Assert.Equal (4, SaveSystem.GetBestGhostToastedForCurrent ());
+		Assert.Equal (0, PlayerPrefs.GetInt ("Chapter_1_Level_10_Completed"));
+	}
+
+	[Fact]
+	public void EnragingEnemyIsReplacedByItsEnragedTypeKeepingHealthPathAndIndices ()
+	{
+		Chapter (3, Level (3, true, 100), l => {
+			GameObject.Find ("SpawnController").GetComponent<SpawnController> ().npcPrefabs.Add (Scenes.Enemy (NPC.Type.GhostOrangeEnraged).transform);
+			Ghost.GetComponent<NPC> ().enrageType = NPC.Type.GhostOrangeEnraged;
+			Ghost.GetComponent<NPC> ().hurtClips = new AudioClip[1];
+			Ghost.GetComponent<NPC> ().hitParticle = Engine.Prefab (Scenes.Obj ("HitParticle")).transform;
+			SpawnWave wave = Wave (0, Ghost, 1, 1);
+			SpawnEnemy e = wave.spawners [0].enemies [0];
+			e.canEnrage = true;
+			e.enragedMinWaitTime = e.enragedMaxWaitTime = 2;
+			l.waves.Add (wave);
+			l.waves.Add (Wave (1, Ghost, 1, 1));
+		});
+		Frames (2);
+		NPC ghost = Assert.Single (Enemies ());
+		ghost.Hit (3, false);
+		Frames (45);
+		Assert.NotNull (ghost);
+		Frames (20);
+		Assert.True (ghost == null);
+		NPC enraged = Assert.Single (Enemies ());
+		Assert.Equal (NPC.Type.GhostOrangeEnraged, enraged.type);
+		Assert.True (enraged.isEnraged);
+		Assert.Equal (7, enraged.health);
+		Assert.Equal ("spawnpath", enraged.PathName);
+		float x = enraged.transform.position.x;
+		Assert.InRange (x, 170f, 200f);
+		Frames (10);
+		Assert.InRange (enraged.transform.position.x, x - 20f, x - 10f);
+		SpawnedEnemy s = enraged.GetComponent<SpawnedEnemy> ();
+		Assert.Equal (0, s.waveIndex);
+		Assert.Equal (0, s.spawnerIndex);
+		Assert.Equal (0, s.spawnerEnemyIndex);
+
+		enraged.Hit (7, false);
+		Frames (2);
+		Assert.Equal (1, SpawnController.currentWave);
+	}
+
+	[Fact]
+	public void WavesPausedBeforeTheControllerWakesHoldUntilResumed ()
+	{
+		SpawnController.PauseWave ();
+		SpawnController sc = Chapter (3, Level (3, true, 100), l => l.waves.Add (Wave (0, Ghost, 1, 1)));
+		Frames (60);
+		Assert.Empty (Enemies ());
+		Assert.Equal (0f, sc.levelTimer);
+		SpawnController.ResumeWave ();
+		Frames (2);
+		Assert.Single (Enemies ());
+		Assert.True (sc.levelTimer > 0f);
+	}
+
+	[Fact]
+	public void AWaveRunsNoMoreThanItsMaxBeforeItsRankRefills ()
+	{
+		Chapter (3, Level (3, true, 100), l => {
+			SpawnWave once = Wave (0, Ghost, 1, 1);
+			once.weight = 1000;
+			once.max = once._max = 1;
+			once.stranglers = true;
+			SpawnWave often = Wave (0, Scenes.Enemy (NPC.Type.GhostOrange).transform, 1, 1);
+			often.weight = 1;
+			often.stranglers = true;
+			l.waves.Add (once);
+			l.waves.Add (often);
+		});
+		Frames (6);
+		List<NPC> enemies = Enemies ();
+		Assert.InRange (enemies.Count, 5, 6);
+		Assert.Single (enemies, n => n.type == Ghost.GetComponent<NPC> ().type);
+	}
+}

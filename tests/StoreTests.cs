@@ -1,0 +1,132 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>IAP and SocialSystem: the store and sign-in façades as the menu's buttons reach them.</summary>
+public class StoreTests : EngineTest, System.IDisposable
+{
+	public StoreTests () { AppStore.Reset (); PresentationTests.ClearAchievementQueue (); }
+	public void Dispose () { AppStore.Reset (); PresentationTests.ClearAchievementQueue (); }
+
+	/// <summary>The menu, with the message box and loading screen that the store's answers show.</summary>
+	static Game Menu ()
+	{
+		Build (delegate {
+			Scenes.Menu ();
+			Game game = GameObject.Find ("Game").GetComponent<Game> ();
+			game.achievementBanner = PresentationTests.Banner ();
+			MessageBox box = game.shopMessageBox.AddComponent<MessageBox> ();
+			Scenes.Fill (box);
+			box.title.AddComponent<tk2dTextMesh> ();
+			box.text.AddComponent<tk2dTextMesh> ();
+			box.cost.AddComponent<tk2dTextMesh> ();
+			game.shopMessageBox.SetActive (false);
+			game.loadingScreen = Scenes.Obj ("GameLoadingScreen", game.gameObject);
+			game.loadingScreen.SetActive (false);
+		});
+		Frames (2);
+		return Game.game;
+	}
+
+	static GameObject Button<T> (string name) where T : Component
+	{
+		GameObject go = Scenes.Obj (name);
+		go.AddComponent<tk2dUIItem> ();
+		go.AddComponent<T> ();
+		return go;
+	}
+
+	/// <summary>The IAP screen's buy button of a product (a SaveSystem product name).</summary>
+	static void BuyButton (string product, bool consumable)
+	{
+		Build (delegate {
+			ShopButton b = Button<ShopButton> ("Buy").GetComponent<ShopButton> ();
+			b.type = ShopButton.Type.ConfirmIAP;
+			b.iapProductIdentifier = product;
+			b.isConsumable = consumable;
+			b.iapPriceText = Scenes.Obj ("Price", b.gameObject);
+			b.iapPriceText.AddComponent<tk2dTextMesh> ();
+		});
+		Frames (1);
+	}
+
+	static string BoxTitle (Game game)
+	{
+		return game.shopMessageBox.GetComponent<MessageBox> ().title.GetComponent<tk2dTextMesh> ().text;
+	}
+
+	[Fact]
+	public void BuyingWhileTheStoreAnswersUnpaidShowsPurchaseFailedAndGivesNoCoins ()
+	{
+		Game game = Menu ();
+		BuyButton ("ProdID_Coin_Pack_1", true);
+		int coins = SaveSystem.TotalLooseChange ();
+		Assert.Equal (AppStore.defaultPrice, GameObject.Find ("Price").GetComponent<tk2dTextMesh> ().text);
+
+		Scenes.Tap ("Buy");
+		Assert.True (game.loadingScreen.activeSelf);
+		Frames (3);
+
+		Assert.False (game.loadingScreen.activeSelf);
+		Assert.True (game.shopMessageBox.activeSelf);
+		Assert.Equal (Language.Get ("PurchaseFailed_Header"), BoxTitle (game));
+		Assert.Equal (coins, SaveSystem.TotalLooseChange ());
+	}
+
+	[Fact]
+	public void APaidPurchaseDeliversAndRestoreGivesItBackAfterAReset ()
+	{
+		Game game = Menu ();
+		BuyButton ("ProdID_Coin_Pack_1", true);
+		int coins = SaveSystem.TotalLooseChange ();
+		AppStore.MarkPaid (SaveSystem.ProdID_Coin_Pack_1);
+		Scenes.Tap ("Buy");
+		Frames (3);
+		Assert.Equal (coins + 2500, SaveSystem.TotalLooseChange ());
+		Assert.Equal ("purchase successful", BoxTitle (game));
+		game.CloseMessageBox ();
+
+		Assert.False (ScoreSystem.CheckUnlockedChapter (5));
+		AppStore.MarkPaid (SaveSystem.ProdID_Unlock_All_Stages);
+		IAP.PurchaseProduct (SaveSystem.ProdID_Unlock_All_Stages);
+		Frames (3);
+		Assert.True (ScoreSystem.CheckUnlockedChapter (5));
+		Assert.True (ScoreSystem.CheckUnlocked (5, 9));
+
+		// a new device: the saved data is gone, the store still knows what was bought
+		PlayerPrefs.DeleteAll ();
+		Restart ();
+		game = Menu ();
+		coins = SaveSystem.TotalLooseChange ();
+		Assert.False (ScoreSystem.CheckUnlockedChapter (5));
+		Build (delegate {
+			SettingsButton restore = Button<SettingsButton> ("Restore").GetComponent<SettingsButton> ();
+			restore.type = SettingsButton.Type.RestorePurchases;
+			game.settingsScreen = Scenes.Obj ("SettingsScreen");
+			Scenes.Fill (game.settingsScreen.AddComponent<GUIScreen> ());
+			game.settingsScreen.SetActive (false);
+		});
+		Scenes.Tap ("Restore");
+		Frames (3);
+		Assert.True (ScoreSystem.CheckUnlockedChapter (5));
+		Assert.Equal (coins, SaveSystem.TotalLooseChange ());
+		Assert.Equal (Language.Get ("PauseSettings_RestorePurchases"), BoxTitle (game));
+	}
+
+	[Fact]
+	public void TappingAchievementsOrLeaderboardsWhileSignedOutShowsTheUnavailableBox ()
+	{
+		Game game = Menu ();
+		Build (delegate {
+			Button<CNMenuButton> ("achievements");
+			Button<CNMenuButton> ("leaderboards");
+			MainMenu.menu.SettingsScreen = Scenes.Obj ("SettingsScreen");
+			MainMenu.menu.SettingsScreen.SetActive (false);
+		});
+		Frames (1);
+		Scenes.Tap ("achievements");
+		Assert.True (game.shopMessageBox.activeSelf);
+		Assert.Equal (Language.Get ("Achievements_Unavailable_Header"), BoxTitle (game));
+		Scenes.Tap ("leaderboards");
+		Assert.Equal (Language.Get ("CN_Menu_LeaderboardsUnavailable"), BoxTitle (game));
+	}
+}
