@@ -10,8 +10,9 @@ using UnityEngine;
 /// "scene_parkentrance" (chapter 1) and the level buttons "Level_1".."Level_10" under "LevelButtons/Levels_Group".
 /// Chapter: "Main Camera", "Game", "SpawnController", "PickupManager", "PortalGreen", "PortalPurple", "Floor",
 /// "PlayerSpawn", the pads "PadMove"/"PadFire"/"PadJump", the screens "ResultsScreen" (its "ButtonMenu",
-/// "ButtonRetry", "ButtonNext", its next button "NextScreen", its clips ResultsClips on its animationObject), "ShopUpgrades"
-/// (its "Menu" button), "StageClearScreen", "GameOverScreen", "AlmostThereScreen", "PauseScreen", ...
+/// "ButtonRetry", "ButtonNext", its next button "NextScreen", its clips ResultsClips on its animationObject),
+/// "StageClearScreen", "GameOverScreen", "AlmostThereScreen", "PauseScreen", the HUD button "OpenPowerUpShop", ...
+/// Both scenes' Game holds what GameParts lists (the shop screens, the message box, the banner, ...).
 /// </summary>
 public static class Scenes
 {
@@ -59,6 +60,32 @@ public static class Scenes
 		return b;
 	}
 
+	public static GameObject Text (string name, GameObject parent)
+	{
+		GameObject go = Obj (name, parent);
+		go.AddComponent<tk2dTextMesh> ();
+		return go;
+	}
+
+	public static GameObject Sprite (string name, GameObject parent)
+	{
+		GameObject go = Obj (name, parent);
+		go.AddComponent<tk2dSprite> ();
+		return go;
+	}
+
+	/// <summary>A shop button (sprite, tk2dUIItem, ShopButton) of a type, with its price text and costume head.</summary>
+	public static ShopButton Button (string name, ShopButton.Type type, GameObject parent)
+	{
+		GameObject go = Sprite (name, parent);
+		go.AddComponent<tk2dUIItem> ();
+		ShopButton b = go.AddComponent<ShopButton> ();
+		b.type = type;
+		b.priceText = Text ("Price", go);
+		b.costumeSpriteHead = Sprite ("Head", go);
+		return b;
+	}
+
 	/// <summary>Finds a GameObject by name and clicks its tk2dUIItem.</summary>
 	public static void Tap (string objectName)
 	{
@@ -74,6 +101,179 @@ public static class Scenes
 		cam.AddComponent<Camera> ().orthographicSize = orthographicSize;
 		cam.AddComponent<tk2dCamera> ();
 		return cam;
+	}
+
+	// ---------- what the Game object of both scenes holds ----------
+
+	/// <summary>The pad poller and music source on the Game object; the achievement banner prefab; under "ShopGUI" the
+	/// message box "ShopMessageBox", the loading and settings screens, the character scroller "CharacterScroller" (cards
+	/// "Mordecai", "Rigby", "Pops"), the upgrade shop "UpgradeShop" (buttons "Next", "Retry", "Menu", "Skip"), the
+	/// character page "PlayerUpgrades" (Mordecai's table), the power-up shop "PowerUpShop" (pack "Keyboard3x") and the
+	/// surprise box screen "PopsBoxScreen".</summary>
+	static void GameParts (Game game)
+	{
+		game.gameObject.AddComponent<GameController> ();
+		game.gameObject.AddComponent<AudioSource> ();
+		game.achievementBanner = Banner ();
+		GameObject gui = Obj ("ShopGUI");
+		game.shopMessageBox = MessageBoxObj (gui);
+		game.loadingScreen = Obj ("LoadingScreen", gui);
+		game.loadingScreen.SetActive (false);
+		game.settingsScreen = Screen (Add<GUIScreen> ("SettingsScreen", gui)).gameObject;
+
+		// the character scroller (no cards: browsing reads the names)
+		game.shopPlayerScroller = Obj ("CharacterScroller", gui);
+		GameObject cards = Obj ("Content", game.shopPlayerScroller);
+		game.shopPlayerScroller.AddComponent<tk2dUIScrollableArea> ().contentContainer = cards;
+		game.shopPlayerScroller.AddComponent<Scroller> ();
+		foreach (string name in new [] { "Mordecai", "Rigby", "Pops" }) {
+			ShopButton card = Button (name, ShopButton.Type.UpgradeCharacter, cards);
+			card.scrollerIndex = ScoreSystem.IndexForCharacter (name);
+			card.exclamationMark = Obj ("New", card.gameObject);
+			GameObject group = Obj ("Group", card.gameObject);
+			GameObject model = Obj ("PlayerModel", group);
+			model.AddComponent<Costume> ();
+			model.AddComponent<Effects> ();
+			Text ("Level", group);
+		}
+		game.shopPlayerScroller.SetActive (false);
+
+		GUIScreen shop = Add<GUIScreen> ("UpgradeShop", gui);
+		shop.upgradeShop = true;
+		shop.CharacterScroller = game.shopPlayerScroller;
+		shop.ButtonNext = Button ("Next", ShopButton.Type.Next, shop.gameObject).gameObject;
+		shop.ButtonRetry = Button ("Retry", ShopButton.Type.Retry, shop.gameObject).gameObject;
+		shop.ButtonMenu = Button ("Menu", ShopButton.Type.MainMenu, shop.gameObject).gameObject;
+		shop.ButtonSkip = Button ("Skip", ShopButton.Type.Skip, shop.gameObject).gameObject;
+		shop.upgradeShopMorePortalsText = Text ("MorePortals", shop.gameObject);
+		shop.upgradeShopUntilNextText = Text ("UntilNext", shop.gameObject);
+		shop.upgradeShopNextPrize = Sprite ("NextPrize", shop.gameObject);
+		game.shopUpgrades = Screen (shop).gameObject;
+
+		game.shopPlayerUpgrades = Upgrades (gui).gameObject;
+
+		game.shop = Obj ("PowerUpShop", gui);
+		Button ("Keyboard3x", ShopButton.Type.PurchasePowerUpKeyboard3x, game.shop);
+		game.shop.SetActive (false);
+
+		game.popsBoxScreen = PopsBox (gui).gameObject;
+	}
+
+	/// <summary>The achievement banner prefab: title, text, icon, and the clip's object "Clip" that fires its end event.</summary>
+	public static GameObject Banner ()
+	{
+		GameObject go = Obj ("AchievementBanner");
+		AchievementBanner b = go.AddComponent<AchievementBanner> ();
+		b.titleText = Add<tk2dTextMesh> ("Title", go);
+		b.descriptionText = Add<tk2dTextMesh> ("Text", go);
+		b.iconSprite = Add<tk2dSprite> ("Icon", go);
+		Add<AnimationCallback> ("Clip", go);
+		return Engine.Prefab (go);
+	}
+
+	static GameObject MessageBoxObj (GameObject parent)
+	{
+		MessageBox box = Add<MessageBox> ("ShopMessageBox", parent);
+		box.ButtonConfirmCenter = Button ("ConfirmCenter", ShopButton.Type.Confirm, box.gameObject).gameObject;
+		box.ButtonConfirmRight = Button ("Confirm", ShopButton.Type.Confirm, box.gameObject).gameObject;
+		box.ButtonCancel = Button ("Cancel", ShopButton.Type.Cancel, box.gameObject).gameObject;
+		box.title = Text ("Title", box.gameObject);
+		box.text = Text ("Text", box.gameObject);
+		box.cost = Text ("Cost", box.gameObject);
+		Fill (box);
+		box.gameObject.SetActive (false);
+		return box.gameObject;
+	}
+
+	static GUIScreen Screen (GUIScreen s)
+	{
+		s.gameObject.AddComponent<GameControllerSelection> ();
+		Fill (s);
+		s.gameObject.SetActive (false);
+		return s;
+	}
+
+	/// <summary>The character page: one upgrade row and one costume card as prototypes, Mordecai's table.</summary>
+	static PlayerUpgrade Upgrades (GameObject parent)
+	{
+		GameObject go = Obj ("PlayerUpgrades", parent);
+		go.AddComponent<GameControllerSelection> ();
+		PlayerUpgrade pu = go.AddComponent<PlayerUpgrade> ();
+		pu.playerNameLabel = Text ("Name", go);
+		pu.playerLevelSprite = Sprite ("LevelBar", go);
+		pu.playerBGSprite2 = Sprite ("Background", go);
+		pu.playerLevelUpText = Obj ("LevelUp", go);
+		pu.playerLevelUpText.AddComponent<Animation> ();
+		GameObject model = Obj ("Model");
+		model.AddComponent<Costume> ();
+		model.AddComponent<Effects> ();
+		pu.playerModel = Engine.Prefab (model);
+		pu.dataTextFile_Mordecai = (TextAsset)Resources.Load ("Upgrades/Mordecai");
+
+		pu.scroller = Obj ("CostumeScroller", go);
+		pu.scrollerContainer = Obj ("Content", pu.scroller);
+		pu.scroller.AddComponent<tk2dUIScrollableArea> ().contentContainer = pu.scrollerContainer;
+		pu.scroller.AddComponent<Scroller> ();
+		pu.scrollerUpgrades = Obj ("UpgradeScroller", go);
+		pu.scrollerUpgradesContainer = Obj ("Content", pu.scrollerUpgrades);
+		pu.scrollerUpgrades.AddComponent<tk2dUIScrollableArea> ().contentContainer = pu.scrollerUpgradesContainer;
+
+		UpgradeButton row = Add<UpgradeButton> ("UpgradeRow", pu.scrollerUpgradesContainer);
+		row.levelNumberText = Text ("Level", row.gameObject);
+		row.unlockedGroup = Obj ("Unlocked", row.gameObject);
+		row.unlockedText = Text ("Text", row.unlockedGroup);
+		row.unlockedGroupIconSprite = Sprite ("Icon", row.unlockedGroup);
+		row.lockedGroup = Obj ("Locked", row.gameObject);
+		row.lockedText = Text ("Text", row.lockedGroup);
+		row.lockedGroupIconSprite = Sprite ("Icon", row.lockedGroup);
+		row.lockedGroupCurrent = Obj ("Current", row.gameObject);
+		row.lockedCurrentText = Text ("Text", row.lockedGroupCurrent);
+		row.lockedCurrentCostText = Text ("Cost", row.lockedGroupCurrent);
+		row.lockedGroupCurrentIconSprite = Sprite ("Icon", row.lockedGroupCurrent);
+		row.lockedGroupCurrentButton = Button ("UnlockButton", ShopButton.Type.Upgrade1, row.lockedGroupCurrent).gameObject;
+		pu.upgradeButtonPrototype = row.gameObject;
+
+		UpgradeCostume card = Add<UpgradeCostume> ("CostumeCard", pu.scrollerContainer);
+		card.playerModelLocked = Obj ("LockedModel", card.gameObject);
+		card.playerModelUnlocked = Obj ("UnlockedModel", card.gameObject);
+		card.lockedGroup = Obj ("Locked", card.gameObject);
+		card.lockedGroupText = Text ("Cost", card.lockedGroup);
+		card.unlockButton = Button ("Unlock", ShopButton.Type.UnlockCostume, card.lockedGroup).gameObject;
+		card.unlockedGroup = Obj ("Unlocked", card.gameObject);
+		ShopButton equip = Button ("Equip", ShopButton.Type.EquipCostume, card.unlockedGroup);
+		equip.scroller = pu.scroller.GetComponent<tk2dUIScrollableArea> ();
+		card.equipButton = equip.gameObject;
+		card.equippedCheckMark = Obj ("Check", card.unlockedGroup);
+		card.exclamationMark = Obj ("New", card.gameObject);
+		pu.upgradeCostumePrototype = card.gameObject;
+		go.SetActive (false);
+		return pu;
+	}
+
+	static PopsBoxScreen PopsBox (GameObject parent)
+	{
+		PopsBoxScreen p = Add<PopsBoxScreen> ("PopsBoxScreen", parent);
+		p.gameObject.AddComponent<Animation> ();
+		p.popsboxLargeButton = Button ("PopsBoxLarge", ShopButton.Type.PopsBoxOpen, p.gameObject).gameObject;
+		p.popsboxLargeButton.AddComponent<BoxCollider> ();
+		p.nextButton = Button ("MoveOn", ShopButton.Type.None, p.gameObject).gameObject;
+		p.popsboxButton = Button ("BuyBox", ShopButton.Type.PopsBoxPurchase, p.gameObject).gameObject;
+		p.nextPopsBoxButton = Button ("NextBox", ShopButton.Type.NextPopsBox, p.gameObject).gameObject;
+		p.popsboxCount = Text ("popsboxCount", p.gameObject);
+		p.coinsCount = Text ("coinsCount", p.gameObject);
+		p.nextPopsBoxButtonText = Text ("nextPopsBoxButtonText", p.gameObject);
+		p.coinRewardText = Text ("coinRewardText", p.gameObject);
+		p.costumeHead = Sprite ("CostumeHead", p.gameObject);
+		p.popsboxLargeButton.AddComponent<MeshRenderer> ();
+		p.header = Obj ("header", p.gameObject);
+		p.tapToOpenText = Obj ("tapToOpenText", p.gameObject);
+		p.popsBoxStar = Obj ("popsBoxStar", p.gameObject);
+		foreach (GameObject r in new [] { p.header, p.tapToOpenText, p.popsBoxStar }) r.AddComponent<MeshRenderer> ();
+		Fill (p);
+		foreach (GameObject g in new [] { p.lollipop, p.smallCoin, p.medCoin, p.largeCoin, p.hugeCoin, p.golfCart, p.doubleJump, p.keyboard, p.costume })
+			g.SetActive (false);
+		p.gameObject.SetActive (false);
+		return p;
 	}
 
 	// ---------- menu ----------
@@ -137,7 +337,7 @@ public static class Scenes
 		Game game = Add<Game> ("Game");
 		game.inMainMenu = true;
 		game.cameraObject = cam;
-		game.shopMessageBox = Obj ("ShopMessageBox", game.gameObject);
+		GameParts (game);
 		game.titleScreenIntroBG = Obj ("TitleScreenIntroBG", game.gameObject);
 		game.titleScreenIntroBG.AddComponent<Animation> ();
 		game.titleScreenMordecaiRigbyAnimator = Obj ("TitleScreenAnimator", game.gameObject);
@@ -166,6 +366,12 @@ public static class Scenes
 			p.playerAnimator = p.playerModel.AddComponent<Animator> ();
 			p.playerArrow = Obj ("Arrow", go);
 			p.gunObject = Obj ("Gun", go);
+			p.gunObject.AddComponent<Animator> ();
+			p.particleGreenSwitch = Obj ("GreenSwitch", go);
+			p.particleGreenSwitch.SetActive (false);
+			p.powerUpShield = Obj ("Shield", go);
+			p.powerUpStrength = Obj ("Strength", go);
+			p.powerUpSpeed = Obj ("Speed", go);
 			Engine.Prefab (go);
 		});
 		return go;
@@ -201,7 +407,9 @@ public static class Scenes
 		npc.type = type;
 		npc.prototype = true;
 		npc.health = 10;
-		npc.deathClips = new AudioClip[1];
+		npc.hurtClips = new AudioClip[] { new AudioClip () };
+		npc.deathClips = new AudioClip[] { new AudioClip () };
+		npc.hitParticle = Engine.Prefab (Obj ("HitParticle")).transform;
 		npc.explosionPrefab = Engine.Prefab (Obj ("Explosion"));
 		npc.animatorGameObject = Obj ("Model", go);
 		npc.animator = npc.animatorGameObject.AddComponent<Animator> ();
@@ -256,7 +464,7 @@ public static class Scenes
 	{
 		GameObject go = Obj (name);
 		go.transform.position = new Vector3 (200, 20, 0);
-		Box (go, new Vector3 (30, 40, 20), true);
+		Box (go, new Vector3 (30, 40, 20), true).enabled = false;   // armed when its intro ends (Portal.Done)
 		Portal p = go.AddComponent<Portal> ();
 		p.game = game;
 		p.portalType = type;
@@ -281,6 +489,7 @@ public static class Scenes
 
 		Game game = Add<Game> ("Game");
 		game.cameraObject = cam;
+		GameParts (game);
 
 		// the three pads, on screen fractions
 		PlayerJoystick.TouchType[] types = { PlayerJoystick.TouchType.touchMove, PlayerJoystick.TouchType.touchFire, PlayerJoystick.TouchType.touchJump };
@@ -344,6 +553,9 @@ public static class Scenes
 		Obj ("Location1", pm.hotDogGuyLocations).transform.position = new Vector3 (250, 20, 0);
 		pm.prefabCoin = PickupPrefab ("Coin", Pickup.Type.Coin);
 		pm.prefabDeathSandwich = PickupPrefab ("DeathSandwich", Pickup.Type.DeathSandwich);
+		pm.prefabPowerUpPickle = PowerUp ("PowerUp_Pickle", "PowerUp_Pickle_Activation");   // handed to Game at its Start
+		pm.prefabPowerUpSpeed = PowerUp ("PowerUp_Speed", "PowerUp_Speed");
+		pm.prefabPowerUpStrength = PowerUp ("PowerUp_Strength", "PowerUp_Strength");
 
 		// HUD and screens
 		GameObject gui = Obj ("GUI");
@@ -353,25 +565,27 @@ public static class Scenes
 		hud.gameUIPowerUpKeyboardButtonFill.AddComponent<tk2dClippedSprite> ();
 		hud.gameUIPowerUpGolfCartButtonFill.AddComponent<tk2dClippedSprite> ();
 		hud.gameUIPowerUpDoubleJumpFill.AddComponent<tk2dClippedSprite> ();
+		hud.gameUIPowerUpDoubleJumpActivate.AddComponent<Animation> ();
 		game.controlsUI = Obj ("ControlsUI", gui);
 		Fill (game.controlsUI.AddComponent<GameComponent> ());
 		game.almostThereScreen = ScreenObj ("AlmostThereScreen", gui, false);
 		game.stageClearScreen = ScreenObj ("StageClearScreen", gui, false);
 		game.gameOverScreen = ScreenObj ("GameOverScreen", gui, false);
+		game.gameOverScreen.AddComponent<GameControllerSelection> ();
 		game.pauseScreen = ScreenObj ("PauseScreen", gui, false);
-		game.popsBoxScreen = ScreenObj ("PopsBoxScreen", gui, false);
 		game.shopInGame = ScreenObj ("ShopInGame", gui, false);
 		game.iapScreen = ScreenObj ("IAPScreen", gui, false);
-		game.loadingScreen = ScreenObj ("LoadingScreen", gui, false);
-		game.settingsScreen = ScreenObj ("SettingsScreen", gui, false);
 		game.resultsScreen = ScreenObj ("ResultsScreen", gui, true);
-		game.shopMessageBox = Obj ("ShopMessageBox", gui);
-		game.shopMessageBox.SetActive (false);
-		game.shop = ScreenObj ("Shop", gui, false);
-		game.shopUpgrades = ScreenObj ("ShopUpgrades", gui, false);
-		ResultsButton (Obj ("Menu", game.shopUpgrades), ShopButton.Type.MainMenu);
-		game.shopPlayerScroller = ScreenObj ("ShopPlayerScroller", gui, false);
-		game.shopPlayerUpgrades = ScreenObj ("ShopPlayerUpgrades", gui, false);
+		Button ("OpenPowerUpShop", ShopButton.Type.OpenPowerUpShop, gui);
+	}
+
+	/// <summary>A power-up's effect object (off until used) with its clip on the child the game plays.</summary>
+	static GameObject PowerUp (string child, string clip)
+	{
+		GameObject go = Obj (child + "Effect");
+		Obj (child, go).AddComponent<Animation> ().AddClip (new AnimationClip { name = clip }, clip);
+		go.SetActive (false);
+		return go;
 	}
 
 	static void ResultsButton (GameObject button, ShopButton.Type type)

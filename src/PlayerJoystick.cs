@@ -934,6 +934,11 @@ public class PlayerJoystick : MonoBehaviour
                 actionInputActivated = false;
             }
         }
+
+        if (touchType == TouchType.touchMove)
+        {
+            actionInputActivated = touchMoveIndex != -1;
+        }
     }
 
     /// <summary>

@@ -6,20 +6,16 @@ public class GameControllerTests : EngineTest
 {
 	static Player Leader { get { return Game.game.playersInGame [0].GetComponent<Player> (); } }
 
-	/// <summary>Chapter 1 level 4 after a start (SaveSystem sets "ControlSetup3"), waves held, with the object that polls the pad.</summary>
+	/// <summary>Chapter 1 level 4 after a start (SaveSystem sets "ControlSetup3"), waves held.</summary>
 	static Player StartLevel ()
 	{
 		ScoreSystem.CurrentLevel = 4;
 		Build (delegate {
 			Scenes.Obj ("SaveSystem").AddComponent<SaveSystem> ();
 			Scenes.Chapter ();
-			GameObject.Find ("Game").AddComponent<AudioSource> ();
-			Scenes.Obj ("GameController").AddComponent<GameController> ();
 		});
 		SpawnController.PauseWave ();
 		Frames (3);
-		// the gun's Animator, which Game.Pause freezes (the scene's character has none)
-		if (Leader.gunObject != null && Leader.gunObject.GetComponent<Animator> () == null) Leader.gunObject.AddComponent<Animator> ();
 		return Leader;
 	}
 
@@ -30,7 +26,6 @@ public class GameControllerTests : EngineTest
 		GameObject screen = null;
 		Build (delegate {
 			Scenes.Menu ();
-			Scenes.Obj ("GameController").AddComponent<GameController> ();
 			screen = Scenes.Obj ("CNMenu");
 			screen.SetActive (false);
 			GameControllerSelection selection = screen.AddComponent<GameControllerSelection> ();

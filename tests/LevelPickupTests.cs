@@ -16,16 +16,8 @@ public class LevelPickupTests : EngineTest
 		Build (delegate {
 			Scenes.Chapter ();
 			GameObject.Find ("Path1").GetComponent<iTweenPath> ().nodes = new List<Vector3> { new Vector3 (400, 300, 0), new Vector3 (-100, 300, 0) };
-			GameObject banner = Scenes.Obj ("AchievementBanner");
-			banner.AddComponent<AchievementBanner> ();
-			GameObject.Find ("Game").GetComponent<Game> ().achievementBanner = Engine.Prefab (banner);
 			if (extra != null) extra ();
 		});
-		// the animators that Game.Pause and the double jump button drive
-		foreach (Portal p in UnityEngine.Object.FindObjectsOfType<Portal> ())
-			foreach (GameObject c in new [] { p.prefabMordecai, p.prefabRigby, p.prefabGolfCart })
-				if (c != null) c.GetComponent<Player> ().gunObject.AddComponent<Animator> ();
-		Game.game.gameUI.GetComponent<GameComponent> ().gameUIPowerUpDoubleJumpActivate.AddComponent<Animation> ();
 	}
 
 	static SpawnLevel Rates { get { return Game.game.spawnController.levels [6]; } }
@@ -64,7 +56,6 @@ public class LevelPickupTests : EngineTest
 		Level ();
 		Rates.purplePortalInitialDelay = 8;
 		Portal green = PortalOf ("Green"), purple = PortalOf ("Purple");
-		purple.collider.enabled = false;                          // closed until its intro arms it
 		Until (() => green.animationSprite.CurrentClipName == "Portal_Green_Intro");
 		Assert.InRange (Time.time, 5f, 5.5f);                     // the green portal's delay after the level's first swap
 		Until (() => green.collider.enabled);
@@ -90,13 +81,7 @@ public class LevelPickupTests : EngineTest
 	public void ToastedEnemyDropsCoinsTheLeaderCollectsDoubled ()
 	{
 		CryptoPlayerPrefs.SetInt ("IAP_Unlocked_Coin_Doubler", 1);
-		Level (delegate {
-			GameObject coin = Scenes.Obj ("Coin");
-			coin.AddComponent<Rigidbody> ();
-			Scenes.Box (coin, new Vector3 (10, 10, 20), false);
-			coin.AddComponent<Pickup> ().type = Pickup.Type.Coin;
-			GameObject.Find ("PickupManager").GetComponent<PickupManager> ().prefabCoin = Engine.Prefab (coin);
-		});
+		Level ();
 		Manager.pickupCoinChance = 100;
 		Until (() => Enemies ().Length > 0);
 		NPC npc = Enemies () [0];

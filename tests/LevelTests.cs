@@ -14,12 +14,6 @@ public class LevelTests : EngineTest
 		Build (delegate {
 			Scenes.Chapter ();
 			if (!waves) foreach (SpawnLevel l in Level ().GetComponent<SpawnController> ().levels) l.waves.Clear ();
-			GameObject gui = GameObject.Find ("GUI");
-			foreach (string s in new [] { "Shop", "ShopUpgrades", "ShopPlayerUpgrades" }) {
-				GameObject go = Scenes.Obj (s, gui);
-				go.SetActive (false);
-				typeof (Game).GetField (char.ToLower (s [0]) + s.Substring (1)).SetValue (Game.game ?? GameObject.Find ("Game").GetComponent<Game> (), go);
-			}
 			if (extra != null) extra ();
 		});
 	}
@@ -58,15 +52,6 @@ public class LevelTests : EngineTest
 		throw new Exception ("no enemy came");
 	}
 
-	// the scene's characters carry a gun without the Animator that Game.Pause freezes
-	static void GunAnimators ()
-	{
-		foreach (Transform t in Game.game.playersInGame) {
-			GameObject gun = t.GetComponent<Player> ().gunObject;
-			if (gun != null && gun.GetComponent<Animator> () == null) gun.AddComponent<Animator> ();
-		}
-	}
-
 	[Fact]
 	public void PauseButtonAndBackKeyFreezeAndResume ()
 	{
@@ -78,7 +63,6 @@ public class LevelTests : EngineTest
 		NPC npc = FirstEnemy ();
 		Frames (5);
 		Player leader = Game.game.playersInGame [0].GetComponent<Player> ();
-		GunAnimators ();
 
 		Scenes.Tap ("PauseButton");
 		Vector3 at = npc.transform.position;
@@ -117,7 +101,8 @@ public class LevelTests : EngineTest
 			tutorial.tutorialOn = true;
 			for (int i = 0; i < 16; i++) tutorial.steps.Add (Scenes.Obj ("Step" + i, tutorial.gameObject).transform);
 		});
-		Vector2 fire = new Vector2 (1000, 50), jump = new Vector2 (1000, 500);
+		// the first run's pads: the right half split on its diagonal, jump in the corner below it
+		Vector2 move = new Vector2 (200, 100), fire = new Vector2 (1000, 500), jump = new Vector2 (1000, 50);
 		Frames (5);
 		Assert.Equal (0, Tutorial.currentStep);
 		Assert.True (tutorial.steps [0].gameObject.activeSelf);
@@ -133,9 +118,27 @@ public class LevelTests : EngineTest
 		}
 		Frames (50);
 		Assert.Equal (timer, Game.game.spawnController.levelTimer);
-		// step 3 waits for a move
+		// step 3 waits for a move (the move pad's press), step 4 for a jump, step 5 for a shot
 		Touch (2, jump);
+		Touch (1, fire);
 		Assert.Equal (3, Tutorial.currentStep);
+		Touch (0, move);
+		Assert.Equal (4, Tutorial.currentStep);
+		Frames (60);
+		Touch (0, move);
+		Touch (1, fire);
+		Assert.Equal (4, Tutorial.currentStep);
+		Touch (2, jump);
+		Assert.Equal (5, Tutorial.currentStep);
+		Frames (60);
+		Touch (2, jump);
+		Assert.Equal (5, Tutorial.currentStep);
+		Assert.Equal (timer, Game.game.spawnController.levelTimer);
+		Touch (1, fire);
+		Assert.Equal (6, Tutorial.currentStep);
+		// then the waves go on
+		Frames (30);
+		Assert.True (Game.game.spawnController.levelTimer > timer + 0.5f);
 	}
 
 	[Fact]
@@ -219,6 +222,30 @@ public class LevelTests : EngineTest
 		Assert.Equal (leader.position.y - 320, camera.transform.position.y, 1);
 	}
 
+	[Fact]
+	public void AThrowersBallHitsTheLeader ()
+	{
+		Chapter (1, 2, delegate {
+			// the ball is a prefab: a scene object tagged "Attack" is hidden by the portals at the start, and its clones with it
+			GameObject ball = Engine.Prefab (Scenes.ProjectileProto ("Basketball"));
+			GameObject thrower = Scenes.Enemy (NPC.Type.GhostBasketball);
+			thrower.GetComponent<NPC> ().projectilePrefab = ball;
+			foreach (SpawnLevel l in Level ().GetComponent<SpawnController> ().levels) l.waves [0].spawners [0].enemies [0].objects [0] = thrower.transform;
+		});
+		NPC npc = FirstEnemy ();
+		// within reach it stops to attack; the host plays the attack state the Attack flag asks for
+		for (int i = 0; i < 300 && !npc.animator.GetBool ("Attack"); i++) Frames (1);
+		Assert.True (npc.animator.GetBool ("Attack"));
+		npc.animator.Play ("attack");
+		Frames (1);
+		Vector3 at = npc.transform.position;
+		Assert.DoesNotContain (UnityEngine.Object.FindObjectsOfType<Projectile> (), p => !p.prototype);
+		for (int i = 0; i < 60 && !Game.gameOver; i++) Frames (1);
+		Assert.True (Game.gameOver);
+		Assert.Contains (UnityEngine.Object.FindObjectsOfType<Projectile> (), p => p.name == "Basketball(Clone)" && p.speed < 0);
+		Assert.Equal (at, npc.transform.position);
+	}
+
 	/// <summary>The walking boss: paths bossA/bossB, capsule, beams (NPCAttack), spin, light and fade clips.</summary>
 	static GameObject BossPrefab ()
 	{
@@ -269,9 +296,6 @@ public class LevelTests : EngineTest
 		Chapter (5, 1, delegate {
 			PickupManager pm = GameObject.Find ("PickupManager").GetComponent<PickupManager> ();
 			pm.prefabJebediah = BossPrefab ();
-			GameObject banner = Scenes.Obj ("AchievementBanner");
-			Scenes.Fill (banner.AddComponent<AchievementBanner> ());
-			GameObject.Find ("Game").GetComponent<Game> ().achievementBanner = Engine.Prefab (banner);
 			foreach (SpawnLevel l in Level ().GetComponent<SpawnController> ().levels) {
 				l.bossWalkingEnabled = true;
 				l.bossWalkingHealth = 250;

@@ -37,8 +37,6 @@ public class PlayerTests : EngineTest
 		NPC npc = ((GameObject)Object.Instantiate (prefab, new Vector3 (x, 20, 0), Quaternion.identity)).GetComponent<NPC> ();
 		npc.prototype = false;
 		npc.health = health;
-		npc.hurtClips = new AudioClip[] { new AudioClip () };
-		npc.hitParticle = Engine.Prefab (Scenes.Obj ("HitParticle")).transform;
 		return npc;
 	}
 
@@ -224,9 +222,7 @@ public class PlayerTests : EngineTest
 	{
 		Player p = StartLevel ();
 		Player f = AddFollower (Player.Type.Rigby);
-		Scenes.Fill (p);
 		Frames (70); // past the portal's unhittable time
-		Game.game.prefabPowerUpPickle = Scenes.Obj ("PowerUpPickle");
 		Game.game.ActivatePowerUpShield ();
 		EnemyAt (p.transform.position.x, 300);
 		Frames (2);

@@ -2,28 +2,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Effects, Costume, CameraFollow and AchievementBanner, through the shop cards, the menu and the level.</summary>
-public class PresentationTests : EngineTest, System.IDisposable
+public class PresentationTests : EngineTest
 {
-	/// <summary>SaveSystem's achievement queue is a static list, which the restart of EngineTest keeps: empty it.</summary>
-	public static void ClearAchievementQueue ()
-	{
-		((System.Collections.Generic.List<string>)typeof (SaveSystem).GetField ("AchievementQueue", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue (null)).Clear ();
-	}
-
-	public PresentationTests () { ClearAchievementQueue (); }
-	public void Dispose () { ClearAchievementQueue (); }
-
-	/// <summary>The achievement banner prefab: title, text, icon, and the clip's object that fires its end event.</summary>
-	public static GameObject Banner ()
-	{
-		GameObject go = Scenes.Obj ("AchievementBanner");
-		AchievementBanner b = go.AddComponent<AchievementBanner> ();
-		b.titleText = Scenes.Add<tk2dTextMesh> ("Title", go);
-		b.descriptionText = Scenes.Add<tk2dTextMesh> ("Text", go);
-		b.iconSprite = Scenes.Add<tk2dSprite> ("Icon", go);
-		Scenes.Add<AnimationCallback> ("Clip", go);
-		return Engine.Prefab (go);
-	}
+	/// <summary>The achievement banner prefab of Scenes (MenuTests builds its menu with it).</summary>
+	public static GameObject Banner () { return Scenes.Banner (); }
 
 	/// <summary>A model with one textured renderer, the way the shop and the characters carry Effects and Costume.</summary>
 	static GameObject Model (string name, GameObject parent, string texture)
@@ -103,10 +85,7 @@ public class PresentationTests : EngineTest, System.IDisposable
 	[Fact]
 	public void AnUnlockedAchievementShowsItsBannerAndItsEndShowsTheNextQueuedOne ()
 	{
-		Build (delegate {
-			Scenes.Menu ();
-			GameObject.Find ("Game").GetComponent<Game> ().achievementBanner = Banner ();
-		});
+		Build (Scenes.Menu);
 		Frames (2);
 
 		SaveSystem.UnlockAchievementId (SaveSystem.RSGT_thepower);
@@ -167,9 +146,6 @@ public class PresentationTests : EngineTest, System.IDisposable
 			prefab = Scenes.Enemy (NPC.Type.GhostIce);
 			MeshRenderer r = prefab.transform.Find ("Model").gameObject.AddComponent<MeshRenderer> ();
 			r.sharedMaterial = new Material ((Shader)null);
-			NPC p = prefab.GetComponent<NPC> ();
-			p.hitParticle = Engine.Prefab (Scenes.Obj ("HitParticle")).transform;
-			p.hurtClips = new AudioClip[] { new AudioClip () };
 		});
 		NPC npc = ((GameObject)Object.Instantiate (prefab, new Vector3 (300, 20, 0), Quaternion.identity)).GetComponent<NPC> ();
 		npc.prototype = false;

@@ -5,7 +5,7 @@ public class ResultsTests : EngineTest
 {
 	static Game Chapter (int level)
 	{
-		ShopScene.Register ();
+		Scenes.Register ();
 		ScoreSystem.CurrentChapter = 1;
 		ScoreSystem.CurrentLevel = level;
 		Application.LoadLevel ("menu");

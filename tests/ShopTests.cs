@@ -1,202 +1,9 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>
-/// The shop screens on top of the example's scenes, with the objects and inspector values the scripts read:
-/// the upgrade shop "UpgradeShop" (GUIScreen, buttons "Next", "Retry", "Menu", "Skip"), the character scroller,
-/// the character page (PlayerUpgrade with one upgrade row and one costume card as prototypes, Mordecai's table),
-/// the power-up shop "PowerUpShop", the surprise box screen, the message box and the settings screen.
-/// </summary>
+/// <summary>Taps and texts on the shop screens of Scenes (GameParts).</summary>
 static class ShopScene
 {
-	public static void Register ()
-	{
-		Scenes.Register ();
-		Engine.RegisterScene ("menu", delegate { Scenes.Menu (); Extras (); });
-		Engine.RegisterScene (Scenes.ChapterScene, delegate { Scenes.Chapter (); Extras (); });
-	}
-
-	public static GameObject Text (string name, GameObject parent)
-	{
-		GameObject go = Scenes.Obj (name, parent);
-		go.AddComponent<tk2dTextMesh> ();
-		return go;
-	}
-
-	static GameObject Sprite (string name, GameObject parent)
-	{
-		GameObject go = Scenes.Obj (name, parent);
-		go.AddComponent<tk2dSprite> ();
-		return go;
-	}
-
-	public static ShopButton Button (string name, ShopButton.Type type, GameObject parent)
-	{
-		GameObject go = Sprite (name, parent);
-		go.AddComponent<tk2dUIItem> ();
-		ShopButton b = go.AddComponent<ShopButton> ();
-		b.type = type;
-		b.priceText = Text ("Price", go);
-		b.costumeSpriteHead = Sprite ("Head", go);
-		return b;
-	}
-
-	static GUIScreen Screen (GUIScreen s)
-	{
-		s.gameObject.AddComponent<GameControllerSelection> ();
-		Scenes.Fill (s);
-		s.gameObject.SetActive (false);
-		return s;
-	}
-
-	static void Extras ()
-	{
-		Game game = GameObject.Find ("Game").GetComponent<Game> ();
-		if (game.GetComponent<AudioSource> () == null) game.gameObject.AddComponent<AudioSource> ();
-		GameObject gui = Scenes.Obj ("ShopGUI");
-		GameObject banner = Scenes.Obj ("AchievementBanner");
-		banner.AddComponent<AchievementBanner> ();
-		game.achievementBanner = Engine.Prefab (banner);
-
-		MessageBox box = game.shopMessageBox.AddComponent<MessageBox> ();
-		box.ButtonConfirmRight = Button ("Confirm", ShopButton.Type.Confirm, box.gameObject).gameObject;
-		box.ButtonCancel = Button ("Cancel", ShopButton.Type.Cancel, box.gameObject).gameObject;
-		box.title = Text ("Title", box.gameObject);
-		box.text = Text ("Text", box.gameObject);
-		box.cost = Text ("Cost", box.gameObject);
-		Scenes.Fill (box);
-		game.shopMessageBox.SetActive (false);
-
-		// the character scroller (no cards: browsing reads the names)
-		game.shopPlayerScroller = Scenes.Obj ("CharacterScroller", gui);
-		GameObject cards = Scenes.Obj ("Content", game.shopPlayerScroller);
-		game.shopPlayerScroller.AddComponent<tk2dUIScrollableArea> ().contentContainer = cards;
-		game.shopPlayerScroller.AddComponent<Scroller> ();
-		foreach (string name in new [] { "Mordecai", "Rigby", "Pops" }) {
-			ShopButton card = Button (name, ShopButton.Type.UpgradeCharacter, cards);
-			card.scrollerIndex = ScoreSystem.IndexForCharacter (name);
-			card.exclamationMark = Scenes.Obj ("New", card.gameObject);
-			GameObject group = Scenes.Obj ("Group", card.gameObject);
-			GameObject model = Scenes.Obj ("PlayerModel", group);
-			model.AddComponent<Costume> ();
-			model.AddComponent<Effects> ();
-			Text ("Level", group);
-		}
-		game.shopPlayerScroller.SetActive (false);
-
-		GUIScreen shop = Scenes.Add<GUIScreen> ("UpgradeShop", gui);
-		shop.upgradeShop = true;
-		shop.CharacterScroller = game.shopPlayerScroller;
-		shop.ButtonNext = Button ("Next", ShopButton.Type.Next, shop.gameObject).gameObject;
-		shop.ButtonRetry = Button ("Retry", ShopButton.Type.Retry, shop.gameObject).gameObject;
-		shop.ButtonMenu = Button ("Menu", ShopButton.Type.MainMenu, shop.gameObject).gameObject;
-		shop.ButtonSkip = Button ("Skip", ShopButton.Type.Skip, shop.gameObject).gameObject;
-		shop.upgradeShopMorePortalsText = Text ("MorePortals", shop.gameObject);
-		shop.upgradeShopUntilNextText = Text ("UntilNext", shop.gameObject);
-		shop.upgradeShopNextPrize = Sprite ("NextPrize", shop.gameObject);
-		game.shopUpgrades = Screen (shop).gameObject;
-
-		game.shopPlayerUpgrades = Upgrades (gui).gameObject;
-
-		game.shop = Scenes.Obj ("PowerUpShop", gui);
-		Button ("Keyboard3x", ShopButton.Type.PurchasePowerUpKeyboard3x, game.shop);
-		game.shop.SetActive (false);
-		Button ("OpenPowerUpShop", ShopButton.Type.OpenPowerUpShop, gui);
-		if (game.gameOverScreen != null) game.gameOverScreen.AddComponent<GameControllerSelection> ();
-		if (game.resultsScreen != null) {
-			GUIScreen results = game.resultsScreen.GetComponent<GUIScreen> ();
-			results.animationObject.AddComponent<Animation> ();
-			foreach (GameObject g in new [] { results.StarGold1, results.StarGold2, results.StarGold3, results.resultsScreenStarReward1, results.resultsScreenStarReward2, results.resultsScreenStarReward3 })
-				g.SetActive (false);
-		}
-
-		game.popsBoxScreen = PopsBox (gui).gameObject;
-
-		GUIScreen settings = Scenes.Add<GUIScreen> ("SettingsScreen", gui);
-		Scenes.Obj ("ResetData", settings.gameObject).AddComponent<tk2dUIItem> ().gameObject.AddComponent<SettingsButton> ().type = SettingsButton.Type.ResetData;
-		game.settingsScreen = Screen (settings).gameObject;
-	}
-
-	static PlayerUpgrade Upgrades (GameObject parent)
-	{
-		GameObject go = Scenes.Obj ("PlayerUpgrades", parent);
-		go.AddComponent<GameControllerSelection> ();
-		PlayerUpgrade pu = go.AddComponent<PlayerUpgrade> ();
-		pu.playerNameLabel = Text ("Name", go);
-		pu.playerLevelSprite = Sprite ("LevelBar", go);
-		pu.playerBGSprite2 = Sprite ("Background", go);
-		pu.playerLevelUpText = Scenes.Obj ("LevelUp", go);
-		pu.playerLevelUpText.AddComponent<Animation> ();
-		GameObject model = Scenes.Obj ("Model");
-		model.AddComponent<Costume> ();
-		model.AddComponent<Effects> ();
-		pu.playerModel = Engine.Prefab (model);
-		pu.dataTextFile_Mordecai = (TextAsset)Resources.Load ("Upgrades/Mordecai");
-
-		pu.scroller = Scenes.Obj ("CostumeScroller", go);
-		pu.scrollerContainer = Scenes.Obj ("Content", pu.scroller);
-		pu.scroller.AddComponent<tk2dUIScrollableArea> ().contentContainer = pu.scrollerContainer;
-		pu.scroller.AddComponent<Scroller> ();
-		pu.scrollerUpgrades = Scenes.Obj ("UpgradeScroller", go);
-		pu.scrollerUpgradesContainer = Scenes.Obj ("Content", pu.scrollerUpgrades);
-		pu.scrollerUpgrades.AddComponent<tk2dUIScrollableArea> ().contentContainer = pu.scrollerUpgradesContainer;
-
-		UpgradeButton row = Scenes.Add<UpgradeButton> ("UpgradeRow", pu.scrollerUpgradesContainer);
-		row.levelNumberText = Text ("Level", row.gameObject);
-		row.unlockedGroup = Scenes.Obj ("Unlocked", row.gameObject);
-		row.unlockedText = Text ("Text", row.unlockedGroup);
-		row.unlockedGroupIconSprite = Sprite ("Icon", row.unlockedGroup);
-		row.lockedGroup = Scenes.Obj ("Locked", row.gameObject);
-		row.lockedText = Text ("Text", row.lockedGroup);
-		row.lockedGroupIconSprite = Sprite ("Icon", row.lockedGroup);
-		row.lockedGroupCurrent = Scenes.Obj ("Current", row.gameObject);
-		row.lockedCurrentText = Text ("Text", row.lockedGroupCurrent);
-		row.lockedCurrentCostText = Text ("Cost", row.lockedGroupCurrent);
-		row.lockedGroupCurrentIconSprite = Sprite ("Icon", row.lockedGroupCurrent);
-		row.lockedGroupCurrentButton = Button ("UnlockButton", ShopButton.Type.Upgrade1, row.lockedGroupCurrent).gameObject;
-		pu.upgradeButtonPrototype = row.gameObject;
-
-		UpgradeCostume card = Scenes.Add<UpgradeCostume> ("CostumeCard", pu.scrollerContainer);
-		card.playerModelLocked = Scenes.Obj ("LockedModel", card.gameObject);
-		card.playerModelUnlocked = Scenes.Obj ("UnlockedModel", card.gameObject);
-		card.lockedGroup = Scenes.Obj ("Locked", card.gameObject);
-		card.lockedGroupText = Text ("Cost", card.lockedGroup);
-		card.unlockButton = Button ("Unlock", ShopButton.Type.UnlockCostume, card.lockedGroup).gameObject;
-		card.unlockedGroup = Scenes.Obj ("Unlocked", card.gameObject);
-		ShopButton equip = Button ("Equip", ShopButton.Type.EquipCostume, card.unlockedGroup);
-		equip.scroller = pu.scroller.GetComponent<tk2dUIScrollableArea> ();
-		card.equipButton = equip.gameObject;
-		card.equippedCheckMark = Scenes.Obj ("Check", card.unlockedGroup);
-		card.exclamationMark = Scenes.Obj ("New", card.gameObject);
-		pu.upgradeCostumePrototype = card.gameObject;
-		go.SetActive (false);
-		return pu;
-	}
-
-	static PopsBoxScreen PopsBox (GameObject parent)
-	{
-		PopsBoxScreen p = Scenes.Add<PopsBoxScreen> ("PopsBoxScreen", parent);
-		p.gameObject.AddComponent<Animation> ();
-		p.popsboxLargeButton = Button ("PopsBoxLarge", ShopButton.Type.PopsBoxOpen, p.gameObject).gameObject;
-		p.popsboxLargeButton.AddComponent<BoxCollider> ();
-		p.nextButton = Button ("MoveOn", ShopButton.Type.None, p.gameObject).gameObject;
-		p.popsboxButton = Button ("BuyBox", ShopButton.Type.PopsBoxPurchase, p.gameObject).gameObject;
-		p.nextPopsBoxButton = Button ("NextBox", ShopButton.Type.NextPopsBox, p.gameObject).gameObject;
-		foreach (string t in new [] { "popsboxCount", "coinsCount", "nextPopsBoxButtonText", "coinRewardText" })
-			typeof (PopsBoxScreen).GetField (t).SetValue (p, Text (t, p.gameObject));
-		p.costumeHead = Sprite ("CostumeHead", p.gameObject);
-		foreach (string r in new [] { "PopsBoxLarge", "header", "tapToOpenText", "popsBoxStar" }) {
-			GameObject go = r == "PopsBoxLarge" ? p.popsboxLargeButton : Scenes.Obj (r, p.gameObject);
-			go.AddComponent<MeshRenderer> ();
-			if (r != "PopsBoxLarge") typeof (PopsBoxScreen).GetField (r).SetValue (p, go);
-		}
-		Scenes.Fill (p);
-		foreach (GameObject g in new [] { p.lollipop, p.smallCoin, p.medCoin, p.largeCoin, p.hugeCoin, p.golfCart, p.doubleJump, p.keyboard, p.costume })
-			g.SetActive (false);
-		p.gameObject.SetActive (false);
-		return p;
-	}
-
 	public static void Tap (GameObject go) { go.GetComponent<tk2dUIItem> ().SimulateClick (); }
 
 	public static string TextOf (GameObject go) { return go.GetComponent<tk2dTextMesh> ().text; }
@@ -206,7 +13,7 @@ public class ShopTests : EngineTest
 {
 	static Game Chapter (int level)
 	{
-		ShopScene.Register ();
+		Scenes.Register ();
 		ScoreSystem.CurrentChapter = 1;
 		ScoreSystem.CurrentLevel = level;
 		Application.LoadLevel ("menu");
@@ -262,7 +69,7 @@ public class ShopTests : EngineTest
 		Game game = Chapter (2);
 		ShopButton unlock = null;
 		Build (() => {
-			unlock = ShopScene.Button ("UnlockPops", ShopButton.Type.CharacterUnlock, null);
+			unlock = Scenes.Button ("UnlockPops", ShopButton.Type.CharacterUnlock, null);
 			unlock.unlockCharacterType = Player.Type.Pops;
 		});
 		Assert.Equal ("200", ShopScene.TextOf (unlock.priceText));
@@ -286,8 +93,8 @@ public class ShopTests : EngineTest
 		Assert.Equal ("mordecai", ShopScene.TextOf (page.playerNameLabel));
 		ShopButton next = null, previous = null;
 		Build (() => {
-			next = ShopScene.Button ("NextPlayer", ShopButton.Type.NextPlayer, null);
-			previous = ShopScene.Button ("PreviousPlayer", ShopButton.Type.PreviousPlayer, null);
+			next = Scenes.Button ("NextPlayer", ShopButton.Type.NextPlayer, null);
+			previous = Scenes.Button ("PreviousPlayer", ShopButton.Type.PreviousPlayer, null);
 		});
 		ShopScene.Tap (next.gameObject);
 		Assert.Equal ("Rigby", ShopButton.CurrentCharacterName);
@@ -367,10 +174,6 @@ public class ShopTests : EngineTest
 	public void PowerUpPackIsBoughtOnConfirmOnly ()
 	{
 		Game game = Chapter (2);
-		foreach (Transform t in game.playersInGame) {   // the example's character has a gun without its animator
-			Player p = t.GetComponent<Player> ();
-			if (p.gunObject != null && p.gunObject.GetComponent<Animator> () == null) p.gunObject.AddComponent<Animator> ();
-		}
 		ShopScene.Tap (GameObject.Find ("OpenPowerUpShop"));
 		Assert.True (game.shop.activeSelf);
 		int keyboards = SaveSystem.GetCountForPowerUp ("Keyboard");
@@ -408,7 +211,7 @@ public class ShopTests : EngineTest
 		Frames (2);
 
 		Restart ();
-		ShopScene.Register ();
+		Scenes.Register ();
 		Application.LoadLevel ("menu");
 		Frames (2);
 		Assert.True (ScoreSystem.CheckUnlocked (1, 3));
@@ -416,6 +219,7 @@ public class ShopTests : EngineTest
 		Assert.Equal (2, SaveSystem.TotalLooseChange ());
 		Assert.True (SaveSystem.CheckCharacterUnlocked ("Pops"));
 
+		Build (() => Scenes.Obj ("ResetData", Game.game.settingsScreen).AddComponent<tk2dUIItem> ().gameObject.AddComponent<SettingsButton> ().type = SettingsButton.Type.ResetData);
 		Game.game.settingsScreen.SetActive (true);
 		Frames (1);
 		ShopScene.Tap (GameObject.Find ("ResetData"));

@@ -34,7 +34,8 @@ public class SpawnTests : EngineTest
 
 	/// <summary>
 	/// A wave of one spawner at a door of the test's own, high above the floor, bringing total enemies of a prefab
-	/// every rate s along "spawnpath" (from the door through two points 150 units apart to its left, in 6 s).
+	/// every rate s along "spawnpath" (from the door through two points 150 units apart to its left, in 6 s). The door
+	/// is off the path's start, so the tween's path holds the door first (NPC.SpawnEnrageType copies its first two points).
 	/// </summary>
 	static SpawnWave Wave (int rank, Transform prefab, int total, float rate)
 	{
@@ -64,8 +65,6 @@ public class SpawnTests : EngineTest
 
 	static List<NPC> Enemies ()
 	{
-		foreach (string l in UnityEngine.Engine.Log) if (l.StartsWith ("Exc") || l.StartsWith ("Err")) Console.WriteLine ("LOG " + l.Substring (0, System.Math.Min (300, l.Length)));
-		UnityEngine.Engine.Log.Clear ();
 		return UnityEngine.Object.FindObjectsOfType<SpawnedEnemy> ().Select (s => s.GetComponent<NPC> ()).OrderBy (n => n.GetComponent<SpawnedEnemy> ().spawnerEnemyCount).ToList ();
 	}
 
@@ -104,6 +103,7 @@ public class SpawnTests : EngineTest
 		Assert.Equal (200f, a.transform.position.y, 1f);
 
 		a.Hit (a.health, false);
+		a.ActivateExplosionPrefab ();
 		Frames (30);
 		Assert.Equal (0, SpawnController.currentWave);
 		Assert.Single (Enemies (), n => n.health > 0);
@@ -198,6 +198,7 @@ public class SpawnTests : EngineTest
 	public void AWaveRunsNoMoreThanItsMaxBeforeItsRankRefills ()
 	{
 		Chapter (3, Level (3, true, 100), l => {
+			// weights 1000 to 1: past its max of 1 the first wave must give way to the second
 			SpawnWave once = Wave (0, Ghost, 1, 1);
 			once.weight = 1000;
 			once.max = once._max = 1;
@@ -212,5 +213,35 @@ public class SpawnTests : EngineTest
 		List<NPC> enemies = Enemies ();
 		Assert.InRange (enemies.Count, 5, 6);
 		Assert.Single (enemies, n => n.type == Ghost.GetComponent<NPC> ().type);
+	}
+
+	[Fact]
+	public void GroupsWaitAtTheDoorInTurnAndTheSpawnersCapHoldsTheNextUntilTheyDie ()
+	{
+		Chapter (3, Level (3, true, 100), l => {
+			SpawnWave wave = Wave (0, Ghost, 4, 0.5f);
+			wave.spawners [0].cap = 2;
+			SpawnEnemy e = wave.spawners [0].enemies [0];
+			e.isGroup = true;
+			e.groupOffset = new Vector2 (0, 30);
+			e.waitAtDoor = true;
+			e.waitAtDoorTime = 1;
+			l.waves.Add (wave);
+		});
+		Frames (2);
+		List<NPC> group = Enemies ();
+		Assert.Equal (2, group.Count);
+		Assert.Equal (new Vector3 (300, 230, group [1].transform.position.z), group [1].transform.position);
+		Frames (45);
+		Assert.True (group [0].transform.position.x < 290f);
+		Assert.Equal (300f, group [1].transform.position.x);
+		Frames (30);
+		Assert.True (group [1].transform.position.x < 290f);
+		Assert.Equal (2, Enemies ().Count);
+
+		group [0].Hit (group [0].health, false);
+		group [1].Hit (group [1].health, false);
+		Frames (2);
+		Assert.Equal (2, Enemies ().Count (n => n.health > 0));
 	}
 }

@@ -2,27 +2,12 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>IAP and SocialSystem: the store and sign-in façades as the menu's buttons reach them.</summary>
-public class StoreTests : EngineTest, System.IDisposable
+public class StoreTests : EngineTest
 {
-	public StoreTests () { AppStore.Reset (); PresentationTests.ClearAchievementQueue (); }
-	public void Dispose () { AppStore.Reset (); PresentationTests.ClearAchievementQueue (); }
-
 	/// <summary>The menu, with the message box and loading screen that the store's answers show.</summary>
 	static Game Menu ()
 	{
-		Build (delegate {
-			Scenes.Menu ();
-			Game game = GameObject.Find ("Game").GetComponent<Game> ();
-			game.achievementBanner = PresentationTests.Banner ();
-			MessageBox box = game.shopMessageBox.AddComponent<MessageBox> ();
-			Scenes.Fill (box);
-			box.title.AddComponent<tk2dTextMesh> ();
-			box.text.AddComponent<tk2dTextMesh> ();
-			box.cost.AddComponent<tk2dTextMesh> ();
-			game.shopMessageBox.SetActive (false);
-			game.loadingScreen = Scenes.Obj ("GameLoadingScreen", game.gameObject);
-			game.loadingScreen.SetActive (false);
-		});
+		Build (Scenes.Menu);
 		Frames (2);
 		return Game.game;
 	}
@@ -101,9 +86,6 @@ public class StoreTests : EngineTest, System.IDisposable
 		Build (delegate {
 			SettingsButton restore = Button<SettingsButton> ("Restore").GetComponent<SettingsButton> ();
 			restore.type = SettingsButton.Type.RestorePurchases;
-			game.settingsScreen = Scenes.Obj ("SettingsScreen");
-			Scenes.Fill (game.settingsScreen.AddComponent<GUIScreen> ());
-			game.settingsScreen.SetActive (false);
 		});
 		Scenes.Tap ("Restore");
 		Frames (3);

@@ -1,0 +1,219 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The hot dog guy's shop in a level (issue 11, item 3): he comes by the level's rate, touching him opens his
+/// shop, a slot sells a power-up for coins, and the power-up acts on the leader until it runs out.</summary>
+public class LevelShopTests : EngineTest
+{
+	static GameUIPieces pieces;
+
+	class GameUIPieces
+	{
+		public GameObject shop;
+		public GameObject[] items = new GameObject[3];
+	}
+
+	/// <summary>Chapter 1 level 7 (his items there are always speed, strength and shield), waves off; he comes after
+	/// 1 s, then every 2 s.</summary>
+	static void Level ()
+	{
+		ScoreSystem.CurrentChapter = 1;
+		ScoreSystem.CurrentLevel = 7;
+		Screen.SetResolution (1136, 640, true);
+		pieces = new GameUIPieces ();
+		Build (delegate {
+			Scenes.Chapter ();
+			foreach (SpawnLevel l in GameObject.Find ("SpawnController").GetComponent<SpawnController> ().levels) {
+				l.waves.Clear ();
+				l.hotDogGuyInitialDelay = 1;
+				l.hotDogGuyRate = 2;
+			}
+			PickupManager pm = GameObject.Find ("PickupManager").GetComponent<PickupManager> ();
+			pm.prefabHotDogGuy = HotDogGuy ();
+			pm.prefabPowerUpSpeed = PowerUp ("Speed");
+			pm.prefabPowerUpStrength = PowerUp ("Strength");
+			pm.prefabPowerUpPickle = PowerUp ("Pickle");
+			pm.prefabPicklesExplosion = Engine.Prefab (Scenes.Obj ("PicklesExplosion"));
+			ShopScreen (GameObject.Find ("Game").GetComponent<Game> ().shopInGame);
+		});
+	}
+
+	static GameObject HotDogGuy ()
+	{
+		GameObject go = Scenes.Obj ("HotDogGuy");
+		go.AddComponent<Rigidbody> ().isKinematic = true;
+		// clear of the floor: a trigger on the floor gets its stay there, and his shop check runs once per 0.1 s of stays
+		Scenes.Box (go, new Vector3 (30, 30, 20), true);
+		NPC npc = go.AddComponent<NPC> ();
+		npc.type = NPC.Type.HotDogGuy;
+		npc.health = 1;
+		npc.explosionPrefab = Engine.Prefab (Scenes.Obj ("Explosion"));
+		npc.animatorGameObject = Scenes.Obj ("Model", go);
+		npc.animator = npc.animatorGameObject.AddComponent<Animator> ();
+		return Engine.Prefab (go);
+	}
+
+	static GameObject PowerUp (string name)
+	{
+		GameObject go = Scenes.Obj ("PowerUp" + name);
+		Scenes.Obj ("PowerUp_" + name, go).AddComponent<Animation> ().AddClip (new AnimationClip { name = "PowerUp_Pickle_Activation" }, "PowerUp_Pickle_Activation");
+		go.SetActive (false);
+		return go;
+	}
+
+	/// <summary>The shop screen: GUIScreen (hot dog guy's), its clips, particles, and the slots Item1-3 two levels down.</summary>
+	static void ShopScreen (GameObject shop)
+	{
+		pieces.shop = shop;
+		GUIScreen s = shop.AddComponent<GUIScreen> ();
+		s.hotDogGuyShop = true;
+		s.particleSystemObject = Scenes.Obj ("Particles", shop);
+		s.particleSystemObject.AddComponent<ParticleSystem> ();
+		Animation a = shop.AddComponent<Animation> ();
+		foreach (string c in new [] { "HotdogGuy_Shop_intro", "HotdogGuy_Shop_outro", "HotdogGuy_Shop_outro_purchased" }) a.AddClip (new AnimationClip { name = c }, c);
+		GameObject group = Scenes.Obj ("Items", shop);
+		for (int i = 0; i < 3; i++) {
+			GameObject item = Scenes.Obj ("Item" + (i + 1), group);
+			Scenes.Box (item, new Vector3 (40, 40, 1), true).enabled = false;
+			item.AddComponent<tk2dUIItem> ();
+			item.AddComponent<tk2dSprite> ();
+			ShopButton b = item.AddComponent<ShopButton> ();
+			b.priceText = Scenes.Obj ("Price", item);
+			b.priceText.AddComponent<tk2dTextMesh> ();
+			b.costumeSpriteHead = Scenes.Obj ("Head", item);
+			b.costumeSpriteHead.AddComponent<tk2dSprite> ();
+			pieces.items [i] = item;
+		}
+		s.hotDogGuyShopItem1 = pieces.items [0];
+		s.hotDogGuyShopItem2 = pieces.items [1];
+		s.hotDogGuyShopItem3 = pieces.items [2];
+	}
+
+	static Player Leader ()
+	{
+		Player p = Game.game.playersInGame [0].GetComponent<Player> ();
+		if (p.powerUpSpeed == null) {
+			p.powerUpSpeed = Scenes.Obj ("SpeedAnchor", p.gameObject);
+			p.powerUpSpeed.transform.localPosition = new Vector3 (0, 30, 0);
+			p.powerUpStrength = Scenes.Obj ("StrengthAnchor", p.gameObject);
+			p.powerUpShield = Scenes.Obj ("ShieldAnchor", p.gameObject);
+			p.particleGreenSwitch = Scenes.Obj ("GreenSwitch", p.gameObject);
+		}
+		return p;
+	}
+
+	static NPC Guy ()
+	{
+		foreach (NPC n in UnityEngine.Object.FindObjectsOfType<NPC> ())
+			if (n.type == NPC.Type.HotDogGuy) return n;
+		return null;
+	}
+
+	/// <summary>Waits for him and walks the leader into him: the shop opens.</summary>
+	static NPC OpenShop ()
+	{
+		for (int i = 0; i < 120 && Guy () == null; i++) Frames (1);
+		NPC guy = Guy ();
+		Leader ().transform.position = guy.transform.position;
+		Frames (3);
+		return guy;
+	}
+
+	static ShopButton Slot (ShopButton.Type type)
+	{
+		foreach (GameObject item in pieces.items)
+			if (item.GetComponent<ShopButton> ().type == type) return item.GetComponent<ShopButton> ();
+		throw new Exception ("no slot " + type);
+	}
+
+	// the leader's walk in 15 frames on the move pad
+	static float Walk ()
+	{
+		Player p = Leader ();
+		float x = p.transform.position.x;
+		Input.SetTouches (new Touch (0, new Vector2 (300, 100), TouchPhase.Began));
+		Frames (1);
+		Input.SetTouches (new Touch (0, new Vector2 (350, 100), TouchPhase.Moved));
+		Frames (15);
+		Input.SetTouches (new Touch (0, new Vector2 (350, 100), TouchPhase.Ended));
+		Frames (1);
+		Input.SetTouches ();
+		Frames (1);
+		return p.transform.position.x - x;
+	}
+
+	[Fact]
+	public void HeComesByTheLevelsRateHisShopSellsSpeedForCoinsAndItLastsTenSeconds ()
+	{
+		SaveSystem.AddToTotalLooseChange (30);
+		Level ();
+		Frames (20);
+		Assert.Null (Guy ());
+		Frames (45);
+		NPC guy = Guy ();
+		Assert.NotNull (guy);
+		Assert.Equal (new Vector3 (250, 20, 0), guy.transform.position);
+		float walk = Walk ();
+		Assert.False (Game.paused);
+
+		OpenShop ();
+		Assert.True (Game.paused);
+		Assert.True (pieces.shop.activeSelf);
+		Assert.True (pieces.shop.GetComponent<Animation> ().IsPlaying ("HotdogGuy_Shop_intro"));
+		Assert.True (pieces.items [0].GetComponent<BoxCollider> ().enabled);
+		ShopButton speed = Slot (ShopButton.Type.SpeedIncrease);
+		Assert.Equal ("25", speed.priceText.GetComponent<tk2dTextMesh> ().text);
+
+		speed.GetComponent<tk2dUIItem> ().SimulateClick ();
+		speed.GetComponent<tk2dUIItem> ().SimulateClick ();
+		Assert.Equal (5, SaveSystem.TotalLooseChange ());
+		Assert.True (pieces.shop.GetComponent<Animation> ().IsPlaying ("HotdogGuy_Shop_outro_purchased"));
+		Frames (30);
+		Assert.True (guy == null);
+		// the end of the outro (its clip event) closes the shop and starts the power-up
+		pieces.shop.GetComponent<AnimationCallback> ().FinishedHotDogGuyOutro ();
+		Assert.False (Game.paused);
+		Assert.False (pieces.shop.activeSelf);
+		GameObject effect = PickupManager.manager.prefabPowerUpSpeed;
+		Assert.True (effect.activeSelf);
+		Frames (1);
+		Assert.Equal (Leader ().powerUpSpeed.transform.position, effect.transform.position);
+		Assert.Equal (walk * 1.5f, Walk (), 0);
+
+		// 10 s, counted with the time spent in the shop (about 1 s here) added, as Resume moves its start on by the pause
+		Frames (265);
+		Assert.True (effect.activeSelf);
+		Frames (75);
+		Assert.False (effect.activeSelf);
+		Assert.True (Leader ().particleGreenSwitch.activeSelf);
+		Assert.Equal (walk, Walk (), 0);
+	}
+
+	[Fact]
+	public void ThePickleShieldTakesTheNextHitInsteadOfTheLeader ()
+	{
+		SaveSystem.AddToTotalLooseChange (25);
+		Level ();
+		OpenShop ();
+		Slot (ShopButton.Type.PickleShieldIncrease).GetComponent<tk2dUIItem> ().SimulateClick ();
+		Assert.Equal (0, SaveSystem.TotalLooseChange ());
+		pieces.shop.GetComponent<AnimationCallback> ().FinishedHotDogGuyOutro ();
+		GameObject shield = PickupManager.manager.prefabPowerUpPickle;
+		Assert.True (shield.activeSelf);
+		Assert.True (shield.transform.Find ("PowerUp_Pickle").GetComponent<Animation> ().IsPlaying ("PowerUp_Pickle_Activation"));
+		Frames (5);
+		Player leader = Leader ();
+		leader.Hit (1);
+		Frames (1);
+		Assert.False (Game.gameOver);
+		Assert.Same (leader.transform, Game.game.playersInGame [0]);
+		Assert.False (shield.activeSelf);
+		Assert.NotNull (GameObject.Find ("PicklesExplosion(Clone)"));
+		// the next hit, once its grace time is over, takes the leader
+		Frames (90);
+		leader.Hit (1);
+		Assert.True (Game.gameOver);
+	}
+}
