@@ -32,9 +32,7 @@ public class GameControllerTests : EngineTest
 			// a type of its own, so the menu's other selection (type None) stays out of it
 			selection.selectionType = GameControllerSelection.ControllerSelectionType.SettingsScreen;
 			foreach (string name in new [] { "achievements", "settings" }) {
-				GameObject button = Scenes.Obj (name, screen);
-				button.AddComponent<tk2dUIItem> ();
-				button.AddComponent<CNMenuButton> ();
+				GameObject button = MenuScene.Button<CNMenuButton> (name, screen);
 				selection.selections.Add (Scenes.Obj ("Brackets", button).transform);
 			}
 		});

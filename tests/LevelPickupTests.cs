@@ -10,11 +10,7 @@ public class LevelPickupTests : EngineTest
 	// chapter 1 level 7 (no tutorial); the enemies' path runs high above the floor, out of the leader's reach
 	static void Level (Action extra = null)
 	{
-		Screen.SetResolution (1136, 640, true);
-		ScoreSystem.CurrentChapter = 1;
-		ScoreSystem.CurrentLevel = 7;
-		Build (delegate {
-			Scenes.Chapter ();
+		LevelTests.Chapter (1, 7, delegate {
 			GameObject.Find ("Path1").GetComponent<iTweenPath> ().nodes = new List<Vector3> { new Vector3 (400, 300, 0), new Vector3 (-100, 300, 0) };
 			if (extra != null) extra ();
 		});
@@ -39,14 +35,6 @@ public class LevelPickupTests : EngineTest
 	static NPC[] Enemies () { return UnityEngine.Object.FindObjectsOfType<SpawnedEnemy> ().Select (e => e.GetComponent<NPC> ()).Where (n => n.health > 0).ToArray (); }
 
 	static void Touch (Transform t) { Leader.transform.position = t.position; Frames (2); }
-
-	static GameObject Button (string name, ShopButton.Type type)
-	{
-		GameObject b = Scenes.Obj (name);
-		b.AddComponent<tk2dUIItem> ();
-		b.AddComponent<ShopButton> ().type = type;
-		return b;
-	}
 
 	[Fact]
 	public void PortalsOpenByRatesAndTheLeaderClosesThem ()
@@ -160,7 +148,7 @@ public class LevelPickupTests : EngineTest
 	public void KeyboardShowsItsCloneAndTheEnemiesOnScreenGo ()
 	{
 		SaveSystem.AddToPowerup (1, "Keyboard");
-		Level (() => Button ("ShelfKeyboard", ShopButton.Type.PowerUpKeyboard));
+		Level (() => Scenes.Button ("ShelfKeyboard", ShopButton.Type.PowerUpKeyboard, null));
 		Until (() => Enemies ().Length >= 2);
 		NPC[] present = Enemies ();
 		Assert.Equal (0, Game.game.ghostsToasted);
@@ -189,7 +177,7 @@ public class LevelPickupTests : EngineTest
 	{
 		SaveSystem.AddToPowerup (2, "GolfCart");
 		Level (delegate {
-			Button ("ShelfGolfCart", ShopButton.Type.PowerUpGolfCart);
+			Scenes.Button ("ShelfGolfCart", ShopButton.Type.PowerUpGolfCart, null);
 			GameObject.Find ("PortalGreen").GetComponent<Portal> ().prefabGolfCart = Scenes.Character (Player.Type.GolfCart);
 		});
 		Frames (5);
@@ -214,7 +202,7 @@ public class LevelPickupTests : EngineTest
 	public void DoubleJumpUsesOneUntilItIsSpent ()
 	{
 		SaveSystem.AddToPowerup (1, "DoubleJump");
-		Level (() => Button ("ShelfDoubleJump", ShopButton.Type.PowerUpDoubleJump));
+		Level (() => Scenes.Button ("ShelfDoubleJump", ShopButton.Type.PowerUpDoubleJump, null));
 		Frames (5);
 		Scenes.Tap ("ShelfDoubleJump");
 		Assert.True (Player.doubleJumpActivated);

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -19,25 +18,17 @@ public class LevelShopTests : EngineTest
 	/// 1 s, then every 2 s.</summary>
 	static void Level ()
 	{
-		ScoreSystem.CurrentChapter = 1;
-		ScoreSystem.CurrentLevel = 7;
-		Screen.SetResolution (1136, 640, true);
 		pieces = new GameUIPieces ();
-		Build (delegate {
-			Scenes.Chapter ();
+		LevelTests.Chapter (1, 7, delegate {
 			foreach (SpawnLevel l in GameObject.Find ("SpawnController").GetComponent<SpawnController> ().levels) {
-				l.waves.Clear ();
 				l.hotDogGuyInitialDelay = 1;
 				l.hotDogGuyRate = 2;
 			}
 			PickupManager pm = GameObject.Find ("PickupManager").GetComponent<PickupManager> ();
 			pm.prefabHotDogGuy = HotDogGuy ();
-			pm.prefabPowerUpSpeed = PowerUp ("Speed");
-			pm.prefabPowerUpStrength = PowerUp ("Strength");
-			pm.prefabPowerUpPickle = PowerUp ("Pickle");
 			pm.prefabPicklesExplosion = Engine.Prefab (Scenes.Obj ("PicklesExplosion"));
 			ShopScreen (GameObject.Find ("Game").GetComponent<Game> ().shopInGame);
-		});
+		}, false);
 	}
 
 	static GameObject HotDogGuy ()
@@ -55,14 +46,6 @@ public class LevelShopTests : EngineTest
 		return Engine.Prefab (go);
 	}
 
-	static GameObject PowerUp (string name)
-	{
-		GameObject go = Scenes.Obj ("PowerUp" + name);
-		Scenes.Obj ("PowerUp_" + name, go).AddComponent<Animation> ().AddClip (new AnimationClip { name = "PowerUp_Pickle_Activation" }, "PowerUp_Pickle_Activation");
-		go.SetActive (false);
-		return go;
-	}
-
 	/// <summary>The shop screen: GUIScreen (hot dog guy's), its clips, particles, and the slots Item1-3 two levels down.</summary>
 	static void ShopScreen (GameObject shop)
 	{
@@ -75,15 +58,8 @@ public class LevelShopTests : EngineTest
 		foreach (string c in new [] { "HotdogGuy_Shop_intro", "HotdogGuy_Shop_outro", "HotdogGuy_Shop_outro_purchased" }) a.AddClip (new AnimationClip { name = c }, c);
 		GameObject group = Scenes.Obj ("Items", shop);
 		for (int i = 0; i < 3; i++) {
-			GameObject item = Scenes.Obj ("Item" + (i + 1), group);
+			GameObject item = Scenes.Button ("Item" + (i + 1), ShopButton.Type.None, group).gameObject;
 			Scenes.Box (item, new Vector3 (40, 40, 1), true).enabled = false;
-			item.AddComponent<tk2dUIItem> ();
-			item.AddComponent<tk2dSprite> ();
-			ShopButton b = item.AddComponent<ShopButton> ();
-			b.priceText = Scenes.Obj ("Price", item);
-			b.priceText.AddComponent<tk2dTextMesh> ();
-			b.costumeSpriteHead = Scenes.Obj ("Head", item);
-			b.costumeSpriteHead.AddComponent<tk2dSprite> ();
 			pieces.items [i] = item;
 		}
 		s.hotDogGuyShopItem1 = pieces.items [0];
@@ -91,18 +67,7 @@ public class LevelShopTests : EngineTest
 		s.hotDogGuyShopItem3 = pieces.items [2];
 	}
 
-	static Player Leader ()
-	{
-		Player p = Game.game.playersInGame [0].GetComponent<Player> ();
-		if (p.powerUpSpeed == null) {
-			p.powerUpSpeed = Scenes.Obj ("SpeedAnchor", p.gameObject);
-			p.powerUpSpeed.transform.localPosition = new Vector3 (0, 30, 0);
-			p.powerUpStrength = Scenes.Obj ("StrengthAnchor", p.gameObject);
-			p.powerUpShield = Scenes.Obj ("ShieldAnchor", p.gameObject);
-			p.particleGreenSwitch = Scenes.Obj ("GreenSwitch", p.gameObject);
-		}
-		return p;
-	}
+	static Player Leader () { return Game.game.playersInGame [0].GetComponent<Player> (); }
 
 	static NPC Guy ()
 	{

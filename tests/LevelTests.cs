@@ -6,7 +6,8 @@ using Xunit;
 /// <summary>Playing a level (issue 11, items 5-8): pause, tutorial, enemies, the chapter 5 boss.</summary>
 public class LevelTests : EngineTest
 {
-	static void Chapter (int chapter, int level, Action extra = null, bool waves = true)
+	/// <summary>A chapter's scene at a level (shared by the level test files); waves false clears its waves.</summary>
+	internal static void Chapter (int chapter, int level, Action extra = null, bool waves = true)
 	{
 		ScoreSystem.CurrentChapter = chapter;
 		ScoreSystem.CurrentLevel = level;
@@ -56,13 +57,11 @@ public class LevelTests : EngineTest
 	public void PauseButtonAndBackKeyFreezeAndResume ()
 	{
 		Chapter (1, 2, delegate {
-			GameObject b = Scenes.Obj ("PauseButton");
-			b.AddComponent<tk2dUIItem> ();
-			b.AddComponent<ShopButton> ().type = ShopButton.Type.Pause;
+			Scenes.Button ("PauseButton", ShopButton.Type.Pause, null);
 		});
 		NPC npc = FirstEnemy ();
 		Frames (5);
-		Player leader = Game.game.playersInGame [0].GetComponent<Player> ();
+		Player leader = Leader ();
 
 		Scenes.Tap ("PauseButton");
 		Vector3 at = npc.transform.position;

@@ -2,8 +2,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The example's menu plus what the menu's and settings' scripts read there: the CN menu and its screens, a locked
-/// chapter 2 button, a back button, the settings screens, the message box with its confirm and cancel buttons.
+/// The example's menu plus what the menu's scripts read there: the CN menu and its screens, a locked chapter 2
+/// button, a back button, the CN settings screen.
 /// </summary>
 static class MenuScene
 {
@@ -16,21 +16,12 @@ static class MenuScene
 		return go;
 	}
 
-	static void Text (GameObject go) { go.AddComponent<tk2dTextMesh> (); }
-
 	/// <summary>Builds the menu and steps its first frame.</summary>
 	public static MainMenu Build ()
 	{
 		Engine.BuildScene (delegate {
 			Scenes.Menu ();
 			MainMenu menu = GameObject.Find ("MainMenu").GetComponent<MainMenu> ();
-			Game game = GameObject.Find ("Game").GetComponent<Game> ();
-			game.gameObject.AddComponent<AudioSource> ();
-			game.achievementBanner = PresentationTests.Banner ();
-			game.shopPlayerUpgrades = Scenes.Obj ("ShopPlayerUpgrades", game.gameObject);
-			game.shopPlayerScroller = Scenes.Obj ("ShopPlayerScroller", game.gameObject);
-			game.shopPlayerUpgrades.SetActive (false);
-			game.shopPlayerScroller.SetActive (false);
 
 			// chapter 2, a page to the right of chapter 1, and the back button of the level list
 			GameObject content = menu.scroller.GetComponent<tk2dUIScrollableArea> ().contentContainer;
@@ -63,36 +54,14 @@ static class MenuScene
 			menu.CloseWebView = Button<CNMenuButton> ("CloseWebView", menu.gameObject);
 			foreach (GameObject s in new [] { menu.CreditsScreen, menu.InstructionsScreen, menu.SettingsScreen, menu.UpgradeShop, menu.UpgradeShopScroller, menu.CloseWebView })
 				s.SetActive (false);
-
-			// the settings screen that SettingsButton refreshes
-			game.settingsScreen = Scenes.Obj ("GameSettingsScreen", game.gameObject);
-			GUIScreen gs = game.settingsScreen.AddComponent<GUIScreen> ();
-			gs.settingsScreenControlOption1 = Scenes.Obj ("Option1", game.settingsScreen);
-			gs.settingsScreenControlOption2 = Scenes.Obj ("Option2", game.settingsScreen);
-			gs.settingsScreenControlOption3 = Scenes.Obj ("Option3", game.settingsScreen);
-			gs.settingsScreenControlOption4 = Scenes.Obj ("Option4", game.settingsScreen);
-			game.settingsScreen.SetActive (false);
-
-			// the message box
-			MessageBox box = game.shopMessageBox.AddComponent<MessageBox> ();
-			Scenes.Fill (box);
-			Text (box.title);
-			Text (box.text);
-			Text (box.cost);
-			foreach (GameObject b in new [] { box.ButtonConfirmRight, box.ButtonConfirmCenter, box.ButtonCancel }) {
-				b.AddComponent<tk2dUIItem> ();
-				ShopButton sb = b.AddComponent<ShopButton> ();
-				sb.type = b == box.ButtonCancel ? ShopButton.Type.Cancel : ShopButton.Type.Confirm;
-				sb.priceText = Scenes.Obj ("Price", b);
-				Text (sb.priceText);
-			}
-			game.shopMessageBox.SetActive (false);
 		});
 		Engine.Run (1, 1f / 30f);
 		return MainMenu.menu;
 	}
 
 	public static GameObject Child (GameObject parent, string name) { return parent.transform.Find (name).gameObject; }
+
+	public static void Tap (GameObject parent, string name) { Child (parent, name).GetComponent<tk2dUIItem> ().SimulateClick (); }
 
 	public static string BoxTitle () { return Game.game.shopMessageBox.GetComponent<MessageBox> ().title.GetComponent<tk2dTextMesh> ().committedText; }
 
@@ -235,31 +204,31 @@ public class MenuTests : EngineTest
 	public void CNMenuButtonsOpenAndCloseTheirScreens ()
 	{
 		MainMenu menu = MenuScene.Build ();
-		MenuScene.Child (menu.CNMenu, "credits").GetComponent<tk2dUIItem> ().SimulateClick ();
+		MenuScene.Tap (menu.CNMenu, "credits");
 		Assert.True (menu.CreditsScreen.activeSelf);
 		Assert.False (menu.CNMenu.activeSelf);
-		MenuScene.Child (menu.CreditsScreen, "close").GetComponent<tk2dUIItem> ().SimulateClick ();
+		MenuScene.Tap (menu.CreditsScreen, "close");
 		Assert.False (menu.CreditsScreen.activeSelf);
 		Assert.True (menu.CNMenu.activeSelf);
 
-		MenuScene.Child (menu.CNMenu, "instructions").GetComponent<tk2dUIItem> ().SimulateClick ();
+		MenuScene.Tap (menu.CNMenu, "instructions");
 		Assert.True (menu.InstructionsScreen.activeSelf);
-		MenuScene.Child (menu.InstructionsScreen, "close").GetComponent<tk2dUIItem> ().SimulateClick ();
+		MenuScene.Tap (menu.InstructionsScreen, "close");
 		Assert.True (menu.CNMenu.activeSelf);
 
 		// with settings open the other buttons do nothing
-		MenuScene.Child (menu.CNMenu, "settings").GetComponent<tk2dUIItem> ().SimulateClick ();
+		MenuScene.Tap (menu.CNMenu, "settings");
 		Assert.True (menu.SettingsScreen.activeSelf);
-		MenuScene.Child (menu.CNMenu, "credits").GetComponent<tk2dUIItem> ().SimulateClick ();
+		MenuScene.Tap (menu.CNMenu, "credits");
 		Assert.False (menu.CreditsScreen.activeSelf);
 		menu.SettingsScreen.SetActive (false);
 
-		MenuScene.Child (menu.CNMenu, "ShopButton").GetComponent<tk2dUIItem> ().SimulateClick ();
+		MenuScene.Tap (menu.CNMenu, "ShopButton");
 		Assert.True (menu.UpgradeShop.activeSelf);
 		Assert.True (menu.UpgradeShopScroller.activeSelf);
 		Assert.False (menu.titleScreen.activeSelf);
 
-		MenuScene.Child (menu.CNMenu, "close").GetComponent<tk2dUIItem> ().SimulateClick ();
+		MenuScene.Tap (menu.CNMenu, "close");
 		Assert.False (menu.CNMenuCommon.activeSelf);
 		Assert.True (menu.titleScreen.activeSelf);
 	}
@@ -268,7 +237,7 @@ public class MenuTests : EngineTest
 	public void PrivacyAndTermsOpenTheWebViewOrTheNoInternetBox ()
 	{
 		MainMenu menu = MenuScene.Build ();
-		MenuScene.Child (menu.CNMenu, "privacy_policy").GetComponent<tk2dUIItem> ().SimulateClick ();
+		MenuScene.Tap (menu.CNMenu, "privacy_policy");
 		Assert.EndsWith ("app_privacy.html", WebViewObject.Instance.url);
 		Assert.True (WebViewObject.Instance.visible);
 		Assert.Equal (120, WebViewObject.Instance.marginTop);
@@ -279,7 +248,7 @@ public class MenuTests : EngineTest
 		Assert.False (menu.CloseWebView.activeSelf);
 
 		Application.internetReachability = NetworkReachability.NotReachable;
-		MenuScene.Child (menu.CNMenu, "terms_of_use").GetComponent<tk2dUIItem> ().SimulateClick ();
+		MenuScene.Tap (menu.CNMenu, "terms_of_use");
 		Assert.Equal ("about:blank", WebViewObject.Instance.url);
 		Assert.True (Game.game.shopMessageBox.activeSelf);
 		Assert.Equal ("No Internet Connection", MenuScene.BoxTitle ());

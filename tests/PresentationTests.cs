@@ -4,9 +4,6 @@ using Xunit;
 /// <summary>Effects, Costume, CameraFollow and AchievementBanner, through the shop cards, the menu and the level.</summary>
 public class PresentationTests : EngineTest
 {
-	/// <summary>The achievement banner prefab of Scenes (MenuTests builds its menu with it).</summary>
-	public static GameObject Banner () { return Scenes.Banner (); }
-
 	/// <summary>A model with one textured renderer, the way the shop and the characters carry Effects and Costume.</summary>
 	static GameObject Model (string name, GameObject parent, string texture)
 	{
@@ -37,12 +34,9 @@ public class PresentationTests : EngineTest
 		Build (delegate {
 			GameObject content = Scenes.Obj ("Content", Scenes.Obj ("CharacterScroller"));
 			foreach (string name in new [] { "Mordecai", "Skips" }) {
-				GameObject card = Scenes.Obj (name, content);
-				card.AddComponent<tk2dUIItem> ();
-				ShopButton b = card.AddComponent<ShopButton> ();
-				b.type = ShopButton.Type.UpgradeCharacter;
-				b.exclamationMark = Scenes.Obj ("New", card);
-				GameObject group = Scenes.Obj ("Group", card);
+				ShopButton b = Scenes.Button (name, ShopButton.Type.UpgradeCharacter, content);
+				b.exclamationMark = Scenes.Obj ("New", b.gameObject);
+				GameObject group = Scenes.Obj ("Group", b.gameObject);
 				Model ("PlayerModel", group, "card_c1");
 				Scenes.Add<tk2dTextMesh> ("Level", group);
 			}
@@ -64,10 +58,7 @@ public class PresentationTests : EngineTest
 			GameObject scroller = Scenes.Obj ("CostumeScroller");
 			scroller.AddComponent<tk2dUIScrollableArea> ().contentContainer = Scenes.Obj ("Content", scroller);
 			scroller.AddComponent<Scroller> ();
-			GameObject equip = Scenes.Obj ("Equip");
-			equip.AddComponent<tk2dUIItem> ();
-			ShopButton b = equip.AddComponent<ShopButton> ();
-			b.type = ShopButton.Type.EquipCostume;
+			ShopButton b = Scenes.Button ("Equip", ShopButton.Type.EquipCostume, null);
 			b.currentCostume = 2;
 			b.scroller = scroller.GetComponent<tk2dUIScrollableArea> ();
 		});

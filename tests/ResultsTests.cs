@@ -1,22 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-public class ResultsTests : EngineTest
+public class ResultsTests : ShopSceneTest
 {
-	static Game Chapter (int level)
-	{
-		Scenes.Register ();
-		ScoreSystem.CurrentChapter = 1;
-		ScoreSystem.CurrentLevel = level;
-		Application.LoadLevel ("menu");
-		Frames (1);
-		Application.LoadLevel (Scenes.ChapterScene);
-		Frames (2);
-		return Game.game;
-	}
-
-	static MessageBox Box { get { return Game.game.shopMessageBox.GetComponent<MessageBox> (); } }
-
 	/// <summary>Wins level 2 with every star's goal met and plays the results screen's count-up to its end.</summary>
 	static GUIScreen WinAndCountUp (Game game)
 	{
@@ -88,7 +74,7 @@ public class ResultsTests : EngineTest
 		Game.GameWon ();
 		Frames (1);
 		game.shopUpgrades.SetActive (true);
-		ShopScene.Tap (GameObject.Find ("Next"));
+		Tap (GameObject.Find ("Next"));
 		Frames (2);
 		Assert.Equal (3, ScoreSystem.CurrentLevel);
 		Assert.Equal (Scenes.ChapterScene, Application.loadedLevelName);
@@ -96,13 +82,13 @@ public class ResultsTests : EngineTest
 
 		game = Game.game;
 		game.shopUpgrades.SetActive (true);
-		ShopScene.Tap (GameObject.Find ("Retry"));
+		Tap (GameObject.Find ("Retry"));
 		Frames (2);
 		Assert.Equal (3, ScoreSystem.CurrentLevel);
 		Assert.NotSame (game, Game.game);
 
 		Game.game.shopUpgrades.SetActive (true);
-		ShopScene.Tap (GameObject.Find ("Menu"));
+		Tap (GameObject.Find ("Menu"));
 		Frames (2);
 		Assert.Equal ("menu", Application.loadedLevelName);
 		Assert.True (Game.game.inMainMenu);
@@ -119,17 +105,17 @@ public class ResultsTests : EngineTest
 		Assert.True (skip.activeSelf);
 		Assert.False (game.shopUpgrades.GetComponent<GUIScreen> ().ButtonNext.activeSelf);
 		SaveSystem.AddToTotalLooseChange (299);
-		ShopScene.Tap (skip);
-		Assert.Equal ("Not Enough Coins", ShopScene.TextOf (Box.title));
-		Assert.Equal ("300", ShopScene.TextOf (Box.cost));
+		Tap (skip);
+		Assert.Equal ("Not Enough Coins", TextOf (Box.title));
+		Assert.Equal ("300", TextOf (Box.cost));
 		Assert.False (Box.ButtonConfirmRight.activeSelf);
-		ShopScene.Tap (Box.ButtonCancel);
+		Tap (Box.ButtonCancel);
 
 		SaveSystem.AddToTotalLooseChange (1);
-		ShopScene.Tap (skip);
-		Assert.Equal ("Skip Level", ShopScene.TextOf (Box.title));
+		Tap (skip);
+		Assert.Equal ("Skip Level", TextOf (Box.title));
 		Assert.Equal (300, SaveSystem.TotalLooseChange ());
-		ShopScene.Tap (Box.ButtonConfirmRight);
+		Tap (Box.ButtonConfirmRight);
 		Frames (2);
 		Assert.Equal (0, SaveSystem.TotalLooseChange ());
 		Assert.True (ScoreSystem.CheckUnlocked (1, 4));
@@ -153,7 +139,7 @@ public class ResultsTests : EngineTest
 		int coins = SaveSystem.TotalLooseChange ();
 		int lollipops = SaveSystem.TotalLolliPopsCollected ();
 		int powerups = SaveSystem.GetCountForPowerUp ("Keyboard") + SaveSystem.GetCountForPowerUp ("GolfCart") + SaveSystem.GetCountForPowerUp ("DoubleJump");
-		ShopScene.Tap (box.popsboxLargeButton);
+		Tap (box.popsboxLargeButton);
 		Assert.Equal (0, SaveSystem.TotalPopsBox ());
 		Assert.True (box.nextButton.activeSelf && box.popsboxButton.activeSelf);
 		int won = 0;
@@ -167,11 +153,11 @@ public class ResultsTests : EngineTest
 		SaveSystem.AddToTotalLooseChange (150 - SaveSystem.TotalLooseChange ());
 		ShopButton buy = box.popsboxButton.GetComponent<ShopButton> ();
 		Frames (1);
-		Assert.Equal ("100", ShopScene.TextOf (buy.priceText));
-		ShopScene.Tap (box.popsboxButton);
+		Assert.Equal ("100", TextOf (buy.priceText));
+		Tap (box.popsboxButton);
 		Assert.Equal (1, SaveSystem.TotalPopsBox ());
 		Assert.Equal (50, SaveSystem.TotalLooseChange ());
-		Assert.Equal ("200", ShopScene.TextOf (buy.priceText));
+		Assert.Equal ("200", TextOf (buy.priceText));
 		Assert.True (box.popsboxLargeButton.GetComponent<BoxCollider> ().enabled);
 		Assert.False (box.popsboxButton.activeSelf);
 

@@ -25,7 +25,7 @@ public class SettingsTests : EngineTest
 
 	static void Tap (Component c) { c.GetComponent<tk2dUIItem> ().SimulateClick (); }
 
-	static GameObject Option (int n) { return MenuScene.Child (Game.game.settingsScreen, "Option" + n); }
+	static GameObject Option (int n) { return MenuScene.Child (Game.game.settingsScreen, "settingsScreenControlOption" + n); }
 
 	[Fact]
 	public void MusicAndSoundTogglesMuteAndSaveTheirChoice ()

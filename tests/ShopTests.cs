@@ -1,17 +1,11 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Taps and texts on the shop screens of Scenes (GameParts).</summary>
-static class ShopScene
+/// <summary>Chapter 1 at a level after the menu, as the game loads them, and taps and texts on the shop screens of
+/// Scenes (GameParts).</summary>
+public abstract class ShopSceneTest : EngineTest
 {
-	public static void Tap (GameObject go) { go.GetComponent<tk2dUIItem> ().SimulateClick (); }
-
-	public static string TextOf (GameObject go) { return go.GetComponent<tk2dTextMesh> ().text; }
-}
-
-public class ShopTests : EngineTest
-{
-	static Game Chapter (int level)
+	protected static Game Chapter (int level)
 	{
 		Scenes.Register ();
 		ScoreSystem.CurrentChapter = 1;
@@ -23,14 +17,21 @@ public class ShopTests : EngineTest
 		return Game.game;
 	}
 
-	static MessageBox Box { get { return Game.game.shopMessageBox.GetComponent<MessageBox> (); } }
+	protected static MessageBox Box { get { return Game.game.shopMessageBox.GetComponent<MessageBox> (); } }
 
+	protected static void Tap (GameObject go) { go.GetComponent<tk2dUIItem> ().SimulateClick (); }
+
+	protected static string TextOf (GameObject go) { return go.GetComponent<tk2dTextMesh> ().text; }
+}
+
+public class ShopTests : ShopSceneTest
+{
 	/// <summary>Opens the upgrade shop and taps the centred character card (Mordecai): its page opens.</summary>
 	static PlayerUpgrade OpenMordecai (Game game)
 	{
 		game.shopUpgrades.SetActive (true);
 		Frames (1);
-		ShopScene.Tap (GameObject.Find ("Mordecai"));
+		Tap (GameObject.Find ("Mordecai"));
 		Assert.True (game.shopPlayerUpgrades.activeSelf);
 		Frames (1);
 		return game.shopPlayerUpgrades.GetComponent<PlayerUpgrade> ();
@@ -48,13 +49,13 @@ public class ShopTests : EngineTest
 
 		shop.FinishUpgradeShopIntro ();
 		Assert.True (SaveSystem.CheckCharacterUnlocked ("Pops"));
-		Assert.Equal ("40 more portals", ShopScene.TextOf (shop.upgradeShopMorePortalsText));
+		Assert.Equal ("40 more portals", TextOf (shop.upgradeShopMorePortalsText));
 
 		foreach (string c in new [] { "Margaret", "Eileen", "BabyDucks", "Thomas", "Skips" }) SaveSystem.UnlockCharacter (c);
 		game.shopUpgrades.SetActive (false);
 		game.shopUpgrades.SetActive (true);
 		Assert.Equal ("pops box", SaveSystem.GetTotalPortalsClosedCurrentPrizeName ());
-		Assert.Equal ("100 more portals", ShopScene.TextOf (shop.upgradeShopMorePortalsText));
+		Assert.Equal ("100 more portals", TextOf (shop.upgradeShopMorePortalsText));
 		SaveSystem.AddToTotalPortalsClosedForCurrentPrize (99);
 		shop.FinishUpgradeShopIntro ();
 		Assert.Equal (0, SaveSystem.TotalPopsBox ());
@@ -72,38 +73,38 @@ public class ShopTests : EngineTest
 			unlock = Scenes.Button ("UnlockPops", ShopButton.Type.CharacterUnlock, null);
 			unlock.unlockCharacterType = Player.Type.Pops;
 		});
-		Assert.Equal ("200", ShopScene.TextOf (unlock.priceText));
+		Assert.Equal ("200", TextOf (unlock.priceText));
 		SaveSystem.AddToTotalLooseChange (199);
-		ShopScene.Tap (unlock.gameObject);
+		Tap (unlock.gameObject);
 		Assert.False (SaveSystem.CheckCharacterUnlocked ("Pops"));
 		Assert.True (game.shopMessageBox.activeSelf);
-		Assert.Equal ("Not Enough Coins", ShopScene.TextOf (Box.title));
-		Assert.Equal ("200", ShopScene.TextOf (Box.cost));
+		Assert.Equal ("Not Enough Coins", TextOf (Box.title));
+		Assert.Equal ("200", TextOf (Box.cost));
 		Assert.True (Box.ButtonGetMoreCoins.activeSelf);
 
 		SaveSystem.AddToTotalLooseChange (1);
-		ShopScene.Tap (unlock.gameObject);
-		ShopScene.Tap (unlock.gameObject);
+		Tap (unlock.gameObject);
+		Tap (unlock.gameObject);
 		Assert.True (SaveSystem.CheckCharacterUnlocked ("Pops"));
 		Assert.Equal (0, SaveSystem.TotalLooseChange ());
 
 		// select: the centred card opens its page; browse: Rigby, Pops, then past locked Margaret back to Mordecai,
 		// back from Mordecai to the last unlocked
 		PlayerUpgrade page = OpenMordecai (game);
-		Assert.Equal ("mordecai", ShopScene.TextOf (page.playerNameLabel));
+		Assert.Equal ("mordecai", TextOf (page.playerNameLabel));
 		ShopButton next = null, previous = null;
 		Build (() => {
 			next = Scenes.Button ("NextPlayer", ShopButton.Type.NextPlayer, null);
 			previous = Scenes.Button ("PreviousPlayer", ShopButton.Type.PreviousPlayer, null);
 		});
-		ShopScene.Tap (next.gameObject);
+		Tap (next.gameObject);
 		Assert.Equal ("Rigby", ShopButton.CurrentCharacterName);
-		ShopScene.Tap (next.gameObject);
+		Tap (next.gameObject);
 		Assert.Equal ("Pops", ShopButton.CurrentCharacterName);
-		Assert.Equal ("pops", ShopScene.TextOf (page.playerNameLabel));
-		ShopScene.Tap (next.gameObject);
+		Assert.Equal ("pops", TextOf (page.playerNameLabel));
+		Tap (next.gameObject);
 		Assert.Equal ("Mordecai", ShopButton.CurrentCharacterName);
-		ShopScene.Tap (previous.gameObject);
+		Tap (previous.gameObject);
 		Assert.Equal ("Pops", ShopButton.CurrentCharacterName);
 	}
 
@@ -115,29 +116,29 @@ public class ShopTests : EngineTest
 		Assert.Equal (6, page.UpgradeButtons.Count);
 		UpgradeButton row1 = page.UpgradeButtons [0].GetComponent<UpgradeButton> ();
 		UpgradeButton row2 = page.UpgradeButtons [1].GetComponent<UpgradeButton> ();
-		Assert.Equal ("Lvl 1", ShopScene.TextOf (row1.levelNumberText));
+		Assert.Equal ("Lvl 1", TextOf (row1.levelNumberText));
 		Assert.True (row1.lockedGroupCurrent.activeSelf);
-		Assert.Equal ("Buy quick shot", ShopScene.TextOf (row1.lockedCurrentText));
-		Assert.Equal ("100", ShopScene.TextOf (row1.lockedCurrentCostText));
-		Assert.Equal ("fast feet", ShopScene.TextOf (row2.lockedText));
-		Assert.Equal ("???", ShopScene.TextOf (page.UpgradeButtons [5].GetComponent<UpgradeButton> ().lockedText));
+		Assert.Equal ("Buy quick shot", TextOf (row1.lockedCurrentText));
+		Assert.Equal ("100", TextOf (row1.lockedCurrentCostText));
+		Assert.Equal ("fast feet", TextOf (row2.lockedText));
+		Assert.Equal ("???", TextOf (page.UpgradeButtons [5].GetComponent<UpgradeButton> ().lockedText));
 
 		SaveSystem.AddToTotalLooseChange (99);
-		ShopScene.Tap (row1.lockedGroupCurrentButton);
+		Tap (row1.lockedGroupCurrentButton);
 		Assert.Equal (0, SaveSystem.GetLevelFor ("Mordecai"));
 		Assert.True (game.shopMessageBox.activeSelf);
 
 		SaveSystem.AddToTotalLooseChange (1);
-		ShopScene.Tap (row1.lockedGroupCurrentButton);
+		Tap (row1.lockedGroupCurrentButton);
 		Assert.Equal (1, SaveSystem.GetLevelFor ("Mordecai"));
 		Assert.Equal (0, SaveSystem.TotalLooseChange ());
 		Frames (2);
 		row1 = page.UpgradeButtons [0].GetComponent<UpgradeButton> ();
 		row2 = page.UpgradeButtons [1].GetComponent<UpgradeButton> ();
 		Assert.True (row1.unlockedGroup.activeSelf);
-		Assert.Equal ("Quick Shot", ShopScene.TextOf (row1.unlockedText));
+		Assert.Equal ("Quick Shot", TextOf (row1.unlockedText));
 		Assert.True (row2.lockedGroupCurrent.activeSelf);
-		Assert.Equal ("250", ShopScene.TextOf (row2.lockedCurrentCostText));
+		Assert.Equal ("250", TextOf (row2.lockedCurrentCostText));
 		Assert.Equal (2, row2.lockedGroupCurrentButton.GetComponent<ShopButton> ().upgradeLevel);
 	}
 
@@ -149,19 +150,19 @@ public class ShopTests : EngineTest
 		Assert.Equal (4, page.UpgradeCostumes.Count);
 		UpgradeCostume card = page.UpgradeCostumes [1].GetComponent<UpgradeCostume> ();
 		Assert.True (card.lockedGroup.activeSelf);
-		Assert.Equal ("2000", ShopScene.TextOf (card.lockedGroupText));
+		Assert.Equal ("2000", TextOf (card.lockedGroupText));
 
 		SaveSystem.AddToTotalLooseChange (2500);
-		ShopScene.Tap (card.unlockButton);
+		Tap (card.unlockButton);
 		Assert.True (SaveSystem.CheckCharacterCostumeUnlocked ("Mordecai", 2));
 		Assert.Equal (500, SaveSystem.TotalLooseChange ());
-		ShopScene.Tap (card.unlockButton);
+		Tap (card.unlockButton);
 		Assert.Equal (500, SaveSystem.TotalLooseChange ());
 		Frames (2);
 		Assert.True (card.unlockedGroup.activeSelf);
 		Assert.True (card.equipButton.activeSelf);
 
-		ShopScene.Tap (card.equipButton);
+		Tap (card.equipButton);
 		Frames (2);
 		Assert.True (card.equippedCheckMark.activeSelf);
 		Assert.Equal (2, SaveSystem.GetCostumeEquipped ("Mordecai"));
@@ -174,28 +175,28 @@ public class ShopTests : EngineTest
 	public void PowerUpPackIsBoughtOnConfirmOnly ()
 	{
 		Game game = Chapter (2);
-		ShopScene.Tap (GameObject.Find ("OpenPowerUpShop"));
+		Tap (GameObject.Find ("OpenPowerUpShop"));
 		Assert.True (game.shop.activeSelf);
 		int keyboards = SaveSystem.GetCountForPowerUp ("Keyboard");
 		SaveSystem.AddToTotalLooseChange (300);
 		GameObject pack = GameObject.Find ("Keyboard3x");
-		Assert.Equal ("250", ShopScene.TextOf (pack.GetComponent<ShopButton> ().priceText));
+		Assert.Equal ("250", TextOf (pack.GetComponent<ShopButton> ().priceText));
 
-		ShopScene.Tap (pack);
+		Tap (pack);
 		Assert.True (Box.ButtonConfirmRight.activeSelf);
-		Assert.Equal ("Buy 3 keyboards?", ShopScene.TextOf (Box.text));
-		ShopScene.Tap (Box.ButtonCancel);
+		Assert.Equal ("Buy 3 keyboards?", TextOf (Box.text));
+		Tap (Box.ButtonCancel);
 		Assert.False (game.shopMessageBox.activeSelf);
 		Assert.Equal (keyboards, SaveSystem.GetCountForPowerUp ("Keyboard"));
 
-		ShopScene.Tap (pack);
-		ShopScene.Tap (Box.ButtonConfirmRight);
+		Tap (pack);
+		Tap (Box.ButtonConfirmRight);
 		Assert.False (game.shopMessageBox.activeSelf);
 		Assert.Equal (keyboards + 3, SaveSystem.GetCountForPowerUp ("Keyboard"));
 		Assert.Equal (50, SaveSystem.TotalLooseChange ());
 
-		ShopScene.Tap (pack);
-		Assert.Equal ("Not Enough Coins", ShopScene.TextOf (Box.title));
+		Tap (pack);
+		Assert.Equal ("Not Enough Coins", TextOf (Box.title));
 		Assert.Equal (keyboards + 3, SaveSystem.GetCountForPowerUp ("Keyboard"));
 	}
 
@@ -222,9 +223,9 @@ public class ShopTests : EngineTest
 		Build (() => Scenes.Obj ("ResetData", Game.game.settingsScreen).AddComponent<tk2dUIItem> ().gameObject.AddComponent<SettingsButton> ().type = SettingsButton.Type.ResetData);
 		Game.game.settingsScreen.SetActive (true);
 		Frames (1);
-		ShopScene.Tap (GameObject.Find ("ResetData"));
-		Assert.Equal ("Reset Data", ShopScene.TextOf (Box.title));
-		ShopScene.Tap (Box.ButtonConfirmRight);
+		Tap (GameObject.Find ("ResetData"));
+		Assert.Equal ("Reset Data", TextOf (Box.title));
+		Tap (Box.ButtonConfirmRight);
 		Frames (1);
 		Restart ();
 		Assert.False (ScoreSystem.CheckUnlocked (1, 3));

@@ -9,11 +9,8 @@ public class SpawnTests : EngineTest
 	/// <summary>Chapter 1 at the given level; the scene's level data is replaced by the one the test gives.</summary>
 	static SpawnController Chapter (int n, SpawnLevel level, Action<SpawnLevel> waves = null)
 	{
-		ScoreSystem.CurrentChapter = 1;
-		ScoreSystem.CurrentLevel = n;
 		SpawnController sc = null;
-		Build (() => {
-			Scenes.Chapter ();
+		LevelTests.Chapter (1, n, delegate {
 			sc = GameObject.Find ("SpawnController").GetComponent<SpawnController> ();
 			sc.levels.Clear ();
 			sc.levels.Add (level);
@@ -145,8 +142,6 @@ public class SpawnTests : EngineTest
 		Chapter (3, Level (3, true, 100), l => {
 			GameObject.Find ("SpawnController").GetComponent<SpawnController> ().npcPrefabs.Add (Scenes.Enemy (NPC.Type.GhostOrangeEnraged).transform);
 			Ghost.GetComponent<NPC> ().enrageType = NPC.Type.GhostOrangeEnraged;
-			Ghost.GetComponent<NPC> ().hurtClips = new AudioClip[1];
-			Ghost.GetComponent<NPC> ().hitParticle = Engine.Prefab (Scenes.Obj ("HitParticle")).transform;
 			SpawnWave wave = Wave (0, Ghost, 1, 1);
 			SpawnEnemy e = wave.spawners [0].enemies [0];
 			e.canEnrage = true;

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>IAP and SocialSystem: the store and sign-in façades as the menu's buttons reach them.</summary>
-public class StoreTests : EngineTest
+public class StoreTests : ShopSceneTest
 {
 	/// <summary>The menu, with the message box and loading screen that the store's answers show.</summary>
 	static Game Menu ()
@@ -12,31 +12,17 @@ public class StoreTests : EngineTest
 		return Game.game;
 	}
 
-	static GameObject Button<T> (string name) where T : Component
-	{
-		GameObject go = Scenes.Obj (name);
-		go.AddComponent<tk2dUIItem> ();
-		go.AddComponent<T> ();
-		return go;
-	}
-
 	/// <summary>The IAP screen's buy button of a product (a SaveSystem product name).</summary>
 	static void BuyButton (string product, bool consumable)
 	{
 		Build (delegate {
-			ShopButton b = Button<ShopButton> ("Buy").GetComponent<ShopButton> ();
+			ShopButton b = MenuScene.Button<ShopButton> ("Buy", null).GetComponent<ShopButton> ();
 			b.type = ShopButton.Type.ConfirmIAP;
 			b.iapProductIdentifier = product;
 			b.isConsumable = consumable;
-			b.iapPriceText = Scenes.Obj ("Price", b.gameObject);
-			b.iapPriceText.AddComponent<tk2dTextMesh> ();
+			b.iapPriceText = Scenes.Text ("Price", b.gameObject);
 		});
 		Frames (1);
-	}
-
-	static string BoxTitle (Game game)
-	{
-		return game.shopMessageBox.GetComponent<MessageBox> ().title.GetComponent<tk2dTextMesh> ().text;
 	}
 
 	[Fact]
@@ -53,7 +39,7 @@ public class StoreTests : EngineTest
 
 		Assert.False (game.loadingScreen.activeSelf);
 		Assert.True (game.shopMessageBox.activeSelf);
-		Assert.Equal (Language.Get ("PurchaseFailed_Header"), BoxTitle (game));
+		Assert.Equal (Language.Get ("PurchaseFailed_Header"), TextOf (Box.title));
 		Assert.Equal (coins, SaveSystem.TotalLooseChange ());
 	}
 
@@ -67,7 +53,7 @@ public class StoreTests : EngineTest
 		Scenes.Tap ("Buy");
 		Frames (3);
 		Assert.Equal (coins + 2500, SaveSystem.TotalLooseChange ());
-		Assert.Equal ("purchase successful", BoxTitle (game));
+		Assert.Equal ("purchase successful", TextOf (Box.title));
 		game.CloseMessageBox ();
 
 		Assert.False (ScoreSystem.CheckUnlockedChapter (5));
@@ -84,14 +70,14 @@ public class StoreTests : EngineTest
 		coins = SaveSystem.TotalLooseChange ();
 		Assert.False (ScoreSystem.CheckUnlockedChapter (5));
 		Build (delegate {
-			SettingsButton restore = Button<SettingsButton> ("Restore").GetComponent<SettingsButton> ();
+			SettingsButton restore = MenuScene.Button<SettingsButton> ("Restore", null).GetComponent<SettingsButton> ();
 			restore.type = SettingsButton.Type.RestorePurchases;
 		});
 		Scenes.Tap ("Restore");
 		Frames (3);
 		Assert.True (ScoreSystem.CheckUnlockedChapter (5));
 		Assert.Equal (coins, SaveSystem.TotalLooseChange ());
-		Assert.Equal (Language.Get ("PauseSettings_RestorePurchases"), BoxTitle (game));
+		Assert.Equal (Language.Get ("PauseSettings_RestorePurchases"), TextOf (Box.title));
 	}
 
 	[Fact]
@@ -99,16 +85,16 @@ public class StoreTests : EngineTest
 	{
 		Game game = Menu ();
 		Build (delegate {
-			Button<CNMenuButton> ("achievements");
-			Button<CNMenuButton> ("leaderboards");
+			MenuScene.Button<CNMenuButton> ("achievements", null);
+			MenuScene.Button<CNMenuButton> ("leaderboards", null);
 			MainMenu.menu.SettingsScreen = Scenes.Obj ("SettingsScreen");
 			MainMenu.menu.SettingsScreen.SetActive (false);
 		});
 		Frames (1);
 		Scenes.Tap ("achievements");
 		Assert.True (game.shopMessageBox.activeSelf);
-		Assert.Equal (Language.Get ("Achievements_Unavailable_Header"), BoxTitle (game));
+		Assert.Equal (Language.Get ("Achievements_Unavailable_Header"), TextOf (Box.title));
 		Scenes.Tap ("leaderboards");
-		Assert.Equal (Language.Get ("CN_Menu_LeaderboardsUnavailable"), BoxTitle (game));
+		Assert.Equal (Language.Get ("CN_Menu_LeaderboardsUnavailable"), TextOf (Box.title));
 	}
 }
