@@ -65,6 +65,37 @@ public class LevelPickupTests : EngineTest
 		Assert.Equal ("2", Game.game.gameUI.GetComponent<GameComponent> ().gameUIPortalLabel.text);
 	}
 
+	// the purple portal opens only while the line is shorter than both Max (4) and the characters unlocked
+	[Theory]
+	[InlineData (3, 3)]
+	[InlineData (6, 4)]
+	public void PurplePortalAddsFollowersOnlyWhileTheLineHasRoom (int unlocked, int most)
+	{
+		for (int i = 0; i < unlocked; i++) SaveSystem.UnlockCharacter (ScoreSystem.CharacterNames [i]);
+		Level (delegate {
+			Portal p = PortalOf ("Purple");
+			p.prefabPops = Scenes.Character (Player.Type.Pops);
+			p.prefabMargaret = Scenes.Character (Player.Type.Margaret);
+			p.prefabEileen = Scenes.Character (Player.Type.Eileen);
+			p.prefabBabyDucks = Scenes.Character (Player.Type.BabyDucks);
+			PortalOf ("Green").portalDelay = 1000;                  // no leader swaps
+		});
+		Rates.purplePortalInitialDelay = 1;
+		Rates.purplePortalRate = 1;
+		Rates.purplePortalCap = 10;
+		Portal purple = PortalOf ("Purple");
+		for (int n = 2; n <= most; n++) {
+			Until (() => purple.collider.enabled);
+			Touch (purple.transform);
+			Assert.Equal (n, Game.game.playersInGame.Count);
+		}
+		float full = Time.time;
+		Until (() => Time.time > full + 10);                     // ten purple delays: it stays closed
+		Assert.False (purple.collider.enabled);
+		Assert.Equal (most, Game.game.playersInGame.Count);
+		Assert.Equal (most, Game.game.playersInGame.Select (t => t.GetComponent<Player> ().type).Distinct ().Count ());
+	}
+
 	[Fact]
 	public void ToastedEnemyDropsCoinsTheLeaderCollectsDoubled ()
 	{
