@@ -107,4 +107,28 @@ public class GameControllerTests : EngineTest
 		Assert.True (p.playerFacingLeft);
 		Assert.False (Game.game.pauseScreen.activeSelf);
 	}
+
+	[Fact]
+	public void TheRightStickPressesTheSelectedItemsUIEvent ()
+	{
+		Input.SetJoystickNames ("Pad");
+		StartLevel ();
+		GameObject shelf = null;
+		Build (delegate {
+			shelf = Scenes.Obj ("Shelf");
+			shelf.SetActive (false);
+			GameControllerSelection selection = shelf.AddComponent<GameControllerSelection> ();
+			selection.selectionType = GameControllerSelection.ControllerSelectionType.PowerUpShelf;
+			GameObject item = Scenes.Obj ("PauseItem", shelf);
+			selection.selections.Add (Scenes.Obj ("Brackets", item).transform);
+			Scenes.Obj ("Button", item).AddComponent<UIEvent> ().type = UIEvent.Type.Pause;
+		});
+		shelf.SetActive (true);
+		Frames (1);
+
+		Input.SetAxis (GameController.axisRightY, -1f);
+		Frames (1);
+		Assert.True (Game.game.pauseScreen.activeSelf);
+		Assert.True (Game.isPaused ());
+	}
 }

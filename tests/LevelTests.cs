@@ -56,8 +56,15 @@ public class LevelTests : EngineTest
 	[Fact]
 	public void PauseButtonAndBackKeyFreezeAndResume ()
 	{
+		ParticleSystem particles = null;
+		Animation clips = null;
 		Chapter (1, 2, delegate {
 			Scenes.Button ("PauseButton", ShopButton.Type.Pause, null);
+			particles = Scenes.Add<ParticleSystem> ("Sparks");
+			particles.gameObject.AddComponent<GameParticle> ();
+			clips = Scenes.Add<Animation> ("Sign");
+			clips.AddClip (new AnimationClip (), "wave");
+			clips.gameObject.AddComponent<GameAnimation> ();
 		});
 		NPC npc = FirstEnemy ();
 		Frames (5);
@@ -73,6 +80,8 @@ public class LevelTests : EngineTest
 		Assert.Equal (0f, npc.animator.speed);
 		Assert.Equal (0f, leader.playerAnimator.speed);
 		Assert.Equal (timer, Game.game.spawnController.levelTimer);
+		Assert.True (particles.isPaused);
+		Assert.Equal (0f, clips ["wave"].speed);
 
 		Input.SetKey (KeyCode.Escape, true);
 		Frames (1);
@@ -82,6 +91,8 @@ public class LevelTests : EngineTest
 		Assert.False (Game.game.pauseScreen.activeSelf);
 		Assert.Equal (1f, npc.animator.speed);
 		Assert.Equal (1f, leader.playerAnimator.speed);
+		Assert.True (particles.isPlaying);
+		Assert.Equal (1f, clips ["wave"].speed);
 		Assert.NotEqual (at, npc.transform.position);
 		Assert.True (Game.game.spawnController.levelTimer > timer);
 
