@@ -133,6 +133,7 @@ public static class Scenes
 			GameObject group = Obj ("Group", card.gameObject);
 			GameObject model = Obj ("PlayerModel", group);
 			model.AddComponent<Costume> ();
+			model.AddComponent<ParticleUpdate> ();
 			model.AddComponent<Effects> ();
 			Text ("Level", group);
 		}
@@ -206,6 +207,7 @@ public static class Scenes
 		pu.playerLevelUpText.AddComponent<Animation> ();
 		GameObject model = Obj ("Model");
 		model.AddComponent<Costume> ();
+		model.AddComponent<ParticleUpdate> ();
 		model.AddComponent<Effects> ();
 		pu.playerModel = Engine.Prefab (model);
 		pu.dataTextFile_Mordecai = (TextAsset)Resources.Load ("Upgrades/Mordecai");
@@ -363,6 +365,7 @@ public static class Scenes
 			p.jumpTouchPad = pads [2];
 			p.playerModel = Obj ("Model", go);
 			p.playerModel.AddComponent<Costume> ();
+			p.playerModel.AddComponent<ParticleUpdate> ();
 			p.playerAnimator = p.playerModel.AddComponent<Animator> ();
 			p.playerArrow = Obj ("Arrow", go);
 			p.gunObject = Obj ("Gun", go);

@@ -11,6 +11,8 @@ public class PresentationTests : EngineTest
 		MeshRenderer r = model.AddComponent<MeshRenderer> ();
 		r.sharedMaterial = new Material ((Shader)null);
 		r.sharedMaterial.mainTexture = new Texture2D (1, 1) { name = texture };
+		model.AddComponent<ResolutionAdjust> ();
+		model.AddComponent<ParticleUpdate> ().renderers = new Renderer [] { r };
 		model.AddComponent<Effects> ();
 		model.AddComponent<Costume> ().characterName = "Mordecai";
 		return model;
