@@ -6,7 +6,6 @@ public static class AGSClient
 {
 	public static event Action ServiceReadyEvent;
 	public static event Action<string> ServiceNotReadyEvent;
-	public static bool popUpEnabled;
 
 	public static void Init (bool supportsAchievements, bool supportsLeaderboards, bool supportsWhispersync)
 	{
@@ -17,11 +16,5 @@ public static class AGSClient
 
 	public static void SetPopUpEnabled (bool enabled)
 	{
-		popUpEnabled = enabled;
-	}
-
-	public static bool IsServiceReady ()
-	{
-		return false;
 	}
 }

@@ -5,12 +5,4 @@ using System;
 public class AmazonIAPManager
 {
 	public static event Action<string> purchaseFailedEvent;
-
-	// What the store would call when a purchase fails.
-	public static void purchaseFailed (string reason)
-	{
-		if (purchaseFailedEvent != null) {
-			purchaseFailedEvent (reason);
-		}
-	}
 }

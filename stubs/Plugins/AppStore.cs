@@ -1,7 +1,7 @@
 // Stand-in for the platform's billing service (the app store behind the game's own IAP class).
 // It answers unpaid: every purchase fails unless a test's own call AppStore.MarkPaid(productId)
-// has marked that product paid, and a restore returns only the products marked paid. Product
-// prices are plain strings. Purchases and restores answer through callbacks on a later frame, as
+// has marked that product paid, and a restore returns only the products marked paid. Every
+// product's price is defaultPrice. Purchases and restores answer through callbacks on a later frame, as
 // a store does (a hidden AppStoreEvents object, kept across scene loads, delivers them).
 // AppStore.Reset() clears everything for a test.
 using UnityEngine;
@@ -11,7 +11,6 @@ using System.Collections.Generic;
 public static class AppStore {
 
 	public static string defaultPrice = "$0.99";
-	public static Dictionary<string, string> prices = new Dictionary<string, string>();
 
 	static List<string> paid = new List<string>();
 	static List<Action> answers = new List<Action>();
@@ -25,7 +24,6 @@ public static class AppStore {
 
 	public static void Reset() {
 		paid.Clear();
-		prices.Clear();
 		answers.Clear();
 	}
 
@@ -34,8 +32,7 @@ public static class AppStore {
 		Dictionary<string, string> result = new Dictionary<string, string>();
 		foreach (string id in productIds) {
 			if (id == null) continue;
-			string price;
-			result[id] = prices.TryGetValue(id, out price) ? price : defaultPrice;
+			result[id] = defaultPrice;
 		}
 		return result;
 	}

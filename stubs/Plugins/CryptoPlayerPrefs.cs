@@ -17,11 +17,6 @@ public static class CryptoPlayerPrefs
 		return "Crypto_" + salt + "_" + key;
 	}
 
-	public static bool HasKey (string key)
-	{
-		return PlayerPrefs.HasKey (Key (key));
-	}
-
 	public static int GetInt (string key)
 	{
 		return PlayerPrefs.GetInt (Key (key));
@@ -35,11 +30,6 @@ public static class CryptoPlayerPrefs
 	public static void SetInt (string key, int value)
 	{
 		PlayerPrefs.SetInt (Key (key), value);
-	}
-
-	public static string GetString (string key)
-	{
-		return PlayerPrefs.GetString (Key (key));
 	}
 
 	public static string GetString (string key, string defaultValue)

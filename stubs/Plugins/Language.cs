@@ -33,11 +33,6 @@ public static class Language
 		PlayerPrefs.SetString (prefsKey, code.ToString ());
 	}
 
-	public static void SwitchLanguage (string code)
-	{
-		SwitchLanguage ((LanguageCode)Enum.Parse (typeof(LanguageCode), code, true));
-	}
-
 	public static string Get (string key)
 	{
 		string value;

@@ -1,13 +1,10 @@
-// Stand-in for the PlayHaven ads SDK (PlayHaven.PlayHavenManager). Shows nothing: ContentRequest only
-// records the placement name in requests.
-using System.Collections.Generic;
+// Stand-in for the PlayHaven ads SDK (PlayHaven.PlayHavenManager). Shows nothing: ContentRequest does nothing.
 
 namespace PlayHaven
 {
 	public class PlayHavenManager
 	{
 		static PlayHavenManager _instance;
-		public List<string> requests = new List<string> ();
 
 		public static PlayHavenManager instance {
 			get {
@@ -18,10 +15,8 @@ namespace PlayHaven
 			}
 		}
 
-		public int ContentRequest (string placement)
+		public void ContentRequest (string placement)
 		{
-			requests.Add (placement);
-			return requests.Count;
 		}
 	}
 }

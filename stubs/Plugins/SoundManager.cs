@@ -65,16 +65,6 @@ public static class SoundManager
 		sfxMuted = mute;
 	}
 
-	public static bool IsMusicMuted ()
-	{
-		return musicMuted;
-	}
-
-	public static bool IsSFXMuted ()
-	{
-		return sfxMuted;
-	}
-
 	public static void Pause ()
 	{
 		paused = true;

@@ -1,15 +1,14 @@
 // Stand-in for the unity-webview plugin (WebViewObject, used here through a singleton). No page is shown:
-// it records the last url loaded, whether it is visible and its margins.
+// it records the last url loaded, whether it is visible and its top margin.
 using System;
 using UnityEngine;
 
 public class WebViewObject : MonoBehaviour
 {
 	static WebViewObject instance;
-	public Action<bool> callback;
 	public string url;
 	public bool visible;
-	public int marginLeft, marginTop, marginRight, marginBottom;
+	public int marginTop;
 
 	// Made on first use, on its own object kept across scene loads.
 	public static WebViewObject Instance {
@@ -25,7 +24,6 @@ public class WebViewObject : MonoBehaviour
 
 	public void Init (Action<bool> cb)
 	{
-		callback = cb;
 	}
 
 	public void LoadURL (string url)
@@ -35,10 +33,7 @@ public class WebViewObject : MonoBehaviour
 
 	public void SetVisibleWithMargins (int left, int top, int right, int bottom)
 	{
-		marginLeft = left;
 		marginTop = top;
-		marginRight = right;
-		marginBottom = bottom;
 		visible = true;
 	}
 

@@ -8,26 +8,11 @@ namespace UnityEngine
 {
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
-	public enum AnimatorCullingMode { AlwaysAnimate = 0, BasedOnRenderers = 1 }
-
-	public class RuntimeAnimatorController : Object { }
 
 	public class AnimationClip : Object
 	{
-		public float length = 1, frameRate = 30;
+		public float length = 1;
 		public WrapMode wrapMode;
-		public bool legacy { get; set; } = true;
-		public void AddEvent (AnimationEvent e) { }
-	}
-
-	public class AnimationEvent
-	{
-		public string functionName, stringParameter;
-		public float time, floatParameter;
-		public int intParameter;
-		public Object objectReferenceParameter;
 	}
 
 	public struct AnimatorStateInfo
@@ -37,35 +22,19 @@ namespace UnityEngine
 		internal float time, len;
 		internal bool looping;
 		public int nameHash { get { return hash; } }
-		public int tagHash { get { return tag; } }
 		public float normalizedTime { get { return time; } }
 		public float length { get { return len; } }
 		public bool loop { get { return looping; } }
-		public bool IsName (string name)
-		{
-			return name == stateName || Animator.StringToHash (name) == hash || Animator.StringToHash ("Base Layer." + name) == hash;
-		}
-		public bool IsTag (string tag) { return Animator.StringToHash (tag) == this.tag; }
-	}
-
-	public struct AnimatorTransitionInfo
-	{
-		public int nameHash { get { return 0; } }
-		public float normalizedTime { get { return 0; } }
-		public bool IsName (string name) { return false; }
 	}
 
 	/// <summary>
-	/// Keeps parameters (bools, floats, ints, triggers) and a current state. Play(name) sets the state (the host may call
+	/// Keeps bool parameters and a current state. Play(name) sets the state (the host may call
 	/// it to say which state a controller would be in); nameHash = StringToHash("Base Layer." + name) unless the name has
 	/// a layer prefix. currentStateName is the short name. StringToHash is a 32-bit FNV-1a of the name.
 	/// </summary>
 	public class Animator : Behaviour
 	{
 		public float speed = 1;
-		public bool applyRootMotion, stabilizeFeet;
-		public AnimatorCullingMode cullingMode;
-		public RuntimeAnimatorController runtimeAnimatorController;
 		public string currentStateName = "";
 		public string currentStateTag = "";
 		public float currentStateLength = 1;
@@ -87,38 +56,14 @@ namespace UnityEngine
 		public bool GetBool (int id) { object v = Get (id); return v is bool && (bool)v; }
 		public void SetBool (string name, bool value) { SetBool (StringToHash (name), value); }
 		public void SetBool (int id, bool value) { parameters [id] = value; }
-		public float GetFloat (string name) { return GetFloat (StringToHash (name)); }
-		public float GetFloat (int id) { object v = Get (id); return v is float ? (float)v : 0f; }
-		public void SetFloat (string name, float value) { SetFloat (StringToHash (name), value); }
-		public void SetFloat (int id, float value) { parameters [id] = value; }
-		public void SetFloat (string name, float value, float dampTime, float deltaTime) { SetFloat (name, value); }
-		public int GetInteger (string name) { return GetInteger (StringToHash (name)); }
-		public int GetInteger (int id) { object v = Get (id); return v is int ? (int)v : 0; }
-		public void SetInteger (string name, int value) { SetInteger (StringToHash (name), value); }
-		public void SetInteger (int id, int value) { parameters [id] = value; }
-		public void SetTrigger (string name) { SetTrigger (StringToHash (name)); }
-		public void SetTrigger (int id) { parameters [id] = true; }
-		public void ResetTrigger (string name) { ResetTrigger (StringToHash (name)); }
-		public void ResetTrigger (int id) { parameters [id] = false; }
-		/// <summary>For the host: whether a trigger was set and not reset.</summary>
-		public bool IsTriggerSet (string name) { return GetBool (name); }
-
-		public int layerCount { get { return 1; } }
-		public bool IsInTransition (int layerIndex) { return false; }
-		public string GetLayerName (int layerIndex) { return "Base Layer"; }
 
 		public void Play (string stateName) { Play (stateName, -1, float.NegativeInfinity); }
-		public void Play (string stateName, int layer) { Play (stateName, layer, float.NegativeInfinity); }
 		public void Play (string stateName, int layer, float normalizedTime)
 		{
 			currentStateName = stateName ?? "";
 			normalized = float.IsNegativeInfinity (normalizedTime) ? 0f : normalizedTime;
 		}
-		public void CrossFade (string stateName, float transitionDuration) { Play (stateName); }
-		public void CrossFade (string stateName, float transitionDuration, int layer) { Play (stateName, layer); }
-		public void CrossFade (string stateName, float transitionDuration, int layer, float normalizedTime) { Play (stateName, layer, normalizedTime); }
 		public void ForceStateNormalizedTime (float normalizedTime) { normalized = normalizedTime; }
-		public void Rebind () { }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo (int layerIndex)
 		{
@@ -128,8 +73,6 @@ namespace UnityEngine
 				time = normalized, len = currentStateLength, looping = currentStateLoops
 			};
 		}
-		public AnimatorStateInfo GetNextAnimatorStateInfo (int layerIndex) { return new AnimatorStateInfo (); }
-		public AnimatorTransitionInfo GetAnimatorTransitionInfo (int layerIndex) { return new AnimatorTransitionInfo (); }
 
 		internal void Advance (float dt)
 		{
@@ -147,18 +90,14 @@ namespace UnityEngine
 		public float speed = 1, time, weight, length = 1;
 		public WrapMode wrapMode;
 		public int layer;
-		public AnimationBlendMode blendMode;
 		public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
-		public float normalizedSpeed { get { return length > 0 ? speed / length : speed; } set { speed = value * length; } }
 	}
 
 	/// <summary>Legacy animation: keeps clips and states; Play records the playing state (isPlaying until Stop).</summary>
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true, animatePhysics;
 		public WrapMode wrapMode;
-		public AnimatorCullingMode cullingType;
 		List<AnimationState> states = new List<AnimationState> ();
 
 		public AnimationState this [string name] { get { return Find (name); } }
@@ -174,22 +113,17 @@ namespace UnityEngine
 			states.Add (s);
 			return s;
 		}
-		public int GetClipCount () { return states.Count; }
 		public AnimationClip GetClip (string name) { AnimationState s = Find (name); return s == null ? null : s.clip; }
 		public void AddClip (AnimationClip clip, string newName)
 		{
 			states.RemoveAll (s => s.name == newName);
 			AddState (clip, newName);
 		}
-		public void AddClip (AnimationClip clip, string newName, int firstFrame, int lastFrame) { AddClip (clip, newName); }
-		public void RemoveClip (string clipName) { states.RemoveAll (s => s.name == clipName); }
-		public void RemoveClip (AnimationClip clip) { states.RemoveAll (s => s.clip == clip); }
 
 		public bool isPlaying { get { foreach (AnimationState s in states) if (s.enabled) return true; return false; } }
 		public bool IsPlaying (string name) { AnimationState s = Find (name); return s != null && s.enabled; }
 
 		public bool Play () { return clip != null && Play (clip.name); }
-		public bool Play (PlayMode mode) { return Play (); }
 		public bool Play (string animation) { return Play (animation, PlayMode.StopSameLayer); }
 		public bool Play (string animation, PlayMode mode)
 		{
@@ -200,19 +134,10 @@ namespace UnityEngine
 			s.weight = 1;
 			return true;
 		}
-		public void CrossFade (string animation) { Play (animation); }
-		public void CrossFade (string animation, float fadeLength) { Play (animation); }
-		public void CrossFade (string animation, float fadeLength, PlayMode mode) { Play (animation); }
-		public AnimationState PlayQueued (string animation) { Play (animation); return Find (animation); }
-		public AnimationState PlayQueued (string animation, QueueMode queue) { Play (animation); return Find (animation); }
-		public AnimationState CrossFadeQueued (string animation) { Play (animation); return Find (animation); }
-		public void Blend (string animation) { }
-		public void Blend (string animation, float targetWeight) { }
 		public void Stop () { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } }
 		public void Stop (string name) { AnimationState s = Find (name); if (s != null) { s.enabled = false; s.time = 0; } }
 		public void Rewind () { foreach (AnimationState s in states) s.time = 0; }
 		public void Rewind (string name) { AnimationState s = Find (name); if (s != null) s.time = 0; }
-		public void Sample () { }
 		public IEnumerator GetEnumerator ()
 		{
 			if (clip != null) Find (clip.name);

@@ -16,10 +16,9 @@ namespace UnityEngine
 	///   Engine.BuildScene(build)        run build in loading mode: Awake/OnEnable of what it creates run after it returns
 	///                                   (so inspector values set in code come first, as in Unity).
 	///   Engine.Prefab(go)               turn a built tree into an asset (out of the scene; no Awake); Instantiate copies it.
-	///   Engine.RegisterScene(name, build) / Engine.ClearScenes()   builders for Application.LoadLevel (index = order).
+	///   Engine.RegisterScene(name, build)   builders for Application.LoadLevel (index = order).
 	///   Engine.Reset()                  a clean engine as after a restart (keeps the builders; reloads PlayerPrefs from file).
-	///   Engine.SendApplicationPause(b) / SendApplicationFocus(b)
-	///   Handheld.lastMovie, Application.quitRequested / lastOpenedURL: recorded for the host.
+	///   Application.quitRequested / lastOpenedURL: recorded for the host.
 	///   Engine.Log (every Debug line: "message", "Warning: message", "Error: message", "Exception: ..."), Engine.Verbose.
 	/// Application.LoadLevel during a frame step (or inside a builder) happens at the end of that step (or after the
 	/// build); called by the host between steps it happens at once. LoadLevelAsync always waits for the end of a step.
@@ -55,8 +54,6 @@ namespace UnityEngine
 			if (!sceneNames.Contains (name)) sceneNames.Add (name);
 			builders [name] = build;
 		}
-		public static void ClearScenes () { sceneNames.Clear (); builders.Clear (); }
-		internal static int SceneCount { get { return sceneNames.Count; } }
 
 		public static void BuildScene (Action build)
 		{
@@ -221,16 +218,7 @@ namespace UnityEngine
 			Physics.Reset ();
 			Resources.Reset ();
 			AudioListener.volume = 1; AudioListener.pause = false;
-			Handheld.lastMovie = null;
 			PlayerPrefs.Reload ();
-		}
-
-		public static void SendApplicationPause (bool paused) { SendToAll ("OnApplicationPause", paused); }
-		public static void SendApplicationFocus (bool focus) { SendToAll ("OnApplicationFocus", focus); }
-		static void SendToAll (string method, object arg)
-		{
-			foreach (MonoBehaviour b in behaviours.ToArray ())
-				if (!b.destroyed && b.onEnabled && b.go.activeInHierarchy && !b.go.IsAsset) CallMagic (b, method, arg);
 		}
 
 		// ---------- lifecycle ----------
@@ -480,16 +468,6 @@ namespace UnityEngine
 			return false;
 		}
 
-		internal static Type FindType (string name)
-		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies ()) {
-				Type t = a.GetType (name, false);
-				if (t == null) t = a.GetType ("UnityEngine." + name, false);
-				if (t != null && typeof (Component).IsAssignableFrom (t)) return t;
-			}
-			return null;
-		}
-
 		// ---------- reflection calls ----------
 		static Dictionary<(Type, string, bool), MethodInfo> methodCache = new Dictionary<(Type, string, bool), MethodInfo> ();
 		static Dictionary<(Type, string), MethodInfo> magicCache = new Dictionary<(Type, string), MethodInfo> ();
@@ -675,9 +653,6 @@ namespace UnityEngine
 		public static int frameCount { get; internal set; }
 		public static float timeScale { get; set; } = 1f;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
-		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static int captureFramerate { get; set; }
 		internal static void Reset ()
 		{
 			time = deltaTime = unscaledDeltaTime = unscaledTime = realtimeSinceStartup = timeSinceLevelLoad = fixedTime = 0;
@@ -687,30 +662,18 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
 		static void Write (string line, bool error)
 		{
 			Engine.Log.Add (line);
 			if (Engine.Verbose) { if (error) Console.Error.WriteLine (line); else Console.WriteLine (line); }
 		}
 		public static void Log (object message) { Write (message == null ? "Null" : message.ToString (), false); }
-		public static void Log (object message, Object context) { Log (message); }
 		public static void LogWarning (object message) { Write ("Warning: " + message, false); }
-		public static void LogWarning (object message, Object context) { LogWarning (message); }
 		public static void LogError (object message) { Write ("Error: " + message, true); }
-		public static void LogError (object message, Object context) { LogError (message); }
 		public static void LogException (Exception e)
 		{
 			Engine.Log.Add ("Exception: " + e);
 			Console.Error.WriteLine (e);
 		}
-		public static void LogException (Exception e, Object context) { LogException (e); }
-		public static void DrawLine (Vector3 start, Vector3 end) { }
-		public static void DrawLine (Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine (Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawRay (Vector3 start, Vector3 dir) { }
-		public static void DrawRay (Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay (Vector3 start, Vector3 dir, Color color, float duration) { }
-		public static void Break () { }
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's device input and screen (Input, Touch, KeyCode, Screen, SystemInfo). The host sets the
-// device state (Input.SetTouches/SetKey/SetButton/SetAxis/SetMouse/SetJoystickNames, Screen.SetResolution).
+// device state (Input.SetTouches/SetKey/SetButton/SetAxis/SetJoystickNames, Screen.SetResolution).
 using System;
 using System.Collections.Generic;
 
@@ -23,7 +23,6 @@ namespace UnityEngine
 
 	public enum DeviceOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, FaceUp = 5, FaceDown = 6 }
 	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, Landscape = 3, LandscapeRight = 4, AutoRotation = 5 }
-	public enum DeviceType { Unknown = 0, Handheld = 1, Console = 2, Desktop = 3 }
 
 	public static class SleepTimeout
 	{
@@ -32,7 +31,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Device input as set by the host. GetKeyDown/Up, GetButtonDown/Up and GetMouseButtonDown/Up are true during the
+	/// Device input as set by the host. GetKeyDown is true during the
 	/// one frame step after the change. After each step, Ended/Canceled touches are dropped and Began/Moved touches
 	/// become Stationary (a finger that stays down), until the host sets the touches again.
 	/// </summary>
@@ -47,12 +46,7 @@ namespace UnityEngine
 		public static Vector3 acceleration { get; set; }
 		public static DeviceOrientation deviceOrientation { get; set; }
 		public static bool multiTouchEnabled { get; set; } = true;
-		public static bool simulateMouseWithTouches { get; set; } = true;
 		public static Vector3 mousePosition { get; set; }
-		public static bool mousePresent { get { return true; } }
-		public static bool touchSupported { get { return true; } }
-		public static bool imeIsSelected { get { return false; } }
-		public static string inputString { get { return ""; } }
 
 		internal static void Reset ()
 		{
@@ -84,11 +78,9 @@ namespace UnityEngine
 		public static void SetButton (string name, bool down) { if (down) buttons.Add (name); else buttons.Remove (name); }
 		public static void SetAxis (string name, float value) { axes [name] = value; }
 		public static void SetJoystickNames (params string[] names) { joysticks = names == null ? new string[0] : (string[])names.Clone (); }
-		public static void SetMouse (Vector3 position, bool down) { mousePosition = position; SetKey ("mouse 0", down); }
 
 		// ---- script API ----
 		public static int touchCount { get { return touchList.Length; } }
-		public static Touch[] touches { get { return (Touch[])touchList.Clone (); } }
 		public static Touch GetTouch (int index) { return touchList [index]; }
 		public static string[] GetJoystickNames () { return (string[])joysticks.Clone (); }
 
@@ -96,19 +88,8 @@ namespace UnityEngine
 		public static bool GetKey (string name) { return keys.Contains (name); }
 		public static bool GetKeyDown (KeyCode key) { return GetKeyDown (KeyName (key)); }
 		public static bool GetKeyDown (string name) { return keys.Contains (name) && !prevKeys.Contains (name); }
-		public static bool GetKeyUp (KeyCode key) { return GetKeyUp (KeyName (key)); }
-		public static bool GetKeyUp (string name) { return !keys.Contains (name) && prevKeys.Contains (name); }
 		public static bool GetButton (string name) { return buttons.Contains (name); }
-		public static bool GetButtonDown (string name) { return buttons.Contains (name) && !prevButtons.Contains (name); }
-		public static bool GetButtonUp (string name) { return !buttons.Contains (name) && prevButtons.Contains (name); }
 		public static float GetAxis (string name) { float v; return axes.TryGetValue (name, out v) ? v : 0f; }
-		public static float GetAxisRaw (string name) { return GetAxis (name); }
-		public static bool GetMouseButton (int button) { return GetKey ("mouse " + button); }
-		public static bool GetMouseButtonDown (int button) { return GetKeyDown ("mouse " + button); }
-		public static bool GetMouseButtonUp (int button) { return GetKeyUp ("mouse " + button); }
-		public static bool anyKey { get { return keys.Count > 0 || buttons.Count > 0; } }
-		public static bool anyKeyDown { get { foreach (string k in keys) if (!prevKeys.Contains (k)) return true; foreach (string b in buttons) if (!prevButtons.Contains (b)) return true; return false; } }
-		public static void ResetInputAxes () { axes.Clear (); }
 
 		/// <summary>Unity's name of a key ("a", "1", "space", "return", "enter", "up", "joystick button 0", "joystick 1 button 0", ...).</summary>
 		public static string KeyName (KeyCode k)
@@ -389,13 +370,6 @@ namespace UnityEngine
 		Joystick4Button19 = 429
 	}
 
-	public struct Resolution
-	{
-		public int width { get; set; }
-		public int height { get; set; }
-		public int refreshRate { get; set; }
-	}
-
 	/// <summary>Screen state; the host sets the size with SetResolution (default 1136x640).</summary>
 	public static class Screen
 	{
@@ -409,12 +383,7 @@ namespace UnityEngine
 		public static bool autorotateToLandscapeLeft { get; set; } = true;
 		public static bool autorotateToLandscapeRight { get; set; } = true;
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-		public static bool showCursor { get; set; } = true;
-		public static bool lockCursor { get; set; }
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-		public static Resolution[] resolutions { get { return new Resolution[] { currentResolution }; } }
 		public static void SetResolution (int w, int h, bool full) { width = w; height = h; fullScreen = full; }
-		public static void SetResolution (int w, int h, bool full, int preferredRefreshRate) { SetResolution (w, h, full); }
 		internal static void Reset ()
 		{
 			width = 1136; height = 640; fullScreen = true; dpi = 326; orientation = ScreenOrientation.LandscapeLeft;
@@ -426,17 +395,5 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string deviceModel { get; set; } = "StandIn Device";
-		public static string deviceName { get; set; } = "StandIn";
-		public static string deviceUniqueIdentifier { get; set; } = "00000000000000000000000000000000";
-		public static DeviceType deviceType { get; set; } = DeviceType.Handheld;
-		public static string operatingSystem { get; set; } = "StandIn OS";
-		public static int processorCount { get { return Environment.ProcessorCount; } }
-		public static int systemMemorySize { get { return 1024; } }
-		public static int graphicsMemorySize { get { return 256; } }
-		public static string graphicsDeviceName { get { return "StandIn GPU"; } }
-		public static bool supportsAccelerometer { get { return true; } }
-		public static bool supportsVibration { get { return true; } }
-		public static bool supportsGyroscope { get { return false; } }
-		public static bool supportsLocationService { get { return false; } }
 	}
 }

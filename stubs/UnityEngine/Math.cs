@@ -15,11 +15,9 @@ namespace UnityEngine
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y); } }
 		public float sqrMagnitude { get { return x * x + y * y; } }
 		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? new Vector2 (x / m, y / m) : zero; } }
-		public float this [int i] { get { return i == 0 ? x : y; } set { if (i == 0) x = value; else y = value; } }
 		public static float Distance (Vector2 a, Vector2 b) { return (a - b).magnitude; }
 		public static float Dot (Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
 		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01 (t); return new Vector2 (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t); }
-		public static Vector2 MoveTowards (Vector2 a, Vector2 b, float d) { Vector2 v = b - a; float m = v.magnitude; return (m <= d || m == 0) ? b : a + v / m * d; }
 		public static Vector2 Scale (Vector2 a, Vector2 b) { return new Vector2 (a.x * b.x, a.y * b.y); }
 		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2 (a.x + b.x, a.y + b.y); }
 		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2 (a.x - b.x, a.y - b.y); }
@@ -41,7 +39,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3 (float x, float y) { this.x = x; this.y = y; z = 0; }
 		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3 (1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3 (0, 1, 0); } }
@@ -49,7 +46,6 @@ namespace UnityEngine
 		public static Vector3 right { get { return new Vector3 (1, 0, 0); } }
 		public static Vector3 left { get { return new Vector3 (-1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3 (0, 0, 1); } }
-		public static Vector3 back { get { return new Vector3 (0, 0, -1); } }
 		public float this [int i] {
 			get { return i == 0 ? x : i == 1 ? y : z; }
 			set { if (i == 0) x = value; else if (i == 1) y = value; else z = value; }
@@ -57,34 +53,15 @@ namespace UnityEngine
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public Vector3 normalized { get { return Normalize (this); } }
-		public void Normalize () { this = Normalize (this); }
 		public void Set (float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
-		public void Scale (Vector3 s) { x *= s.x; y *= s.y; z *= s.z; }
 		public static Vector3 Normalize (Vector3 v) { float m = v.magnitude; return m > 1e-5f ? v / m : zero; }
 		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public static float Magnitude (Vector3 a) { return a.magnitude; }
 		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Cross (Vector3 a, Vector3 b) { return new Vector3 (a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
-		public static Vector3 Slerp (Vector3 a, Vector3 b, float t) { return Lerp (a, b, t); }
-		public static Vector3 MoveTowards (Vector3 a, Vector3 b, float d) { Vector3 v = b - a; float m = v.magnitude; return (m <= d || m == 0) ? b : a + v / m * d; }
 		public static Vector3 Min (Vector3 a, Vector3 b) { return new Vector3 (Math.Min (a.x, b.x), Math.Min (a.y, b.y), Math.Min (a.z, b.z)); }
 		public static Vector3 Max (Vector3 a, Vector3 b) { return new Vector3 (Math.Max (a.x, b.x), Math.Max (a.y, b.y), Math.Max (a.z, b.z)); }
-		public static Vector3 Project (Vector3 v, Vector3 n) { float d = Dot (n, n); return d < 1e-9f ? zero : n * (Dot (v, n) / d); }
-		public static Vector3 Reflect (Vector3 v, Vector3 n) { return v - 2 * Dot (v, n) * n; }
-		public static Vector3 ClampMagnitude (Vector3 v, float max) { return v.sqrMagnitude > max * max ? v.normalized * max : v; }
-		public static float Angle (Vector3 a, Vector3 b) { return (float)Math.Acos (Mathf.Clamp (Dot (a.normalized, b.normalized), -1, 1)) * Mathf.Rad2Deg; }
-		public static Vector3 SmoothDamp (Vector3 cur, Vector3 target, ref Vector3 vel, float smoothTime, float maxSpeed = Mathf.Infinity, float deltaTime = -1)
-		{
-			if (deltaTime < 0) deltaTime = Time.deltaTime;
-			float vx = vel.x, vy = vel.y, vz = vel.z;
-			Vector3 r = new Vector3 (Mathf.SmoothDamp (cur.x, target.x, ref vx, smoothTime, maxSpeed, deltaTime),
-				Mathf.SmoothDamp (cur.y, target.y, ref vy, smoothTime, maxSpeed, deltaTime),
-				Mathf.SmoothDamp (cur.z, target.z, ref vz, smoothTime, maxSpeed, deltaTime));
-			vel = new Vector3 (vx, vy, vz);
-			return r;
-		}
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator - (Vector3 a) { return new Vector3 (-a.x, -a.y, -a.z); }
@@ -196,7 +173,6 @@ namespace UnityEngine
 			float n = (float)Math.Sqrt (Dot (q, q));
 			return new Quaternion (q.x / n, q.y / n, q.z / n, q.w / n);
 		}
-		public static Quaternion Slerp (Quaternion a, Quaternion b, float t) { return Lerp (a, b, t); }
 		public static Quaternion Lerp (Quaternion a, Quaternion b, float t)
 		{
 			t = Mathf.Clamp01 (t);
@@ -205,7 +181,6 @@ namespace UnityEngine
 			float n = (float)Math.Sqrt (Dot (r, r));
 			return n < 1e-9f ? identity : new Quaternion (r.x / n, r.y / n, r.z / n, r.w / n);
 		}
-		public static float Angle (Quaternion a, Quaternion b) { float d = Math.Min (Math.Abs (Dot (a, b)), 1f); return (float)Math.Acos (d) * 2 * Mathf.Rad2Deg; }
 		public override bool Equals (object o) { return o is Quaternion && this == (Quaternion)o; }
 		public override int GetHashCode () { return x.GetHashCode () ^ y.GetHashCode () ^ z.GetHashCode () ^ w.GetHashCode (); }
 		public override string ToString () { return string.Format ("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
@@ -216,18 +191,11 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color (float r, float g, float b) : this (r, g, b, 1) { }
-		public static Color black { get { return new Color (0, 0, 0, 1); } }
 		public static Color white { get { return new Color (1, 1, 1, 1); } }
 		public static Color red { get { return new Color (1, 0, 0, 1); } }
 		public static Color green { get { return new Color (0, 1, 0, 1); } }
 		public static Color blue { get { return new Color (0, 0, 1, 1); } }
 		public static Color yellow { get { return new Color (1, 0.921568632f, 0.0156862754f, 1); } }
-		public static Color cyan { get { return new Color (0, 1, 1, 1); } }
-		public static Color magenta { get { return new Color (1, 0, 1, 1); } }
-		public static Color gray { get { return new Color (0.5f, 0.5f, 0.5f, 1); } }
-		public static Color grey { get { return gray; } }
-		public static Color clear { get { return new Color (0, 0, 0, 0); } }
 		public static Color Lerp (Color a, Color b, float t) { t = Mathf.Clamp01 (t); return new Color (a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t); }
 		public static Color operator + (Color a, Color b) { return new Color (a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
 		public static Color operator - (Color a, Color b) { return new Color (a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
@@ -265,9 +233,6 @@ namespace UnityEngine
 		public Vector2 position { get { return new Vector2 (x, y); } set { x = value.x; y = value.y; } }
 		public Vector2 size { get { return new Vector2 (width, height); } }
 		public bool Contains (Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
-		public bool Contains (Vector3 p) { return Contains (new Vector2 (p.x, p.y)); }
-		public bool Overlaps (Rect o) { return o.xMax > xMin && o.xMin < xMax && o.yMax > yMin && o.yMin < yMax; }
-		public static Rect MinMaxRect (float l, float t, float r, float b) { return new Rect (l, t, r - l, b - t); }
 		public static bool operator == (Rect a, Rect b) { return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height; }
 		public static bool operator != (Rect a, Rect b) { return !(a == b); }
 		public override bool Equals (object o) { return o is Rect && this == (Rect)o; }
@@ -284,23 +249,18 @@ namespace UnityEngine
 		public Vector3 min { get { return center - extents; } set { SetMinMax (value, max); } }
 		public Vector3 max { get { return center + extents; } set { SetMinMax (min, value); } }
 		public void SetMinMax (Vector3 mn, Vector3 mx) { extents = (mx - mn) * 0.5f; center = mn + extents; }
-		public void Encapsulate (Vector3 p) { SetMinMax (Vector3.Min (min, p), Vector3.Max (max, p)); }
-		public void Encapsulate (Bounds b) { Encapsulate (b.min); Encapsulate (b.max); }
-		public void Expand (float amount) { extents += new Vector3 (amount, amount, amount) * 0.5f; }
 		public bool Contains (Vector3 p) { Vector3 a = min, b = max; return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z; }
 		public bool Intersects (Bounds o)
 		{
 			Vector3 a = min, b = max, c = o.min, d = o.max;
 			return a.x <= d.x && c.x <= b.x && a.y <= d.y && c.y <= b.y && a.z <= d.z && c.z <= b.z;
 		}
-		public bool IntersectRay (Ray ray) { float d; return Physics.RayBox (ray.origin, ray.direction, this, out d, out _); }
 		public override string ToString () { return "Center: " + center + ", Extents: " + extents; }
 	}
 
 	public struct Ray
 	{
 		Vector3 o, d;
-		public Ray (Vector3 origin, Vector3 direction) { o = origin; d = direction.normalized; }
 		public Vector3 origin { get { return o; } set { o = value; } }
 		public Vector3 direction { get { return d; } set { d = value.normalized; } }
 		public Vector3 GetPoint (float distance) { return o + d * distance; }
@@ -309,85 +269,37 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float PI = 3.14159274f;
-		public const float Infinity = float.PositiveInfinity;
 		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Epsilon = float.Epsilon;
 		public static float Sin (float f) { return (float)Math.Sin (f); }
 		public static float Cos (float f) { return (float)Math.Cos (f); }
 		public static float Tan (float f) { return (float)Math.Tan (f); }
 		public static float Asin (float f) { return (float)Math.Asin (f); }
-		public static float Acos (float f) { return (float)Math.Acos (f); }
-		public static float Atan (float f) { return (float)Math.Atan (f); }
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
 		public static float Abs (float f) { return Math.Abs (f); }
-		public static int Abs (int f) { return Math.Abs (f); }
 		public static float Min (float a, float b) { return a < b ? a : b; }
-		public static float Min (params float[] v) { float m = v.Length > 0 ? v [0] : 0; foreach (float f in v) if (f < m) m = f; return m; }
 		public static int Min (int a, int b) { return a < b ? a : b; }
-		public static int Min (params int[] v) { int m = v.Length > 0 ? v [0] : 0; foreach (int f in v) if (f < m) m = f; return m; }
 		public static float Max (float a, float b) { return a > b ? a : b; }
-		public static float Max (params float[] v) { float m = v.Length > 0 ? v [0] : 0; foreach (float f in v) if (f > m) m = f; return m; }
 		public static int Max (int a, int b) { return a > b ? a : b; }
-		public static int Max (params int[] v) { int m = v.Length > 0 ? v [0] : 0; foreach (int f in v) if (f > m) m = f; return m; }
-		public static float Pow (float f, float p) { return (float)Math.Pow (f, p); }
-		public static float Exp (float p) { return (float)Math.Exp (p); }
-		public static float Log (float f) { return (float)Math.Log (f); }
-		public static float Log (float f, float p) { return (float)Math.Log (f, p); }
-		public static float Log10 (float f) { return (float)Math.Log10 (f); }
-		public static float Ceil (float f) { return (float)Math.Ceiling (f); }
 		public static float Floor (float f) { return (float)Math.Floor (f); }
 		public static float Round (float f) { return (float)Math.Round (f, MidpointRounding.ToEven); }
-		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
-		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
 		public static int RoundToInt (float f) { return (int)Math.Round (f, MidpointRounding.ToEven); }
 		public static float Sign (float f) { return f >= 0f ? 1f : -1f; }
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01 (float v) { return v < 0 ? 0 : v > 1 ? 1 : v; }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
-		public static float InverseLerp (float a, float b, float v) { return a != b ? Clamp01 ((v - a) / (b - a)) : 0f; }
-		public static float LerpAngle (float a, float b, float t) { float d = Repeat (b - a, 360); if (d > 180) d -= 360; return a + d * Clamp01 (t); }
-		public static float MoveTowards (float cur, float target, float maxDelta) { return Math.Abs (target - cur) <= maxDelta ? target : cur + Sign (target - cur) * maxDelta; }
-		public static float Repeat (float t, float length) { return t - Floor (t / length) * length; }
-		public static float PingPong (float t, float length) { t = Repeat (t, length * 2f); return length - Math.Abs (t - length); }
-		public static float DeltaAngle (float a, float b) { float d = Repeat (b - a, 360); if (d > 180) d -= 360; return d; }
-		public static bool Approximately (float a, float b) { return Math.Abs (b - a) < Math.Max (1E-06f * Math.Max (Math.Abs (a), Math.Abs (b)), 1.17549435E-38f * 8f); }
-		public static float SmoothStep (float from, float to, float t) { t = Clamp01 (t); t = -2f * t * t * t + 3f * t * t; return to * t + from * (1f - t); }
-		public static float SmoothDamp (float cur, float target, ref float vel, float smoothTime) { return SmoothDamp (cur, target, ref vel, smoothTime, Infinity, Time.deltaTime); }
-		public static float SmoothDamp (float cur, float target, ref float vel, float smoothTime, float maxSpeed) { return SmoothDamp (cur, target, ref vel, smoothTime, maxSpeed, Time.deltaTime); }
-		public static float SmoothDamp (float cur, float target, ref float vel, float smoothTime, float maxSpeed, float deltaTime)
-		{
-			smoothTime = Max (0.0001f, smoothTime);
-			float num = 2f / smoothTime, x = num * deltaTime;
-			float e = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
-			float change = cur - target, orig = target, maxChange = maxSpeed * smoothTime;
-			change = Clamp (change, -maxChange, maxChange);
-			target = cur - change;
-			float temp = (vel + num * change) * deltaTime;
-			vel = (vel - num * temp) * e;
-			float r = target + (change + temp) * e;
-			if (orig - cur > 0f == r > orig) { r = orig; vel = (r - orig) / (deltaTime > 0 ? deltaTime : 1); }
-			return r;
-		}
-		public static bool IsPowerOfTwo (int v) { return v > 0 && (v & (v - 1)) == 0; }
-		public static int NextPowerOfTwo (int v) { int p = 1; while (p < v) p <<= 1; return p; }
 	}
 
 	public static class Random
 	{
 		internal static System.Random rng = new System.Random ();
 		public static int seed { set { rng = new System.Random (value); } }
-		public static float value { get { return (float)rng.NextDouble (); } }
 		/// <summary>Inclusive min and max, like Unity.</summary>
 		public static float Range (float min, float max) { return min + (float)rng.NextDouble () * (max - min); }
 		/// <summary>min inclusive, max exclusive (min when max &lt;= min), like Unity.</summary>
 		public static int Range (int min, int max) { return max <= min ? min : rng.Next (min, max); }
-		public static Vector3 insideUnitSphere { get { Vector3 v; do v = new Vector3 (Range (-1f, 1f), Range (-1f, 1f), Range (-1f, 1f)); while (v.sqrMagnitude > 1); return v; } }
-		public static Vector2 insideUnitCircle { get { Vector2 v; do v = new Vector2 (Range (-1f, 1f), Range (-1f, 1f)); while (v.sqrMagnitude > 1); return v; } }
-		public static Vector3 onUnitSphere { get { return insideUnitSphere.normalized; } }
 		public static Quaternion rotation { get { return Quaternion.Euler (Range (0f, 360f), Range (0f, 360f), Range (0f, 360f)); } }
 	}
 }

@@ -13,8 +13,6 @@ namespace UnityEngine
 		string objName;
 
 		public virtual string name { get { return objName ?? ""; } set { objName = value; } }
-		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID () { return instanceID; }
 		internal void NewId () { instanceID = ++nextId; }
 
 		internal static bool IsNull (Object o) { return ReferenceEquals (o, null) || o.destroyed; }
@@ -40,10 +38,6 @@ namespace UnityEngine
 
 		public static void Destroy (Object obj) { Destroy (obj, 0f); }
 		public static void Destroy (Object obj, float t) { Engine.QueueDestroy (obj, t); }
-		public static void DestroyImmediate (Object obj) { Engine.DestroyNow (obj); }
-		public static void DestroyImmediate (Object obj, bool allowDestroyingAssets) { Engine.DestroyNow (obj); }
-		public static void DestroyObject (Object obj) { Destroy (obj, 0f); }
-		public static void DestroyObject (Object obj, float t) { Destroy (obj, t); }
 		public static Object Instantiate (Object original) { return Engine.Clone (original, false, Vector3.zero, Quaternion.identity); }
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) { return Engine.Clone (original, true, position, rotation); }
 		public static void DontDestroyOnLoad (Object target) { Engine.KeepOnLoad (target); }
@@ -52,9 +46,6 @@ namespace UnityEngine
 		public static Object FindObjectOfType (Type type) { Object[] a = Engine.FindObjects (type, false); return a.Length > 0 ? a [0] : null; }
 		public static T FindObjectOfType<T> () where T : Object { return (T)FindObjectOfType (typeof (T)); }
 	}
-
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
 
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
@@ -67,8 +58,6 @@ namespace UnityEngine
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	/// <summary>A running coroutine (what StartCoroutine returns; another coroutine may yield on it).</summary>
 	public sealed class Coroutine : YieldInstruction
@@ -88,42 +77,12 @@ namespace UnityEngine
 	{
 		internal bool done;
 		public bool isDone { get { return done; } }
-		public float progress { get { return done ? 1f : 0f; } }
-		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 
 	// ---- attributes ----
 	[AttributeUsage (AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage (AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage (AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage (AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		public Type m_Type0, m_Type1, m_Type2;
-		public RequireComponent (Type t) { m_Type0 = t; }
-		public RequireComponent (Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
-		public RequireComponent (Type t, Type t1, Type t2) { m_Type0 = t; m_Type1 = t1; m_Type2 = t2; }
-	}
-	[AttributeUsage (AttributeTargets.Class)]
-	public sealed class AddComponentMenu : Attribute { public AddComponentMenu (string menuName) { } public AddComponentMenu (string menuName, int order) { } }
-	[AttributeUsage (AttributeTargets.Field)]
-	public sealed class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute (float min, float max) { this.min = min; this.max = max; } }
-	[AttributeUsage (AttributeTargets.Field)]
-	public sealed class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute (string tooltip) { this.tooltip = tooltip; } }
-	[AttributeUsage (AttributeTargets.Field, AllowMultiple = true)]
-	public sealed class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute (string header) { this.header = header; } }
-	[AttributeUsage (AttributeTargets.Field)]
-	public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute () { } public MultilineAttribute (int lines) { } }
-	[AttributeUsage (AttributeTargets.Field)]
-	public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute () { } public TextAreaAttribute (int minLines, int maxLines) { } }
-	[AttributeUsage (AttributeTargets.Field)]
-	public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute () { } public SpaceAttribute (float height) { } }
-	[AttributeUsage (AttributeTargets.Method, AllowMultiple = true)]
-	public sealed class ContextMenu : Attribute { public ContextMenu (string name) { } }
-	[AttributeUsage (AttributeTargets.Field)]
-	public abstract class PropertyAttribute : Attribute { }
 }
 
 namespace UnityEngine.SocialPlatforms

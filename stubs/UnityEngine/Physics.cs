@@ -15,29 +15,19 @@ namespace UnityEngine
 		FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
 	}
 
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1, drag, angularDrag = 0.05f;
-		public bool isKinematic, useGravity = true, freezeRotation, detectCollisions = true;
+		public float mass = 1, drag;
+		public bool isKinematic, useGravity = true, detectCollisions = true;
 		public RigidbodyConstraints constraints;
-		public RigidbodyInterpolation interpolation;
-		public CollisionDetectionMode collisionDetectionMode;
-		public float sleepVelocity, sleepAngularVelocity, maxAngularVelocity = 7;
 		[NonSerialized] internal Vector3 accel;
 		[NonSerialized] internal bool sleeping;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-		public Vector3 worldCenterOfMass { get { return transform.position; } }
-		public Vector3 centerOfMass { get; set; }
 
 		public void AddForce (Vector3 force) { AddForce (force, ForceMode.Force); }
-		public void AddForce (float x, float y, float z) { AddForce (new Vector3 (x, y, z), ForceMode.Force); }
-		public void AddForce (float x, float y, float z, ForceMode mode) { AddForce (new Vector3 (x, y, z), mode); }
 		public void AddForce (Vector3 force, ForceMode mode)
 		{
 			float m = mass > 0 ? mass : 1;
@@ -49,25 +39,8 @@ namespace UnityEngine
 			}
 			sleeping = false;
 		}
-		public void AddRelativeForce (Vector3 force) { AddForce (transform.TransformDirection (force)); }
-		public void AddRelativeForce (Vector3 force, ForceMode mode) { AddForce (transform.TransformDirection (force), mode); }
 		public void AddTorque (Vector3 torque) { }
-		public void AddTorque (Vector3 torque, ForceMode mode) { }
-		public void AddTorque (float x, float y, float z) { }
-		public void AddExplosionForce (float force, Vector3 pos, float radius) { AddExplosionForce (force, pos, radius, 0f, ForceMode.Force); }
-		public void AddExplosionForce (float force, Vector3 pos, float radius, float upwards) { AddExplosionForce (force, pos, radius, upwards, ForceMode.Force); }
-		public void AddExplosionForce (float force, Vector3 pos, float radius, float upwards, ForceMode mode)
-		{
-			Vector3 d = transform.position - pos;
-			if (radius > 0 && d.magnitude > radius) return;
-			AddForce (d.normalized * force * (radius > 0 ? 1 - d.magnitude / radius : 1), mode);
-		}
 		public void WakeUp () { sleeping = false; }
-		public void Sleep () { sleeping = true; }
-		public bool IsSleeping () { return sleeping; }
-		public void MovePosition (Vector3 p) { transform.position = p; }
-		public void MoveRotation (Quaternion r) { transform.rotation = r; }
-		public Vector3 GetPointVelocity (Vector3 p) { return velocity; }
 
 		internal void Integrate (float dt)
 		{
@@ -109,7 +82,6 @@ namespace UnityEngine
 				return new Bounds (transform.TransformPoint (LocalCenter), Vector3.Scale (LocalSize, s));
 			}
 		}
-		public Vector3 ClosestPointOnBounds (Vector3 p) { Bounds b = bounds; return Vector3.Min (Vector3.Max (p, b.min), b.max); }
 		public bool Raycast (Ray ray, out RaycastHit hit, float distance)
 		{
 			hit = new RaycastHit ();
@@ -157,20 +129,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class MeshCollider : Collider
-	{
-		public Mesh sharedMesh;
-		public bool convex, smoothSphereCollisions;
-	}
-
-	public class WheelCollider : Collider { public float radius = 0.5f; }
-
-	public class PhysicMaterial : Object
-	{
-		public float dynamicFriction = 0.6f, staticFriction = 0.6f, bounciness;
-		public PhysicMaterial () { }
-		public PhysicMaterial (string name) { this.name = name; }
-	}
+	public class PhysicMaterial : Object { }
 
 	public struct ContactPoint
 	{
@@ -186,7 +145,6 @@ namespace UnityEngine
 		public ContactPoint[] contacts = new ContactPoint[0];
 		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Vector3 impulse { get { return Vector3.zero; } }
 	}
 
 	public struct RaycastHit
@@ -196,15 +154,11 @@ namespace UnityEngine
 		public Collider collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
-		public Vector2 textureCoord { get { return Vector2.zero; } }
-		public int triangleIndex { get { return -1; } }
 	}
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
 		public static Vector3 gravity = new Vector3 (0, -9.81f, 0);
 
 		class Pair { public Collider a, b; public bool trigger; }
@@ -222,8 +176,6 @@ namespace UnityEngine
 
 		public static void IgnoreCollision (Collider a, Collider b) { IgnoreCollision (a, b, true); }
 		public static void IgnoreCollision (Collider a, Collider b, bool ignore) { if (ignore) ignored.Add (Key (a, b)); else ignored.Remove (Key (a, b)); }
-		public static void IgnoreLayerCollision (int a, int b) { }
-		public static void IgnoreLayerCollision (int a, int b, bool ignore) { }
 
 		static bool Live (Collider c) { return !c.destroyed && c.enabled && c.go.activeInHierarchy && !c.go.IsAsset; }
 
@@ -330,11 +282,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		public static RaycastHit[] RaycastAll (Vector3 origin, Vector3 direction) { return RaycastAll (origin, direction, Mathf.Infinity, DefaultRaycastLayers); }
 		public static RaycastHit[] RaycastAll (Vector3 origin, Vector3 direction, float distance) { return RaycastAll (origin, direction, distance, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll (Ray ray) { return RaycastAll (ray.origin, ray.direction, Mathf.Infinity, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll (Ray ray, float distance) { return RaycastAll (ray.origin, ray.direction, distance, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll (Ray ray, float distance, int layerMask) { return RaycastAll (ray.origin, ray.direction, distance, layerMask); }
 		public static RaycastHit[] RaycastAll (Vector3 origin, Vector3 direction, float distance, int layerMask)
 		{
 			List<RaycastHit> l = new List<RaycastHit> ();
@@ -349,10 +297,6 @@ namespace UnityEngine
 			return l.ToArray ();
 		}
 
-		public static bool Raycast (Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast (origin, direction, out h, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast (Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Raycast (origin, direction, out h, distance, DefaultRaycastLayers); }
-		public static bool Raycast (Vector3 origin, Vector3 direction, float distance, int layerMask) { RaycastHit h; return Raycast (origin, direction, out h, distance, layerMask); }
-		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast (origin, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
 		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) { return Raycast (origin, direction, out hitInfo, distance, DefaultRaycastLayers); }
 		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
 		{
@@ -360,29 +304,11 @@ namespace UnityEngine
 			hitInfo = a.Length > 0 ? a [0] : new RaycastHit ();
 			return a.Length > 0;
 		}
-		public static bool Raycast (Ray ray) { return Raycast (ray.origin, ray.direction); }
-		public static bool Raycast (Ray ray, float distance) { return Raycast (ray.origin, ray.direction, distance); }
-		public static bool Raycast (Ray ray, float distance, int layerMask) { return Raycast (ray.origin, ray.direction, distance, layerMask); }
-		public static bool Raycast (Ray ray, out RaycastHit hitInfo) { return Raycast (ray.origin, ray.direction, out hitInfo); }
-		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float distance) { return Raycast (ray.origin, ray.direction, out hitInfo, distance); }
-		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Raycast (ray.origin, ray.direction, out hitInfo, distance, layerMask); }
-		public static bool Linecast (Vector3 start, Vector3 end) { return Raycast (start, end - start, (end - start).magnitude); }
-		public static bool Linecast (Vector3 start, Vector3 end, out RaycastHit hitInfo) { return Raycast (start, end - start, out hitInfo, (end - start).magnitude); }
-		public static Collider[] OverlapSphere (Vector3 position, float radius) { return OverlapSphere (position, radius, AllLayers); }
-		public static Collider[] OverlapSphere (Vector3 position, float radius, int layerMask)
-		{
-			Bounds s = new Bounds (position, Vector3.one * radius * 2);
-			List<Collider> l = new List<Collider> ();
-			foreach (Collider c in Engine.colliders.ToArray ())
-				if (Live (c) && ((1 << c.go.layer) & layerMask) != 0 && BoundsOf (c).Intersects (s)) l.Add (c);
-			return l.ToArray ();
-		}
 	}
 
 	public struct LayerMask
 	{
 		int mask;
-		public int value { get { return mask; } set { mask = value; } }
 		public static implicit operator int (LayerMask m) { return m.mask; }
 		public static implicit operator LayerMask (int i) { LayerMask m = new LayerMask (); m.mask = i; return m; }
 
@@ -403,18 +329,6 @@ namespace UnityEngine
 				custom [layerName] = v;
 			}
 			return v;
-		}
-		public static string LayerToName (int layer)
-		{
-			if (layer >= 0 && layer < builtIn.Length && builtIn [layer] != null) return builtIn [layer];
-			foreach (KeyValuePair<string, int> p in custom) if (p.Value == layer) return p.Key;
-			return "";
-		}
-		public static int GetMask (params string[] layerNames)
-		{
-			int m = 0;
-			foreach (string n in layerNames) { int l = NameToLayer (n); if (l >= 0) m |= 1 << l; }
-			return m;
 		}
 	}
 }

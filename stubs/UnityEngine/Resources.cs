@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		internal byte[] data = new byte[0];
 		public string text { get { return Encoding.UTF8.GetString (data).TrimStart ('\uFEFF'); } }
-		public byte[] bytes { get { return data; } }
 		public override string ToString () { return text; }
 	}
 
@@ -64,7 +63,6 @@ namespace UnityEngine
 		}
 
 		public static Object Load (string path) { return Load (path, typeof (Object)); }
-		public static T Load<T> (string path) where T : Object { return Load (path, typeof (T)) as T; }
 		public static Object Load (string path, Type systemTypeInstance)
 		{
 			if (string.IsNullOrEmpty (path)) return null;
@@ -93,28 +91,6 @@ namespace UnityEngine
 			}
 			if (o != null) cache [key] = o;
 			return o;
-		}
-
-		public static Object[] LoadAll (string path) { return LoadAll (path, typeof (Object)); }
-		public static T[] LoadAll<T> (string path) where T : Object { return (T[])LoadAll (path, typeof (T)); }
-		public static Object[] LoadAll (string path, Type systemTypeInstance)
-		{
-			List<Object> l = new List<Object> ();
-			string dir = Path.Combine (Root, path ?? "");
-			if (Directory.Exists (dir)) {
-				List<string> files = new List<string> (Directory.GetFiles (dir, "*", SearchOption.AllDirectories));
-				files.Sort (StringComparer.Ordinal);
-				foreach (string f in files) {
-					string rel = Path.GetRelativePath (Root, f);
-					rel = Path.ChangeExtension (rel, null).Replace ('\\', '/');
-					Object o = Load (rel, systemTypeInstance);
-					if (o != null && !l.Contains (o)) l.Add (o);
-				}
-			}
-			Type et = typeof (Object).IsAssignableFrom (systemTypeInstance) ? systemTypeInstance : typeof (Object);
-			Array a = Array.CreateInstance (et, l.Count);
-			for (int i = 0; i < l.Count; i++) a.SetValue (l [i], i);
-			return (Object[])a;
 		}
 
 		public static void UnloadAsset (Object assetToUnload) { }

@@ -5,14 +5,10 @@ using System;
 namespace UnityEngine.SocialPlatforms
 {
 	public enum UserState { Online, OnlineAndAway, OnlineAndBusy, Offline, Playing }
-	public enum TimeScope { Today, Week, AllTime }
-	public enum UserScope { Global, FriendsOnly }
 
 	public interface IUserProfile
 	{
-		string userName { get; }
 		string id { get; }
-		bool isFriend { get; }
 		UserState state { get; }
 	}
 
@@ -20,23 +16,6 @@ namespace UnityEngine.SocialPlatforms
 	{
 		void Authenticate (Action<bool> callback);
 		bool authenticated { get; }
-		bool underage { get; }
-		IUserProfile[] friends { get; }
-	}
-
-	public interface IAchievement
-	{
-		string id { get; set; }
-		double percentCompleted { get; set; }
-		bool completed { get; }
-		void ReportProgress (Action<bool> callback);
-	}
-
-	public interface IScore
-	{
-		string leaderboardID { get; set; }
-		long value { get; set; }
-		void ReportScore (Action<bool> callback);
 	}
 
 	public interface ISocialPlatform
@@ -50,13 +29,9 @@ namespace UnityEngine.SocialPlatforms
 
 	internal class LocalUser : ILocalUser
 	{
-		public string userName { get { return ""; } }
 		public string id { get { return ""; } }
-		public bool isFriend { get { return false; } }
 		public UserState state { get { return UserState.Offline; } }
 		public bool authenticated { get { return false; } }
-		public bool underage { get { return false; } }
-		public IUserProfile[] friends { get { return new IUserProfile[0]; } }
 		public void Authenticate (Action<bool> callback) { if (callback != null) callback (false); }
 	}
 
@@ -78,7 +53,6 @@ namespace UnityEngine
 	public static class Social
 	{
 		static readonly ISocialPlatform platform = new Platform ();
-		public static ISocialPlatform Active { get { return platform; } }
 		public static ILocalUser localUser { get { return platform.localUser; } }
 		public static void ReportProgress (string achievementID, double progress, Action<bool> callback) { platform.ReportProgress (achievementID, progress, callback); }
 		public static void ReportScore (long score, string board, Action<bool> callback) { platform.ReportScore (score, board, callback); }
