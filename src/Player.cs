@@ -171,8 +171,8 @@ public class Player : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Walks by the pads, jumps, falls, and lands on or stops at solid colliders found by raycasts
-	/// (the physics stand-in has no collision response). The rigidbody then moves by the velocity.
+	/// Walks by the pads, jumps, falls, and lands on or stops at solid colliders found by raycasts.
+	/// The rigidbody then moves by the velocity.
 	/// </summary>
 	void Move (bool jumpDown) {
 		PlayerMovementControl m = movementControl;
