@@ -86,6 +86,21 @@ public static class Scenes
 		return b;
 	}
 
+	/// <summary>A button of another script: a sprite with a tk2dUIItem and the script T.</summary>
+	public static GameObject UIButton<T> (string name, GameObject parent) where T : Component
+	{
+		GameObject go = Sprite (name, parent);
+		go.AddComponent<tk2dUIItem> ();
+		go.AddComponent<T> ();
+		return go;
+	}
+
+	/// <summary>A fixed label "Label": a text mesh that LocalizedTk2dTextMesh fills with the language table's text of key.</summary>
+	static void Label (string key, GameObject parent)
+	{
+		Text ("Label", parent).AddComponent<LocalizedTk2dTextMesh> ().keyValue = key;
+	}
+
 	/// <summary>Finds a GameObject by name and clicks its tk2dUIItem.</summary>
 	public static void Tap (string objectName)
 	{
@@ -119,7 +134,7 @@ public static class Scenes
 		game.shopMessageBox = MessageBoxObj (gui);
 		game.loadingScreen = Obj ("LoadingScreen", gui);
 		game.loadingScreen.SetActive (false);
-		game.settingsScreen = Screen (Add<GUIScreen> ("SettingsScreen", gui)).gameObject;
+		game.settingsScreen = Settings (gui);
 
 		// the character scroller (no cards: browsing reads the names)
 		game.shopPlayerScroller = Obj ("CharacterScroller", gui);
@@ -158,6 +173,45 @@ public static class Scenes
 		game.shop.SetActive (false);
 
 		game.popsBoxScreen = PopsBox (gui).gameObject;
+		Counters (game);
+	}
+
+	/// <summary>The settings screen "SettingsScreen": the control options settingsScreenControlOption1..4 that it switches,
+	/// a SettingsButton named after each type that SettingsButton acts on, with its label (the music and sound buttons
+	/// with their off icon "Toggle"; the slider and d-pad buttons dim each other), the close button "CloseSettings" and the
+	/// pad button "PadButton" that shows the pad's hint "PadHint" while held (JoystickButton).</summary>
+	static GameObject Settings (GameObject gui)
+	{
+		GUIScreen s = Add<GUIScreen> ("SettingsScreen", gui);
+		SettingsButton.Type[] types = { SettingsButton.Type.MusicOn, SettingsButton.Type.SfxOn, SettingsButton.Type.MovementSlider,
+			SettingsButton.Type.MovementDpad, SettingsButton.Type.ResetData, SettingsButton.Type.RestorePurchases,
+			SettingsButton.Type.PreviousControlType, SettingsButton.Type.NextControlType };
+		SettingsButton[] buttons = new SettingsButton[types.Length];
+		for (int i = 0; i < types.Length; i++) {
+			buttons [i] = UIButton<SettingsButton> (types [i].ToString (), s.gameObject).GetComponent<SettingsButton> ();
+			buttons [i].type = types [i];
+			if (i < 2) buttons [i].toggleObject = Sprite ("Toggle", buttons [i].gameObject);   // music, sound: the off icon
+			if (i < 6) Label ("PauseSettings_" + types [i], buttons [i].gameObject);           // the arrows have none
+		}
+		buttons [2].toggleObject = buttons [3].gameObject;
+		buttons [3].toggleObject = buttons [2].gameObject;
+		Button ("CloseSettings", ShopButton.Type.CloseSettings, s.gameObject);
+		JoystickButton pad = UIButton<JoystickButton> ("PadButton", s.gameObject).GetComponent<JoystickButton> ();
+		pad.targetObject = Obj ("PadHint", pad.gameObject);
+		pad.targetObject.SetActive (false);
+		return Screen (s).gameObject;
+	}
+
+	/// <summary>The counters that TextUpdate keeps: "Coins" on the upgrade shop and the power-up shop, the power-up counts
+	/// "KeyboardCount", "GolfCartCount", "DoubleJumpCount" on the power-up shop, the skip cost "Cost" on the Skip button.</summary>
+	static void Counters (Game game)
+	{
+		Text ("Coins", game.shopUpgrades).AddComponent<TextUpdate> ().type = TextUpdate.Type.LooseChange;
+		Text ("Coins", game.shop).AddComponent<TextUpdate> ().type = TextUpdate.Type.LooseChange;
+		Text ("KeyboardCount", game.shop).AddComponent<TextUpdate> ().type = TextUpdate.Type.PowerUpKeyboardCount;
+		Text ("GolfCartCount", game.shop).AddComponent<TextUpdate> ().type = TextUpdate.Type.PowerUpGolfCartCount;
+		Text ("DoubleJumpCount", game.shop).AddComponent<TextUpdate> ().type = TextUpdate.Type.PowerUpDoubleJumpCount;
+		Text ("Cost", game.shopUpgrades.GetComponent<GUIScreen> ().ButtonSkip).AddComponent<TextUpdate> ().type = TextUpdate.Type.LevelSkipCost;
 	}
 
 	/// <summary>The achievement banner prefab: title, text, icon, and the clip's object "Clip" that fires its end event.</summary>
@@ -317,23 +371,13 @@ public static class Scenes
 		}
 		menu.levelButtons.SetActive (false);
 
-		// the scroller with the chapter 1 button, named after its scene
+		// the scroller with the chapter buttons, named after their scenes
 		menu.scroller = Obj ("Scroller", menu.gameObject);
 		tk2dUIScrollableArea area = menu.scroller.AddComponent<tk2dUIScrollableArea> ();
 		area.contentContainer = Obj ("Content", menu.scroller);
 		menu.scroller.AddComponent<Scroller> ();
 		menu.scroller.AddComponent<GameControllerSelection> ();
-		GameObject chapter = Obj (ChapterScene, area.contentContainer);
-		ChapterButton cb = chapter.AddComponent<ChapterButton> ();
-		cb.uiItem = chapter.AddComponent<tk2dUIItem> ();
-		cb.chapterNumber = 1;
-		cb.scroller = menu.scroller;
-		cb.levelButtons = menu.levelButtons;
-		cb.buttonGraphic = Obj ("Graphic", chapter);
-		cb.buttonGraphic.AddComponent<tk2dSprite> ();
-		cb.buttonGroup = chapter;
-		chapter.AddComponent<tk2dUITweenItem> ();
-		cb.lockedGroup = Obj ("Locked", chapter);
+		Chapters (menu, area.contentContainer);
 		// the scroller is shown at boot (the title screen's play animation is not played here)
 
 		Game game = Add<Game> ("Game");
@@ -345,6 +389,82 @@ public static class Scenes
 		game.titleScreenMordecaiRigbyAnimator = Obj ("TitleScreenAnimator", game.gameObject);
 		game.titleScreenMordecaiRigbyAnimator.AddComponent<Animator> ();
 		game.titleScreenMordecaiRigbyAnimator.SetActive (false);
+		MenuScreens (menu, game);
+	}
+
+	/// <summary>A chapter button on the scroller's page n - 1 for each chapter scene that ScoreSystem names, named after
+	/// its scene, with its locked group and, from chapter 2, the stars it needs ("StarsNeededGroup/StarsNeeded",
+	/// TextUpdate); Scroller.maxPages is their count.</summary>
+	static void Chapters (MainMenu menu, GameObject content)
+	{
+		string[] scenes = { ChapterScene, "scene_house", "scene_docks", "scene_guardian", "scene_jebidia5" };
+		Scroller scroller = menu.scroller.GetComponent<Scroller> ();
+		scroller.maxPages = scenes.Length;
+		for (int n = 1; n <= scenes.Length; n++) {
+			GameObject chapter = Obj (scenes [n - 1], content);
+			chapter.transform.localPosition = new Vector3 ((n - 1) * scroller.pageWidth, 0, 0);
+			ChapterButton cb = chapter.AddComponent<ChapterButton> ();
+			cb.uiItem = chapter.AddComponent<tk2dUIItem> ();
+			cb.chapterNumber = n;
+			cb.scroller = menu.scroller;
+			cb.levelButtons = menu.levelButtons;
+			cb.buttonGraphic = Obj ("Graphic", chapter);
+			cb.buttonGraphic.AddComponent<tk2dSprite> ();
+			cb.buttonGroup = chapter;
+			chapter.AddComponent<tk2dUITweenItem> ();
+			cb.lockedGroup = Obj ("Locked", chapter);
+			if (n > 1) Text ("StarsNeeded", Obj ("StarsNeededGroup", chapter)).AddComponent<TextUpdate> ().type = TextUpdate.Type.PortalsNeededForChapter2 + (n - 2);
+		}
+	}
+
+	/// <summary>What the menu's buttons open, besides the chapters and levels:
+	/// the star total "StarsTotal" (TextUpdate) and a "Back" button (to the title) on the scroller, a "Back" button (to
+	/// the chapters) on the level list; the pad's selections: the scroller's bracket "ScrollerSelectionBrackets" and a
+	/// "Selection" marker on each level button;
+	/// the CN menu "CNMenuCommon/CNMenu", open at boot, with a labelled CNMenuButton of each name that CNMenuButton acts
+	/// on, its screens "CreditsScreen" and "InstructionsScreen" with their "close", the web view's "CloseWebView"; the
+	/// settings screen, the upgrade shop (with "CloseMenuShop"), its character scroller, the power-up shop and the IAP
+	/// screen are the Game's; the title screen's models "MordecaiModel" and "RigbyModel" (ResolutionAdjust) under its animator.</summary>
+	static void MenuScreens (MainMenu menu, Game game)
+	{
+		Text ("StarsTotal", menu.scroller).AddComponent<TextUpdate> ().type = TextUpdate.Type.RankTotal;
+		UIButton<BackButton> ("Back", menu.scroller);
+		UIButton<BackButton> ("Back", menu.levelButtons);
+
+		GameControllerSelection chapters = menu.scroller.GetComponent<GameControllerSelection> ();
+		chapters.scroller = menu.scroller;
+		chapters.containsScrollerBracket = true;
+		chapters.selections.Add (Obj ("ScrollerSelectionBrackets", menu.scroller).transform);
+		GameControllerSelection levels = menu.levelButtons.AddComponent<GameControllerSelection> ();
+		foreach (LevelButton b in menu.levelButtons.GetComponentsInChildren<LevelButton> (true))
+			levels.selections.Add (Obj ("Selection", b.gameObject).transform);
+
+		menu.CNMenuCommon = Obj ("CNMenuCommon", menu.gameObject);
+		menu.CNMenu = Obj ("CNMenu", menu.CNMenuCommon);
+		UIButton<CNMenuButton> ("close", menu.CNMenu);
+		foreach (string n in new [] { "privacy_policy", "terms_of_use", "achievements", "leaderboards", "more_tallavex", "credits", "settings", "instructions", "ShopButton", "rate_this_game" })
+			Label ("CN_Menu_" + n, UIButton<CNMenuButton> (n, menu.CNMenu));
+		menu.CreditsScreen = Obj ("CreditsScreen", menu.CNMenuCommon);
+		UIButton<CNMenuButton> ("close", menu.CreditsScreen);
+		menu.InstructionsScreen = Obj ("InstructionsScreen", menu.CNMenuCommon);
+		UIButton<CNMenuButton> ("close", menu.InstructionsScreen);
+		menu.CloseWebView = UIButton<CNMenuButton> ("CloseWebView", menu.gameObject);
+		foreach (GameObject s in new [] { menu.CreditsScreen, menu.InstructionsScreen, menu.CloseWebView }) s.SetActive (false);
+
+		menu.SettingsScreen = game.settingsScreen;
+		menu.UpgradeShop = game.shopUpgrades;
+		Button ("CloseMenuShop", ShopButton.Type.CloseMainMenuUpgradeShop, game.shopUpgrades);
+		menu.UpgradeShopScroller = game.shopPlayerScroller;
+		menu.PowerUpShop = game.shop;
+		menu.IAPScreen = game.iapScreen;
+
+		foreach (string n in new [] { "Mordecai", "Rigby" }) {
+			MeshRenderer r = Obj (n + "Model", game.titleScreenMordecaiRigbyAnimator).AddComponent<MeshRenderer> ();
+			r.enabled = false;
+			r.sharedMaterial = new Material ((Shader)null);
+			r.sharedMaterial.mainTexture = new Texture2D (1, 1) { name = n.ToLower () + "_c1_1x" };
+			r.gameObject.AddComponent<ResolutionAdjust> ();
+		}
 	}
 
 	// ---------- chapter 1 ----------
@@ -565,6 +685,7 @@ public static class Scenes
 		game.gameUI = Obj ("GameUI", gui);
 		GameComponent hud = game.gameUI.AddComponent<GameComponent> ();
 		Fill (hud);
+		Text ("StageLabel", game.gameUI).AddComponent<TextUpdate> ().type = TextUpdate.Type.StageStartNumber;
 		hud.gameUIPowerUpKeyboardButtonFill.AddComponent<tk2dClippedSprite> ();
 		hud.gameUIPowerUpGolfCartButtonFill.AddComponent<tk2dClippedSprite> ();
 		hud.gameUIPowerUpDoubleJumpFill.AddComponent<tk2dClippedSprite> ();

@@ -48,9 +48,7 @@ public class UIEvent : MonoBehaviour {
 				if (Game.game.shop.activeSelf) {
 					return;
 				}
-				// A timeScale of 1 is taken to mean running, so the press toggles the pause
-				// screen.
-				if (Time.timeScale == 1) {
+				if (!Game.isPaused ()) {
 					Game.ActivatePauseScreen ();
 				} else {
 					Game.ClosePauseScreen ();

@@ -19,44 +19,46 @@ public class GameControllerTests : EngineTest
 		return Leader;
 	}
 
+	static void Press (string axis, float value)
+	{
+		Input.SetAxis (axis, value);
+		Engine.Run (10, 1f / 30f);
+		Input.SetAxis (axis, 0f);
+		Engine.Run (1, 1f / 30f);
+	}
+
+	static bool Marked (string level) { return GameObject.Find (level + "/Selection") != null; }
+
 	[Fact]
-	public void InAMenuThePadsDownMovesToTheNextButtonAndAClicksIt ()
+	public void InTheMenuThePadTurnsTheChapterPagesOpensAChapterAndPressesALevel ()
 	{
 		Input.SetJoystickNames ("Pad");
-		GameObject screen = null;
-		Build (delegate {
-			Scenes.Menu ();
-			screen = Scenes.Obj ("CNMenu");
-			screen.SetActive (false);
-			GameControllerSelection selection = screen.AddComponent<GameControllerSelection> ();
-			// a type of its own, so the menu's other selection (type None) stays out of it
-			selection.selectionType = GameControllerSelection.ControllerSelectionType.SettingsScreen;
-			foreach (string name in new [] { "achievements", "settings" }) {
-				GameObject button = MenuScene.Button<CNMenuButton> (name, screen);
-				selection.selections.Add (Scenes.Obj ("Brackets", button).transform);
-			}
-		});
-		Build (delegate {
-			MainMenu.menu.SettingsScreen = Scenes.Obj ("SettingsScreen");
-			MainMenu.menu.SettingsScreen.SetActive (false);
-		});
-		Frames (1);
-		screen.SetActive (true);
-		Frames (1);
-		Assert.True (GameObject.Find ("achievements/Brackets") != null);
-		Assert.True (GameObject.Find ("settings/Brackets") == null);
-
-		Input.SetAxis (GameController.axisY, -1f);
-		Frames (1);
-		Input.SetAxis (GameController.axisY, 0f);
-		Frames (1);
-		Assert.True (GameObject.Find ("achievements/Brackets") == null);
-		Assert.True (GameObject.Find ("settings/Brackets") != null);
-		Assert.False (MainMenu.menu.SettingsScreen.activeSelf);
+		bool loaded = false;
+		Engine.RegisterScene (Scenes.ChapterScene, delegate { loaded = true; });
+		MainMenu menu = MenuScene.Build ();
+		Scroller scroller = menu.scroller.GetComponent<Scroller> ();
+		Assert.True (GameObject.Find ("ScrollerSelectionBrackets") != null);
+		Press (GameController.axisX, 1f);
+		Assert.Equal (1, scroller.CurrentPage ());
+		Press (GameController.axisX, -1f);
+		Assert.Equal (0, scroller.CurrentPage ());
 
 		Input.SetKey (GameController.buttonA, true);
 		Frames (1);
-		Assert.True (MainMenu.menu.SettingsScreen.activeSelf);
+		Input.SetKey (GameController.buttonA, false);
+		Frames (1);
+		Assert.True (menu.levelButtons.activeSelf);
+		Assert.True (Marked ("Level_1"));
+		Press (GameController.axisY, -1f);
+		Assert.True (Marked ("Level_2"));
+		Assert.False (Marked ("Level_1"));
+		Press (GameController.axisY, 1f);
+		Assert.True (Marked ("Level_1"));
+
+		Input.SetKey (GameController.buttonA, true);
+		Frames (2);
+		Assert.True (loaded);
+		Assert.Equal (1, ScoreSystem.CurrentLevel);
 	}
 
 	[Fact]
@@ -130,5 +132,12 @@ public class GameControllerTests : EngineTest
 		Frames (1);
 		Assert.True (Game.game.pauseScreen.activeSelf);
 		Assert.True (Game.isPaused ());
+
+		// a second press of the pause item closes the pause screen
+		UIEvent pause = GameObject.Find ("PauseItem/Button").GetComponent<UIEvent> ();
+		pause.OnPress (true);
+		pause.OnPress (false);
+		Assert.False (Game.game.pauseScreen.activeSelf);
+		Assert.False (Game.isPaused ());
 	}
 }

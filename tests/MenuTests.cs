@@ -1,60 +1,13 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>
-/// The example's menu plus what the menu's scripts read there: the CN menu and its screens, a locked chapter 2
-/// button, a back button, the CN settings screen.
-/// </summary>
+/// <summary>The example's menu and what its tests read there.</summary>
 static class MenuScene
 {
-	public static GameObject Button<T> (string name, GameObject parent) where T : Component
-	{
-		GameObject go = Scenes.Obj (name, parent);
-		go.AddComponent<tk2dUIItem> ();
-		go.AddComponent<tk2dSprite> ();
-		go.AddComponent<T> ();
-		return go;
-	}
-
 	/// <summary>Builds the menu and steps its first frame.</summary>
 	public static MainMenu Build ()
 	{
-		Engine.BuildScene (delegate {
-			Scenes.Menu ();
-			MainMenu menu = GameObject.Find ("MainMenu").GetComponent<MainMenu> ();
-
-			// chapter 2, a page to the right of chapter 1, and the back button of the level list
-			GameObject content = menu.scroller.GetComponent<tk2dUIScrollableArea> ().contentContainer;
-			GameObject chapter = Scenes.Obj ("scene_house", content);
-			chapter.transform.localPosition = new Vector3 (165, 0, 0);
-			ChapterButton cb = chapter.AddComponent<ChapterButton> ();
-			cb.uiItem = chapter.AddComponent<tk2dUIItem> ();
-			cb.chapterNumber = 2;
-			cb.scroller = menu.scroller;
-			cb.levelButtons = menu.levelButtons;
-			cb.buttonGraphic = Scenes.Obj ("Graphic", chapter);
-			cb.buttonGraphic.AddComponent<tk2dSprite> ();
-			cb.buttonGroup = chapter;
-			chapter.AddComponent<tk2dUITweenItem> ();
-			cb.lockedGroup = Scenes.Obj ("Locked", chapter);
-			Button<BackButton> ("Back", menu.levelButtons);
-
-			// the CN menu, its screens and the web view's close button
-			menu.CNMenuCommon = Scenes.Obj ("CNMenuCommon", menu.gameObject);
-			menu.CNMenu = Scenes.Obj ("CNMenu", menu.CNMenuCommon);
-			foreach (string n in new [] { "credits", "settings", "instructions", "ShopButton", "close", "privacy_policy", "terms_of_use" })
-				Button<CNMenuButton> (n, menu.CNMenu);
-			menu.CreditsScreen = Scenes.Obj ("CreditsScreen", menu.gameObject);
-			Button<CNMenuButton> ("close", menu.CreditsScreen);
-			menu.InstructionsScreen = Scenes.Obj ("InstructionsScreen", menu.gameObject);
-			Button<CNMenuButton> ("close", menu.InstructionsScreen);
-			menu.SettingsScreen = Scenes.Obj ("SettingsScreen", menu.gameObject);
-			menu.UpgradeShop = Scenes.Obj ("UpgradeShop", menu.gameObject);
-			menu.UpgradeShopScroller = Scenes.Obj ("UpgradeShopScroller", menu.gameObject);
-			menu.CloseWebView = Button<CNMenuButton> ("CloseWebView", menu.gameObject);
-			foreach (GameObject s in new [] { menu.CreditsScreen, menu.InstructionsScreen, menu.SettingsScreen, menu.UpgradeShop, menu.UpgradeShopScroller, menu.CloseWebView })
-				s.SetActive (false);
-		});
+		Engine.BuildScene (Scenes.Menu);
 		Engine.Run (1, 1f / 30f);
 		return MainMenu.menu;
 	}
@@ -101,37 +54,29 @@ public class MenuTests : EngineTest
 	}
 
 	[Fact]
-	public void ResolutionAdjustSwapsTheTextureToThePlatformsOne ()
+	public void TheTitleModelsSwapTheirTextureToThePlatformsOneWhenShown ()
 	{
-		tk2dSystem.CurrentPlatform = "2x";
-		ResolutionAdjust ra = null;
-		Build (delegate {
-			GameObject go = Scenes.Obj ("Model");
-			MeshRenderer r = go.AddComponent<MeshRenderer> ();
-			r.enabled = false;
-			r.sharedMaterial = new Material ((Shader)null);
-			r.sharedMaterial.mainTexture = new Texture2D (1, 1) { name = "model_c2_1x" };
-			ra = go.AddComponent<ResolutionAdjust> ();
-		});
-		Assert.Equal ("model_c2_2x", ra.CurrentTextureName ());
-		Assert.Equal ("model_c2_2x", ra.CurrentTexture.name);
+		MenuScene.Build ();
+		Frames (5);   // the title's animator with its models shows 0.1 s in
+		ResolutionAdjust ra = GameObject.Find ("TitleScreenAnimator/MordecaiModel").GetComponent<ResolutionAdjust> ();
+		Assert.Equal ("mordecai_c1_2x", ra.CurrentTextureName ());
+		Assert.Equal ("mordecai_c1_2x", ra.CurrentTexture.name);
 		Assert.True (ra.GetComponent<MeshRenderer> ().enabled);
 	}
 
 	[Fact]
-	public void LocalizedTextIsTheLanguagesTextLowercasedInEnglish ()
+	public void ALabelShowsItsKeysTextLowercasedInEnglishAndKeepsItForAMissingKey ()
 	{
-		Language.SwitchLanguage (LanguageCode.EN);
-		tk2dTextMesh mesh = null;
-		Build (delegate {
-			Scenes.Obj ("SaveSystem").AddComponent<SaveSystem> ();
-			GameObject go = Scenes.Obj ("Label");
-			mesh = go.AddComponent<tk2dTextMesh> ();
-			go.AddComponent<LocalizedTk2dTextMesh> ().keyValue = "PauseSettings_ResetData";
-		});
+		MenuScene.Build ();
+		Scenes.Tap ("settings");
 		Frames (1);
+		GameObject label = GameObject.Find ("ResetData/Label");
+		tk2dTextMesh mesh = label.GetComponent<tk2dTextMesh> ();
 		Assert.Equal ("reset data", mesh.committedText);
 		Assert.Equal (-3f, mesh.LineSpacing);
+
+		label.GetComponent<LocalizedTk2dTextMesh> ().LocalizeTextMesh ("No_Such_Key");
+		Assert.Equal ("reset data", mesh.committedText);
 	}
 
 	[Fact]
@@ -189,15 +134,44 @@ public class MenuTests : EngineTest
 		// back to the chapters: 21 stars open chapter 2 (20 needed) and its level 1; the endless level needs 40
 		Scenes.Tap ("Back");
 		Assert.True (menu.scroller.activeSelf);
+		Assert.Equal ("20", GameObject.Find ("scene_house/StarsNeededGroup/StarsNeeded").GetComponent<tk2dTextMesh> ().committedText);
 		MenuScene.Stars (7);
 		menu.scroller.SetActive (false);
 		menu.scroller.SetActive (true);
 		Assert.False (MenuScene.Child (chapter2, "Locked").activeSelf);
+		Assert.False (MenuScene.Child (chapter2, "StarsNeededGroup").activeSelf);
+		Assert.Equal ("21", GameObject.Find ("StarsTotal").GetComponent<tk2dTextMesh> ().committedText);
 		Assert.True (ScoreSystem.CheckUnlockedLevel (2, 1));
 		Assert.False (ScoreSystem.CheckUnlockedLevel (1, 10));
 		chapter2.GetComponent<tk2dUIItem> ().SimulateClick ();
 		Frames (10);
 		Assert.Equal (1, menu.scroller.GetComponent<Scroller> ().CurrentPage ());
+
+		// the scroller's back button goes to the title
+		Scenes.Tap ("Back");
+		Assert.False (menu.scroller.activeSelf);
+		Assert.True (menu.titleScreen.activeSelf);
+	}
+
+	[Fact]
+	public void WithEveryStageBoughtChapterFivesButtonTurnsToItsPageAndItsLevelLoadsItsScene ()
+	{
+		bool loaded = false;
+		Engine.RegisterScene ("scene_jebidia5", delegate { loaded = true; });
+		MainMenu menu = MenuScene.Build ();
+		AppStore.MarkPaid (SaveSystem.ProdID_Unlock_All_Stages);
+		IAP.PurchaseProduct (SaveSystem.ProdID_Unlock_All_Stages);
+		Frames (3);
+		Scenes.Tap ("scene_jebidia5");
+		Frames (10);
+		Assert.Equal (4, menu.scroller.GetComponent<Scroller> ().CurrentPage ());
+
+		Scenes.Tap ("scene_jebidia5");
+		Assert.Equal ("chapter 5", menu.chapterLabel.GetComponent<tk2dTextMesh> ().committedText);
+		Scenes.Tap ("Level_1");
+		Frames (1);
+		Assert.True (loaded);
+		Assert.Equal (5, ScoreSystem.CurrentChapter);
 	}
 
 	[Fact]
@@ -221,12 +195,16 @@ public class MenuTests : EngineTest
 		Assert.True (menu.SettingsScreen.activeSelf);
 		MenuScene.Tap (menu.CNMenu, "credits");
 		Assert.False (menu.CreditsScreen.activeSelf);
-		menu.SettingsScreen.SetActive (false);
+		Scenes.Tap ("CloseSettings");
+		Assert.False (menu.SettingsScreen.activeSelf);
 
 		MenuScene.Tap (menu.CNMenu, "ShopButton");
 		Assert.True (menu.UpgradeShop.activeSelf);
 		Assert.True (menu.UpgradeShopScroller.activeSelf);
 		Assert.False (menu.titleScreen.activeSelf);
+		Scenes.Tap ("CloseMenuShop");
+		Assert.False (menu.UpgradeShop.activeSelf);
+		Assert.True (menu.titleScreen.activeSelf);
 
 		MenuScene.Tap (menu.CNMenu, "close");
 		Assert.False (menu.CNMenuCommon.activeSelf);
@@ -252,6 +230,12 @@ public class MenuTests : EngineTest
 		Assert.Equal ("about:blank", WebViewObject.Instance.url);
 		Assert.True (Game.game.shopMessageBox.activeSelf);
 		Assert.Equal ("No Internet Connection", MenuScene.BoxTitle ());
+
+		// the rating page goes through SocialSystem, which tells the game that it can't open
+		Game.game.CloseMessageBox ();
+		MenuScene.Tap (menu.CNMenu, "rate_this_game");
+		Assert.True (Game.game.shopMessageBox.activeSelf);
+		Assert.Equal ("No Internet Connection", MenuScene.BoxTitle ());
 	}
 
 	[Fact]
@@ -269,15 +253,8 @@ public class MenuTests : EngineTest
 	[Fact]
 	public void TheStageLabelShowsItsNumberFromTheFirstFrame ()
 	{
-		ScoreSystem.CurrentChapter = 2;
 		ScoreSystem.CurrentLevel = 3;
-		tk2dTextMesh mesh = null;
-		Build (delegate {
-			GameObject go = Scenes.Obj ("StageLabel");
-			mesh = go.AddComponent<tk2dTextMesh> ();
-			mesh.text = "old";
-			go.AddComponent<TextUpdate> ().type = TextUpdate.Type.StageStartNumber;
-		});
-		Assert.Equal ("Stage 3", mesh.committedText);
+		Build (Scenes.Chapter);
+		Assert.Equal ("Stage 3", GameObject.Find ("StageLabel").GetComponent<tk2dTextMesh> ().committedText);
 	}
 }

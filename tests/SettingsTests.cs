@@ -1,26 +1,20 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The settings screen's buttons on the menu (MenuScene): sound, controls and the reset of saved data.</summary>
+/// <summary>The settings screen's buttons, opened from the menu's CN menu: sound, controls, the pad hint and the reset
+/// of saved data.</summary>
 public class SettingsTests : EngineTest
 {
 	static SettingsButton Button (SettingsButton.Type type)
 	{
-		SettingsButton b = null;
-		Build (delegate {
-			GameObject go = MenuScene.Button<SettingsButton> (type.ToString (), MainMenu.menu.SettingsScreen);
-			b = go.GetComponent<SettingsButton> ();
-			b.type = type;
-			b.toggleObject = Scenes.Obj ("Toggle", go);
-			b.toggleObject.AddComponent<tk2dSprite> ();
-		});
-		return b;
+		return MenuScene.Child (Game.game.settingsScreen, type.ToString ()).GetComponent<SettingsButton> ();
 	}
 
-	static SettingsButton Menu (SettingsButton.Type type)
+	/// <summary>The menu with the settings screen that its settings button opened.</summary>
+	static void Open ()
 	{
-		MenuScene.Build ().SettingsScreen.SetActive (true);
-		return Button (type);
+		MenuScene.Build ();
+		Scenes.Tap ("settings");
 	}
 
 	static void Tap (Component c) { c.GetComponent<tk2dUIItem> ().SimulateClick (); }
@@ -30,9 +24,10 @@ public class SettingsTests : EngineTest
 	[Fact]
 	public void MusicAndSoundTogglesMuteAndSaveTheirChoice ()
 	{
-		SettingsButton music = Menu (SettingsButton.Type.MusicOff);
-		Assert.Equal (SettingsButton.Type.MusicOn, music.type);
+		Open ();
+		SettingsButton music = Button (SettingsButton.Type.MusicOn);
 		Tap (music);
+		Assert.Equal (SettingsButton.Type.MusicOff, music.type);
 		Assert.False (SaveSystem.PrefsMusicOn ());
 		Assert.True (SoundManager.musicMuted);
 		Assert.Equal (0f, Game.Volume);
@@ -42,38 +37,35 @@ public class SettingsTests : EngineTest
 		Assert.False (SoundManager.musicMuted);
 		Assert.Equal (1f, Game.Volume);
 
-		SettingsButton sfx = Button (SettingsButton.Type.SfxOn);
-		Tap (sfx);
+		Tap (Button (SettingsButton.Type.SfxOn));
 		Assert.False (SaveSystem.PrefsSfxOn ());
 		Assert.True (SoundManager.sfxMuted);
 
-		// a new settings screen shows the saved choice
-		sfx = Button (SettingsButton.Type.SfxOn);
+		// the next start's settings screen shows the saved choice
+		Restart ();
+		Open ();
+		SettingsButton sfx = Button (SettingsButton.Type.SfxOn);
 		Assert.Equal (SettingsButton.Type.SfxOff, sfx.type);
 		Assert.True (sfx.toggleObject.activeSelf);
+		Assert.True (SoundManager.sfxMuted);
 	}
 
 	[Fact]
-	public void NextControlTypeStepsToFourThenWrapsToOne ()
+	public void NextAndPreviousControlTypeStepThroughFourAndWrap ()
 	{
-		SettingsButton next = Menu (SettingsButton.Type.NextControlType);
+		Open ();
 		Frames (1);
 		Assert.Equal (3, SaveSystem.GetControlTypePrefNumber ());
 		Assert.True (Option (3).activeSelf);
+		SettingsButton next = Button (SettingsButton.Type.NextControlType);
 		Tap (next);
 		Assert.True (Option (4).activeSelf);
 		Tap (next);
 		Assert.Equal (1, SaveSystem.GetControlTypePrefNumber ());
 		Assert.True (Option (1).activeSelf);
 		Assert.False (Option (4).activeSelf);
-	}
 
-	[Fact]
-	public void PreviousControlTypeWrapsFromOneToFour ()
-	{
-		SettingsButton previous = Menu (SettingsButton.Type.PreviousControlType);
-		SaveSystem.SettingsControlTypePref (1);
-		Tap (previous);
+		Tap (Button (SettingsButton.Type.PreviousControlType));
 		Assert.Equal (4, SaveSystem.GetControlTypePrefNumber ());
 		Assert.True (Option (4).activeSelf);
 	}
@@ -81,21 +73,39 @@ public class SettingsTests : EngineTest
 	[Fact]
 	public void MovementButtonsSwitchTheMovementTypeAndDimTheOtherOne ()
 	{
-		SettingsButton slider = Menu (SettingsButton.Type.MovementSlider);
+		Open ();
+		SettingsButton slider = Button (SettingsButton.Type.MovementSlider);
+		SettingsButton dpad = Button (SettingsButton.Type.MovementDpad);
 		Assert.Equal (1f, slider.GetComponent<tk2dSprite> ().color.a);
+		Assert.Equal (0.5f, dpad.GetComponent<tk2dSprite> ().color.a);
 		Tap (slider);
 		Assert.Equal (1, SaveSystem.GetControlMovementPrefNumber ());
 		Assert.Equal (0.5f, slider.GetComponent<tk2dSprite> ().color.a);
-		Assert.Equal (1f, slider.toggleObject.GetComponent<tk2dSprite> ().color.a);
+		Assert.Equal (1f, dpad.GetComponent<tk2dSprite> ().color.a);
 
-		Tap (Button (SettingsButton.Type.MovementDpad));
+		Tap (dpad);
 		Assert.Equal (0, SaveSystem.GetControlMovementPrefNumber ());
+		Assert.Equal (1f, slider.GetComponent<tk2dSprite> ().color.a);
+		Assert.Equal (0.5f, dpad.GetComponent<tk2dSprite> ().color.a);
+	}
+
+	[Fact]
+	public void ThePadButtonShowsThePadsHintWhileHeld ()
+	{
+		Open ();
+		tk2dUIItem pad = MenuScene.Child (Game.game.settingsScreen, "PadButton").GetComponent<tk2dUIItem> ();
+		GameObject hint = MenuScene.Child (pad.gameObject, "PadHint");
+		pad.SimulatePress ();
+		Assert.True (hint.activeSelf);
+		pad.SimulateRelease ();
+		Assert.False (hint.activeSelf);
 	}
 
 	[Fact]
 	public void ResetDataAsksFirstAndClearsProgressOnlyOnConfirm ()
 	{
-		SettingsButton reset = Menu (SettingsButton.Type.ResetData);
+		Open ();
+		SettingsButton reset = Button (SettingsButton.Type.ResetData);
 		MenuScene.Stars (7);
 		ScoreSystem.UnlockNextLevelFor (1, 1);
 		SaveSystem.AddToTotalLooseChange (500);
@@ -115,8 +125,10 @@ public class SettingsTests : EngineTest
 		Assert.Equal (0, SaveSystem.TotalLooseChange ());
 		Assert.False (ScoreSystem.CheckUnlockedLevel (1, 2));
 
-		// outside the main menu the button hides itself
-		Game.game.inMainMenu = false;
+		// a level's settings screen has no reset button
+		Restart ();
+		Build (Scenes.Chapter);
+		Game.game.settingsScreen.SetActive (true);
 		Assert.False (Button (SettingsButton.Type.ResetData).gameObject.activeSelf);
 	}
 }

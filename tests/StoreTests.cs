@@ -16,7 +16,7 @@ public class StoreTests : ShopSceneTest
 	static void BuyButton (string product, bool consumable)
 	{
 		Build (delegate {
-			ShopButton b = MenuScene.Button<ShopButton> ("Buy", null).GetComponent<ShopButton> ();
+			ShopButton b = Scenes.UIButton<ShopButton> ("Buy", null).GetComponent<ShopButton> ();
 			b.type = ShopButton.Type.ConfirmIAP;
 			b.iapProductIdentifier = product;
 			b.isConsumable = consumable;
@@ -69,11 +69,8 @@ public class StoreTests : ShopSceneTest
 		game = Menu ();
 		coins = SaveSystem.TotalLooseChange ();
 		Assert.False (ScoreSystem.CheckUnlockedChapter (5));
-		Build (delegate {
-			SettingsButton restore = MenuScene.Button<SettingsButton> ("Restore", null).GetComponent<SettingsButton> ();
-			restore.type = SettingsButton.Type.RestorePurchases;
-		});
-		Scenes.Tap ("Restore");
+		Scenes.Tap ("settings");
+		Scenes.Tap ("RestorePurchases");
 		Frames (3);
 		Assert.True (ScoreSystem.CheckUnlockedChapter (5));
 		Assert.Equal (coins, SaveSystem.TotalLooseChange ());
@@ -84,13 +81,6 @@ public class StoreTests : ShopSceneTest
 	public void TappingAchievementsOrLeaderboardsWhileSignedOutShowsTheUnavailableBox ()
 	{
 		Game game = Menu ();
-		Build (delegate {
-			MenuScene.Button<CNMenuButton> ("achievements", null);
-			MenuScene.Button<CNMenuButton> ("leaderboards", null);
-			MainMenu.menu.SettingsScreen = Scenes.Obj ("SettingsScreen");
-			MainMenu.menu.SettingsScreen.SetActive (false);
-		});
-		Frames (1);
 		Scenes.Tap ("achievements");
 		Assert.True (game.shopMessageBox.activeSelf);
 		Assert.Equal (Language.Get ("Achievements_Unavailable_Header"), TextOf (Box.title));

@@ -1,6 +1,6 @@
 // Stand-in for the localization package's Language class and LanguageCode enum. The tables are text
 // files under Resources/Languages/<CODE>.txt (loaded with Resources.Load as TextAssets), one "key=value"
-// a line. A key missing from the current table falls back to the EN table, then to the key itself.
+// a line. A key missing from the current table falls back to the EN table; a key in neither gives null.
 // The language chosen is kept in PlayerPrefs under "M2H_lastLanguage"; before any switch it is NOTDEFINED.
 using System;
 using System.Collections.Generic;
@@ -43,7 +43,7 @@ public static class Language
 		if (Table (LanguageCode.EN).TryGetValue (key, out value)) {
 			return value;
 		}
-		return key;
+		return null;
 	}
 
 	static Dictionary<string, string> Table (LanguageCode code)
