@@ -108,8 +108,8 @@ public static class Scenes
 	/// <summary>The pad poller and music source on the Game object; the achievement banner prefab; under "ShopGUI" the
 	/// message box "ShopMessageBox", the loading and settings screens, the character scroller "CharacterScroller" (cards
 	/// "Mordecai", "Rigby", "Pops"), the upgrade shop "UpgradeShop" (buttons "Next", "Retry", "Menu", "Skip"), the
-	/// character page "PlayerUpgrades" (Mordecai's table), the power-up shop "PowerUpShop" (pack "Keyboard3x") and the
-	/// surprise box screen "PopsBoxScreen".</summary>
+	/// character page "PlayerUpgrades", the power-up shop "PowerUpShop" (PowerUpPacks), the surprise box screen
+	/// "PopsBoxScreen" and the coin store "IAPScreen".</summary>
 	static void GameParts (Game game)
 	{
 		game.gameObject.AddComponent<GameController> ();
@@ -136,6 +136,7 @@ public static class Scenes
 			model.AddComponent<ParticleUpdate> ();
 			model.AddComponent<Effects> ();
 			Text ("Level", group);
+			RosterCard (card, model, name);
 		}
 		game.shopPlayerScroller.SetActive (false);
 
@@ -154,10 +155,56 @@ public static class Scenes
 		game.shopPlayerUpgrades = Upgrades (gui).gameObject;
 
 		game.shop = Obj ("PowerUpShop", gui);
-		Button ("Keyboard3x", ShopButton.Type.PurchasePowerUpKeyboard3x, game.shop);
+		PowerUpPacks (game.shop);
 		game.shop.SetActive (false);
 
 		game.popsBoxScreen = PopsBox (gui).gameObject;
+		game.iapScreen = IAPScreen (gui);
+	}
+
+	/// <summary>A roster card's model shows its character's equipped costume (a textured renderer that the costume
+	/// swaps); a card that can be bought (neither starting character) gets its "UnlockGroup" with the button "Unlock".</summary>
+	static void RosterCard (ShopButton card, GameObject model, string name)
+	{
+		MeshRenderer r = model.AddComponent<MeshRenderer> ();
+		r.sharedMaterial = new Material ((Shader)null);
+		r.sharedMaterial.mainTexture = (Texture)Resources.Load ("Textures/model_c1_2x");
+		model.AddComponent<ResolutionAdjust> ();
+		model.GetComponent<ParticleUpdate> ().renderers = new Renderer[] { r };
+		model.GetComponent<Costume> ().characterName = name;
+		if (name == "Mordecai" || name == "Rigby") return;
+		card.unlockGroup = Obj ("UnlockGroup", card.gameObject);
+		Button ("Unlock", ShopButton.Type.CharacterUnlock, card.unlockGroup).unlockCharacterType = (Player.Type)Enum.Parse (typeof (Player.Type), name);
+	}
+
+	/// <summary>The power-up shop's close button "ClosePowerUpShop" and a button for each pack that ShopButton sells
+	/// ("Keyboard3x", "Keyboard15x", ... "DoubleJump50x").</summary>
+	static void PowerUpPacks (GameObject shop)
+	{
+		Button ("ClosePowerUpShop", ShopButton.Type.ClosePowerUpShop, shop);
+		foreach (ShopButton.Type t in Enum.GetValues (typeof (ShopButton.Type)))
+			if (t.ToString ().StartsWith ("PurchasePowerUp")) Button (t.ToString ().Substring (15), t, shop);
+	}
+
+	/// <summary>The coin store "IAPScreen": a buy button for each coin pack ("CoinPack1".."CoinPack4"), its close
+	/// button "CloseIAP" and the clip object whose outro ends the screen.</summary>
+	static GameObject IAPScreen (GameObject parent)
+	{
+		GUIScreen s = Add<GUIScreen> ("IAPScreen", parent);
+		s.iapScreen = true;
+		s.gameObject.AddComponent<GameControllerSelection> ();
+		s.animator = Obj ("Clip", s.gameObject);
+		s.animator.AddComponent<Animation> ().AddClip (new AnimationClip { name = "IAP_Outro" }, "IAP_Outro");
+		s.animator.AddComponent<AnimationCallback> ();
+		Button ("CloseIAP", ShopButton.Type.CloseIAP, s.gameObject);
+		for (int n = 1; n <= 4; n++) {
+			ShopButton b = Button ("CoinPack" + n, ShopButton.Type.ConfirmIAP, s.gameObject);
+			b.iapProductIdentifier = "ProdID_Coin_Pack_" + n;
+			b.isConsumable = true;
+			b.iapPriceText = b.priceText;
+		}
+		s.gameObject.SetActive (false);
+		return s.gameObject;
 	}
 
 	/// <summary>The achievement banner prefab: title, text, icon, and the clip's object "Clip" that fires its end event.</summary>
@@ -181,6 +228,9 @@ public static class Scenes
 		box.title = Text ("Title", box.gameObject);
 		box.text = Text ("Text", box.gameObject);
 		box.cost = Text ("Cost", box.gameObject);
+		box.ButtonGetMoreCoins = Button ("GetMoreCoins", ShopButton.Type.OpenIAP, box.gameObject).gameObject;
+		box.itemPlaceHolder = Sprite ("itemPlaceHolder", box.gameObject);
+		box.itemPlaceHolderHead = Sprite ("itemPlaceHolderHead", box.gameObject);
 		Fill (box);
 		box.gameObject.SetActive (false);
 		return box.gameObject;
@@ -194,7 +244,7 @@ public static class Scenes
 		return s;
 	}
 
-	/// <summary>The character page: one upgrade row and one costume card as prototypes, Mordecai's table.</summary>
+	/// <summary>The character page: one upgrade row and one costume card as prototypes, each character's table.</summary>
 	static PlayerUpgrade Upgrades (GameObject parent)
 	{
 		GameObject go = Obj ("PlayerUpgrades", parent);
@@ -210,7 +260,9 @@ public static class Scenes
 		model.AddComponent<ParticleUpdate> ();
 		model.AddComponent<Effects> ();
 		pu.playerModel = Engine.Prefab (model);
-		pu.dataTextFile_Mordecai = (TextAsset)Resources.Load ("Upgrades/Mordecai");
+		foreach (FieldInfo f in typeof (PlayerUpgrade).GetFields ())
+			if (f.Name.StartsWith ("dataTextFile_")) f.SetValue (pu, Resources.Load ("Upgrades/" + f.Name.Substring (13)));
+		PageButtons (pu);
 
 		pu.scroller = Obj ("CostumeScroller", go);
 		pu.scrollerContainer = Obj ("Content", pu.scroller);
@@ -252,6 +304,14 @@ public static class Scenes
 		return pu;
 	}
 
+	/// <summary>The character page's buttons: "ClosePlayerUpgrades" back to the roster, "PreviousPlayer" and "NextPlayer".</summary>
+	static void PageButtons (PlayerUpgrade pu)
+	{
+		Button ("ClosePlayerUpgrades", ShopButton.Type.ClosePlayerUpgrades, pu.gameObject);
+		pu.ArrowLeftButton = Button ("PreviousPlayer", ShopButton.Type.PreviousPlayer, pu.gameObject).gameObject;
+		pu.ArrowRightButton = Button ("NextPlayer", ShopButton.Type.NextPlayer, pu.gameObject).gameObject;
+	}
+
 	static PopsBoxScreen PopsBox (GameObject parent)
 	{
 		PopsBoxScreen p = Add<PopsBoxScreen> ("PopsBoxScreen", parent);
@@ -272,7 +332,8 @@ public static class Scenes
 		p.popsBoxStar = Obj ("popsBoxStar", p.gameObject);
 		foreach (GameObject r in new [] { p.header, p.tapToOpenText, p.popsBoxStar }) r.AddComponent<MeshRenderer> ();
 		Fill (p);
-		foreach (GameObject g in new [] { p.lollipop, p.smallCoin, p.medCoin, p.largeCoin, p.hugeCoin, p.golfCart, p.doubleJump, p.keyboard, p.costume })
+		foreach (GameObject g in new [] { p.lollipop, p.smallCoin, p.medCoin, p.largeCoin, p.hugeCoin, p.golfCart, p.doubleJump, p.keyboard, p.costume,
+				p.lollipopText, p.costumeText, p.coinRewardText, p.golfCart1x, p.doubleJump1x, p.keyboard1x, p.golfCart3x, p.doubleJump3x, p.keyboard3x })
 			g.SetActive (false);
 		p.gameObject.SetActive (false);
 		return p;
@@ -575,9 +636,9 @@ public static class Scenes
 		game.stageClearScreen = ScreenObj ("StageClearScreen", gui, false);
 		game.gameOverScreen = ScreenObj ("GameOverScreen", gui, false);
 		game.gameOverScreen.AddComponent<GameControllerSelection> ();
+		GameOverButtons (game.gameOverScreen);
 		game.pauseScreen = ScreenObj ("PauseScreen", gui, false);
 		game.shopInGame = ScreenObj ("ShopInGame", gui, false);
-		game.iapScreen = ScreenObj ("IAPScreen", gui, false);
 		game.resultsScreen = ScreenObj ("ResultsScreen", gui, true);
 		Button ("OpenPowerUpShop", ShopButton.Type.OpenPowerUpShop, gui);
 	}
@@ -597,6 +658,15 @@ public static class Scenes
 		button.AddComponent<ShopButton> ().type = type;
 	}
 
+	/// <summary>The game over screen's buttons "Retry" and "Menu" (ShopButton acts on them by name) and "Upgrades", which
+	/// opens the upgrade shop (where Skip is offered after a loss).</summary>
+	static void GameOverButtons (GameObject screen)
+	{
+		ResultsButton (Obj ("Retry", screen), ShopButton.Type.Retry);
+		ResultsButton (Obj ("Menu", screen), ShopButton.Type.MainMenu);
+		ResultsButton (Obj ("Upgrades", screen), ShopButton.Type.ShowUpgrades);
+	}
+
 	/// <summary>The results screen's clips (on its animationObject, which has an AnimationCallback for their events).</summary>
 	public static readonly string[] ResultsClips = { "results_intro", "results_finish_icontrigger", "results_ghost_icontrigger",
 		"results_portals_icontrigger", "results_largeGhost_countupintro", "results_largePortal_countupintro", "results_outro" };
@@ -608,6 +678,9 @@ public static class Scenes
 			GUIScreen s = go.AddComponent<GUIScreen> ();
 			s.resultsScreen = true;
 			go.AddComponent<GameControllerSelection> ();
+			s.ButtonMenu = Obj ("Menu", go);
+			s.ButtonRetry = Obj ("Retry", go);
+			s.ButtonNext = Obj ("Next", go);
 			Fill (s);
 			Animation a = s.animationObject.AddComponent<Animation> ();
 			foreach (string clip in ResultsClips) a.AddClip (new AnimationClip { name = clip }, clip);

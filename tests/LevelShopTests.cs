@@ -157,6 +157,20 @@ public class LevelShopTests : EngineTest
 	}
 
 	[Fact]
+	public void WithTooFewCoinsASlotShowsNotEnoughCoinsWithTheSlotsItem ()
+	{
+		Level ();
+		OpenShop ();
+		Slot (ShopButton.Type.SpeedIncrease).GetComponent<tk2dUIItem> ().SimulateClick ();
+		MessageBox box = Game.game.shopMessageBox.GetComponent<MessageBox> ();
+		Assert.Equal ("Not Enough Coins", box.title.GetComponent<tk2dTextMesh> ().text);
+		Assert.True (box.ButtonGetMoreCoins.activeSelf);
+		Assert.True (box.itemPlaceHolder.activeSelf);
+		Assert.Equal ("menus_hotdogguy_items_speed", box.itemPlaceHolder.GetComponent<tk2dSprite> ().CurrentSprite.name);
+		Assert.True (pieces.shop.activeSelf);
+	}
+
+	[Fact]
 	public void ThePickleShieldTakesTheNextHitInsteadOfTheLeader ()
 	{
 		SaveSystem.AddToTotalLooseChange (25);

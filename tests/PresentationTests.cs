@@ -1,78 +1,27 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Effects, Costume, CameraFollow and AchievementBanner, through the shop cards, the menu and the level.</summary>
+/// <summary>Effects, CameraFollow and AchievementBanner, through the shop cards, the menu and the level.</summary>
 public class PresentationTests : EngineTest
 {
-	/// <summary>A model with one textured renderer, the way the shop and the characters carry Effects and Costume.</summary>
-	static GameObject Model (string name, GameObject parent, string texture)
-	{
-		GameObject model = Scenes.Obj (name, parent);
-		MeshRenderer r = model.AddComponent<MeshRenderer> ();
-		r.sharedMaterial = new Material ((Shader)null);
-		r.sharedMaterial.mainTexture = new Texture2D (1, 1) { name = texture };
-		model.AddComponent<ResolutionAdjust> ();
-		model.AddComponent<ParticleUpdate> ().renderers = new Renderer [] { r };
-		model.AddComponent<Effects> ();
-		model.AddComponent<Costume> ().characterName = "Mordecai";
-		return model;
-	}
-
 	static Color Tint (string card)
 	{
 		return GameObject.Find (card).transform.Find ("Group/PlayerModel").GetComponent<Renderer> ().material.GetColor ("_TintColor");
 	}
 
-	static void Boot ()
-	{
-		Build (() => Scenes.Obj ("SaveSystem").AddComponent<SaveSystem> ());
-		Frames (1);
-	}
-
 	[Fact]
 	public void ALockedCharactersCardIsABlackSilhouetteUntilItUnlocks ()
 	{
-		Boot ();
-		Build (delegate {
-			GameObject content = Scenes.Obj ("Content", Scenes.Obj ("CharacterScroller"));
-			foreach (string name in new [] { "Mordecai", "Skips" }) {
-				ShopButton b = Scenes.Button (name, ShopButton.Type.UpgradeCharacter, content);
-				b.exclamationMark = Scenes.Obj ("New", b.gameObject);
-				GameObject group = Scenes.Obj ("Group", b.gameObject);
-				Model ("PlayerModel", group, "card_c1");
-				Scenes.Add<tk2dTextMesh> ("Level", group);
-			}
-		});
+		Build (Scenes.Menu);
+		Frames (1);
+		Game.game.shopUpgrades.SetActive (true);
 		Frames (1);
 		Assert.Equal (0f, Tint ("Mordecai").a);
-		Assert.Equal (new Color (0f, 0f, 0f, 1f), Tint ("Skips"));
+		Assert.Equal (new Color (0f, 0f, 0f, 1f), Tint ("Pops"));
 
-		SaveSystem.UnlockCharacter ("Skips");
-		Assert.Equal (0f, Tint ("Skips").a);
-		Assert.True (GameObject.Find ("Skips/New").activeSelf);
-	}
-
-	[Fact]
-	public void EquippingCostume2PutsItsTexturesOnTheModel ()
-	{
-		Boot ();
-		Build (delegate {
-			GameObject scroller = Scenes.Obj ("CostumeScroller");
-			scroller.AddComponent<tk2dUIScrollableArea> ().contentContainer = Scenes.Obj ("Content", scroller);
-			scroller.AddComponent<Scroller> ();
-			ShopButton b = Scenes.Button ("Equip", ShopButton.Type.EquipCostume, null);
-			b.currentCostume = 2;
-			b.scroller = scroller.GetComponent<tk2dUIScrollableArea> ();
-		});
-		Frames (1);
-		ShopButton.CurrentCharacterName = "Mordecai";
-		Scenes.Tap ("Equip");
-
-		Build (() => Model ("Model", null, "model_c1_2x"));
-		Frames (1);
-		Costume costume = GameObject.Find ("Model").GetComponent<Costume> ();
-		Assert.Equal ("c2", costume.costumeStringNumber);
-		Assert.Equal ("model_c2_2x", costume.GetComponent<Renderer> ().material.mainTexture.name);
+		SaveSystem.UnlockCharacter ("Pops");
+		Assert.Equal (0f, Tint ("Pops").a);
+		Assert.True (GameObject.Find ("Pops/New").activeSelf);
 	}
 
 	[Fact]

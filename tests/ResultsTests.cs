@@ -67,40 +67,48 @@ public class ResultsTests : ShopSceneTest
 		Assert.Equal (rewards [0] + rewards [2], SaveSystem.TotalLooseChange ());
 	}
 
-	[Fact]
-	public void NextRetryAndMenuGoWhereTheySay ()
+	/// <summary>Wins the level and shows the results screen.</summary>
+	static GUIScreen Results ()
 	{
-		Game game = Chapter (2);
 		Game.GameWon ();
 		Frames (1);
-		game.shopUpgrades.SetActive (true);
-		Tap (GameObject.Find ("Next"));
+		Game.ShowResultsScreen ();
+		Frames (1);
+		return Game.game.resultsScreen.GetComponent<GUIScreen> ();
+	}
+
+	[Fact]
+	public void TheResultsScreensNextRetryAndMenuGoWhereTheySay ()
+	{
+		Game game = Chapter (2);
+		Tap (Results ().ButtonNext);
 		Frames (2);
 		Assert.Equal (3, ScoreSystem.CurrentLevel);
 		Assert.Equal (Scenes.ChapterScene, Application.loadedLevelName);
 		Assert.NotSame (game, Game.game);
 
 		game = Game.game;
-		game.shopUpgrades.SetActive (true);
-		Tap (GameObject.Find ("Retry"));
+		Tap (Results ().ButtonRetry);
 		Frames (2);
 		Assert.Equal (3, ScoreSystem.CurrentLevel);
 		Assert.NotSame (game, Game.game);
 
-		Game.game.shopUpgrades.SetActive (true);
-		Tap (GameObject.Find ("Menu"));
+		Tap (Results ().ButtonMenu);
 		Frames (2);
 		Assert.Equal ("menu", Application.loadedLevelName);
 		Assert.True (Game.game.inMainMenu);
 	}
 
 	[Fact]
-	public void SkipCostsItsCoinsAfterAConfirmAndOpensTheNextLevel ()
+	public void AfterALossTheGameOverScreensUpgradesOffersSkipWhichCostsItsCoinsAfterAConfirm ()
 	{
 		Game game = Chapter (3);
 		Game.GameOver ();
-		Frames (1);
-		game.shopUpgrades.SetActive (true);
+		Frames (30);
+		Assert.True (game.gameOverScreen.activeSelf);
+		Tap (GameObject.Find ("GameOverScreen/Upgrades"));
+		Assert.False (game.gameOverScreen.activeSelf);
+		Assert.True (game.shopUpgrades.activeSelf);
 		GameObject skip = game.shopUpgrades.GetComponent<GUIScreen> ().ButtonSkip;
 		Assert.True (skip.activeSelf);
 		Assert.False (game.shopUpgrades.GetComponent<GUIScreen> ().ButtonNext.activeSelf);
@@ -139,6 +147,8 @@ public class ResultsTests : ShopSceneTest
 		int coins = SaveSystem.TotalLooseChange ();
 		int lollipops = SaveSystem.TotalLolliPopsCollected ();
 		int powerups = SaveSystem.GetCountForPowerUp ("Keyboard") + SaveSystem.GetCountForPowerUp ("GolfCart") + SaveSystem.GetCountForPowerUp ("DoubleJump");
+		foreach (GameObject label in new [] { box.lollipopText, box.costumeText, box.coinRewardText, box.golfCart1x, box.doubleJump1x, box.keyboard1x, box.golfCart3x, box.doubleJump3x, box.keyboard3x })
+			Assert.False (label.activeSelf, label.name);
 		Tap (box.popsboxLargeButton);
 		Assert.Equal (0, SaveSystem.TotalPopsBox ());
 		Assert.True (box.nextButton.activeSelf && box.popsboxButton.activeSelf);

@@ -37,6 +37,15 @@ public class ShopTests : ShopSceneTest
 		return game.shopPlayerUpgrades.GetComponent<PlayerUpgrade> ();
 	}
 
+	/// <summary>Mordecai's page, then the page's next button: Rigby's page.</summary>
+	static PlayerUpgrade OpenRigby (Game game)
+	{
+		PlayerUpgrade page = OpenMordecai (game);
+		Tap (page.ArrowRightButton);
+		Assert.Equal ("Rigby", ShopButton.CurrentCharacterName);
+		return page;
+	}
+
 	[Fact]
 	public void PortalMeterAwardsTheNextCharacterThenBoxesOnceAllAreIn ()
 	{
@@ -68,11 +77,10 @@ public class ShopTests : ShopSceneTest
 	public void RosterUnlocksACoinCharacterForItsPriceAndBrowsesUnlockedOnes ()
 	{
 		Game game = Chapter (2);
-		ShopButton unlock = null;
-		Build (() => {
-			unlock = Scenes.Button ("UnlockPops", ShopButton.Type.CharacterUnlock, null);
-			unlock.unlockCharacterType = Player.Type.Pops;
-		});
+		game.shopUpgrades.SetActive (true);
+		Frames (1);
+		ShopButton unlock = GameObject.Find ("Pops/UnlockGroup/Unlock").GetComponent<ShopButton> ();
+		Assert.Null (GameObject.Find ("Rigby/UnlockGroup"));
 		Assert.Equal ("200", TextOf (unlock.priceText));
 		SaveSystem.AddToTotalLooseChange (199);
 		Tap (unlock.gameObject);
@@ -87,66 +95,67 @@ public class ShopTests : ShopSceneTest
 		Tap (unlock.gameObject);
 		Assert.True (SaveSystem.CheckCharacterUnlocked ("Pops"));
 		Assert.Equal (0, SaveSystem.TotalLooseChange ());
+		Assert.False (unlock.transform.parent.gameObject.activeSelf);
 
 		// select: the centred card opens its page; browse: Rigby, Pops, then past locked Margaret back to Mordecai,
-		// back from Mordecai to the last unlocked
+		// back from Mordecai to the last unlocked; close: back to the roster
 		PlayerUpgrade page = OpenMordecai (game);
 		Assert.Equal ("mordecai", TextOf (page.playerNameLabel));
-		ShopButton next = null, previous = null;
-		Build (() => {
-			next = Scenes.Button ("NextPlayer", ShopButton.Type.NextPlayer, null);
-			previous = Scenes.Button ("PreviousPlayer", ShopButton.Type.PreviousPlayer, null);
-		});
-		Tap (next.gameObject);
+		Tap (page.ArrowRightButton);
 		Assert.Equal ("Rigby", ShopButton.CurrentCharacterName);
-		Tap (next.gameObject);
+		Tap (page.ArrowRightButton);
 		Assert.Equal ("Pops", ShopButton.CurrentCharacterName);
 		Assert.Equal ("pops", TextOf (page.playerNameLabel));
-		Tap (next.gameObject);
+		Tap (page.ArrowRightButton);
 		Assert.Equal ("Mordecai", ShopButton.CurrentCharacterName);
-		Tap (previous.gameObject);
+		Tap (page.ArrowLeftButton);
 		Assert.Equal ("Pops", ShopButton.CurrentCharacterName);
+		Tap (GameObject.Find ("ClosePlayerUpgrades"));
+		Assert.False (game.shopPlayerUpgrades.activeSelf);
+		Assert.True (game.shopPlayerScroller.activeSelf);
 	}
 
 	[Fact]
-	public void UpgradeTableLaysOutTheRowsAndBuyingTheNextLevelTakesItsCost ()
+	public void RigbysPageLaysOutHisTableAndBuyingHisNextLevelTakesItsCost ()
 	{
 		Game game = Chapter (2);
-		PlayerUpgrade page = OpenMordecai (game);
+		PlayerUpgrade page = OpenRigby (game);
 		Assert.Equal (6, page.UpgradeButtons.Count);
 		UpgradeButton row1 = page.UpgradeButtons [0].GetComponent<UpgradeButton> ();
 		UpgradeButton row2 = page.UpgradeButtons [1].GetComponent<UpgradeButton> ();
 		Assert.Equal ("Lvl 1", TextOf (row1.levelNumberText));
 		Assert.True (row1.lockedGroupCurrent.activeSelf);
-		Assert.Equal ("Buy quick shot", TextOf (row1.lockedCurrentText));
+		Assert.Equal (Language.Get ("Upgrade_Rigby_1_Buy"), TextOf (row1.lockedCurrentText));
 		Assert.Equal ("100", TextOf (row1.lockedCurrentCostText));
-		Assert.Equal ("fast feet", TextOf (row2.lockedText));
+		Assert.Equal ("critical hits 10%", TextOf (row2.lockedText));
+		Assert.Equal ("power shot", TextOf (page.UpgradeButtons [4].GetComponent<UpgradeButton> ().lockedText));
 		Assert.Equal ("???", TextOf (page.UpgradeButtons [5].GetComponent<UpgradeButton> ().lockedText));
 
 		SaveSystem.AddToTotalLooseChange (99);
 		Tap (row1.lockedGroupCurrentButton);
-		Assert.Equal (0, SaveSystem.GetLevelFor ("Mordecai"));
+		Assert.Equal (0, SaveSystem.GetLevelFor ("Rigby"));
 		Assert.True (game.shopMessageBox.activeSelf);
 
 		SaveSystem.AddToTotalLooseChange (1);
 		Tap (row1.lockedGroupCurrentButton);
-		Assert.Equal (1, SaveSystem.GetLevelFor ("Mordecai"));
+		Assert.Equal (1, SaveSystem.GetLevelFor ("Rigby"));
+		Assert.Equal (0, SaveSystem.GetLevelFor ("Mordecai"));
 		Assert.Equal (0, SaveSystem.TotalLooseChange ());
 		Frames (2);
 		row1 = page.UpgradeButtons [0].GetComponent<UpgradeButton> ();
 		row2 = page.UpgradeButtons [1].GetComponent<UpgradeButton> ();
 		Assert.True (row1.unlockedGroup.activeSelf);
-		Assert.Equal ("Quick Shot", TextOf (row1.unlockedText));
+		Assert.Equal ("Critical Hits 5%", TextOf (row1.unlockedText));
 		Assert.True (row2.lockedGroupCurrent.activeSelf);
 		Assert.Equal ("250", TextOf (row2.lockedCurrentCostText));
 		Assert.Equal (2, row2.lockedGroupCurrentButton.GetComponent<ShopButton> ().upgradeLevel);
 	}
 
 	[Fact]
-	public void CostumeUnlocksForCoinsAndTheEquippedOneIsSaved ()
+	public void CostumeUnlocksForCoinsAndTheEquippedOneIsSavedAndShownOnTheCharactersCard ()
 	{
 		Game game = Chapter (2);
-		PlayerUpgrade page = OpenMordecai (game);
+		PlayerUpgrade page = OpenRigby (game);
 		Assert.Equal (4, page.UpgradeCostumes.Count);
 		UpgradeCostume card = page.UpgradeCostumes [1].GetComponent<UpgradeCostume> ();
 		Assert.True (card.lockedGroup.activeSelf);
@@ -154,7 +163,7 @@ public class ShopTests : ShopSceneTest
 
 		SaveSystem.AddToTotalLooseChange (2500);
 		Tap (card.unlockButton);
-		Assert.True (SaveSystem.CheckCharacterCostumeUnlocked ("Mordecai", 2));
+		Assert.True (SaveSystem.CheckCharacterCostumeUnlocked ("Rigby", 2));
 		Assert.Equal (500, SaveSystem.TotalLooseChange ());
 		Tap (card.unlockButton);
 		Assert.Equal (500, SaveSystem.TotalLooseChange ());
@@ -165,10 +174,15 @@ public class ShopTests : ShopSceneTest
 		Tap (card.equipButton);
 		Frames (2);
 		Assert.True (card.equippedCheckMark.activeSelf);
-		Assert.Equal (2, SaveSystem.GetCostumeEquipped ("Mordecai"));
+		Assert.Equal (2, SaveSystem.GetCostumeEquipped ("Rigby"));
+		Assert.Equal (1, SaveSystem.GetCostumeEquipped ("Mordecai"));
+		Tap (GameObject.Find ("ClosePlayerUpgrades"));
+		Frames (1);
+		Assert.Equal ("model_c2_2x", GameObject.Find ("Rigby/Group/PlayerModel").GetComponent<Renderer> ().material.mainTexture.name);
+		Assert.Equal ("model_c1_2x", GameObject.Find ("Mordecai/Group/PlayerModel").GetComponent<Renderer> ().material.mainTexture.name);
 		Restart ();
-		Assert.Equal (2, SaveSystem.GetCostumeEquipped ("Mordecai"));
-		Assert.True (SaveSystem.CheckCharacterCostumeUnlocked ("Mordecai", 2));
+		Assert.Equal (2, SaveSystem.GetCostumeEquipped ("Rigby"));
+		Assert.True (SaveSystem.CheckCharacterCostumeUnlocked ("Rigby", 2));
 	}
 
 	[Fact]
@@ -198,6 +212,11 @@ public class ShopTests : ShopSceneTest
 		Tap (pack);
 		Assert.Equal ("Not Enough Coins", TextOf (Box.title));
 		Assert.Equal (keyboards + 3, SaveSystem.GetCountForPowerUp ("Keyboard"));
+
+		Tap (Box.ButtonCancel);
+		Tap (GameObject.Find ("ClosePowerUpShop"));
+		Assert.False (game.shop.activeSelf);
+		Assert.False (Game.isPaused ());
 	}
 
 	[Fact]

@@ -12,28 +12,25 @@ public class StoreTests : ShopSceneTest
 		return Game.game;
 	}
 
-	/// <summary>The IAP screen's buy button of a product (a SaveSystem product name).</summary>
-	static void BuyButton (string product, bool consumable)
-	{
-		Build (delegate {
-			ShopButton b = MenuScene.Button<ShopButton> ("Buy", null).GetComponent<ShopButton> ();
-			b.type = ShopButton.Type.ConfirmIAP;
-			b.iapProductIdentifier = product;
-			b.isConsumable = consumable;
-			b.iapPriceText = Scenes.Text ("Price", b.gameObject);
-		});
-		Frames (1);
-	}
-
 	[Fact]
-	public void BuyingWhileTheStoreAnswersUnpaidShowsPurchaseFailedAndGivesNoCoins ()
+	public void GetMoreCoinsLeadsToTheCoinStoreWhereAPackTheStoreAnswersUnpaidShowsPurchaseFailedAndGivesNoCoins ()
 	{
 		Game game = Menu ();
-		BuyButton ("ProdID_Coin_Pack_1", true);
+		SaveSystem.AddToTotalLooseChange (150);
 		int coins = SaveSystem.TotalLooseChange ();
-		Assert.Equal (AppStore.defaultPrice, GameObject.Find ("Price").GetComponent<tk2dTextMesh> ().text);
+		game.shopUpgrades.SetActive (true);
+		Frames (1);
+		Scenes.Tap ("Pops/UnlockGroup/Unlock");
+		Assert.Equal ("Not Enough Coins", TextOf (Box.title));
+		Tap (Box.ButtonGetMoreCoins);
+		Assert.Equal (Language.Get ("CostumeBonusSlot_InAppPurchases"), TextOf (Box.title));
+		Tap (Box.ButtonConfirmCenter);
+		Assert.True (game.iapScreen.activeSelf);
+		Frames (1);
+		ShopButton pack = GameObject.Find ("CoinPack1").GetComponent<ShopButton> ();
+		Assert.Equal (AppStore.defaultPrice, TextOf (pack.iapPriceText));
 
-		Scenes.Tap ("Buy");
+		Tap (pack.gameObject);
 		Assert.True (game.loadingScreen.activeSelf);
 		Frames (3);
 
@@ -41,16 +38,24 @@ public class StoreTests : ShopSceneTest
 		Assert.True (game.shopMessageBox.activeSelf);
 		Assert.Equal (Language.Get ("PurchaseFailed_Header"), TextOf (Box.title));
 		Assert.Equal (coins, SaveSystem.TotalLooseChange ());
+
+		// closing: the outro plays, and its end (the clip's event) hides the store
+		Tap (Box.ButtonConfirmCenter);
+		Scenes.Tap ("CloseIAP");
+		GameObject clip = game.iapScreen.GetComponent<GUIScreen> ().animator;
+		Assert.True (clip.GetComponent<Animation> ().IsPlaying ("IAP_Outro"));
+		clip.GetComponent<AnimationCallback> ().FinishedIAPOutro ();
+		Assert.False (game.iapScreen.activeSelf);
 	}
 
 	[Fact]
 	public void APaidPurchaseDeliversAndRestoreGivesItBackAfterAReset ()
 	{
 		Game game = Menu ();
-		BuyButton ("ProdID_Coin_Pack_1", true);
+		game.iapScreen.SetActive (true);
 		int coins = SaveSystem.TotalLooseChange ();
 		AppStore.MarkPaid (SaveSystem.ProdID_Coin_Pack_1);
-		Scenes.Tap ("Buy");
+		Scenes.Tap ("CoinPack1");
 		Frames (3);
 		Assert.Equal (coins + 2500, SaveSystem.TotalLooseChange ());
 		Assert.Equal ("purchase successful", TextOf (Box.title));
