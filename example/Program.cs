@@ -36,8 +36,8 @@ public static class Program
 		// the level: stand and fire at enemies in range, jump when one is close, walk to coins and into an open green portal
 		HashSet<NPC> seen = new HashSet<NPC> ();
 		Portal green = Game.game.greenPortalPrefab.GetComponent<Portal> ();
-		bool walking = false;
-		for (int f = 0; !Game.gameWon && !Game.gameOver && f < 60 * 30; f++) {
+		bool walking = false, tutorial = Tutorial.TutorialOn ();
+		for (int f = 0; !Game.gameWon && !Game.gameOver && f < 90 * 30; f++) {
 			Transform leader = Game.game.playersInGame [0];
 			float nearest = float.MaxValue;
 			foreach (NPC n in UnityEngine.Object.FindObjectsOfType<NPC> ()) {
@@ -55,6 +55,13 @@ public static class Program
 			walking = walk;
 			if (nearest < 200 && f % 8 < 2) touches.Add (new Touch (1, fireAt, f % 8 == 0 ? TouchPhase.Began : TouchPhase.Ended));
 			if (nearest < 60 && f % 20 < 2) touches.Add (new Touch (2, jumpAt, f % 20 == 0 ? TouchPhase.Began : TouchPhase.Ended));
+			// the tutorial's steps that wait for a pad (0-2 and 8 any, 3 the move pad, 4 jump, 5 fire): a tap every 2 s
+			int step = Tutorial.currentStep;
+			if (Tutorial.TutorialOn () && (step < 6 || step == 8) && f % 60 < 3) {
+				int pad = step == 3 ? 0 : step == 4 ? 2 : 1;
+				Vector2 at = new [] { moveAt, fireAt, jumpAt } [pad] + new Vector2 (f % 60 == 1 ? 40 : 0, 0);
+				touches = new List<Touch> { new Touch (pad, at, f % 60 == 0 ? TouchPhase.Began : f % 60 == 1 ? TouchPhase.Moved : TouchPhase.Ended) };
+			}
 			Input.SetTouches (touches.ToArray ());
 
 			int closed = Game.game.portalsClosed;
@@ -64,6 +71,9 @@ public static class Program
 				if (p.animationSprite.Playing) p.animationSprite.CompleteAnimation ();
 			if (Game.game.portalsClosed != closed && Game.game.playersInGame.Count > 0)
 				Console.WriteLine ("  " + Game.game.spawnController.levelTimer.ToString ("0.0") + " s: portal closed (" + Game.game.portalsClosed + "), leader now " + Game.game.playersInGame [0].GetComponent<Player> ().type);
+			if (tutorial && !Tutorial.TutorialOn ())
+				Console.WriteLine ("  " + Game.game.spawnController.levelTimer.ToString ("0.0") + " s: tutorial over at step " + Tutorial.currentStep);
+			tutorial = Tutorial.TutorialOn ();
 		}
 		Input.SetTouches ();
 		Console.WriteLine ("level over at " + Game.game.spawnController.levelTimer.ToString ("0.0") + " s: won " + Game.gameWon + ", game over " + Game.gameOver);

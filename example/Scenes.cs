@@ -349,7 +349,8 @@ public static class Scenes
 
 	// ---------- chapter 1 ----------
 
-	/// <summary>A character prefab (Player, rigidbody, collider, model) whose pads are the given ones (or none).</summary>
+	/// <summary>A character prefab (Player, rigidbody, collider, model) whose pads are the given ones (or none); a melee
+	/// character (Skips, MuscleMan, Gary, Death) with its MeleeAttack.</summary>
 	public static GameObject Character (Player.Type type)
 	{
 		GameObject go = null;
@@ -375,6 +376,7 @@ public static class Scenes
 			p.powerUpShield = Obj ("Shield", go);
 			p.powerUpStrength = Obj ("Strength", go);
 			p.powerUpSpeed = Obj ("Speed", go);
+			if (type == Player.Type.Skips || type == Player.Type.MuscleMan || type == Player.Type.Gary || type == Player.Type.Death) p.meleeAttack = MeleeAttack (go);
 			Engine.Prefab (go);
 		});
 		return go;
@@ -382,7 +384,28 @@ public static class Scenes
 
 	static PlayerJoystick[] pads = new PlayerJoystick[3];
 
-	/// <summary>A projectile prototype in the scene, tagged "Attack" (the portal finds it by name and hides it).</summary>
+	/// <summary>A melee character's hit: the trigger "Attack" in front of it, which Player.StartMelee turns on and
+	/// FinishMelee off (the clip's events).</summary>
+	static Attack MeleeAttack (GameObject character)
+	{
+		GameObject go = Obj ("Attack", character);
+		go.transform.localPosition = new Vector3 (30, 0, 0);
+		Box (go, new Vector3 (30, 30, 20), true);
+		return go.AddComponent<Attack> ();
+	}
+
+	/// <summary>A portal's character prefabs: one for each of its fields, prefabMordecai .. prefabDeath (prefabHiFiveGhost
+	/// for HighFiveGhost) and prefabGolfCart, the golf cart power-up's leader.</summary>
+	static void Characters (Portal p)
+	{
+		foreach (Player.Type type in Enum.GetValues (typeof (Player.Type))) {
+			string name = type == Player.Type.HighFiveGhost ? "HiFiveGhost" : Player.TypeToName (type);
+			typeof (Portal).GetField ("prefab" + name).SetValue (p, Character (type));
+		}
+	}
+
+	/// <summary>A projectile prototype in the scene, tagged "Attack" (the portal finds it by name and hides it), with its
+	/// small and large shots "bulletSmall" and "bulletLarge" (the large one while the strength power-up lasts).</summary>
 	public static GameObject ProjectileProto (string name)
 	{
 		GameObject go = Obj (name);
@@ -395,6 +418,8 @@ public static class Scenes
 		p.timed = true;
 		p.lifeTime = 2;
 		p.disableTime = 2;
+		p.bulletSmall = Sprite ("bulletSmall", go);
+		p.bulletLarge = Sprite ("bulletLarge", go);
 		return go;
 	}
 
@@ -478,9 +503,9 @@ public static class Scenes
 		p.portalClosedParticles = Obj ("ClosedParticles", go);
 		p.portalClosedParticles.AddComponent<ParticleSystem> ();
 		p.prefabExplosion = Engine.Prefab (Obj ("Explosion"));
-		p.prefabMordecai = Character (Player.Type.Mordecai);
-		p.prefabRigby = Character (Player.Type.Rigby);
-		p.tutorialGreenPortal = Obj ("TutorialGreenPortal", go);
+		Characters (p);
+		p.tutorialGreenPortal = Obj ("TutorialGreenPortal");   // where the tutorial's green portal opens (ahead of the spawn)
+		p.tutorialGreenPortal.transform.position = new Vector3 (120, 20, 0);
 		p.tutorialPurplePortal = Obj ("TutorialPurplePortal", go);
 		return p;
 	}
@@ -580,6 +605,46 @@ public static class Scenes
 		game.iapScreen = ScreenObj ("IAPScreen", gui, false);
 		game.resultsScreen = ScreenObj ("ResultsScreen", gui, true);
 		Button ("OpenPowerUpShop", ShopButton.Type.OpenPowerUpShop, gui);
+		HudButtons (game);
+		TutorialObj (gui);
+		Background ();
+	}
+
+	/// <summary>The HUD's power-up buttons "PowerUpKeyboard", "PowerUpGolfCart" and "PowerUpDoubleJump" on its power-up
+	/// shelf, its "Pause" button, and the pause screen's "Resume" button. The pops box count gets a group of its own
+	/// ("PopsBoxGroup"), which the game hides while there is no pops box (the label's parent), so the HUD stays.</summary>
+	static void HudButtons (Game game)
+	{
+		GameComponent hud = game.gameUI.GetComponent<GameComponent> ();
+		hud.gameUIPopsBoxLabel.transform.parent = Obj ("PopsBoxGroup", game.gameUI).transform;
+		GameObject shelf = hud.gameUIPowerUpShelfGroup;
+		foreach (ShopButton.Type type in new [] { ShopButton.Type.PowerUpKeyboard, ShopButton.Type.PowerUpGolfCart, ShopButton.Type.PowerUpDoubleJump })
+			Button (type.ToString (), type, shelf);
+		Button ("Pause", ShopButton.Type.Pause, game.gameUI);
+		Button ("Resume", ShopButton.Type.Resume, game.pauseScreen);
+	}
+
+	/// <summary>The tutorial "Tutorial" with its steps "Step0".."Step15" (the indices that Tutorial shows), on in chapter 1
+	/// level 1.</summary>
+	static void TutorialObj (GameObject gui)
+	{
+		Tutorial t = Add<Tutorial> ("Tutorial", gui);
+		t.tutorialOn = ScoreSystem.CurrentChapter == 1 && ScoreSystem.CurrentLevel == 1;
+		for (int i = 0; i < 16; i++) t.steps.Add (Obj ("Step" + i, t.gameObject).transform);
+	}
+
+	/// <summary>The background "Background": the layer "ParallaxLayer" (Parallax, at half the camera's x speed), the far
+	/// layer "BackgroundLayer" (BackgroundParallax) and the tracker "Tracker" (TrackPlayer), on its ellipse (radii 10, 5)
+	/// round (300, 150) at the side facing the leader.</summary>
+	static void Background ()
+	{
+		GameObject bg = Obj ("Background");
+		Add<Parallax> ("ParallaxLayer", bg).speedX = 0.5f;
+		Add<BackgroundParallax> ("BackgroundLayer", bg);
+		TrackPlayer t = Add<TrackPlayer> ("Tracker", bg);
+		t.startingPosition = new Vector3 (300, 150, 0);
+		t.a = 10;
+		t.b = 5;
 	}
 
 	/// <summary>A power-up's effect object (off until used) with its clip on the child the game plays.</summary>

@@ -73,11 +73,6 @@ public class LevelPickupTests : EngineTest
 	{
 		for (int i = 0; i < unlocked; i++) SaveSystem.UnlockCharacter (ScoreSystem.CharacterNames [i]);
 		Level (delegate {
-			Portal p = PortalOf ("Purple");
-			p.prefabPops = Scenes.Character (Player.Type.Pops);
-			p.prefabMargaret = Scenes.Character (Player.Type.Margaret);
-			p.prefabEileen = Scenes.Character (Player.Type.Eileen);
-			p.prefabBabyDucks = Scenes.Character (Player.Type.BabyDucks);
 			PortalOf ("Green").portalDelay = 1000;                  // no leader swaps
 		});
 		Rates.purplePortalInitialDelay = 1;
@@ -179,12 +174,12 @@ public class LevelPickupTests : EngineTest
 	public void KeyboardShowsItsCloneAndTheEnemiesOnScreenGo ()
 	{
 		SaveSystem.AddToPowerup (1, "Keyboard");
-		Level (() => Scenes.Button ("ShelfKeyboard", ShopButton.Type.PowerUpKeyboard, null));
+		Level ();
 		Until (() => Enemies ().Length >= 2);
 		NPC[] present = Enemies ();
 		Assert.Equal (0, Game.game.ghostsToasted);
 
-		Scenes.Tap ("ShelfKeyboard");
+		Scenes.Tap ("PowerUpKeyboard");
 		Frames (1);
 		Assert.All (present, n => Assert.Equal (0, n.health));
 		Assert.Equal (0, Game.game.ghostsToasted);                 // they go silently
@@ -198,7 +193,7 @@ public class LevelPickupTests : EngineTest
 		Frames (30);
 		Assert.NotEmpty (Enemies ());
 		Assert.False (Game.game.shop.activeSelf);
-		Scenes.Tap ("ShelfKeyboard");                               // none left: the power-up shop
+		Scenes.Tap ("PowerUpKeyboard");                             // none left: the power-up shop
 		Assert.True (Game.game.shop.activeSelf);
 		Assert.True (Game.isPaused ());
 	}
@@ -207,13 +202,10 @@ public class LevelPickupTests : EngineTest
 	public void GolfCartLeadsImmuneForItsTimeThenCoolsDown ()
 	{
 		SaveSystem.AddToPowerup (2, "GolfCart");
-		Level (delegate {
-			Scenes.Button ("ShelfGolfCart", ShopButton.Type.PowerUpGolfCart, null);
-			GameObject.Find ("PortalGreen").GetComponent<Portal> ().prefabGolfCart = Scenes.Character (Player.Type.GolfCart);
-		});
+		Level ();
 		Frames (5);
 		Until (() => Enemies ().Length > 0);
-		Scenes.Tap ("ShelfGolfCart");
+		Scenes.Tap ("PowerUpGolfCart");
 		Frames (1);
 		Assert.Equal (Player.Type.GolfCart, Leader.type);
 		Assert.Equal (1, SaveSystem.GetCountForPowerUp ("GolfCart"));
@@ -224,7 +216,7 @@ public class LevelPickupTests : EngineTest
 		Frames (300);
 		Assert.Equal (Player.Type.Mordecai, Leader.type);         // back after 10 s
 
-		Scenes.Tap ("ShelfGolfCart");                               // cooling down: the shop instead
+		Scenes.Tap ("PowerUpGolfCart");                             // cooling down: the shop instead
 		Assert.True (Game.game.shop.activeSelf);
 		Assert.Equal (1, SaveSystem.GetCountForPowerUp ("GolfCart"));
 	}
@@ -233,13 +225,13 @@ public class LevelPickupTests : EngineTest
 	public void DoubleJumpUsesOneUntilItIsSpent ()
 	{
 		SaveSystem.AddToPowerup (1, "DoubleJump");
-		Level (() => Scenes.Button ("ShelfDoubleJump", ShopButton.Type.PowerUpDoubleJump, null));
+		Level ();
 		Frames (5);
-		Scenes.Tap ("ShelfDoubleJump");
+		Scenes.Tap ("PowerUpDoubleJump");
 		Assert.True (Player.doubleJumpActivated);
 		Assert.Equal (0, SaveSystem.GetCountForPowerUp ("DoubleJump"));
 		Assert.False (Game.game.shop.activeSelf);
-		Scenes.Tap ("ShelfDoubleJump");                             // still armed: the shop instead
+		Scenes.Tap ("PowerUpDoubleJump");                           // still armed: the shop instead
 		Assert.True (Game.game.shop.activeSelf);
 	}
 }

@@ -59,7 +59,6 @@ public class LevelTests : EngineTest
 		ParticleSystem particles = null;
 		Animation clips = null;
 		Chapter (1, 2, delegate {
-			Scenes.Button ("PauseButton", ShopButton.Type.Pause, null);
 			particles = Scenes.Add<ParticleSystem> ("Sparks");
 			particles.gameObject.AddComponent<GameParticle> ();
 			clips = Scenes.Add<Animation> ("Sign");
@@ -70,7 +69,7 @@ public class LevelTests : EngineTest
 		Frames (5);
 		Player leader = Leader ();
 
-		Scenes.Tap ("PauseButton");
+		Scenes.Tap ("Pause");
 		Vector3 at = npc.transform.position;
 		float timer = Game.game.spawnController.levelTimer;
 		Frames (10);
@@ -83,9 +82,7 @@ public class LevelTests : EngineTest
 		Assert.True (particles.isPaused);
 		Assert.Equal (0f, clips ["wave"].speed);
 
-		Input.SetKey (KeyCode.Escape, true);
-		Frames (1);
-		Input.SetKey (KeyCode.Escape, false);
+		Scenes.Tap ("Resume");
 		Frames (5);
 		Assert.False (Game.paused);
 		Assert.False (Game.game.pauseScreen.activeSelf);
@@ -96,21 +93,23 @@ public class LevelTests : EngineTest
 		Assert.NotEqual (at, npc.transform.position);
 		Assert.True (Game.game.spawnController.levelTimer > timer);
 
+		// the back key pauses and resumes too
 		Input.SetKey (KeyCode.Escape, true);
+		Frames (1);
+		Input.SetKey (KeyCode.Escape, false);
 		Frames (1);
 		Assert.True (Game.paused);
 		Assert.True (Game.game.pauseScreen.activeSelf);
+		Input.SetKey (KeyCode.Escape, true);
+		Frames (1);
+		Assert.False (Game.paused);
 	}
 
 	[Fact]
 	public void TutorialStepsAdvanceOnThePadsAndHoldTheWaves ()
 	{
-		Tutorial tutorial = null;
-		Chapter (1, 1, delegate {
-			tutorial = Scenes.Add<Tutorial> ("Tutorial");
-			tutorial.tutorialOn = true;
-			for (int i = 0; i < 16; i++) tutorial.steps.Add (Scenes.Obj ("Step" + i, tutorial.gameObject).transform);
-		});
+		Chapter (1, 1);
+		Tutorial tutorial = GameObject.Find ("Tutorial").GetComponent<Tutorial> ();
 		// the first run's pads: the right half split on its diagonal, jump in the corner below it
 		Vector2 move = new Vector2 (200, 100), fire = new Vector2 (1000, 500), jump = new Vector2 (1000, 50);
 		Frames (5);
@@ -189,22 +188,9 @@ public class LevelTests : EngineTest
 	[Fact]
 	public void CameraFollowersTrackWhatTheyFollow ()
 	{
-		Parallax parallax = null;
-		BackgroundParallax background = null;
-		TrackPlayer above = null, below = null;
 		SmoothFollow follow = null;
 		GameObject camera = null;
 		Chapter (1, 2, delegate {
-			parallax = Scenes.Add<Parallax> ("Parallax");
-			parallax.speedX = 0.5f;
-			parallax.offsetY = 10;
-			background = Scenes.Add<BackgroundParallax> ("Background");
-			above = Scenes.Add<TrackPlayer> ("MarkerAbove");
-			above.startingPosition = new Vector3 (0, 300, 0);
-			below = Scenes.Add<TrackPlayer> ("MarkerBelow");
-			below.startingPosition = new Vector3 (0, -300, 0);
-			above.a = below.a = 10;
-			above.b = below.b = 5;
 			follow = Scenes.Add<SmoothFollow> ("Follow");
 			follow.linkedCameras = new [] { Scenes.Obj ("Cam0"), Scenes.Obj ("Cam1"), Scenes.Obj ("Cam2") };
 			camera = Scenes.Obj ("GameplayCamera");
@@ -212,6 +198,9 @@ public class LevelTests : EngineTest
 			follow.Selectedtk2dCamera = camera;
 		}, false);
 		Frames (2);
+		Parallax parallax = GameObject.Find ("ParallaxLayer").GetComponent<Parallax> ();
+		BackgroundParallax background = GameObject.Find ("BackgroundLayer").GetComponent<BackgroundParallax> ();
+		TrackPlayer tracker = GameObject.Find ("Tracker").GetComponent<TrackPlayer> ();
 		Transform leader = Game.game.playersInGame [0];
 		follow.target = leader;
 		Vector3 cam0 = Camera.main.transform.position;
@@ -220,14 +209,12 @@ public class LevelTests : EngineTest
 		Vector3 cam = Camera.main.transform.position;
 		Assert.NotEqual (cam0.x, cam.x);
 		Assert.Equal (-cam0.x + cam.x * 0.5f, parallax.transform.position.x, 3);
-		Assert.Equal (10 + cam.y * 0.88f, parallax.transform.position.y, 3);
+		Assert.Equal (cam.y * 0.88f, parallax.transform.position.y, 3);
 		Assert.Equal (420 + cam.x * 0.88f, background.transform.position.x, 3);
 		// on its ellipse (radii 10, 5) round its start, on the leader's side
-		foreach (TrackPlayer t in new [] { above, below }) {
-			Vector3 d = t.transform.position - t.startingPosition;
-			Assert.Equal (1f, d.x * d.x / 100 + d.y * d.y / 25, 3);
-			Assert.True (d.y * (leader.position.y - t.startingPosition.y) > 0);
-		}
+		Vector3 d = tracker.transform.position - tracker.startingPosition;
+		Assert.Equal (1f, d.x * d.x / 100 + d.y * d.y / 25, 3);
+		Assert.True (d.y * (leader.position.y - tracker.startingPosition.y) > 0);
 		Assert.Equal (leader.position.x - 480, camera.transform.position.x, 1);
 		Assert.Equal (leader.position.y - 320, camera.transform.position.y, 1);
 	}

@@ -131,6 +131,22 @@ public class PlayerTests : EngineTest
 	}
 
 	[Fact]
+	public void WithTheStrengthPowerUpTheShotIsTheLargeOneAndHitsHarder ()
+	{
+		StartLevel ();
+		NPC npc = EnemyAt (100, 300);
+		Game.game.ActivatePowerUpStrength ();
+		Touch (2, 700, TouchPhase.Began);
+		Frames (1);
+		Projectile shot = Object.FindObjectOfType<Projectile> ();
+		Assert.True (shot.bulletLarge.activeSelf);
+		Assert.False (shot.bulletSmall.activeSelf);
+		Touch (2, 700, TouchPhase.Ended);
+		Frames (20);
+		Assert.Equal (100, npc.health);
+	}
+
+	[Fact]
 	public void FollowersShootOnlyWhenTheLeaderDoes ()
 	{
 		Player p = StartLevel ();
@@ -148,17 +164,23 @@ public class PlayerTests : EngineTest
 	}
 
 	[Fact]
+	public void EachCharacterComesThroughTheGreenPortalToLead ()
+	{
+		StartLevel ();
+		Portal green = GameObject.Find ("PortalGreen").GetComponent<Portal> ();
+		foreach (Player.Type type in System.Enum.GetValues (typeof (Player.Type))) {
+			if (type == Player.Type.GolfCart) continue;
+			green.ActivatePortalWithPlayerType (type, Game.game.playersInGame [0]);
+			Frames (1);
+			Assert.Equal (type, Leader.type);
+		}
+	}
+
+	[Fact]
 	public void MeleeCharactersAttackHurtsAnEnemyBetweenTheClipsEvents ()
 	{
 		StartLevel ();
-		GameObject skips = Scenes.Character (Player.Type.Skips);
-		GameObject hit = Scenes.Obj ("Attack", skips);
-		hit.transform.localPosition = new Vector3 (30, 0, 0);
-		Scenes.Box (hit, new Vector3 (30, 30, 20), true);
-		skips.GetComponent<Player> ().meleeAttack = hit.AddComponent<Attack> ();
-		Portal green = GameObject.Find ("PortalGreen").GetComponent<Portal> ();
-		green.prefabSkips = skips;
-		green.ActivatePortalWithPlayerType (Player.Type.Skips, Game.game.playersInGame [0]);
+		GameObject.Find ("PortalGreen").GetComponent<Portal> ().ActivatePortalWithPlayerType (Player.Type.Skips, Game.game.playersInGame [0]);
 		Frames (1);
 		Player p = Leader;
 		Assert.Equal (Player.Type.Skips, p.type);

@@ -175,11 +175,12 @@ public class SpawnTests : EngineTest
 		Assert.Equal (1, SpawnController.currentWave);
 	}
 
+	// paused after the scene's start (the scene's tutorial, off here, resumes the waves as it wakes)
 	[Fact]
-	public void WavesPausedBeforeTheControllerWakesHoldUntilResumed ()
+	public void PausedWavesHoldTheClockAndSpawningUntilResumed ()
 	{
-		SpawnController.PauseWave ();
 		SpawnController sc = Chapter (3, Level (3, true, 100), l => l.waves.Add (Wave (0, Ghost, 1, 1)));
+		SpawnController.PauseWave ();
 		Frames (60);
 		Assert.Empty (Enemies ());
 		Assert.Equal (0f, sc.levelTimer);
