@@ -17,12 +17,23 @@ using UnityEngine;
 public static class Scenes
 {
 	public const string ChapterScene = "scene_parkentrance";
+	/// <summary>The scenes of chapters 1 to 5, as ScoreSystem names them.</summary>
+	public static readonly string[] ChapterScenes = { ChapterScene, "scene_house", "scene_docks", "scene_guardian", "scene_jebidia5" };
 	public static readonly Vector3 SpawnPoint = new Vector3 (0, 20, 0);
 
 	public static void Register ()
 	{
 		Engine.RegisterScene ("menu", Menu);
-		Engine.RegisterScene (ChapterScene, Chapter);
+		RegisterChapters ();
+	}
+
+	/// <summary>Registers each chapter's scene, built by the shared chapter builder with that chapter's level data.</summary>
+	static void RegisterChapters ()
+	{
+		for (int c = 1; c <= ChapterScenes.Length; c++) {
+			int chapter = c;
+			Engine.RegisterScene (ChapterScenes [c - 1], () => Chapter (chapter));
+		}
 	}
 
 	// ---------- pieces ----------
@@ -398,7 +409,33 @@ public static class Scenes
 		return go;
 	}
 
-	/// <summary>An enemy prefab of a type, tagged "Enemy".</summary>
+	/// <summary>The enemy types that each chapter's waves bring, in turn (chapter 1 first).</summary>
+	public static readonly NPC.Type[][] ChapterEnemies = {
+		new [] { NPC.Type.GhostIce },
+		new [] { NPC.Type.GhostIce, NPC.Type.GhostOrange, NPC.Type.GhostLLCool },
+		new [] { NPC.Type.GhostIceReskin, NPC.Type.GhostOrange, NPC.Type.GhostBasketball },
+		new [] { NPC.Type.GhostOrangeReskin, NPC.Type.GhostLLCool, NPC.Type.GhostCharger },
+		new [] { NPC.Type.GhostIceReskin, NPC.Type.GhostOrangeReskin, NPC.Type.GhostBasketball },
+	};
+
+	/// <summary>The type that each enraging type turns into.</summary>
+	public static readonly Dictionary<NPC.Type, NPC.Type> Enraged = new Dictionary<NPC.Type, NPC.Type> {
+		{ NPC.Type.GhostIceReskin, NPC.Type.GhostIceReskinEnraged },
+		{ NPC.Type.GhostOrange, NPC.Type.GhostOrangeEnraged },
+		{ NPC.Type.GhostOrangeReskin, NPC.Type.GhostOrangeReskinEnraged },
+	};
+
+	/// <summary>A prefab of every enemy type (each NPC.Type but the boss and the hot dog guy, GhostIce first) and the
+	/// chapter's ten levels, whose spawner brings its enemies at the door.</summary>
+	static void Enemies (SpawnController sc, int chapter, Transform door)
+	{
+		foreach (NPC.Type type in Enum.GetValues (typeof (NPC.Type)))
+			if (type != NPC.Type.Jebediah && type != NPC.Type.HotDogGuy) sc.npcPrefabs.Add (Enemy (type).transform);
+		for (int n = 1; n <= 10; n++) sc.levels.Add (Level (chapter, n, door));
+	}
+
+	/// <summary>An enemy prefab of a type, tagged "Enemy"; an enraging type names its enraged type, the thrower has its
+	/// ball (a prefab: the portals hide the scene's objects tagged "Attack").</summary>
 	public static GameObject Enemy (NPC.Type type)
 	{
 		GameObject go = Obj ("NPC_" + type);
@@ -408,6 +445,8 @@ public static class Scenes
 		go.AddComponent<Effects> ();
 		NPC npc = go.AddComponent<NPC> ();
 		npc.type = type;
+		if (Enraged.ContainsKey (type)) npc.enrageType = Enraged [type];
+		if (type == NPC.Type.GhostBasketball) npc.projectilePrefab = Engine.Prefab (ProjectileProto ("Basketball"));
 		npc.prototype = true;
 		npc.health = 10;
 		npc.hurtClips = new AudioClip[] { new AudioClip () };
@@ -419,16 +458,18 @@ public static class Scenes
 		return Engine.Prefab (go);
 	}
 
-	/// <summary>Level data of chapter 1: level n lasts 40 s with one wave of three enemies along "path1"; level 10 is endless;
-	/// level 1 has no hot dog guy.</summary>
-	public static SpawnLevel Level (int n, Transform enemy, Transform door)
+	/// <summary>Level data of a chapter: level n lasts 40 s with one wave of three enemies along "path1", the chapter's
+	/// types in turn (ChapterEnemies, named by type), those with an enraged type enraging; level 10 is endless; chapter 1's
+	/// level 1 has no hot dog guy; chapter 5's levels bring the walking boss.</summary>
+	public static SpawnLevel Level (int chapter, int n, Transform door)
 	{
 		SpawnLevel level = new SpawnLevel ();
 		level.level = n;
 		level.timed = n != 10;
 		level.length = 40;
 		level.playerType = Player.Type.Mordecai;
-		if (n == 1) level.hotDogGuyCap = 0;
+		if (chapter == 1 && n == 1) level.hotDogGuyCap = 0;
+		level.bossWalkingEnabled = chapter == 5;
 		SpawnWave wave = new SpawnWave ();
 		wave.name = "wave1";
 		wave.length = 0;
@@ -439,16 +480,21 @@ public static class Scenes
 		spawner.rate = 3;
 		spawner.cap = 3;
 		spawner.enemiesTotal = 3;
-		SpawnEnemy e = new SpawnEnemy ();
-		e.cap = 3;
-		e._cap = 3;
-		e.objects.Add (enemy);
-		spawner.enemies.Add (e);
+		foreach (NPC.Type type in ChapterEnemies [chapter - 1]) {
+			SpawnEnemy e = new SpawnEnemy ();
+			e.cap = 3;
+			e._cap = 3;
+			e.canEnrage = Enraged.ContainsKey (type);
+			e.objectVars.Add (new SpawnEnemyVars { type = type });
+			spawner.enemies.Add (e);
+		}
 		wave.spawners.Add (spawner);
 		level.waves.Add (wave);
 		return level;
 	}
 
+	/// <summary>A timed pickup prefab: it blinks its "Blink" child, then expires; the death sandwich's "Blast" sets off a
+	/// melee hit all around it when picked up.</summary>
 	public static GameObject PickupPrefab (string name, Pickup.Type type)
 	{
 		GameObject go = Obj (name);
@@ -460,6 +506,139 @@ public static class Scenes
 		Pickup p = go.AddComponent<Pickup> ();
 		p.type = type;
 		p.floats = true;
+		p.timed = true;
+		p.blinkSprite = Obj ("Blink", go);
+		if (type == Pickup.Type.DeathSandwich) p.activateCollider = Blast (go);
+		return Engine.Prefab (go);
+	}
+
+	/// <summary>The death sandwich's blast: a melee trigger over the screen, off until the pickup.</summary>
+	static GameObject Blast (GameObject sandwich)
+	{
+		GameObject go = Obj ("Blast", sandwich);
+		go.AddComponent<Rigidbody> ().isKinematic = true;
+		Box (go, new Vector3 (2000, 2000, 100), true);
+		Projectile blast = go.AddComponent<Projectile> ();
+		blast.melee = true;
+		blast.damage = 100;
+		go.SetActive (false);
+		return go;
+	}
+
+	/// <summary>The hot dog guy: a trigger the leader walks into to open his shop.</summary>
+	static GameObject HotDogGuy ()
+	{
+		GameObject go = Obj ("HotDogGuy");
+		go.AddComponent<Rigidbody> ().isKinematic = true;
+		// clear of the floor: a trigger on the floor gets its stay there, and his shop check runs once per 0.1 s of stays
+		Box (go, new Vector3 (30, 30, 20), true);
+		NPC npc = go.AddComponent<NPC> ();
+		npc.type = NPC.Type.HotDogGuy;
+		npc.health = 1;
+		npc.explosionPrefab = Engine.Prefab (Obj ("Explosion"));
+		npc.animatorGameObject = Obj ("Model", go);
+		npc.animator = npc.animatorGameObject.AddComponent<Animator> ();
+		return Engine.Prefab (go);
+	}
+
+	/// <summary>The hot dog guy's shop "HotDogGuyShop" (Game.shopInGame): its clips (their ends call its AnimationCallback),
+	/// particles, and under "Items" the slots "Item1".."Item3" and the close button "Close".</summary>
+	static GameObject HotDogGuyShop (GameObject parent)
+	{
+		GameObject go = Obj ("HotDogGuyShop", parent);
+		GUIScreen s = go.AddComponent<GUIScreen> ();
+		s.hotDogGuyShop = true;
+		s.particleSystemObject = Obj ("Particles", go);
+		s.particleSystemObject.AddComponent<ParticleSystem> ();
+		Animation a = go.AddComponent<Animation> ();
+		foreach (string c in new [] { "HotdogGuy_Shop_intro", "HotdogGuy_Shop_outro", "HotdogGuy_Shop_outro_purchased" }) a.AddClip (new AnimationClip { name = c }, c);
+		go.AddComponent<AnimationCallback> ();
+		GameObject items = Obj ("Items", go);
+		GameObject[] slots = new GameObject[3];
+		for (int i = 0; i < 3; i++) {
+			slots [i] = Button ("Item" + (i + 1), ShopButton.Type.None, items).gameObject;
+			Box (slots [i], new Vector3 (40, 40, 1), true).enabled = false;
+		}
+		s.hotDogGuyShopItem1 = slots [0];
+		s.hotDogGuyShopItem2 = slots [1];
+		s.hotDogGuyShopItem3 = slots [2];
+		s.hotDogGuyShopCloseButton = Button ("Close", ShopButton.Type.CloseShopInGame, items).gameObject;
+		go.SetActive (false);
+		return go;
+	}
+
+	/// <summary>Chapter 5's boss: the walking boss prefab (PickupManager.prefabJebediah) on the paths "bossA"/"bossB", the
+	/// big head "BigHead" (its clips' ends call its AnimationCallback) and the attack platforms "Platform0"/"Platform1"
+	/// (each an Animation, whose sound event calls its AnimationCallback).</summary>
+	static void Boss (PickupManager pm)
+	{
+		pm.prefabJebediah = Jebediah ();
+		BossPath ("bossA", new Vector3 (300, 20, 0), new Vector3 (-300, 20, 0));
+		BossPath ("bossB", new Vector3 (-300, 20, 0), new Vector3 (300, 20, 0));
+		pm.bossBigHead = Obj ("BigHead", pm.gameObject);
+		Animation head = pm.bossBigHead.AddComponent<Animation> ();
+		foreach (string c in new [] { "intro", "laugh", "idle" }) head.AddClip (new AnimationClip { name = "Stage5_JBigHead_" + c }, "Stage5_JBigHead_" + c);
+		pm.bossBigHead.AddComponent<AnimationCallback> ();
+		pm.bossBigHead.SetActive (false);
+		for (int i = 0; i < 2; i++) {
+			GameObject platform = Obj ("Platform" + i, pm.gameObject);
+			platform.AddComponent<Animation> ();
+			platform.AddComponent<AnimationCallback> ();
+			platform.SetActive (false);
+			pm.attackPlatforms.Add (platform.transform);
+		}
+	}
+
+	static void BossPath (string name, Vector3 from, Vector3 to)
+	{
+		iTweenPath path = Add<iTweenPath> (name);
+		path.pathName = name;
+		path.nodes = new List<Vector3> { from, to };
+		path.nodeCount = 2;
+	}
+
+	/// <summary>The walking boss: capsule; the model's fade, attack and outro clips, whose ends call the model's
+	/// AnimationCallback (its target the boss); the spin, light and NPC animations; the four beams (NPCAttack) that its
+	/// attack turns on.</summary>
+	static GameObject Jebediah ()
+	{
+		GameObject go = Obj ("Jebediah");
+		go.tag = "Enemy";
+		go.AddComponent<Rigidbody> ().isKinematic = true;
+		CapsuleCollider capsule = go.AddComponent<CapsuleCollider> ();
+		capsule.radius = 20;
+		capsule.height = 60;
+		go.AddComponent<Effects> ();
+		NPC npc = go.AddComponent<NPC> ();
+		npc.type = NPC.Type.Jebediah;
+		npc.prototype = true;
+		npc.pathTime = 8;
+		npc.pathnames.Add ("bossA");
+		npc.pathnames.Add ("bossB");
+		npc.hurtClips = new AudioClip[] { new AudioClip () };
+		npc.explosionPrefab = Engine.Prefab (Obj ("BossExplosion"));
+		npc.animatorGameObject = Obj ("Model", go);
+		Animation clips = npc.animatorGameObject.AddComponent<Animation> ();
+		foreach (string c in new [] { "FadeIn", "FadeOut", "Attack", "Attack_Outro" }) clips.AddClip (new AnimationClip { name = "Jebidiah_Fullbody_" + c }, "Jebidiah_Fullbody_" + c);
+		npc.animatorGameObject.AddComponent<AnimationCallback> ().target = go;
+		npc.animator = npc.animatorGameObject.AddComponent<Animator> ();
+		npc.prefabSpinAnimation = Obj ("Spin", go);
+		npc.prefabSpinAnimation.AddComponent<tk2dSpriteAnimator> ();
+		npc.prefabNPCAnimation = Obj ("NPCAnimation", go);
+		npc.prefabLightFXAnimation = Obj ("LightFX", go);
+		npc.prefabNPCAttackObjects = Obj ("Beams", go);
+		GameObject[] beams = new GameObject[4];
+		for (int i = 0; i < 4; i++) {
+			beams [i] = Obj ("Beam" + i, npc.prefabNPCAttackObjects);
+			beams [i].AddComponent<Rigidbody> ().isKinematic = true;
+			// down and up: upright; left and right: level with the boss
+			Box (beams [i], i < 2 ? new Vector3 (20, 300, 20) : new Vector3 (300, 20, 20), false);
+			beams [i].AddComponent<NPCAttack> ();
+		}
+		npc.prefabNPCAttackDown = beams [0];
+		npc.prefabNPCAttackUp = beams [1];
+		npc.prefabNPCAttackLeft = beams [2];
+		npc.prefabNPCAttackRight = beams [3];
 		return Engine.Prefab (go);
 	}
 
@@ -485,7 +664,11 @@ public static class Scenes
 		return p;
 	}
 
-	public static void Chapter ()
+	/// <summary>Chapter 1's scene.</summary>
+	public static void Chapter () { Chapter (1); }
+
+	/// <summary>The scene of a chapter (1 to 5): its level data, and in chapter 5 the boss.</summary>
+	public static void Chapter (int chapter)
 	{
 		GameObject cam = MainCamera (160);
 		cam.AddComponent<CameraFollow> ();
@@ -528,8 +711,7 @@ public static class Scenes
 		ProjectileProto ("ProjectileMordecai");
 		ProjectileProto ("ProjectileRigby");
 
-		// enemies: one prefab, a door and a path across the floor
-		GameObject enemy = Enemy (NPC.Type.GhostIce);
+		// enemies: a door and a path across the floor
 		GameObject door = Obj ("Door");
 		door.transform.position = new Vector3 (500, 20, 0);
 		iTweenPath path = Add<iTweenPath> ("Path1");
@@ -538,8 +720,7 @@ public static class Scenes
 		path.nodeCount = 2;
 
 		SpawnController sc = Add<SpawnController> ("SpawnController");
-		sc.npcPrefabs.Add (enemy.transform);
-		for (int n = 1; n <= 10; n++) sc.levels.Add (Level (n, enemy.transform, door.transform));
+		Enemies (sc, chapter, door.transform);
 		game.spawnController = sc;
 
 		// portals
@@ -559,6 +740,9 @@ public static class Scenes
 		pm.prefabPowerUpPickle = PowerUp ("PowerUp_Pickle", "PowerUp_Pickle_Activation");   // handed to Game at its Start
 		pm.prefabPowerUpSpeed = PowerUp ("PowerUp_Speed", "PowerUp_Speed");
 		pm.prefabPowerUpStrength = PowerUp ("PowerUp_Strength", "PowerUp_Strength");
+		pm.prefabHotDogGuy = HotDogGuy ();
+		pm.prefabPicklesExplosion = Engine.Prefab (Obj ("PicklesExplosion"));
+		if (chapter == 5) Boss (pm);
 
 		// HUD and screens
 		GameObject gui = Obj ("GUI");
@@ -576,7 +760,7 @@ public static class Scenes
 		game.gameOverScreen = ScreenObj ("GameOverScreen", gui, false);
 		game.gameOverScreen.AddComponent<GameControllerSelection> ();
 		game.pauseScreen = ScreenObj ("PauseScreen", gui, false);
-		game.shopInGame = ScreenObj ("ShopInGame", gui, false);
+		game.shopInGame = HotDogGuyShop (gui);
 		game.iapScreen = ScreenObj ("IAPScreen", gui, false);
 		game.resultsScreen = ScreenObj ("ResultsScreen", gui, true);
 		Button ("OpenPowerUpShop", ShopButton.Type.OpenPowerUpShop, gui);

@@ -119,33 +119,12 @@ public class LevelPickupTests : EngineTest
 		Assert.Equal (left, Manager.coinsCount);
 	}
 
-	// a death sandwich whose pickup sets off a melee hit all around it
-	static void Sandwich ()
-	{
-		GameObject s = Scenes.Obj ("DeathSandwich");
-		s.AddComponent<Rigidbody> ().useGravity = false;
-		Scenes.Box (s, new Vector3 (20, 20, 20), false);
-		Pickup p = s.AddComponent<Pickup> ();
-		p.type = Pickup.Type.DeathSandwich;
-		p.timed = true;
-		p.time = 2;
-		p.blinkSprite = Scenes.Obj ("Blink", s);
-		p.activateCollider = Scenes.Obj ("Blast", s);
-		p.activateCollider.AddComponent<Rigidbody> ().isKinematic = true;
-		Scenes.Box (p.activateCollider, new Vector3 (2000, 2000, 100), true);
-		Projectile blast = p.activateCollider.AddComponent<Projectile> ();
-		blast.melee = true;
-		blast.damage = 100;
-		p.activateCollider.SetActive (false);
-		GameObject.Find ("PickupManager").GetComponent<PickupManager> ().prefabDeathSandwich = Engine.Prefab (s);
-	}
-
 	static Pickup[] Sandwiches () { return UnityEngine.Object.FindObjectsOfType<Pickup> ().Where (p => p.type == Pickup.Type.DeathSandwich).ToArray (); }
 
 	[Fact]
 	public void DeathSandwichSpawnsByRateAndItsPickupToastsTheEnemiesAround ()
 	{
-		Level (Sandwich);
+		Level ();
 		Rates.pickupInitialDelay = 4;
 		Rates.pickupRate = 1;
 		Until (() => Sandwiches ().Length > 0);
@@ -165,12 +144,17 @@ public class LevelPickupTests : EngineTest
 	[Fact]
 	public void ExpiredDeathSandwichLetsTheNextOneSpawn ()
 	{
-		Level (Sandwich);
+		Level ();
 		Rates.pickupInitialDelay = 1;
 		Rates.pickupRate = 2;
+		Rates.pickupCap = 10;                                     // tries while one is out count too
 		Until (() => Sandwiches ().Length > 0);
 		Pickup first = Sandwiches () [0];
-		Until (() => first == null);                              // 2 s, then 3 s of blinking
+		float at = Time.time;
+		Until (() => !first.blinkSprite.activeSelf);              // 10 s, then it blinks
+		Assert.InRange (Time.time - at, 10f, 10.5f);
+		Until (() => first == null);                              // for 3 s
+		Assert.InRange (Time.time - at, 13f, 13.5f);
 		Assert.Equal (0, Manager.pickupDeathSandwichCount);
 		Until (() => Sandwiches ().Length > 0, 60);
 	}

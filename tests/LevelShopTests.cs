@@ -6,65 +6,24 @@ using Xunit;
 /// shop, a slot sells a power-up for coins, and the power-up acts on the leader until it runs out.</summary>
 public class LevelShopTests : EngineTest
 {
-	static GameUIPieces pieces;
-
-	class GameUIPieces
-	{
-		public GameObject shop;
-		public GameObject[] items = new GameObject[3];
-	}
-
 	/// <summary>Chapter 1 level 7 (his items there are always speed, strength and shield), waves off; he comes after
 	/// 1 s, then every 2 s.</summary>
 	static void Level ()
 	{
-		pieces = new GameUIPieces ();
 		LevelTests.Chapter (1, 7, delegate {
 			foreach (SpawnLevel l in GameObject.Find ("SpawnController").GetComponent<SpawnController> ().levels) {
 				l.hotDogGuyInitialDelay = 1;
 				l.hotDogGuyRate = 2;
 			}
-			PickupManager pm = GameObject.Find ("PickupManager").GetComponent<PickupManager> ();
-			pm.prefabHotDogGuy = HotDogGuy ();
-			pm.prefabPicklesExplosion = Engine.Prefab (Scenes.Obj ("PicklesExplosion"));
-			ShopScreen (GameObject.Find ("Game").GetComponent<Game> ().shopInGame);
 		}, false);
 	}
 
-	static GameObject HotDogGuy ()
-	{
-		GameObject go = Scenes.Obj ("HotDogGuy");
-		go.AddComponent<Rigidbody> ().isKinematic = true;
-		// clear of the floor: a trigger on the floor gets its stay there, and his shop check runs once per 0.1 s of stays
-		Scenes.Box (go, new Vector3 (30, 30, 20), true);
-		NPC npc = go.AddComponent<NPC> ();
-		npc.type = NPC.Type.HotDogGuy;
-		npc.health = 1;
-		npc.explosionPrefab = Engine.Prefab (Scenes.Obj ("Explosion"));
-		npc.animatorGameObject = Scenes.Obj ("Model", go);
-		npc.animator = npc.animatorGameObject.AddComponent<Animator> ();
-		return Engine.Prefab (go);
-	}
-
-	/// <summary>The shop screen: GUIScreen (hot dog guy's), its clips, particles, and the slots Item1-3 two levels down.</summary>
-	static void ShopScreen (GameObject shop)
-	{
-		pieces.shop = shop;
-		GUIScreen s = shop.AddComponent<GUIScreen> ();
-		s.hotDogGuyShop = true;
-		s.particleSystemObject = Scenes.Obj ("Particles", shop);
-		s.particleSystemObject.AddComponent<ParticleSystem> ();
-		Animation a = shop.AddComponent<Animation> ();
-		foreach (string c in new [] { "HotdogGuy_Shop_intro", "HotdogGuy_Shop_outro", "HotdogGuy_Shop_outro_purchased" }) a.AddClip (new AnimationClip { name = c }, c);
-		GameObject group = Scenes.Obj ("Items", shop);
-		for (int i = 0; i < 3; i++) {
-			GameObject item = Scenes.Button ("Item" + (i + 1), ShopButton.Type.None, group).gameObject;
-			Scenes.Box (item, new Vector3 (40, 40, 1), true).enabled = false;
-			pieces.items [i] = item;
+	static GameObject Shop { get { return Game.game.shopInGame; } }
+	static GameObject[] Items {
+		get {
+			GUIScreen s = Shop.GetComponent<GUIScreen> ();
+			return new [] { s.hotDogGuyShopItem1, s.hotDogGuyShopItem2, s.hotDogGuyShopItem3 };
 		}
-		s.hotDogGuyShopItem1 = pieces.items [0];
-		s.hotDogGuyShopItem2 = pieces.items [1];
-		s.hotDogGuyShopItem3 = pieces.items [2];
 	}
 
 	static Player Leader () { return Game.game.playersInGame [0].GetComponent<Player> (); }
@@ -88,7 +47,7 @@ public class LevelShopTests : EngineTest
 
 	static ShopButton Slot (ShopButton.Type type)
 	{
-		foreach (GameObject item in pieces.items)
+		foreach (GameObject item in Items)
 			if (item.GetComponent<ShopButton> ().type == type) return item.GetComponent<ShopButton> ();
 		throw new Exception ("no slot " + type);
 	}
@@ -125,22 +84,22 @@ public class LevelShopTests : EngineTest
 
 		OpenShop ();
 		Assert.True (Game.paused);
-		Assert.True (pieces.shop.activeSelf);
-		Assert.True (pieces.shop.GetComponent<Animation> ().IsPlaying ("HotdogGuy_Shop_intro"));
-		Assert.True (pieces.items [0].GetComponent<BoxCollider> ().enabled);
+		Assert.True (Shop.activeSelf);
+		Assert.True (Shop.GetComponent<Animation> ().IsPlaying ("HotdogGuy_Shop_intro"));
+		Assert.True (Items [0].GetComponent<BoxCollider> ().enabled);
 		ShopButton speed = Slot (ShopButton.Type.SpeedIncrease);
 		Assert.Equal ("25", speed.priceText.GetComponent<tk2dTextMesh> ().text);
 
 		speed.GetComponent<tk2dUIItem> ().SimulateClick ();
 		speed.GetComponent<tk2dUIItem> ().SimulateClick ();
 		Assert.Equal (5, SaveSystem.TotalLooseChange ());
-		Assert.True (pieces.shop.GetComponent<Animation> ().IsPlaying ("HotdogGuy_Shop_outro_purchased"));
+		Assert.True (Shop.GetComponent<Animation> ().IsPlaying ("HotdogGuy_Shop_outro_purchased"));
 		Frames (30);
 		Assert.True (guy == null);
 		// the end of the outro (its clip event) closes the shop and starts the power-up
-		pieces.shop.GetComponent<AnimationCallback> ().FinishedHotDogGuyOutro ();
+		Shop.GetComponent<AnimationCallback> ().FinishedHotDogGuyOutro ();
 		Assert.False (Game.paused);
-		Assert.False (pieces.shop.activeSelf);
+		Assert.False (Shop.activeSelf);
 		GameObject effect = PickupManager.manager.prefabPowerUpSpeed;
 		Assert.True (effect.activeSelf);
 		Frames (1);
@@ -157,6 +116,20 @@ public class LevelShopTests : EngineTest
 	}
 
 	[Fact]
+	public void ClosingHisShopSendsHimOffAndPlayGoesOn ()
+	{
+		Level ();
+		NPC guy = OpenShop ();
+		Shop.GetComponent<GUIScreen> ().hotDogGuyShopCloseButton.GetComponent<tk2dUIItem> ().SimulateClick ();
+		Assert.True (Shop.GetComponent<Animation> ().IsPlaying ("HotdogGuy_Shop_outro"));
+		Frames (30);
+		Assert.True (guy == null);
+		Shop.GetComponent<AnimationCallback> ().FinishedHotDogGuyOutro ();
+		Assert.False (Game.isPaused ());
+		Assert.False (Shop.activeSelf);
+	}
+
+	[Fact]
 	public void ThePickleShieldTakesTheNextHitInsteadOfTheLeader ()
 	{
 		SaveSystem.AddToTotalLooseChange (25);
@@ -164,7 +137,7 @@ public class LevelShopTests : EngineTest
 		OpenShop ();
 		Slot (ShopButton.Type.PickleShieldIncrease).GetComponent<tk2dUIItem> ().SimulateClick ();
 		Assert.Equal (0, SaveSystem.TotalLooseChange ());
-		pieces.shop.GetComponent<AnimationCallback> ().FinishedHotDogGuyOutro ();
+		Shop.GetComponent<AnimationCallback> ().FinishedHotDogGuyOutro ();
 		GameObject shield = PickupManager.manager.prefabPowerUpPickle;
 		Assert.True (shield.activeSelf);
 		Assert.True (shield.transform.Find ("PowerUp_Pickle").GetComponent<Animation> ().IsPlaying ("PowerUp_Pickle_Activation"));

@@ -13,7 +13,7 @@ public class LevelTests : EngineTest
 		ScoreSystem.CurrentLevel = level;
 		Screen.SetResolution (1136, 640, true);
 		Build (delegate {
-			Scenes.Chapter ();
+			Scenes.Chapter (chapter);
 			if (!waves) foreach (SpawnLevel l in Level ().GetComponent<SpawnController> ().levels) l.waves.Clear ();
 			if (extra != null) extra ();
 		});
@@ -22,15 +22,6 @@ public class LevelTests : EngineTest
 	static GameObject Level () { return GameObject.Find ("SpawnController"); }
 	static SpawnLevel Data () { return Game.game.spawnController.levels [SpawnController.currentLevel]; }
 	static Player Leader () { return Game.game.playersInGame [0].GetComponent<Player> (); }
-
-	static iTweenPath Path (string name, Vector3 from, Vector3 to)
-	{
-		iTweenPath path = Scenes.Add<iTweenPath> (name);
-		path.pathName = name;
-		path.nodes = new List<Vector3> { from, to };
-		path.nodeCount = 2;
-		return path;
-	}
 
 	static void Touch (int id, Vector2 at)
 	{
@@ -236,11 +227,7 @@ public class LevelTests : EngineTest
 	public void AThrowersBallHitsTheLeader ()
 	{
 		Chapter (1, 2, delegate {
-			// the ball is a prefab: a scene object tagged "Attack" is hidden by the portals at the start, and its clones with it
-			GameObject ball = Engine.Prefab (Scenes.ProjectileProto ("Basketball"));
-			GameObject thrower = Scenes.Enemy (NPC.Type.GhostBasketball);
-			thrower.GetComponent<NPC> ().projectilePrefab = ball;
-			foreach (SpawnLevel l in Level ().GetComponent<SpawnController> ().levels) l.waves [0].spawners [0].enemies [0].objects [0] = thrower.transform;
+			foreach (SpawnLevel l in Level ().GetComponent<SpawnController> ().levels) l.waves [0].spawners [0].enemies [0].objectVars [0].type = NPC.Type.GhostBasketball;
 		});
 		NPC npc = FirstEnemy ();
 		// within reach it stops to attack; the host plays the attack state the Attack flag asks for
@@ -256,104 +243,44 @@ public class LevelTests : EngineTest
 		Assert.Equal (at, npc.transform.position);
 	}
 
-	/// <summary>The walking boss: paths bossA/bossB, capsule, beams (NPCAttack), spin, light and fade clips.</summary>
-	static GameObject BossPrefab ()
-	{
-		GameObject go = null;
-		Engine.BuildScene (delegate {
-			go = Scenes.Obj ("Jebediah");
-			go.tag = "Enemy";
-			go.AddComponent<Rigidbody> ().isKinematic = true;
-			CapsuleCollider capsule = go.AddComponent<CapsuleCollider> ();
-			capsule.radius = 20;
-			capsule.height = 60;
-			go.AddComponent<Effects> ();
-			NPC npc = go.AddComponent<NPC> ();
-			npc.type = NPC.Type.Jebediah;
-			npc.prototype = true;
-			npc.pathTime = 4;
-			npc.pathnames.Add ("bossA");
-			npc.pathnames.Add ("bossB");
-			npc.hurtClips = new AudioClip[1];
-			npc.explosionPrefab = Engine.Prefab (Scenes.Obj ("BossExplosion"));
-			npc.animatorGameObject = Scenes.Obj ("Model", go);
-			Animation clips = npc.animatorGameObject.AddComponent<Animation> ();
-			foreach (string c in new [] { "FadeIn", "FadeOut", "Attack", "Attack_Outro" }) clips.AddClip (new AnimationClip (), "Jebidiah_Fullbody_" + c);
-			npc.animator = npc.animatorGameObject.AddComponent<Animator> ();
-			npc.prefabSpinAnimation = Scenes.Obj ("Spin", go);
-			npc.prefabSpinAnimation.AddComponent<tk2dSpriteAnimator> ();
-			npc.prefabNPCAnimation = Scenes.Obj ("NPCAnimation", go);
-			npc.prefabLightFXAnimation = Scenes.Obj ("LightFX", go);
-			npc.prefabNPCAttackObjects = Scenes.Obj ("Beams", go);
-			GameObject[] beams = new GameObject[4];
-			for (int i = 0; i < 4; i++) {
-				beams [i] = Scenes.Obj ("Beam" + i, npc.prefabNPCAttackObjects);
-				beams [i].AddComponent<Rigidbody> ().isKinematic = true;
-				Scenes.Box (beams [i], new Vector3 (i < 2 ? 300 : 20, i < 2 ? 20 : 300, 20), false);
-				beams [i].AddComponent<NPCAttack> ();
-			}
-			npc.prefabNPCAttackDown = beams [0];
-			npc.prefabNPCAttackUp = beams [1];
-			npc.prefabNPCAttackLeft = beams [2];
-			npc.prefabNPCAttackRight = beams [3];
-			Engine.Prefab (go);
-		});
-		return go;
-	}
-
-	static void BossLevel (Action<SpawnLevel, PickupManager> set)
+	/// <summary>Chapter 5 level 1, waves off, the boss's timing as the test sets it (platforms and teleports held off
+	/// unless it says).</summary>
+	static void BossLevel (Action<SpawnLevel> set)
 	{
 		Chapter (5, 1, delegate {
-			PickupManager pm = GameObject.Find ("PickupManager").GetComponent<PickupManager> ();
-			pm.prefabJebediah = BossPrefab ();
 			foreach (SpawnLevel l in Level ().GetComponent<SpawnController> ().levels) {
-				l.bossWalkingEnabled = true;
-				l.bossWalkingHealth = 250;
 				l.bossPlatformMinDelay = l.bossPlatformMaxDelay = 100;
 				l.bossWalkingTeleportMinDelay = l.bossWalkingTeleportMaxDelay = 100;
-				set (l, pm);
+				set (l);
 			}
 		}, false);
 		Frames (1);
 	}
 
+	// the big head laughs; its clip's end brings the boss, whose fade-in clip then ends (the engine's part)
 	static NPC SpawnBoss (PickupManager pm)
 	{
 		for (int i = 0; i < 600 && !pm.bossBigHead.GetComponent<Animation> ().IsPlaying ("Stage5_JBigHead_laugh"); i++) Frames (1);
-		pm.FinishHideBossForm1 ();
+		pm.bossBigHead.GetComponent<AnimationCallback> ().FinishedJebediahBigHeadLaugh ();
 		Frames (2);
 		NPC boss = pm.bossObject.GetComponent<NPC> ();
-		boss.FinishedFadeIn ();
+		boss.animatorGameObject.GetComponent<AnimationCallback> ().FinishedJebediahFadeIn ();
 		return boss;
 	}
 
 	[Fact]
 	public void Chapter5BossAttacksPlatformsShowsTheBigHeadTeleportsAndFallsUnderHits ()
 	{
-		GameObject[] platforms = new GameObject[2];
-		BossLevel (delegate (SpawnLevel l, PickupManager pm) {
+		BossLevel (delegate (SpawnLevel l) {
 			l.bossPlatformInitialDelay = 1;
 			l.bossMinAttackRate = l.bossMaxAttackRate = 1;
 			l.bossWalkingInitialDelay = 5;
 			l.bossWalkingTeleportMinDelay = l.bossWalkingTeleportMaxDelay = 3;
-			if (platforms [0] != null) return;
-			for (int i = 0; i < 2; i++) {
-				platforms [i] = Scenes.Obj ("Platform" + i, pm.gameObject);
-				platforms [i].AddComponent<Animation> ();
-				platforms [i].SetActive (false);
-			}
-			pm.attackPlatforms.Add (platforms [0].transform);
-			pm.attackPlatforms.Add (platforms [1].transform);
-			pm.bossBigHead = Scenes.Obj ("BigHead", pm.gameObject);
-			Animation head = pm.bossBigHead.AddComponent<Animation> ();
-			foreach (string c in new [] { "intro", "laugh", "idle" }) head.AddClip (new AnimationClip (), "Stage5_JBigHead_" + c);
-			pm.bossBigHead.SetActive (false);
-			Path ("bossA", new Vector3 (400, 20, 0), new Vector3 (500, 20, 0));
-			Path ("bossB", new Vector3 (800, 20, 0), new Vector3 (900, 20, 0));
 		});
+		Leader ().transform.position = new Vector3 (-1000, 20, 0);   // out of the boss's reach
 		PickupManager manager = PickupManager.manager;
 		Frames (70);
-		Assert.Single (platforms, p => p.activeSelf);
+		Assert.Single (manager.attackPlatforms, p => p.gameObject.activeSelf);
 		Assert.False (manager.bossBigHead.activeSelf);
 		Frames (30);
 		Assert.True (manager.bossBigHead.activeSelf);
@@ -365,20 +292,21 @@ public class LevelTests : EngineTest
 		Vector3 start = iTweenPath.GetPath (boss.PathName) [0];
 		Assert.Equal (start, boss.transform.position);
 		Frames (30);
-		Assert.True (boss.transform.position.x > start.x);
+		Assert.NotEqual (start, boss.transform.position);
 		// the teleport: fade out, then onto the start of a path again
-		for (int i = 0; i < 120 && !boss.animatorGameObject.GetComponent<Animation> ().IsPlaying ("Jebidiah_Fullbody_FadeOut"); i++) Frames (1);
+		Animation clips = boss.animatorGameObject.GetComponent<Animation> ();
+		for (int i = 0; i < 120 && !clips.IsPlaying ("Jebidiah_Fullbody_FadeOut"); i++) Frames (1);
 		Assert.False (boss.GetComponent<CapsuleCollider> ().enabled);
-		boss.FinishedFadeOut ();
+		boss.animatorGameObject.GetComponent<AnimationCallback> ().FinishedJebediahFadeOut ();
 		Assert.Equal (iTweenPath.GetPath (boss.PathName) [0], boss.transform.position);
-		boss.FinishedFadeIn ();
+		boss.animatorGameObject.GetComponent<AnimationCallback> ().FinishedJebediahFadeIn ();
 		Assert.True (boss.GetComponent<CapsuleCollider> ().enabled);
 
-		// hits take the boss's health down until it is beaten
+		// hits take the boss's health (1000) down until it is beaten
 		int hits = 0;
 		while (manager.bossSpawned && hits < 10) {
 			int health = manager.bossHealth;
-			boss.Hit (100, false);
+			boss.Hit (400, false);
 			Frames (2);
 			Assert.True (manager.bossHealth < health);
 			hits++;
@@ -393,18 +321,13 @@ public class LevelTests : EngineTest
 	[Fact]
 	public void TheBossAttacksAtTheLevelsRateAndItsBeamsHitTheLeader ()
 	{
-		BossLevel (delegate (SpawnLevel l, PickupManager pm) {
+		BossLevel (delegate (SpawnLevel l) {
 			l.bossPlatformInitialDelay = 100;
 			l.bossMinAttackRate = l.bossMaxAttackRate = 4;
 			l.bossWalkingInitialDelay = 1;
-			if (pm.bossBigHead != null) return;
-			pm.bossBigHead = Scenes.Obj ("BigHead", pm.gameObject);
-			pm.bossBigHead.AddComponent<Animation> ().AddClip (new AnimationClip (), "Stage5_JBigHead_laugh");
-			Path ("bossA", new Vector3 (60, 20, 0), new Vector3 (80, 20, 0));
-			Path ("bossB", new Vector3 (-60, 20, 0), new Vector3 (-80, 20, 0));
 		});
 		NPC boss = SpawnBoss (PickupManager.manager);
-		// the level's boss rate (4 s), not the enemies' default delay
+		// the level's boss rate (4 s), not the enemies' default delay; by then its path has brought it to the leader
 		Frames (100);
 		Assert.False (boss.prefabSpinAnimation.activeSelf);
 		Frames (30);

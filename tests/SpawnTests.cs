@@ -58,7 +58,8 @@ public class SpawnTests : EngineTest
 		return wave;
 	}
 
-	static Transform Ghost { get { return GameObject.Find ("SpawnController").GetComponent<SpawnController> ().npcPrefabs [0]; } }
+	static Transform Ghost { get { return Prefab (NPC.Type.GhostIce); } }
+	static Transform Prefab (NPC.Type type) { return GameObject.Find ("SpawnController").GetComponent<SpawnController> ().NPCPrefabFromType (type); }
 
 	static List<NPC> Enemies ()
 	{
@@ -81,6 +82,43 @@ public class SpawnTests : EngineTest
 		Assert.InRange (sc.levelTimer, 20f, 20.2f);
 		Assert.Equal (1, PlayerPrefs.GetInt ("Chapter_1_Level_3_Completed"));
 		Assert.True (ScoreSystem.CheckUnlocked (1, 4));
+	}
+
+	[Fact]
+	public void NextAfterChapterOnesLastLevelLoadsChapterTwoWhoseWavesBringItsTypesAndItsLevelIsWon ()
+	{
+		MenuScene.Stars (9);                                       // 27 stars: chapter 2 is open
+		Scenes.Register ();
+		ScoreSystem.CurrentChapter = 1;
+		ScoreSystem.CurrentLevel = 9;
+		Application.LoadLevel ("menu");
+		Frames (1);
+		Application.LoadLevel (Scenes.ChapterScene);
+		Frames (2);
+		Game.GameWon ();
+		Frames (1);
+		Game.game.shopUpgrades.SetActive (true);
+		Scenes.Tap ("Next");
+		Frames (2);
+		Assert.Equal ("scene_house", Application.loadedLevelName);
+		Assert.Equal (2, ScoreSystem.CurrentChapter);
+		Assert.Equal (1, ScoreSystem.CurrentLevel);
+
+		// the player toasts each enemy as it comes in
+		HashSet<NPC.Type> types = new HashSet<NPC.Type> ();
+		for (int i = 0; i < 450 && !Game.gameWon; i++) {
+			foreach (NPC n in Enemies ().Where (n => n.health > 0)) {
+				types.Add (n.type);
+				n.Hit (n.health, false);
+			}
+			Frames (1, 0.1f);
+		}
+		Assert.True (Game.gameWon);
+		Assert.DoesNotContain (Engine.Log, l => l.StartsWith ("Exception") || l.StartsWith ("Error"));
+		Assert.Equal (40f, Game.game.spawnController.levelTimer, 0);
+		Assert.True (types.SetEquals (Scenes.ChapterEnemies [1]));
+		Frames (30);
+		Assert.Equal (1, PlayerPrefs.GetInt ("Chapter_2_Level_1_Completed"));
 	}
 
 	[Fact]
@@ -140,9 +178,7 @@ public class SpawnTests : EngineTest
 	public void EnragingEnemyIsReplacedByItsEnragedTypeKeepingHealthPathAndIndices ()
 	{
 		Chapter (3, Level (3, true, 100), l => {
-			GameObject.Find ("SpawnController").GetComponent<SpawnController> ().npcPrefabs.Add (Scenes.Enemy (NPC.Type.GhostOrangeEnraged).transform);
-			Ghost.GetComponent<NPC> ().enrageType = NPC.Type.GhostOrangeEnraged;
-			SpawnWave wave = Wave (0, Ghost, 1, 1);
+			SpawnWave wave = Wave (0, Prefab (NPC.Type.GhostOrange), 1, 1);
 			SpawnEnemy e = wave.spawners [0].enemies [0];
 			e.canEnrage = true;
 			e.enragedMinWaitTime = e.enragedMaxWaitTime = 2;
@@ -198,7 +234,7 @@ public class SpawnTests : EngineTest
 			once.weight = 1000;
 			once.max = once._max = 1;
 			once.stranglers = true;
-			SpawnWave often = Wave (0, Scenes.Enemy (NPC.Type.GhostOrange).transform, 1, 1);
+			SpawnWave often = Wave (0, Prefab (NPC.Type.GhostOrange), 1, 1);
 			often.weight = 1;
 			often.stranglers = true;
 			l.waves.Add (once);
