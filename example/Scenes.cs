@@ -6,13 +6,17 @@ using UnityEngine;
 /// <summary>
 /// Builders for the scenes the run visits, holding the objects and inspector values that the game's scripts read there.
 /// Call them inside Engine.BuildScene (Awake runs after the values are set), or register them with Register ().
-/// Menu: "Main Camera", "SaveSystem", "Game", "MainMenu", the scroller "Scroller" with the chapter button
-/// "scene_parkentrance" (chapter 1) and the level buttons "Level_1".."Level_10" under "LevelButtons/Levels_Group".
-/// Chapter: "Main Camera", "Game", "SpawnController", "PickupManager", "PortalGreen", "PortalPurple", "Floor",
-/// "PlayerSpawn", the pads "PadMove"/"PadFire"/"PadJump", the screens "ResultsScreen" (its "ButtonMenu",
-/// "ButtonRetry", "ButtonNext", its next button "NextScreen", its clips ResultsClips on its animationObject),
-/// "StageClearScreen", "GameOverScreen", "AlmostThereScreen", "PauseScreen", the HUD button "OpenPowerUpShop", ...
-/// Both scenes' Game holds what GameParts lists (the shop screens, the message box, the banner, ...).
+/// Menu: "Main Camera", "SaveSystem", "Game", "MainMenu", the scroller "Scroller" with a chapter button per chapter
+/// scene (ChapterScenes), the level buttons "Level_1".."Level_10" under "LevelButtons/Levels_Group", and what
+/// MenuScreens lists (the CN menu and its screens, the back buttons, the pad's selections).
+/// Chapter (one builder for the five chapter scenes, with each chapter's level data): "Main Camera", "Game",
+/// "SpawnController" (a prefab of every enemy type), "PickupManager" (pickups, the hot dog guy; in chapter 5 the boss),
+/// "PortalGreen", "PortalPurple" (a prefab of every character and the golf cart), a projectile prototype
+/// "Projectile<Type>" for each character who shoots, "Floor", "PlayerSpawn", the pads "PadMove"/"PadFire"/"PadJump",
+/// the HUD with its power-up and "Pause" buttons, the screens "ResultsScreen" (its "Menu", "Retry", "Next", its next
+/// button "NextScreen", its clips ResultsClips on its animationObject), "StageClearScreen", "GameOverScreen",
+/// "AlmostThereScreen", "PauseScreen", "HotDogGuyShop", the "Tutorial" and the "Background".
+/// Both scenes' Game holds what GameParts lists (the shop screens, the message box, the banner, the coin store, ...).
 /// </summary>
 public static class Scenes
 {
@@ -132,8 +136,8 @@ public static class Scenes
 	// ---------- what the Game object of both scenes holds ----------
 
 	/// <summary>The pad poller and music source on the Game object; the achievement banner prefab; under "ShopGUI" the
-	/// message box "ShopMessageBox", the loading and settings screens, the character scroller "CharacterScroller" (cards
-	/// "Mordecai", "Rigby", "Pops"), the upgrade shop "UpgradeShop" (buttons "Next", "Retry", "Menu", "Skip"), the
+	/// message box "ShopMessageBox", the loading and settings screens, the character scroller "CharacterScroller" (a card
+	/// a character, named after it), the upgrade shop "UpgradeShop" (buttons "Next", "Retry", "Menu", "Skip"), the
 	/// character page "PlayerUpgrades", the power-up shop "PowerUpShop" (PowerUpPacks), the surprise box screen
 	/// "PopsBoxScreen" and the coin store "IAPScreen".</summary>
 	static void GameParts (Game game)
@@ -147,14 +151,16 @@ public static class Scenes
 		game.loadingScreen.SetActive (false);
 		game.settingsScreen = Settings (gui);
 
-		// the character scroller (no cards: browsing reads the names)
+		// the character scroller: a card a page for each character
 		game.shopPlayerScroller = Obj ("CharacterScroller", gui);
 		GameObject cards = Obj ("Content", game.shopPlayerScroller);
 		game.shopPlayerScroller.AddComponent<tk2dUIScrollableArea> ().contentContainer = cards;
-		game.shopPlayerScroller.AddComponent<Scroller> ();
-		foreach (string name in new [] { "Mordecai", "Rigby", "Pops" }) {
+		Scroller roster = game.shopPlayerScroller.AddComponent<Scroller> ();
+		roster.maxPages = ScoreSystem.CharacterNames.Length;
+		foreach (string name in ScoreSystem.CharacterNames) {
 			ShopButton card = Button (name, ShopButton.Type.UpgradeCharacter, cards);
 			card.scrollerIndex = ScoreSystem.IndexForCharacter (name);
+			card.transform.localPosition = new Vector3 (card.scrollerIndex * roster.pageWidth, 0, 0);
 			card.exclamationMark = Obj ("New", card.gameObject);
 			GameObject group = Obj ("Group", card.gameObject);
 			GameObject model = Obj ("PlayerModel", group);
@@ -228,7 +234,7 @@ public static class Scenes
 	}
 
 	/// <summary>A roster card's model shows its character's equipped costume (a textured renderer that the costume
-	/// swaps); a card that can be bought (neither starting character) gets its "UnlockGroup" with the button "Unlock".</summary>
+	/// swaps); a card that is bought rather than won with portals gets its "UnlockGroup" with the button "Unlock".</summary>
 	static void RosterCard (ShopButton card, GameObject model, string name)
 	{
 		MeshRenderer r = model.AddComponent<MeshRenderer> ();
@@ -237,7 +243,7 @@ public static class Scenes
 		model.AddComponent<ResolutionAdjust> ();
 		model.GetComponent<ParticleUpdate> ().renderers = new Renderer[] { r };
 		model.GetComponent<Costume> ().characterName = name;
-		if (name == "Mordecai" || name == "Rigby") return;
+		if (!SaveSystem.CharacterUnlockedThroughPurchase (name)) return;
 		card.unlockGroup = Obj ("UnlockGroup", card.gameObject);
 		Button ("Unlock", ShopButton.Type.CharacterUnlock, card.unlockGroup).unlockCharacterType = (Player.Type)Enum.Parse (typeof (Player.Type), name);
 	}
@@ -469,7 +475,7 @@ public static class Scenes
 	/// TextUpdate); Scroller.maxPages is their count.</summary>
 	static void Chapters (MainMenu menu, GameObject content)
 	{
-		string[] scenes = { ChapterScene, "scene_house", "scene_docks", "scene_guardian", "scene_jebidia5" };
+		string[] scenes = ChapterScenes;
 		Scroller scroller = menu.scroller.GetComponent<Scroller> ();
 		scroller.maxPages = scenes.Length;
 		for (int n = 1; n <= scenes.Length; n++) {
@@ -539,7 +545,7 @@ public static class Scenes
 		}
 	}
 
-	// ---------- chapter 1 ----------
+	// ---------- the chapters ----------
 
 	/// <summary>A character prefab (Player, rigidbody, collider, model) whose pads are the given ones (or none); a melee
 	/// character (Skips, MuscleMan, Gary, Death) with its MeleeAttack.</summary>
@@ -568,13 +574,34 @@ public static class Scenes
 			p.powerUpShield = Obj ("Shield", go);
 			p.powerUpStrength = Obj ("Strength", go);
 			p.powerUpSpeed = Obj ("Speed", go);
-			if (type == Player.Type.Skips || type == Player.Type.MuscleMan || type == Player.Type.Gary || type == Player.Type.Death) p.meleeAttack = MeleeAttack (go);
+			if (Melee (type)) p.meleeAttack = MeleeAttack (go);
+			if (type == Player.Type.GolfCart) CartAttack (go);
 			Engine.Prefab (go);
 		});
 		return go;
 	}
 
 	static PlayerJoystick[] pads = new PlayerJoystick[3];
+
+	/// <summary>The characters who hit instead of shooting.</summary>
+	static bool Melee (Player.Type type)
+	{
+		return type == Player.Type.Skips || type == Player.Type.MuscleMan || type == Player.Type.Gary || type == Player.Type.Death;
+	}
+
+	/// <summary>The golf cart's "GolfCartAttack" (tagged "Attack", which the portals leave on): a hit in front of the cart
+	/// on whatever it runs into.</summary>
+	static void CartAttack (GameObject cart)
+	{
+		GameObject go = Obj ("GolfCartAttack", cart);
+		go.tag = "Attack";
+		go.transform.localPosition = new Vector3 (20, 0, 0);
+		go.AddComponent<Rigidbody> ().isKinematic = true;
+		Box (go, new Vector3 (20, 40, 20), true);
+		Projectile hit = go.AddComponent<Projectile> ();
+		hit.melee = true;
+		hit.damage = 100;
+	}
 
 	/// <summary>A melee character's hit: the trigger "Attack" in front of it, which Player.StartMelee turns on and
 	/// FinishMelee off (the clip's events).</summary>
@@ -914,8 +941,9 @@ public static class Scenes
 		pp.playerArrow = Obj ("Arrow", placeholder);
 		game.playersInGame.Add (placeholder.transform);
 
-		ProjectileProto ("ProjectileMordecai");
-		ProjectileProto ("ProjectileRigby");
+		// the shots of the characters who shoot, found by name
+		foreach (Player.Type type in Enum.GetValues (typeof (Player.Type)))
+			if (!Melee (type) && type != Player.Type.GolfCart) ProjectileProto ("Projectile" + type);
 
 		// enemies: a door and a path across the floor
 		GameObject door = Obj ("Door");
@@ -972,7 +1000,7 @@ public static class Scenes
 		game.resultsScreen = ScreenObj ("ResultsScreen", gui, true);
 		Button ("OpenPowerUpShop", ShopButton.Type.OpenPowerUpShop, gui);
 		HudButtons (game);
-		TutorialObj (gui);
+		TutorialObj (gui, chapter);
 		Background ();
 	}
 
@@ -990,12 +1018,12 @@ public static class Scenes
 		Button ("Resume", ShopButton.Type.Resume, game.pauseScreen);
 	}
 
-	/// <summary>The tutorial "Tutorial" with its steps "Step0".."Step15" (the indices that Tutorial shows), on in chapter 1
-	/// level 1.</summary>
-	static void TutorialObj (GameObject gui)
+	/// <summary>The tutorial "Tutorial" with its steps "Step0".."Step15" (the indices that Tutorial shows), on in chapter 1's
+	/// scene (Tutorial itself keeps it to the levels it teaches in).</summary>
+	static void TutorialObj (GameObject gui, int chapter)
 	{
 		Tutorial t = Add<Tutorial> ("Tutorial", gui);
-		t.tutorialOn = ScoreSystem.CurrentChapter == 1 && ScoreSystem.CurrentLevel == 1;
+		t.tutorialOn = chapter == 1;
 		for (int i = 0; i < 16; i++) t.steps.Add (Obj ("Step" + i, t.gameObject).transform);
 	}
 

@@ -183,7 +183,7 @@ public class LevelPickupTests : EngineTest
 	}
 
 	[Fact]
-	public void GolfCartLeadsImmuneForItsTimeThenCoolsDown ()
+	public void GolfCartLeadsImmuneRunningEnemiesDownForItsTimeThenCoolsDown ()
 	{
 		SaveSystem.AddToPowerup (2, "GolfCart");
 		Level ();
@@ -197,6 +197,7 @@ public class LevelPickupTests : EngineTest
 		Leader.transform.position = npc.transform.position;
 		Frames (2);
 		Assert.False (Game.gameOver);                               // contact does not hurt the cart
+		Assert.True (npc == null || npc.health <= 0);               // its GolfCartAttack runs the enemy down
 		Frames (300);
 		Assert.Equal (Player.Type.Mordecai, Leader.type);         // back after 10 s
 

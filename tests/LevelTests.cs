@@ -142,6 +142,24 @@ public class LevelTests : EngineTest
 	}
 
 	[Fact]
+	public void LevelFoursTutorialHoldsPlayUntilTheGolfCartItGivesIsUsed ()
+	{
+		Chapter (1, 4);
+		Frames (5);
+		Assert.Equal (12, Tutorial.currentStep);
+		Assert.True (Game.isPaused ());
+		Assert.Equal (1, SaveSystem.GetCountForPowerUp ("GolfCart"));
+		Assert.True (Game.game.gameUI.GetComponent<GameComponent> ().gameUIPowerUpGolfCartArrow.activeSelf);
+
+		Scenes.Tap ("PowerUpGolfCart");
+		Assert.Equal (13, Tutorial.currentStep);
+		Assert.False (Game.isPaused ());
+		Frames (1);
+		Assert.Equal (Player.Type.GolfCart, Leader ().type);
+		Assert.False (Game.game.gameUI.GetComponent<GameComponent> ().gameUIPowerUpGolfCartArrow.activeSelf);
+	}
+
+	[Fact]
 	public void EnemiesFollowTheirPathsSeekTheLeaderRecordWayPointsAndHitOnContact ()
 	{
 		GameObject wayPoint = null, wayPointAtLeader = null;

@@ -5,12 +5,12 @@ public class PlayerTests : EngineTest
 {
 	static Player Leader { get { return Game.game.playersInGame [0].GetComponent<Player> (); } }
 
-	/// <summary>Chapter 1 level 4 with the settings a first run gives (fixed pads, normal jump), waves held.</summary>
+	/// <summary>Chapter 1 level 8 (past the tutorial) with the settings a first run gives (fixed pads, normal jump), waves held.</summary>
 	static Player StartLevel ()
 	{
 		SaveSystem.SettingsControlTypePref (1);
 		SaveSystem.SettingsNormalJumpOn ();
-		ScoreSystem.CurrentLevel = 4;
+		ScoreSystem.CurrentLevel = 8;
 		Build (Scenes.Chapter);
 		SpawnController.PauseWave ();
 		Frames (3);
@@ -32,9 +32,8 @@ public class PlayerTests : EngineTest
 
 	static NPC EnemyAt (float x, int health)
 	{
-		GameObject prefab = null;
-		Build (() => prefab = Scenes.Enemy (NPC.Type.GhostIce));
-		NPC npc = ((GameObject)Object.Instantiate (prefab, new Vector3 (x, 20, 0), Quaternion.identity)).GetComponent<NPC> ();
+		Transform prefab = Game.game.spawnController.NPCPrefabFromType (NPC.Type.GhostIce);
+		NPC npc = ((Transform)Object.Instantiate (prefab, new Vector3 (x, 20, 0), Quaternion.identity)).GetComponent<NPC> ();
 		npc.prototype = false;
 		npc.health = health;
 		return npc;
@@ -43,7 +42,7 @@ public class PlayerTests : EngineTest
 	[Fact]
 	public void LevelStartBringsInTheLevelsCharacterAsLeader ()
 	{
-		ScoreSystem.CurrentLevel = 4;
+		ScoreSystem.CurrentLevel = 8;
 		Build (Scenes.Chapter);
 		GameObject placeholder = GameObject.Find ("PlayerPlaceholder");
 		Frames (3);
@@ -173,6 +172,7 @@ public class PlayerTests : EngineTest
 			green.ActivatePortalWithPlayerType (type, Game.game.playersInGame [0]);
 			Frames (1);
 			Assert.Equal (type, Leader.type);
+			Assert.True ((Leader.meleeAttack != null) != (Leader.gunProjectileProto != null));   // hits or shoots
 		}
 	}
 

@@ -53,7 +53,7 @@ public class PresentationTests : EngineTest
 	[Fact]
 	public void TheCameraFollowsTheLeaderAsItMoves ()
 	{
-		ScoreSystem.CurrentLevel = 4;
+		ScoreSystem.CurrentLevel = 8;
 		Build (Scenes.Chapter);
 		SpawnController.PauseWave ();
 		Frames (3);
@@ -79,7 +79,7 @@ public class PresentationTests : EngineTest
 	[Fact]
 	public void AHitEnemyFlashesWhiteForAMomentThenShowsItsOwnColours ()
 	{
-		ScoreSystem.CurrentLevel = 4;
+		ScoreSystem.CurrentLevel = 8;
 		Build (Scenes.Chapter);
 		SpawnController.PauseWave ();
 		Frames (2);

@@ -79,37 +79,38 @@ public class ShopTests : ShopSceneTest
 		Game game = Chapter (2);
 		game.shopUpgrades.SetActive (true);
 		Frames (1);
-		ShopButton unlock = GameObject.Find ("Pops/UnlockGroup/Unlock").GetComponent<ShopButton> ();
+		ShopButton unlock = GameObject.Find ("MuscleMan/UnlockGroup/Unlock").GetComponent<ShopButton> ();
 		Assert.Null (GameObject.Find ("Rigby/UnlockGroup"));
-		Assert.Equal ("200", TextOf (unlock.priceText));
-		SaveSystem.AddToTotalLooseChange (199);
+		Assert.Null (GameObject.Find ("Pops/UnlockGroup"));
+		Assert.Equal ("1500", TextOf (unlock.priceText));
+		SaveSystem.AddToTotalLooseChange (1499);
 		Tap (unlock.gameObject);
-		Assert.False (SaveSystem.CheckCharacterUnlocked ("Pops"));
+		Assert.False (SaveSystem.CheckCharacterUnlocked ("MuscleMan"));
 		Assert.True (game.shopMessageBox.activeSelf);
 		Assert.Equal ("Not Enough Coins", TextOf (Box.title));
-		Assert.Equal ("200", TextOf (Box.cost));
+		Assert.Equal ("1500", TextOf (Box.cost));
 		Assert.True (Box.ButtonGetMoreCoins.activeSelf);
 
 		SaveSystem.AddToTotalLooseChange (1);
 		Tap (unlock.gameObject);
 		Tap (unlock.gameObject);
-		Assert.True (SaveSystem.CheckCharacterUnlocked ("Pops"));
+		Assert.True (SaveSystem.CheckCharacterUnlocked ("MuscleMan"));
 		Assert.Equal (0, SaveSystem.TotalLooseChange ());
 		Assert.False (unlock.transform.parent.gameObject.activeSelf);
 
-		// select: the centred card opens its page; browse: Rigby, Pops, then past locked Margaret back to Mordecai,
+		// select: the centred card opens its page; browse: Rigby, MuscleMan past the locked ones, then back to Mordecai,
 		// back from Mordecai to the last unlocked; close: back to the roster
 		PlayerUpgrade page = OpenMordecai (game);
 		Assert.Equal ("mordecai", TextOf (page.playerNameLabel));
 		Tap (page.ArrowRightButton);
 		Assert.Equal ("Rigby", ShopButton.CurrentCharacterName);
 		Tap (page.ArrowRightButton);
-		Assert.Equal ("Pops", ShopButton.CurrentCharacterName);
-		Assert.Equal ("pops", TextOf (page.playerNameLabel));
+		Assert.Equal ("MuscleMan", ShopButton.CurrentCharacterName);
+		Assert.Equal ("muscle man", TextOf (page.playerNameLabel));
 		Tap (page.ArrowRightButton);
 		Assert.Equal ("Mordecai", ShopButton.CurrentCharacterName);
 		Tap (page.ArrowLeftButton);
-		Assert.Equal ("Pops", ShopButton.CurrentCharacterName);
+		Assert.Equal ("MuscleMan", ShopButton.CurrentCharacterName);
 		Tap (GameObject.Find ("ClosePlayerUpgrades"));
 		Assert.False (game.shopPlayerUpgrades.activeSelf);
 		Assert.True (game.shopPlayerScroller.activeSelf);

@@ -20,7 +20,7 @@ public class StoreTests : ShopSceneTest
 		int coins = SaveSystem.TotalLooseChange ();
 		game.shopUpgrades.SetActive (true);
 		Frames (1);
-		Scenes.Tap ("Pops/UnlockGroup/Unlock");
+		Scenes.Tap ("MuscleMan/UnlockGroup/Unlock");
 		Assert.Equal ("Not Enough Coins", TextOf (Box.title));
 		Tap (Box.ButtonGetMoreCoins);
 		Assert.Equal (Language.Get ("CostumeBonusSlot_InAppPurchases"), TextOf (Box.title));
