@@ -1005,16 +1005,21 @@ public static class Scenes
 	}
 
 	/// <summary>The HUD's power-up buttons "PowerUpKeyboard", "PowerUpGolfCart" and "PowerUpDoubleJump" on its power-up
-	/// shelf, its "Pause" button, and the pause screen's "Resume" button. The pops box count gets a group of its own
+	/// shelf, its "Pause" button, and the pause screen's "Resume" button; the shelf's pad selection (PowerUpShelf) goes
+	/// through a "Brackets" marker on each, the pause button first with its pad shortcut "Button" (UIEvent Pause). The pops box count gets a group of its own
 	/// ("PopsBoxGroup"), which the game hides while there is no pops box (the label's parent), so the HUD stays.</summary>
 	static void HudButtons (Game game)
 	{
 		GameComponent hud = game.gameUI.GetComponent<GameComponent> ();
 		hud.gameUIPopsBoxLabel.transform.parent = Obj ("PopsBoxGroup", game.gameUI).transform;
 		GameObject shelf = hud.gameUIPowerUpShelfGroup;
+		GameControllerSelection pad = shelf.AddComponent<GameControllerSelection> ();
+		pad.selectionType = GameControllerSelection.ControllerSelectionType.PowerUpShelf;
+		GameObject pause = Button ("Pause", ShopButton.Type.Pause, game.gameUI).gameObject;
+		pad.selections.Add (Obj ("Brackets", pause).transform);
+		Obj ("Button", pause).AddComponent<UIEvent> ().type = UIEvent.Type.Pause;
 		foreach (ShopButton.Type type in new [] { ShopButton.Type.PowerUpKeyboard, ShopButton.Type.PowerUpGolfCart, ShopButton.Type.PowerUpDoubleJump })
-			Button (type.ToString (), type, shelf);
-		Button ("Pause", ShopButton.Type.Pause, game.gameUI);
+			pad.selections.Add (Obj ("Brackets", Button (type.ToString (), type, shelf).gameObject).transform);
 		Button ("Resume", ShopButton.Type.Resume, game.pauseScreen);
 	}
 

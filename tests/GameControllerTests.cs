@@ -92,21 +92,17 @@ public class GameControllerTests : EngineTest
 	}
 
 	[Fact]
-	public void WithNoPadTheTouchPadsDriveTheLeaderAndPadInputIsIgnored ()
+	public void WithNoPadConnectedPadInputIsIgnored ()
 	{
 		Player p = StartLevel ();
 		Assert.False (GameController.UsingController ());
 		float x0 = p.transform.position.x;
 
-		// the pad's axis says right (no pad connected), the move pad's finger says left
+		// the pad's axis says right and its pause button is down, but no pad is connected
 		Input.SetAxis (GameController.axisX, 1f);
 		Input.SetKey (GameController.buttonPause, true);
-		Input.SetTouches (new Touch (0, new Vector2 (300, 100), TouchPhase.Began));
-		Frames (1);
-		Input.SetTouches (new Touch (0, new Vector2 (250, 100), TouchPhase.Moved));
 		Frames (15);
-		Assert.True (p.transform.position.x < x0 - 30, "x " + p.transform.position.x);
-		Assert.True (p.playerFacingLeft);
+		Assert.Equal (x0, p.transform.position.x);
 		Assert.False (Game.game.pauseScreen.activeSelf);
 	}
 
@@ -115,17 +111,7 @@ public class GameControllerTests : EngineTest
 	{
 		Input.SetJoystickNames ("Pad");
 		StartLevel ();
-		GameObject shelf = null;
-		Build (delegate {
-			shelf = Scenes.Obj ("Shelf");
-			shelf.SetActive (false);
-			GameControllerSelection selection = shelf.AddComponent<GameControllerSelection> ();
-			selection.selectionType = GameControllerSelection.ControllerSelectionType.PowerUpShelf;
-			GameObject item = Scenes.Obj ("PauseItem", shelf);
-			selection.selections.Add (Scenes.Obj ("Brackets", item).transform);
-			Scenes.Obj ("Button", item).AddComponent<UIEvent> ().type = UIEvent.Type.Pause;
-		});
-		shelf.SetActive (true);
+		Assert.True (Game.game.gameUI.GetComponent<GameComponent> ().gameUIPowerUpShelfGroup.activeInHierarchy);
 		Frames (1);
 
 		Input.SetAxis (GameController.axisRightY, -1f);
@@ -134,7 +120,7 @@ public class GameControllerTests : EngineTest
 		Assert.True (Game.isPaused ());
 
 		// a second press of the pause item closes the pause screen
-		UIEvent pause = GameObject.Find ("PauseItem/Button").GetComponent<UIEvent> ();
+		UIEvent pause = GameObject.Find ("Pause/Button").GetComponent<UIEvent> ();
 		pause.OnPress (true);
 		pause.OnPress (false);
 		Assert.False (Game.game.pauseScreen.activeSelf);

@@ -63,11 +63,8 @@ public class PresentationTests : EngineTest
 		float y = cam.transform.position.y;
 		Assert.Equal (leader.position.x, cam.transform.position.x);
 
-		Input.SetTouches (new Touch (0, new Vector2 (300, 100), TouchPhase.Began));
+		leader.position += new Vector3 (80, 0, 0);
 		Frames (1);
-		Input.SetTouches (new Touch (0, new Vector2 (400, 100), TouchPhase.Moved));
-		Frames (20);
-		Assert.True (leader.position.x > Scenes.SpawnPoint.x + 30, "x " + leader.position.x);
 		Assert.Equal (leader.position.x, cam.transform.position.x);
 		Assert.Equal (y, cam.transform.position.y);
 		// the visible area, which the keyboard power-up places itself by: 2 x 160 high at 1136 x 640

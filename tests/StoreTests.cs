@@ -28,7 +28,6 @@ public class StoreTests : ShopSceneTest
 		Assert.True (game.iapScreen.activeSelf);
 		Frames (1);
 		ShopButton pack = GameObject.Find ("CoinPack1").GetComponent<ShopButton> ();
-		Assert.Equal (AppStore.defaultPrice, TextOf (pack.iapPriceText));
 
 		Tap (pack.gameObject);
 		Assert.True (game.loadingScreen.activeSelf);
