@@ -667,8 +667,9 @@ public static class Scenes
 		for (int n = 1; n <= 10; n++) sc.levels.Add (Level (chapter, n, door));
 	}
 
-	/// <summary>An enemy prefab of a type, tagged "Enemy"; an enraging type names its enraged type, the thrower has its
-	/// ball (a prefab: the portals hide the scene's objects tagged "Attack").</summary>
+	/// <summary>An enemy prefab of a type, tagged "Enemy", its model a renderer (whose material the hit flash tints); an
+	/// enraging type names its enraged type, the thrower has its ball (a prefab: the portals hide the scene's objects
+	/// tagged "Attack").</summary>
 	public static GameObject Enemy (NPC.Type type)
 	{
 		GameObject go = Obj ("NPC_" + type);
@@ -688,12 +689,14 @@ public static class Scenes
 		npc.explosionPrefab = Engine.Prefab (Obj ("Explosion"));
 		npc.animatorGameObject = Obj ("Model", go);
 		npc.animator = npc.animatorGameObject.AddComponent<Animator> ();
+		npc.animatorGameObject.AddComponent<MeshRenderer> ().sharedMaterial = new Material ((Shader)null);
 		return Engine.Prefab (go);
 	}
 
 	/// <summary>Level data of a chapter: level n lasts 40 s with one wave of three enemies along "path1", the chapter's
-	/// types in turn (ChapterEnemies, named by type), those with an enraged type enraging; level 10 is endless; chapter 1's
-	/// level 1 has no hot dog guy; chapter 5's levels bring the walking boss.</summary>
+	/// types in turn (ChapterEnemies, named by type), those with an enraged type enraging, and from level 2 a seeker of
+	/// the chapter's first type; level 10 is endless; chapter 1's level 1 has no hot dog guy; chapter 5's levels bring the
+	/// walking boss.</summary>
 	public static SpawnLevel Level (int chapter, int n, Transform door)
 	{
 		SpawnLevel level = new SpawnLevel ();
@@ -721,9 +724,21 @@ public static class Scenes
 			e.objectVars.Add (new SpawnEnemyVars { type = type });
 			spawner.enemies.Add (e);
 		}
+		if (n > 1) Seeker (spawner, ChapterEnemies [chapter - 1] [0]);
 		wave.spawners.Add (spawner);
 		level.waves.Add (wave);
 		return level;
+	}
+
+	/// <summary>A seeker among a spawner's enemies: one more enemy of a type that chases the leader (SpawnEnemy.canSeek,
+	/// at its default seek speeds) instead of following the path.</summary>
+	static void Seeker (SpawnSpawner spawner, NPC.Type type)
+	{
+		SpawnEnemy e = new SpawnEnemy ();
+		e.canSeek = true;
+		e.objectVars.Add (new SpawnEnemyVars { type = type });
+		spawner.enemies.Add (e);
+		spawner.enemiesTotal++;
 	}
 
 	/// <summary>A timed pickup prefab: it blinks its "Blink" child, then expires; the death sandwich's "Blast" sets off a
@@ -1002,6 +1017,9 @@ public static class Scenes
 		HudButtons (game);
 		TutorialObj (gui, chapter);
 		Background ();
+		Props ();
+		WayPoints ();
+		GameplayCamera ();
 	}
 
 	/// <summary>The HUD's power-up buttons "PowerUpKeyboard", "PowerUpGolfCart" and "PowerUpDoubleJump" on its power-up
@@ -1044,6 +1062,41 @@ public static class Scenes
 		t.startingPosition = new Vector3 (300, 150, 0);
 		t.a = 10;
 		t.b = 5;
+	}
+
+	/// <summary>The level's props that pause freezes: the particles "Sparks" (GameParticle) and the sign "Sign", a legacy
+	/// animation with its clip "wave" (GameAnimation).</summary>
+	static void Props ()
+	{
+		Add<ParticleSystem> ("Sparks").gameObject.AddComponent<GameParticle> ();
+		Animation sign = Add<Animation> ("Sign");
+		sign.AddClip (new AnimationClip { name = "wave" }, "wave");
+		sign.gameObject.AddComponent<GameAnimation> ();
+	}
+
+	/// <summary>The waypoints "WayPoints" (WayPointAIManager over its own children): "WayPoint1" on the enemies' path and
+	/// "WayPoint2" at the spawn point, linked to it; each records the last character or enemy that touched it.</summary>
+	static void WayPoints ()
+	{
+		WayPointAIManager manager = Add<WayPointAIManager> ("WayPoints");
+		manager.waypoints = manager.gameObject;
+		GameObject onPath = Obj ("WayPoint1", manager.gameObject);
+		onPath.transform.position = new Vector3 (400, 20, 0);
+		onPath.AddComponent<WayPoint> ();
+		GameObject atSpawn = Obj ("WayPoint2", manager.gameObject);
+		atSpawn.transform.position = SpawnPoint;
+		atSpawn.AddComponent<WayPoint> ().connections.Add (onPath.transform);
+	}
+
+	/// <summary>The gameplay camera rig "Follow" (SmoothFollow): its three linked cameras "Cam0".."Cam2" (it starts on the
+	/// third), the tk2d camera "GameplayCamera" that it keeps centred on its target, and that target, which no script
+	/// sets (the inspector's part): the spawn point "PlayerSpawn".</summary>
+	static void GameplayCamera ()
+	{
+		SmoothFollow follow = Add<SmoothFollow> ("Follow");
+		follow.linkedCameras = new [] { Obj ("Cam0", follow.gameObject), Obj ("Cam1", follow.gameObject), Obj ("Cam2", follow.gameObject) };
+		follow.Selectedtk2dCamera = Add<tk2dCamera> ("GameplayCamera").gameObject;
+		follow.target = GameObject.Find ("PlayerSpawn").transform;
 	}
 
 	/// <summary>A power-up's effect object (off until used) with its clip on the child the game plays.</summary>

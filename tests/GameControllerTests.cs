@@ -6,14 +6,15 @@ public class GameControllerTests : EngineTest
 {
 	static Player Leader { get { return Game.game.playersInGame [0].GetComponent<Player> (); } }
 
-	/// <summary>Chapter 1 level 8 (past the tutorial) after a start (SaveSystem sets "ControlSetup3"), waves held.</summary>
+	/// <summary>Chapter 1 level 8 (past the tutorial) after a start from the menu (its SaveSystem sets "ControlSetup3"),
+	/// waves held.</summary>
 	static Player StartLevel ()
 	{
 		ScoreSystem.CurrentLevel = 8;
-		Build (delegate {
-			Scenes.Obj ("SaveSystem").AddComponent<SaveSystem> ();
-			Scenes.Chapter ();
-		});
+		Scenes.Register ();
+		Application.LoadLevel ("menu");
+		Frames (1);
+		Application.LoadLevel (Scenes.ChapterScene);
 		SpawnController.PauseWave ();
 		Frames (3);
 		return Leader;

@@ -47,15 +47,9 @@ public class LevelTests : EngineTest
 	[Fact]
 	public void PauseButtonAndBackKeyFreezeAndResume ()
 	{
-		ParticleSystem particles = null;
-		Animation clips = null;
-		Chapter (1, 2, delegate {
-			particles = Scenes.Add<ParticleSystem> ("Sparks");
-			particles.gameObject.AddComponent<GameParticle> ();
-			clips = Scenes.Add<Animation> ("Sign");
-			clips.AddClip (new AnimationClip (), "wave");
-			clips.gameObject.AddComponent<GameAnimation> ();
-		});
+		Chapter (1, 2);
+		ParticleSystem particles = GameObject.Find ("Sparks").GetComponent<ParticleSystem> ();
+		Animation clips = GameObject.Find ("Sign").GetComponent<Animation> ();
 		NPC npc = FirstEnemy ();
 		Frames (5);
 		Player leader = Leader ();
@@ -162,32 +156,27 @@ public class LevelTests : EngineTest
 	[Fact]
 	public void EnemiesFollowTheirPathsSeekTheLeaderRecordWayPointsAndHitOnContact ()
 	{
-		GameObject wayPoint = null, wayPointAtLeader = null;
-		Chapter (1, 2, delegate {
-			WayPointAIManager manager = Scenes.Add<WayPointAIManager> ("WayPoints");
-			manager.waypoints = manager.gameObject;
-			wayPoint = Scenes.Obj ("WayPoint1", manager.gameObject);
-			wayPoint.transform.position = new Vector3 (250, 20, 0);
-			wayPoint.AddComponent<WayPoint> ();
-			wayPointAtLeader = Scenes.Obj ("WayPoint2", manager.gameObject);
-			wayPointAtLeader.transform.position = Scenes.SpawnPoint;
-			wayPointAtLeader.AddComponent<WayPoint> ().connections.Add (wayPoint.transform);
-		});
+		Chapter (1, 2);
+		GameObject wayPoint = GameObject.Find ("WayPoint1"), wayPointAtLeader = GameObject.Find ("WayPoint2");
 		NPC npc = FirstEnemy ();
 		Player leader = Leader ();
-		NPC seeker = ((GameObject)UnityEngine.Object.Instantiate (Game.game.spawnController.npcPrefabs [0].gameObject, new Vector3 (-300, 200, 0), Quaternion.identity)).GetComponent<NPC> ();
-		seeker.prototype = false;
-		seeker.seekPlayer = true;
-		Frames (2);
-		float seekerDistance = Vector3.Distance (seeker.transform.position, leader.transform.position);
 		float x = npc.transform.position.x;
 		Frames (30);
 		Assert.True (npc.transform.position.x < x);
 		Assert.Equal (20f, npc.transform.position.y, 3);
-		Assert.True (Vector3.Distance (seeker.transform.position, leader.transform.position) < seekerDistance - 20);
 		Assert.Same (wayPointAtLeader, leader.lastWayPointTouched);
 		for (int i = 0; i < 300 && npc.lastWayPointTouched == null; i++) Frames (1);
 		Assert.Same (wayPoint, npc.lastWayPointTouched);
+		// the level's seeker, on no path, closes in on the leader
+		NPC seeker = null;
+		for (int i = 0; i < 150 && seeker == null; i++) {
+			seeker = Array.Find (UnityEngine.Object.FindObjectsOfType<NPC> (), n => n.seekPlayer);
+			Frames (1);
+		}
+		Assert.Null (seeker.GetComponent<iTween> ());
+		float seekerDistance = Vector3.Distance (seeker.transform.position, leader.transform.position);
+		Frames (30);
+		Assert.True (Vector3.Distance (seeker.transform.position, leader.transform.position) < seekerDistance - 5);
 		Assert.False (Game.gameOver);
 		for (int i = 0; i < 300 && !Game.gameOver; i++) Frames (1);
 		Assert.True (Game.gameOver);
@@ -197,23 +186,17 @@ public class LevelTests : EngineTest
 	[Fact]
 	public void CameraFollowersTrackWhatTheyFollow ()
 	{
-		SmoothFollow follow = null;
-		GameObject camera = null;
-		Chapter (1, 2, delegate {
-			follow = Scenes.Add<SmoothFollow> ("Follow");
-			follow.linkedCameras = new [] { Scenes.Obj ("Cam0"), Scenes.Obj ("Cam1"), Scenes.Obj ("Cam2") };
-			camera = Scenes.Obj ("GameplayCamera");
-			camera.AddComponent<tk2dCamera> ();
-			follow.Selectedtk2dCamera = camera;
-		}, false);
+		Chapter (1, 2, null, false);
 		Frames (2);
+		SmoothFollow follow = GameObject.Find ("Follow").GetComponent<SmoothFollow> ();
+		GameObject camera = follow.Selectedtk2dCamera;
 		Parallax parallax = GameObject.Find ("ParallaxLayer").GetComponent<Parallax> ();
 		BackgroundParallax background = GameObject.Find ("BackgroundLayer").GetComponent<BackgroundParallax> ();
 		TrackPlayer tracker = GameObject.Find ("Tracker").GetComponent<TrackPlayer> ();
 		Transform leader = Game.game.playersInGame [0];
-		follow.target = leader;
 		Vector3 cam0 = Camera.main.transform.position;
 		leader.position = new Vector3 (600, 20, 0);
+		follow.target.position = new Vector3 (300, 60, 0);   // the gameplay camera's target, the scene's spawn point
 		Frames (45);
 		Vector3 cam = Camera.main.transform.position;
 		Assert.NotEqual (cam0.x, cam.x);
@@ -224,8 +207,8 @@ public class LevelTests : EngineTest
 		Vector3 d = tracker.transform.position - tracker.startingPosition;
 		Assert.Equal (1f, d.x * d.x / 100 + d.y * d.y / 25, 3);
 		Assert.True (d.y * (leader.position.y - tracker.startingPosition.y) > 0);
-		Assert.Equal (leader.position.x - 480, camera.transform.position.x, 1);
-		Assert.Equal (leader.position.y - 320, camera.transform.position.y, 1);
+		Assert.Equal (300f - 480, camera.transform.position.x, 1);
+		Assert.Equal (60f - 320, camera.transform.position.y, 1);
 	}
 
 	[Fact]

@@ -80,13 +80,8 @@ public class PresentationTests : EngineTest
 		Build (Scenes.Chapter);
 		SpawnController.PauseWave ();
 		Frames (2);
-		GameObject prefab = null;
-		Build (delegate {
-			prefab = Scenes.Enemy (NPC.Type.GhostIce);
-			MeshRenderer r = prefab.transform.Find ("Model").gameObject.AddComponent<MeshRenderer> ();
-			r.sharedMaterial = new Material ((Shader)null);
-		});
-		NPC npc = ((GameObject)Object.Instantiate (prefab, new Vector3 (300, 20, 0), Quaternion.identity)).GetComponent<NPC> ();
+		Transform prefab = Game.game.spawnController.NPCPrefabFromType (NPC.Type.GhostIce);
+		NPC npc = ((Transform)Object.Instantiate (prefab, new Vector3 (300, 20, 0), Quaternion.identity)).GetComponent<NPC> ();
 		npc.prototype = false;
 		npc.health = 300;
 		Frames (1);

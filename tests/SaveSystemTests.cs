@@ -5,7 +5,7 @@ public class SaveSystemTests : EngineTest
 {
 	static void Boot ()
 	{
-		Build (() => new GameObject ("SaveSystem").AddComponent<SaveSystem> ());
+		Build (Scenes.Menu);
 		Frames (1);
 	}
 

@@ -240,7 +240,6 @@ public class ShopTests : ShopSceneTest
 		Assert.Equal (2, SaveSystem.TotalLooseChange ());
 		Assert.True (SaveSystem.CheckCharacterUnlocked ("Pops"));
 
-		Build (() => Scenes.Obj ("ResetData", Game.game.settingsScreen).AddComponent<tk2dUIItem> ().gameObject.AddComponent<SettingsButton> ().type = SettingsButton.Type.ResetData);
 		Game.game.settingsScreen.SetActive (true);
 		Frames (1);
 		Tap (GameObject.Find ("ResetData"));
