@@ -15,7 +15,8 @@ using UnityEngine;
 /// "Projectile<Type>" for each character who shoots, "Floor", "PlayerSpawn", the pads "PadMove"/"PadFire"/"PadJump",
 /// the HUD with its power-up and "Pause" buttons, the screens "ResultsScreen" (its "Menu", "Retry", "Next", its next
 /// button "NextScreen", its clips ResultsClips on its animationObject), "StageClearScreen", "GameOverScreen",
-/// "AlmostThereScreen", "PauseScreen", "HotDogGuyShop", the "Tutorial" and the "Background".
+/// "AlmostThereScreen", "PauseScreen", "HotDogGuyShop", the "Tutorial", the "Background", the waypoints "WayPoints",
+/// the gameplay camera rig "Follow"/"GameplayCamera" and the level's particles "Sparks" and clips "Sign".
 /// Both scenes' Game holds what GameParts lists (the shop screens, the message box, the banner, the coin store, ...).
 /// </summary>
 public static class Scenes
