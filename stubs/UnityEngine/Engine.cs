@@ -18,7 +18,6 @@ namespace UnityEngine
 	///   Engine.Prefab(go)               turn a built tree into an asset (out of the scene; no Awake); Instantiate copies it.
 	///   Engine.RegisterScene(name, build)   builders for Application.LoadLevel (index = order).
 	///   Engine.Reset()                  a clean engine as after a restart (keeps the builders; reloads PlayerPrefs from file).
-	///   Application.quitRequested / lastOpenedURL: recorded for the host.
 	///   Engine.Log (every Debug line: "message", "Warning: message", "Error: message", "Exception: ..."), Engine.Verbose.
 	/// Application.LoadLevel during a frame step (or inside a builder) happens at the end of that step (or after the
 	/// build); called by the host between steps it happens at once. LoadLevelAsync always waits for the end of a step.
