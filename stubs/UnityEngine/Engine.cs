@@ -216,7 +216,6 @@ namespace UnityEngine
 			Application.Reset ();
 			Physics.Reset ();
 			Resources.Reset ();
-			AudioListener.volume = 1; AudioListener.pause = false;
 			PlayerPrefs.Reload ();
 		}
 
