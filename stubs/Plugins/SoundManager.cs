@@ -22,7 +22,6 @@ public static class SoundManager
 	public static AudioSource PlaySFXLoop (GameObject target, AudioClip clip)
 	{
 		AudioSource source = target.AddComponent<AudioSource> ();
-		source.clip = clip;
 		source.loop = true;
 		return source;
 	}

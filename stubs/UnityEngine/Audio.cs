@@ -8,7 +8,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public bool loop;
 		public float volume = 1, panLevel = 1;
 

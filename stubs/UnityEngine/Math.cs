@@ -9,26 +9,11 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero { get { return new Vector2 (0, 0); } }
-		public static Vector2 one { get { return new Vector2 (1, 1); } }
-		public static Vector2 up { get { return new Vector2 (0, 1); } }
-		public static Vector2 right { get { return new Vector2 (1, 0); } }
-		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y); } }
 		public float sqrMagnitude { get { return x * x + y * y; } }
-		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? new Vector2 (x / m, y / m) : zero; } }
-		public static float Distance (Vector2 a, Vector2 b) { return (a - b).magnitude; }
-		public static float Dot (Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
-		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01 (t); return new Vector2 (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t); }
-		public static Vector2 Scale (Vector2 a, Vector2 b) { return new Vector2 (a.x * b.x, a.y * b.y); }
 		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2 (a.x + b.x, a.y + b.y); }
 		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2 (a.x - b.x, a.y - b.y); }
-		public static Vector2 operator - (Vector2 a) { return new Vector2 (-a.x, -a.y); }
-		public static Vector2 operator * (Vector2 a, float d) { return new Vector2 (a.x * d, a.y * d); }
-		public static Vector2 operator * (float d, Vector2 a) { return new Vector2 (a.x * d, a.y * d); }
-		public static Vector2 operator / (Vector2 a, float d) { return new Vector2 (a.x / d, a.y / d); }
 		public static bool operator == (Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 1e-9f; }
 		public static bool operator != (Vector2 a, Vector2 b) { return !(a == b); }
-		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
-		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y, 0); }
 		public override bool Equals (object o) { return o is Vector2 && ((Vector2)o).x == x && ((Vector2)o).y == y; }
 		public override int GetHashCode () { return x.GetHashCode () ^ (y.GetHashCode () << 2); }
 		public override string ToString () { return string.Format ("({0:F1}, {1:F1})", x, y); }
@@ -53,7 +38,6 @@ namespace UnityEngine
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public Vector3 normalized { get { return Normalize (this); } }
-		public void Set (float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
 		public static Vector3 Normalize (Vector3 v) { float m = v.magnitude; return m > 1e-5f ? v / m : zero; }
 		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
@@ -66,21 +50,12 @@ namespace UnityEngine
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator - (Vector3 a) { return new Vector3 (-a.x, -a.y, -a.z); }
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator * (float d, Vector3 a) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator / (Vector3 a, float d) { return new Vector3 (a.x / d, a.y / d, a.z / d); }
 		public static bool operator == (Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-9f; }
 		public static bool operator != (Vector3 a, Vector3 b) { return !(a == b); }
 		public override bool Equals (object o) { return o is Vector3 && ((Vector3)o).x == x && ((Vector3)o).y == y && ((Vector3)o).z == z; }
 		public override int GetHashCode () { return x.GetHashCode () ^ (y.GetHashCode () << 2) ^ (z.GetHashCode () >> 2); }
 		public override string ToString () { return string.Format ("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
-	}
-
-	[Serializable]
-	public struct Vector4
-	{
-		public float x, y, z, w;
-		public Vector4 (float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-		public static Vector4 zero { get { return new Vector4 (); } }
 	}
 
 	[Serializable]
@@ -173,14 +148,6 @@ namespace UnityEngine
 			float n = (float)Math.Sqrt (Dot (q, q));
 			return new Quaternion (q.x / n, q.y / n, q.z / n, q.w / n);
 		}
-		public static Quaternion Lerp (Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01 (t);
-			if (Dot (a, b) < 0) b = new Quaternion (-b.x, -b.y, -b.z, -b.w);
-			Quaternion r = new Quaternion (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t);
-			float n = (float)Math.Sqrt (Dot (r, r));
-			return n < 1e-9f ? identity : new Quaternion (r.x / n, r.y / n, r.z / n, r.w / n);
-		}
 		public override bool Equals (object o) { return o is Quaternion && this == (Quaternion)o; }
 		public override int GetHashCode () { return x.GetHashCode () ^ y.GetHashCode () ^ z.GetHashCode () ^ w.GetHashCode (); }
 		public override string ToString () { return string.Format ("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
@@ -194,30 +161,12 @@ namespace UnityEngine
 		public static Color white { get { return new Color (1, 1, 1, 1); } }
 		public static Color red { get { return new Color (1, 0, 0, 1); } }
 		public static Color green { get { return new Color (0, 1, 0, 1); } }
-		public static Color blue { get { return new Color (0, 0, 1, 1); } }
 		public static Color yellow { get { return new Color (1, 0.921568632f, 0.0156862754f, 1); } }
-		public static Color Lerp (Color a, Color b, float t) { t = Mathf.Clamp01 (t); return new Color (a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t); }
-		public static Color operator + (Color a, Color b) { return new Color (a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
-		public static Color operator - (Color a, Color b) { return new Color (a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
-		public static Color operator * (Color a, Color b) { return new Color (a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
-		public static Color operator * (Color a, float d) { return new Color (a.r * d, a.g * d, a.b * d, a.a * d); }
-		public static Color operator * (float d, Color a) { return a * d; }
-		public static Color operator / (Color a, float d) { return new Color (a.r / d, a.g / d, a.b / d, a.a / d); }
 		public static bool operator == (Color a, Color b) { return Math.Abs (a.r - b.r) < 1e-5f && Math.Abs (a.g - b.g) < 1e-5f && Math.Abs (a.b - b.b) < 1e-5f && Math.Abs (a.a - b.a) < 1e-5f; }
 		public static bool operator != (Color a, Color b) { return !(a == b); }
-		public static implicit operator Vector4 (Color c) { return new Vector4 (c.r, c.g, c.b, c.a); }
 		public override bool Equals (object o) { return o is Color && this == (Color)o; }
 		public override int GetHashCode () { return r.GetHashCode () ^ g.GetHashCode () ^ b.GetHashCode () ^ a.GetHashCode (); }
 		public override string ToString () { return string.Format ("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
-	}
-
-	[Serializable]
-	public struct Color32
-	{
-		public byte r, g, b, a;
-		public Color32 (byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public static implicit operator Color (Color32 c) { return new Color (c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
-		public static implicit operator Color32 (Color c) { return new Color32 ((byte)Mathf.RoundToInt (Mathf.Clamp01 (c.r) * 255), (byte)Mathf.RoundToInt (Mathf.Clamp01 (c.g) * 255), (byte)Mathf.RoundToInt (Mathf.Clamp01 (c.b) * 255), (byte)Mathf.RoundToInt (Mathf.Clamp01 (c.a) * 255)); }
 	}
 
 	[Serializable]
@@ -229,9 +178,6 @@ namespace UnityEngine
 		public float yMin { get { return y; } set { height += y - value; y = value; } }
 		public float xMax { get { return x + width; } set { width = value - x; } }
 		public float yMax { get { return y + height; } set { height = value - y; } }
-		public Vector2 center { get { return new Vector2 (x + width / 2, y + height / 2); } }
-		public Vector2 position { get { return new Vector2 (x, y); } set { x = value.x; y = value.y; } }
-		public Vector2 size { get { return new Vector2 (width, height); } }
 		public bool Contains (Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
 		public static bool operator == (Rect a, Rect b) { return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height; }
 		public static bool operator != (Rect a, Rect b) { return !(a == b); }
@@ -245,11 +191,9 @@ namespace UnityEngine
 	{
 		public Vector3 center, extents;
 		public Bounds (Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-		public Vector3 size { get { return extents * 2; } set { extents = value * 0.5f; } }
 		public Vector3 min { get { return center - extents; } set { SetMinMax (value, max); } }
 		public Vector3 max { get { return center + extents; } set { SetMinMax (min, value); } }
 		public void SetMinMax (Vector3 mn, Vector3 mx) { extents = (mx - mn) * 0.5f; center = mn + extents; }
-		public bool Contains (Vector3 p) { Vector3 a = min, b = max; return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z; }
 		public bool Intersects (Bounds o)
 		{
 			Vector3 a = min, b = max, c = o.min, d = o.max;
@@ -269,23 +213,17 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float PI = 3.14159274f;
-		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
 		public static float Sin (float f) { return (float)Math.Sin (f); }
 		public static float Cos (float f) { return (float)Math.Cos (f); }
 		public static float Tan (float f) { return (float)Math.Tan (f); }
-		public static float Asin (float f) { return (float)Math.Asin (f); }
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
-		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
 		public static float Abs (float f) { return Math.Abs (f); }
 		public static float Min (float a, float b) { return a < b ? a : b; }
 		public static int Min (int a, int b) { return a < b ? a : b; }
 		public static float Max (float a, float b) { return a > b ? a : b; }
 		public static int Max (int a, int b) { return a > b ? a : b; }
-		public static float Floor (float f) { return (float)Math.Floor (f); }
-		public static float Round (float f) { return (float)Math.Round (f, MidpointRounding.ToEven); }
-		public static int RoundToInt (float f) { return (int)Math.Round (f, MidpointRounding.ToEven); }
 		public static float Sign (float f) { return f >= 0f ? 1f : -1f; }
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01 (float v) { return v < 0 ? 0 : v > 1 ? 1 : v; }
@@ -300,6 +238,5 @@ namespace UnityEngine
 		public static float Range (float min, float max) { return min + (float)rng.NextDouble () * (max - min); }
 		/// <summary>min inclusive, max exclusive (min when max &lt;= min), like Unity.</summary>
 		public static int Range (int min, int max) { return max <= min ? min : rng.Next (min, max); }
-		public static Quaternion rotation { get { return Quaternion.Euler (Range (0f, 360f), Range (0f, 360f), Range (0f, 360f)); } }
 	}
 }
