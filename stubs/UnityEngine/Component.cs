@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Component / Behaviour / MonoBehaviour (Unity 4.x): component access, enabled,
-// coroutines, Invoke. The engine (Engine.cs) calls the magic methods by reflection.
+// coroutines. The engine (Engine.cs) calls the magic methods by reflection.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,7 +14,6 @@ namespace UnityEngine
 		public Transform transform { get { return go == null ? null : go.tf; } }
 		public override string name { get { return go == null ? base.name : go.name; } set { if (go != null) go.name = value; else base.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag (string t) { return go.CompareTag (t); }
 
 		public T GetComponent<T> () { return go.GetComponent<T> (); }
 		public Component GetComponent (string type) { return go.GetComponent (type); }
@@ -46,9 +45,7 @@ namespace UnityEngine
 	{
 		internal bool awoken, started, onEnabled, pending;
 
-		public Coroutine StartCoroutine (IEnumerator routine) { return Engine.StartCoroutine (this, routine, null); }
-
-		public void Invoke (string methodName, float time) { Engine.AddInvoke (this, methodName, time, -1f); }
+		public Coroutine StartCoroutine (IEnumerator routine) { return Engine.StartCoroutine (this, routine); }
 	}
 
 	/// <summary>Position, rotation and scale in a tree. World values compose the parents' scale, rotation and translation.</summary>
@@ -72,11 +69,9 @@ namespace UnityEngine
 			get { return par == null ? lr : par.rotation * lr; }
 			set { lr = par == null ? value : Quaternion.Inverse (par.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
 		public Vector3 lossyScale { get { return par == null ? ls : Vector3.Scale (par.lossyScale, ls); } }
 		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation (Vector3.right, value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation (Vector3.up, value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation (value); } }
 
 		public Transform parent {
 			get { return par; }

@@ -10,7 +10,7 @@ namespace UnityEngine
 	/// <summary>
 	/// The host's part of the engine (what Unity does and scripts never call).
 	/// Host API:
-	///   Engine.Step(dt)                 one frame: Start, FixedUpdate, physics, Update, coroutines/invokes, LateUpdate,
+	///   Engine.Step(dt)                 one frame: Start, FixedUpdate, physics, Update, coroutines, LateUpdate,
 	///                                   WaitForEndOfFrame, destroys, a LoadLevel asked during the frame, PlayerPrefs flush.
 	///   Engine.Run(frames, dt)          Step n times.
 	///   Engine.BuildScene(build)        run build in loading mode: Awake/OnEnable of what it creates run after it returns
@@ -34,13 +34,10 @@ namespace UnityEngine
 		internal static List<Animator> animators = new List<Animator> ();
 		internal static List<ParticleSystem> particles = new List<ParticleSystem> ();
 		internal static List<Coroutine> coroutines = new List<Coroutine> ();
-		internal static List<InvokeEntry> invokes = new List<InvokeEntry> ();
 		static List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>> ();
 		static List<MonoBehaviour> pendingAwake = new List<MonoBehaviour> ();
 		static int loading;
 		static bool inStep;
-
-		internal class InvokeEntry { public MonoBehaviour owner; public string method; public float time, rate; }
 
 		// ---------- scenes ----------
 		static List<string> sceneNames = new List<string> ();
@@ -112,7 +109,6 @@ namespace UnityEngine
 				foreach (MonoBehaviour b in behaviours) if (!b.destroyed && !b.go.IsAsset) survivors.Add (b);
 				Application.loadedLevelName = r.name;
 				Application.loadedLevel = r.index;
-				Time.timeSinceLevelLoad = 0;
 			}
 			if (build != null) BuildScene (build);
 			r.op.done = true;
@@ -128,23 +124,16 @@ namespace UnityEngine
 			if (inStep) return;
 			inStep = true;
 			try {
-				Time.unscaledDeltaTime = dt;
 				Time.deltaTime = dt * Time.timeScale;
 				Time.time += Time.deltaTime;
-				Time.unscaledTime += dt;
-				Time.realtimeSinceStartup += dt;
-				Time.timeSinceLevelLoad += Time.deltaTime;
 				Time.frameCount++;
 				RunStarts ();
 				if (Time.deltaTime > 0) {
-					Time.fixedDeltaTime = Time.deltaTime;
-					Time.fixedTime = Time.time;
 					CallAll ("FixedUpdate");
 					Physics.Simulate (Time.deltaTime);
 				}
 				CallAll ("Update");
 				RunCoroutines (false);
-				RunInvokes ();
 				foreach (Animator a in animators.ToArray ()) a.Advance (Time.deltaTime);
 				foreach (ParticleSystem p in particles.ToArray ()) p.Advance (Time.deltaTime);
 				CallAll ("LateUpdate");
@@ -206,7 +195,7 @@ namespace UnityEngine
 				foreach (Component c in g.components) c.destroyed = true;
 			}
 			objects.Clear (); behaviours.Clear (); colliders.Clear (); rigidbodies.Clear (); animators.Clear (); particles.Clear ();
-			coroutines.Clear (); invokes.Clear (); destroyQueue.Clear (); pendingAwake.Clear (); pendingLoads.Clear ();
+			coroutines.Clear (); destroyQueue.Clear (); pendingAwake.Clear (); pendingLoads.Clear ();
 			loading = 0;
 			inStep = false;
 			Log.Clear ();
@@ -522,7 +511,7 @@ namespace UnityEngine
 			MethodInfo m = FindMethod (b.GetType (), name, arg != null);
 			if (m == null) return false;
 			object r = Call (b, m, arg);
-			if (r is IEnumerator && !b.destroyed && b.go.activeInHierarchy) StartCoroutine (b, (IEnumerator)r, null);
+			if (r is IEnumerator && !b.destroyed && b.go.activeInHierarchy) StartCoroutine (b, (IEnumerator)r);
 			return true;
 		}
 
@@ -536,7 +525,7 @@ namespace UnityEngine
 				if (m == null) continue;
 				received = true;
 				object r = Call (b, m, arg);
-				if (r is IEnumerator && g.activeInHierarchy) StartCoroutine (b, (IEnumerator)r, null);
+				if (r is IEnumerator && g.activeInHierarchy) StartCoroutine (b, (IEnumerator)r);
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError ("SendMessage " + name + " has no receiver!");
@@ -559,19 +548,19 @@ namespace UnityEngine
 				MethodInfo m = FindMethod (b.GetType (), name, true);
 				if (m == null) continue;
 				object r = Call (b, m, m.GetParameters ().Length == 1 ? arg : null);
-				if (r is IEnumerator) StartCoroutine (b, (IEnumerator)r, null);
+				if (r is IEnumerator) StartCoroutine (b, (IEnumerator)r);
 			}
 		}
 
-		// ---------- coroutines & invokes ----------
-		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator routine, string methodName)
+		// ---------- coroutines ----------
+		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null || Object.IsNull (owner)) return null;
 			if (!owner.go.activeInHierarchy || owner.go.IsAsset) {
 				Debug.LogError ("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+			Coroutine c = new Coroutine { owner = owner };
 			c.stack.Push (routine);
 			coroutines.Add (c);
 			Advance (c);
@@ -619,42 +608,18 @@ namespace UnityEngine
 			}
 			coroutines.RemoveAll (c => c.done);
 		}
-
-		internal static void AddInvoke (MonoBehaviour owner, string method, float time, float rate)
-		{
-			invokes.Add (new InvokeEntry { owner = owner, method = method, time = Time.time + time, rate = rate });
-		}
-
-		static void RunInvokes ()
-		{
-			foreach (InvokeEntry i in invokes.ToArray ()) {
-				if (!invokes.Contains (i)) continue;
-				if (Object.IsNull (i.owner)) { invokes.Remove (i); continue; }
-				if (Time.time < i.time) continue;
-				if (i.rate > 0) i.time += Math.Max (i.rate, 1e-4f); else invokes.Remove (i);
-				MethodInfo m = FindMethod (i.owner.GetType (), i.method, false);
-				if (m == null) Debug.LogError ("Trying to Invoke method: " + i.owner.GetType ().Name + "." + i.method + " couldn't be called.");
-				else CallMagic (i.owner, i.method, null);
-			}
-		}
 	}
 
 	public static class Time
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
-		public static float unscaledTime { get; internal set; }
-		public static float realtimeSinceStartup { get; internal set; }
-		public static float timeSinceLevelLoad { get; internal set; }
-		public static float fixedTime { get; internal set; }
 		public static int frameCount { get; internal set; }
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		internal static void Reset ()
 		{
-			time = deltaTime = unscaledDeltaTime = unscaledTime = realtimeSinceStartup = timeSinceLevelLoad = fixedTime = 0;
-			frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f;
+			time = deltaTime = 0;
+			frameCount = 0; timeScale = 1;
 		}
 	}
 

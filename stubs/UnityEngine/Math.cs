@@ -117,23 +117,6 @@ namespace UnityEngine
 			set { this = Euler (value); }
 		}
 		static float Wrap (float a) { a %= 360f; if (a < 0) a += 360f; if (a > 359.9995f) a = 0; return a; }
-		public static Quaternion LookRotation (Vector3 forward) { return LookRotation (forward, Vector3.up); }
-		public static Quaternion LookRotation (Vector3 forward, Vector3 up)
-		{
-			forward = forward.normalized;
-			if (forward.sqrMagnitude < 1e-9f) return identity;
-			Vector3 right = Vector3.Cross (up, forward).normalized;
-			if (right.sqrMagnitude < 1e-9f) right = Vector3.right;
-			up = Vector3.Cross (forward, right);
-			float m00 = right.x, m01 = up.x, m02 = forward.x, m10 = right.y, m11 = up.y, m12 = forward.y, m20 = right.z, m21 = up.z, m22 = forward.z;
-			float tr = m00 + m11 + m22;
-			Quaternion q;
-			if (tr > 0) { float s = (float)Math.Sqrt (tr + 1) * 2; q = new Quaternion ((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s); }
-			else if (m00 > m11 && m00 > m22) { float s = (float)Math.Sqrt (1 + m00 - m11 - m22) * 2; q = new Quaternion (0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s); }
-			else if (m11 > m22) { float s = (float)Math.Sqrt (1 + m11 - m00 - m22) * 2; q = new Quaternion ((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s); }
-			else { float s = (float)Math.Sqrt (1 + m22 - m00 - m11) * 2; q = new Quaternion ((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s); }
-			return q;
-		}
 		public static Quaternion FromToRotation (Vector3 from, Vector3 to)
 		{
 			from = from.normalized; to = to.normalized;

@@ -64,8 +64,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal Stack<System.Collections.IEnumerator> stack = new Stack<System.Collections.IEnumerator> ();
-		internal System.Collections.IEnumerator routine;
-		internal string methodName;
 		internal object wait;
 		internal float waitUntil;
 		internal int lastFrame;
