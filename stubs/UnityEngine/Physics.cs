@@ -8,24 +8,13 @@ namespace UnityEngine
 {
 	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
 
-	[Flags]
-	public enum RigidbodyConstraints
-	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
-		FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
-	}
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
 		public float mass = 1, drag;
 		public bool isKinematic, useGravity = true, detectCollisions = true;
-		public RigidbodyConstraints constraints;
 		[NonSerialized] internal Vector3 accel;
 		[NonSerialized] internal bool sleeping;
-
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
 		public void AddForce (Vector3 force) { AddForce (force, ForceMode.Force); }
 		public void AddForce (Vector3 force, ForceMode mode)
@@ -50,9 +39,6 @@ namespace UnityEngine
 			v += accel * dt;
 			accel = Vector3.zero;
 			if (drag > 0) v *= 1f / (1f + drag * dt);
-			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
-			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
-			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
 			velocity = v;
 			transform.position += v * dt;
 		}
@@ -62,7 +48,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public PhysicMaterial material, sharedMaterial;
 
 		public Rigidbody attachedRigidbody {
 			get {
@@ -82,20 +67,11 @@ namespace UnityEngine
 				return new Bounds (transform.TransformPoint (LocalCenter), Vector3.Scale (LocalSize, s));
 			}
 		}
-		public bool Raycast (Ray ray, out RaycastHit hit, float distance)
-		{
-			hit = new RaycastHit ();
-			float d; Vector3 n;
-			if (!Physics.RayBox (ray.origin, ray.direction, bounds, out d, out n) || d > distance) return false;
-			hit = new RaycastHit { point = ray.GetPoint (d), distance = d, normal = n, collider = this };
-			return true;
-		}
 	}
 
 	public class BoxCollider : Collider
 	{
 		public Vector3 center, size = Vector3.one;
-		public Vector3 extents { get { return size * 0.5f; } set { size = value * 2; } }
 		internal override Vector3 LocalCenter { get { return center; } }
 		internal override Vector3 LocalSize { get { return size; } }
 	}
@@ -129,31 +105,16 @@ namespace UnityEngine
 		}
 	}
 
-	public class PhysicMaterial : Object { }
-
-	public struct ContactPoint
-	{
-		public Vector3 point, normal;
-		public Collider thisCollider, otherCollider;
-	}
-
 	public class Collision
 	{
 		public Collider collider;
-		public Rigidbody rigidbody;
-		public Vector3 relativeVelocity;
-		public ContactPoint[] contacts = new ContactPoint[0];
-		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -233,33 +194,20 @@ namespace UnityEngine
 				Engine.SendPhysics (p.a, "OnTrigger" + phase, p.b);
 				Engine.SendPhysics (p.b, "OnTrigger" + phase, p.a);
 			} else {
-				Engine.SendPhysics (p.a, "OnCollision" + phase, MakeCollision (p.a, p.b));
-				Engine.SendPhysics (p.b, "OnCollision" + phase, MakeCollision (p.b, p.a));
+				Engine.SendPhysics (p.a, "OnCollision" + phase, MakeCollision (p.b));
+				Engine.SendPhysics (p.b, "OnCollision" + phase, MakeCollision (p.a));
 			}
 		}
 
-		static Collision MakeCollision (Collider self, Collider other)
+		static Collision MakeCollision (Collider other)
 		{
-			Rigidbody rs = Object.IsNull (self) ? null : self.attachedRigidbody;
-			Rigidbody ro = Object.IsNull (other) ? null : other.attachedRigidbody;
-			Collision c = new Collision { collider = other, rigidbody = ro };
-			c.relativeVelocity = (ro != null ? ro.velocity : Vector3.zero) - (rs != null ? rs.velocity : Vector3.zero);
-			if (!Object.IsNull (self) && !Object.IsNull (other)) {
-				Bounds a = BoundsOf (self), b = BoundsOf (other);
-				Vector3 mn = Vector3.Max (a.min, b.min), mx = Vector3.Min (a.max, b.max);
-				Vector3 ov = mx - mn;
-				Vector3 d = a.center - b.center;
-				Vector3 normal = ov.x <= ov.y && ov.x <= ov.z ? new Vector3 (Mathf.Sign (d.x), 0, 0)
-					: ov.y <= ov.z ? new Vector3 (0, Mathf.Sign (d.y), 0) : new Vector3 (0, 0, Mathf.Sign (d.z));
-				c.contacts = new ContactPoint[] { new ContactPoint { point = (mn + mx) * 0.5f, normal = normal, thisCollider = self, otherCollider = other } };
-			}
-			return c;
+			return new Collision { collider = other };
 		}
 
 		// slab test; false when the origin is inside the box (like Unity)
-		internal static bool RayBox (Vector3 o, Vector3 d, Bounds b, out float dist, out Vector3 normal)
+		internal static bool RayBox (Vector3 o, Vector3 d, Bounds b, out float dist)
 		{
-			dist = 0; normal = Vector3.zero;
+			dist = 0;
 			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
 			int axis = -1;
 			Vector3 mn = b.min, mx = b.max;
@@ -276,9 +224,6 @@ namespace UnityEngine
 			}
 			if (tmin < 0 || axis < 0) return false;
 			dist = tmin;
-			Vector3 n = Vector3.zero;
-			n [axis] = d [axis] > 0 ? -1 : 1;
-			normal = n;
 			return true;
 		}
 
@@ -289,9 +234,9 @@ namespace UnityEngine
 			Vector3 dir = direction.normalized;
 			foreach (Collider c in Engine.colliders.ToArray ()) {
 				if (!Live (c) || ((1 << c.go.layer) & layerMask) == 0) continue;
-				float d; Vector3 n;
-				if (!RayBox (origin, dir, BoundsOf (c), out d, out n) || d > distance) continue;
-				l.Add (new RaycastHit { point = origin + dir * d, normal = n, distance = d, collider = c });
+				float d;
+				if (!RayBox (origin, dir, BoundsOf (c), out d) || d > distance) continue;
+				l.Add (new RaycastHit { point = origin + dir * d, distance = d, collider = c });
 			}
 			l.Sort ((a, b) => a.distance.CompareTo (b.distance));
 			return l.ToArray ();
@@ -308,13 +253,8 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		int mask;
-		public static implicit operator int (LayerMask m) { return m.mask; }
-		public static implicit operator LayerMask (int i) { LayerMask m = new LayerMask (); m.mask = i; return m; }
-
 		static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
 		static Dictionary<string, int> custom = new Dictionary<string, int> ();
-		internal static void Reset () { custom.Clear (); }
 
 		/// <summary>Built-in layers as in Unity; any other name gets the next free index from 8, the same each time.</summary>
 		public static int NameToLayer (string layerName)
