@@ -4,15 +4,7 @@ using System;
 
 namespace UnityEngine.SocialPlatforms
 {
-	public enum UserState { Online, OnlineAndAway, OnlineAndBusy, Offline, Playing }
-
-	public interface IUserProfile
-	{
-		string id { get; }
-		UserState state { get; }
-	}
-
-	public interface ILocalUser : IUserProfile
+	public interface ILocalUser
 	{
 		void Authenticate (Action<bool> callback);
 		bool authenticated { get; }
@@ -29,8 +21,6 @@ namespace UnityEngine.SocialPlatforms
 
 	internal class LocalUser : ILocalUser
 	{
-		public string id { get { return ""; } }
-		public UserState state { get { return UserState.Offline; } }
 		public bool authenticated { get { return false; } }
 		public void Authenticate (Action<bool> callback) { if (callback != null) callback (false); }
 	}
