@@ -9,8 +9,7 @@ using UnityEngine;
 public enum LanguageCode
 {
 	NOTDEFINED,
-	AR, BG, CA, CS, DA, DE, EL, EN, ES, ET, FA, FI, FR, HE, HI, HR, HU, ID, IT, JA, KO, LT, LV,
-	MS, NL, NO, PL, PT, RO, RU, SK, SL, SR, SV, TH, TR, UK, VI, ZH
+	EN, ES, FR, IT, JA, KO, PT, RU, TR, ZH
 }
 
 public static class Language
