@@ -1,10 +1,10 @@
 // Replacement for iTween (the tweening library), cut down to what the scripts use: MoveTo along a path
-// ("path") or to a point ("position", "x", "y", "z"), with "time" or "speed", "delay", "easetype",
-// "looptype" (none, loop, pingPong), "movetopath", "islocal", "name" and "oncomplete" (+ "oncompletetarget",
-// "oncompleteparams", sent with SendMessage); PutOnPath, PointOnPath, PathLength, Pause, Resume, Stop, Count
-// and Hash. As in iTween, MoveTo adds an iTween component to the object and the component moves it frame by
-// frame (in FixedUpdate when the object has a rigidbody, "physics", else in Update), following a Catmull-Rom
-// spline through the path points, as iTween does. Every ease type runs as linear; "orienttopath" is ignored.
+// ("path") or to a point ("position", "x", "y", "z"), with "time" or "speed", "delay", "looptype" (none, loop),
+// "movetopath", "islocal" and "oncomplete" (+ "oncompletetarget", "oncompleteparams", sent with SendMessage);
+// PutOnPath, PointOnPath, PathLength, Pause, Resume, Stop and Hash. As in iTween, MoveTo adds an iTween component
+// to the object and the component moves it frame by frame (in FixedUpdate when the object has a rigidbody,
+// "physics", else in Update), following a Catmull-Rom spline through the path points, as iTween does. Every
+// ease runs as linear ("easetype" is ignored, as are "orienttopath" and "name").
 // It also keeps the project's own additions read by NPC.cs: the public percentage, runningTime, physics and
 // isLocal, UpdatePercentage(), GetFirstPathPoint(), GetSecondPathPoint(), UpdateFirstPath(Vector3) and
 // updateFirstPosition/firstPositionUpdate/secondPositionUpdate, which set the first two points of the path
@@ -18,22 +18,16 @@ public class iTween : MonoBehaviour
 {
 	public enum EaseType
 	{
-		easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic,
-		easeInQuart, easeOutQuart, easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint,
-		easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo,
-		easeInCirc, easeOutCirc, easeInOutCirc, linear, spring, easeInBounce, easeOutBounce, easeInOutBounce,
-		easeInBack, easeOutBack, easeInOutBack, easeInElastic, easeOutElastic, easeInOutElastic, punch
+		linear
 	}
 
 	public enum LoopType
 	{
 		none,
-		loop,
-		pingPong
+		loop
 	}
 
-	public string id, type, method, _name;
-	public EaseType easeType = EaseType.easeOutExpo;
+	public string type;
 	public LoopType loopType = LoopType.none;
 	public float time, delay, percentage, runningTime;
 	public bool isRunning, isPaused, physics, isLocal;
@@ -48,7 +42,7 @@ public class iTween : MonoBehaviour
 	Hashtable tweenArguments = new Hashtable ();
 	// A path: control point, points, control point. A plain move: start, end.
 	Vector3[] vector3s;
-	bool usePath, reverse, loop, generated, disposed;
+	bool usePath, loop, generated, disposed;
 	float delayLeft;
 
 	public static Hashtable Hash (params object[] args)
@@ -75,10 +69,6 @@ public class iTween : MonoBehaviour
 			clean[e.Key.ToString ().ToLower ()] = v;
 		}
 		clean["type"] = "move";
-		clean["method"] = "to";
-		if (!clean.Contains ("id")) {
-			clean["id"] = Guid.NewGuid ().ToString ();
-		}
 		iTween tween = target.AddComponent<iTween> ();
 		tween.RetrieveArgs (clean);
 		tweens.Add (tween);
@@ -87,28 +77,14 @@ public class iTween : MonoBehaviour
 	void RetrieveArgs (Hashtable args)
 	{
 		tweenArguments = args;
-		id = (string)args["id"];
 		type = (string)args["type"];
-		method = (string)args["method"];
-		_name = args.Contains ("name") ? (string)args["name"] : null;
 		usePath = args.Contains ("path");
 		time = args.Contains ("time") ? (float)args["time"] : 1f;
 		physics = GetComponent<Rigidbody> () != null;
 		delay = args.Contains ("delay") ? (float)args["delay"] : 0f;
 		delayLeft = delay;
 		if (args.Contains ("looptype")) {
-			if (args["looptype"] is LoopType) {
-				loopType = (LoopType)args["looptype"];
-			} else {
-				loopType = (LoopType)Enum.Parse (typeof(LoopType), (string)args["looptype"], true);
-			}
-		}
-		if (args.Contains ("easetype")) {
-			if (args["easetype"] is EaseType) {
-				easeType = (EaseType)args["easetype"];
-			} else {
-				easeType = (EaseType)Enum.Parse (typeof(EaseType), (string)args["easetype"], true);
-			}
+			loopType = (LoopType)args["looptype"];
 		}
 		isLocal = args.Contains ("islocal") && (bool)args["islocal"];
 	}
@@ -145,7 +121,7 @@ public class iTween : MonoBehaviour
 			}
 		}
 		ApplyFirstPositionUpdate ();
-		if (!reverse ? percentage < 1f : percentage > 0f) {
+		if (percentage < 1f) {
 			Apply ();
 			UpdatePercentage ();
 		} else {
@@ -280,7 +256,7 @@ public class iTween : MonoBehaviour
 	public void UpdatePercentage ()
 	{
 		runningTime += Time.deltaTime;
-		percentage = reverse ? 1f - runningTime / time : runningTime / time;
+		percentage = runningTime / time;
 	}
 
 	void TweenComplete ()
@@ -291,14 +267,9 @@ public class iTween : MonoBehaviour
 		if (loopType == LoopType.none) {
 			Dispose ();
 		} else {
-			if (loopType == LoopType.loop) {
-				percentage = 0f;
-				runningTime = 0f;
-				Apply ();
-			} else {
-				reverse = !reverse;
-				runningTime = 0f;
-			}
+			percentage = 0f;
+			runningTime = 0f;
+			Apply ();
 			loop = true;
 			delayLeft = delay;
 		}
@@ -395,13 +366,6 @@ public class iTween : MonoBehaviour
 		}
 	}
 
-	public static void Stop ()
-	{
-		foreach (iTween t in Live ()) {
-			t.Dispose ();
-		}
-	}
-
 	public static void Stop (GameObject target)
 	{
 		foreach (iTween t in On (target)) {
@@ -409,24 +373,9 @@ public class iTween : MonoBehaviour
 		}
 	}
 
-	public static int Count ()
-	{
-		return Live ().Count;
-	}
-
-	public static int Count (GameObject target)
-	{
-		return On (target).Count;
-	}
-
 	public static void PutOnPath (GameObject target, Vector3[] path, float percent)
 	{
 		target.transform.position = PointOnPath (path, percent);
-	}
-
-	public static void PutOnPath (Transform target, Vector3[] path, float percent)
-	{
-		target.position = PointOnPath (path, percent);
 	}
 
 	public static Vector3 PointOnPath (Vector3[] path, float percent)

@@ -7,7 +7,6 @@ using UnityEngine;
 public class iTweenPath : MonoBehaviour
 {
 	public string pathName = "";
-	public Color pathColor = new Color (0f, 1f, 1f, 1f);
 	public List<Vector3> nodes = new List<Vector3> () { Vector3.zero, Vector3.zero };
 	public int nodeCount;
 	public bool displayPath = true;
