@@ -6,17 +6,9 @@ public class tk2dCameraResolutionOverride
 {
 	public enum AutoScaleMode
 	{
-		None,
-		FitWidth,
-		FitHeight,
-		FitVisible,
-		StretchToFit,
-		ClosestMultipleOfTwo,
-		PixelPerfect,
-		Fill
+		None
 	}
 
-	public string name = "Wildcard Override";
 	public int width = -1;
 	public int height = -1;
 	public float scale = 1f;

@@ -14,14 +14,11 @@ public class tk2dTextMesh : MonoBehaviour
 	public float LineSpacing;
 	public float Spacing;
 	public int wordWrapWidth;
-	public Vector3 scale = new Vector3 (1f, 1f, 1f);
 	// What the last Commit() showed.
 	public string committedText = "";
-	public int commitCount;
 
 	public void Commit ()
 	{
 		committedText = text;
-		commitCount++;
 	}
 }

@@ -1,6 +1,7 @@
 // Replacement for 2D Toolkit's UI items (tk2dUIItem, tk2dUIScrollableArea, tk2dUITweenItem). There is no
 // touch input on UI items here: the host or the scripts press them with SimulateClick() (or SimulatePress()
-// and SimulateRelease()), and the item raises its events in tk2d's order: down, up, click, release.
+// and SimulateRelease()), and the item raises its events in tk2d's order: down, up, click, release (each kind that
+// the scripts subscribe to).
 using System;
 using UnityEngine;
 
@@ -8,18 +9,12 @@ public class tk2dUIItem : MonoBehaviour
 {
 	public event Action OnDown;
 	public event Action OnUp;
-	public event Action OnClick;
 	public event Action OnRelease;
 	public event Action<tk2dUIItem> OnDownUIItem;
-	public event Action<tk2dUIItem> OnUpUIItem;
 	public event Action<tk2dUIItem> OnClickUIItem;
 	public event Action<tk2dUIItem> OnReleaseUIItem;
 
 	bool isPressed;
-
-	public bool IsPressed {
-		get { return isPressed; }
-	}
 
 	bool CanPress ()
 	{
@@ -51,16 +46,8 @@ public class tk2dUIItem : MonoBehaviour
 		if (OnUp != null) {
 			OnUp ();
 		}
-		if (OnUpUIItem != null) {
-			OnUpUIItem (this);
-		}
-		if (overItem) {
-			if (OnClick != null) {
-				OnClick ();
-			}
-			if (OnClickUIItem != null) {
-				OnClickUIItem (this);
-			}
+		if (overItem && OnClickUIItem != null) {
+			OnClickUIItem (this);
 		}
 		if (OnRelease != null) {
 			OnRelease ();
@@ -81,9 +68,9 @@ public class tk2dUIItem : MonoBehaviour
 	}
 }
 
-// Horizontal scrolling only (the scripts use no other axis): Value 0..1 places contentContainer at
-// x = -Value * (ContentLength - VisibleAreaLength). While the background is not held, swipeCurrVelocity
-// (units per frame) keeps moving the content and slows down.
+// Horizontal scrolling only (the scripts use no other axis): while the background is not held,
+// swipeCurrVelocity (units per frame) keeps moving contentContainer, with x kept from
+// -(ContentLength - VisibleAreaLength) to 0, and slows down.
 public class tk2dUIScrollableArea : MonoBehaviour
 {
 	public GameObject contentContainer;
@@ -100,23 +87,6 @@ public class tk2dUIScrollableArea : MonoBehaviour
 	float Range ()
 	{
 		return Mathf.Max (contentLength - VisibleAreaLength, 0f);
-	}
-
-	public float Value {
-		get {
-			if (contentContainer == null || Range () <= 0f) {
-				return 0f;
-			}
-			return Mathf.Max (0f, Mathf.Min (1f, -contentContainer.transform.localPosition.x / Range ()));
-		}
-		set {
-			if (contentContainer == null) {
-				return;
-			}
-			float v = Mathf.Max (0f, Mathf.Min (1f, value));
-			Vector3 p = contentContainer.transform.localPosition;
-			contentContainer.transform.localPosition = new Vector3 (-v * Range (), p.y, p.z);
-		}
 	}
 
 	void Update ()
