@@ -18,14 +18,13 @@ namespace UnityEngine
 	///   Engine.Prefab(go)               turn a built tree into an asset (out of the scene; no Awake); Instantiate copies it.
 	///   Engine.RegisterScene(name, build)   builders for Application.LoadLevel (index = order).
 	///   Engine.Reset()                  a clean engine as after a restart (keeps the builders; reloads PlayerPrefs from file).
-	///   Engine.Log (every Debug line: "message", "Warning: message", "Error: message", "Exception: ..."), Engine.Verbose.
+	///   Engine.Log (every Debug line: "message", "Warning: message", "Error: message", "Exception: ...").
 	/// Application.LoadLevel during a frame step (or inside a builder) happens at the end of that step (or after the
 	/// build); called by the host between steps it happens at once. LoadLevelAsync always waits for the end of a step.
 	/// </summary>
 	public static class Engine
 	{
 		public static readonly List<string> Log = new List<string> ();
-		public static bool Verbose;
 
 		internal static List<GameObject> objects = new List<GameObject> ();
 		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour> ();
@@ -625,14 +624,9 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		static void Write (string line, bool error)
-		{
-			Engine.Log.Add (line);
-			if (Engine.Verbose) { if (error) Console.Error.WriteLine (line); else Console.WriteLine (line); }
-		}
-		public static void Log (object message) { Write (message == null ? "Null" : message.ToString (), false); }
-		public static void LogWarning (object message) { Write ("Warning: " + message, false); }
-		public static void LogError (object message) { Write ("Error: " + message, true); }
+		public static void Log (object message) { Engine.Log.Add (message == null ? "Null" : message.ToString ()); }
+		public static void LogWarning (object message) { Engine.Log.Add ("Warning: " + message); }
+		public static void LogError (object message) { Engine.Log.Add ("Error: " + message); }
 		public static void LogException (Exception e)
 		{
 			Engine.Log.Add ("Exception: " + e);

@@ -6,26 +6,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1, drag;
-		public bool isKinematic, useGravity = true, detectCollisions = true;
+		public bool isKinematic, useGravity = true;
 		[NonSerialized] internal Vector3 accel;
 		[NonSerialized] internal bool sleeping;
 
-		public void AddForce (Vector3 force) { AddForce (force, ForceMode.Force); }
-		public void AddForce (Vector3 force, ForceMode mode)
+		public void AddForce (Vector3 force)
 		{
-			float m = mass > 0 ? mass : 1;
-			switch (mode) {
-			case ForceMode.Force: accel += force / m; break;
-			case ForceMode.Acceleration: accel += force; break;
-			case ForceMode.Impulse: velocity += force / m; break;
-			case ForceMode.VelocityChange: velocity += force; break;
-			}
+			accel += force;
 			sleeping = false;
 		}
 		public void AddTorque (Vector3 torque) { }
@@ -38,7 +28,6 @@ namespace UnityEngine
 			if (useGravity) v += Physics.gravity * dt;
 			v += accel * dt;
 			accel = Vector3.zero;
-			if (drag > 0) v *= 1f / (1f + drag * dt);
 			velocity = v;
 			transform.position += v * dt;
 		}
@@ -58,45 +47,26 @@ namespace UnityEngine
 				return null;
 			}
 		}
-		internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
 		internal virtual Vector3 LocalSize { get { return Vector3.one; } }
 		public Bounds bounds {
 			get {
 				Vector3 s = transform.lossyScale;
 				s = new Vector3 (Math.Abs (s.x), Math.Abs (s.y), Math.Abs (s.z));
-				return new Bounds (transform.TransformPoint (LocalCenter), Vector3.Scale (LocalSize, s));
+				return new Bounds (transform.position, Vector3.Scale (LocalSize, s));
 			}
 		}
 	}
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center, size = Vector3.one;
-		internal override Vector3 LocalCenter { get { return center; } }
+		public Vector3 size = Vector3.one;
 		internal override Vector3 LocalSize { get { return size; } }
-	}
-
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		internal override Vector3 LocalCenter { get { return center; } }
-		internal override Vector3 LocalSize { get { return Vector3.one * radius * 2; } }
-		// a sphere grows with the largest scale axis
-		internal Vector3 UniformScale ()
-		{
-			Vector3 s = transform.lossyScale;
-			float m = Math.Max (Math.Abs (s.x), Math.Max (Math.Abs (s.y), Math.Abs (s.z)));
-			return new Vector3 (m, m, m);
-		}
 	}
 
 	public class CapsuleCollider : Collider
 	{
-		public Vector3 center;
 		public float radius = 0.5f, height = 2;
 		public int direction = 1;
-		internal override Vector3 LocalCenter { get { return center; } }
 		internal override Vector3 LocalSize {
 			get {
 				float d = radius * 2, h = Math.Max (height, d);
@@ -135,18 +105,11 @@ namespace UnityEngine
 
 		internal static void Reset () { gravity = new Vector3 (0, -9.81f, 0); pairs.Clear (); ignored.Clear (); }
 
-		public static void IgnoreCollision (Collider a, Collider b) { IgnoreCollision (a, b, true); }
-		public static void IgnoreCollision (Collider a, Collider b, bool ignore) { if (ignore) ignored.Add (Key (a, b)); else ignored.Remove (Key (a, b)); }
+		public static void IgnoreCollision (Collider a, Collider b) { ignored.Add (Key (a, b)); }
 
 		static bool Live (Collider c) { return !c.destroyed && c.enabled && c.go.activeInHierarchy && !c.go.IsAsset; }
 
-		internal static Bounds BoundsOf (Collider c)
-		{
-			Bounds b = c.bounds;
-			SphereCollider s = c as SphereCollider;
-			if (s != null) b = new Bounds (b.center, Vector3.Scale (s.LocalSize, s.UniformScale ()));
-			return b;
-		}
+		internal static Bounds BoundsOf (Collider c) { return c.bounds; }
 
 		internal static void Simulate (float dt)
 		{
@@ -166,7 +129,6 @@ namespace UnityEngine
 					Rigidbody ra = rbs [i], rb = rbs [j];
 					if (ra == null && rb == null) continue;
 					if (ra != null && ra == rb) continue;
-					if ((ra != null && !ra.detectCollisions) || (rb != null && !rb.detectCollisions)) continue;
 					Collider a = live [i], b = live [j];
 					bool trig = a.isTrigger || b.isTrigger;
 					// like Unity: a collision (not a trigger) needs a non-kinematic body

@@ -93,8 +93,6 @@ namespace UnityEngine
 		public Rect pixelInset;
 	}
 
-	public class Font : Object { }
-
 	public class GUIStyleState
 	{
 		public Texture2D background;
@@ -115,7 +113,7 @@ namespace UnityEngine
 		public static GUIContent none { get { return new GUIContent (); } }
 	}
 
-	/// <summary>Immediate-mode GUI: draws nothing, buttons are never pressed.</summary>
+	/// <summary>Immediate-mode GUI: draws nothing.</summary>
 	public static class GUI
 	{
 		static GUISkin skinValue;
@@ -134,7 +132,6 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool playOnAwake = true;
-		public float playbackSpeed = 1;
 		[NonSerialized] int state = -1; // -1 not told yet, 0 stopped, 1 playing, 2 paused
 		[NonSerialized] float t;
 
@@ -149,7 +146,7 @@ namespace UnityEngine
 		public void Stop () { Stop (true); }
 		public void Stop (bool withChildren) { state = 0; if (withChildren) ForChildren (p => p.Stop (false)); }
 		public void Clear () { }
-		internal void Advance (float dt) { if (isPlaying && go.activeInHierarchy && !go.IsAsset) t += dt * playbackSpeed; }
+		internal void Advance (float dt) { if (isPlaying && go.activeInHierarchy && !go.IsAsset) t += dt; }
 		void ForChildren (Action<ParticleSystem> a)
 		{
 			foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem> (true)) if (p != this) a (p);
