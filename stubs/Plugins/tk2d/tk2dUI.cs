@@ -1,7 +1,6 @@
 // Replacement for 2D Toolkit's UI items (tk2dUIItem, tk2dUIScrollableArea, tk2dUITweenItem). There is no
 // touch input on UI items here: the host or the scripts press them with SimulateClick() (or SimulatePress()
-// and SimulateRelease()), and the item raises its events in tk2d's order: down, up, click, release (each kind that
-// the scripts subscribe to).
+// and SimulateRelease()), and the item raises its events in tk2d's order: down, up, click, release.
 using System;
 using UnityEngine;
 
