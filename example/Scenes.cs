@@ -476,11 +476,10 @@ public static class Scenes
 	/// TextUpdate); Scroller.maxPages is their count.</summary>
 	static void Chapters (MainMenu menu, GameObject content)
 	{
-		string[] scenes = ChapterScenes;
 		Scroller scroller = menu.scroller.GetComponent<Scroller> ();
-		scroller.maxPages = scenes.Length;
-		for (int n = 1; n <= scenes.Length; n++) {
-			GameObject chapter = Obj (scenes [n - 1], content);
+		scroller.maxPages = ChapterScenes.Length;
+		for (int n = 1; n <= ChapterScenes.Length; n++) {
+			GameObject chapter = Obj (ChapterScenes [n - 1], content);
 			chapter.transform.localPosition = new Vector3 ((n - 1) * scroller.pageWidth, 0, 0);
 			ChapterButton cb = chapter.AddComponent<ChapterButton> ();
 			cb.uiItem = chapter.AddComponent<tk2dUIItem> ();
@@ -615,12 +614,13 @@ public static class Scenes
 	}
 
 	/// <summary>A portal's character prefabs: one for each of its fields, prefabMordecai .. prefabDeath (prefabHiFiveGhost
-	/// for HighFiveGhost) and prefabGolfCart, the golf cart power-up's leader.</summary>
-	static void Characters (Portal p)
+	/// for HighFiveGhost) and prefabGolfCart, the golf cart power-up's leader; built once, or those of sharedWith.</summary>
+	static void Characters (Portal p, Portal sharedWith)
 	{
 		foreach (Player.Type type in Enum.GetValues (typeof (Player.Type))) {
 			string name = type == Player.Type.HighFiveGhost ? "HiFiveGhost" : Player.TypeToName (type);
-			typeof (Portal).GetField ("prefab" + name).SetValue (p, Character (type));
+			FieldInfo field = typeof (Portal).GetField ("prefab" + name);
+			field.SetValue (p, sharedWith != null ? field.GetValue (sharedWith) : Character (type));
 		}
 	}
 
@@ -891,7 +891,7 @@ public static class Scenes
 		return Engine.Prefab (go);
 	}
 
-	static Portal PortalObj (string name, string type, Game game, GameObject container)
+	static Portal PortalObj (string name, string type, Game game, GameObject container, Portal sharedWith = null)
 	{
 		GameObject go = Obj (name);
 		go.transform.position = new Vector3 (200, 20, 0);
@@ -906,7 +906,7 @@ public static class Scenes
 		p.portalClosedParticles = Obj ("ClosedParticles", go);
 		p.portalClosedParticles.AddComponent<ParticleSystem> ();
 		p.prefabExplosion = Engine.Prefab (Obj ("Explosion"));
-		Characters (p);
+		Characters (p, sharedWith);
 		p.tutorialGreenPortal = Obj ("TutorialGreenPortal");   // where the tutorial's green portal opens (ahead of the spawn)
 		p.tutorialGreenPortal.transform.position = new Vector3 (120, 20, 0);
 		p.tutorialPurplePortal = Obj ("TutorialPurplePortal", go);
@@ -976,8 +976,9 @@ public static class Scenes
 		// portals
 		GameObject portals = Obj ("Portals");
 		for (int i = 0; i < 3; i++) Obj ("Portal" + i, portals).transform.position = new Vector3 (60 + 60 * i, 20, 0);
-		game.greenPortalPrefab = PortalObj ("PortalGreen", "Green", game, portals).gameObject;
-		PortalObj ("PortalPurple", "Purple", game, portals);
+		Portal green = PortalObj ("PortalGreen", "Green", game, portals);
+		game.greenPortalPrefab = green.gameObject;
+		PortalObj ("PortalPurple", "Purple", game, portals, green);   // the same character prefabs
 
 		// pickups
 		PickupManager pm = Add<PickupManager> ("PickupManager");
