@@ -156,6 +156,10 @@ public class Pickup : MonoBehaviour
                     if (this.type == Type.DeathSandwich)
                     {
                         PickupManager.manager.pickupDeathSandwichCount--;
+                        if (PickupManager.manager.pickupDeathSandwichCount <= 0)
+                        {
+                            PickupManager.manager.pickupDeathSandwichCount = 0;
+                        }
                     }
 
                     Destroy(this.gameObject);

@@ -152,6 +152,15 @@ public class LevelPickupTests : EngineTest
 		Assert.InRange (Time.time - at, 13f, 13.5f);
 		Assert.Equal (0, Manager.pickupDeathSandwichCount);
 		Until (() => Sandwiches ().Length > 0, 60);
+
+		// the next one, taken in its last 0.5 s of blinking, is counted down once
+		Rates.pickupRate = 100;
+		Pickup second = Sandwiches () [0];
+		second.time = 0;
+		Frames (80);
+		Touch (second.transform);
+		Until (() => second == null);
+		Assert.Equal (0, Manager.pickupDeathSandwichCount);
 	}
 
 	[Fact]

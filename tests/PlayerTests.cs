@@ -109,6 +109,11 @@ public class PlayerTests : EngineTest
 		Frames (60);
 		Assert.Equal (Scenes.SpawnPoint.y, p.transform.position.y, 1);
 		Assert.False (p.playerAnimator.GetBool ("Jump"));
+
+		// the keyboard's Jump button jumps as the pad does
+		Input.SetButton ("Jump", true);
+		Frames (6);
+		Assert.True (p.transform.position.y > Scenes.SpawnPoint.y + 20, "y " + p.transform.position.y);
 	}
 
 	[Fact]

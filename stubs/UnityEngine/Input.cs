@@ -1,5 +1,5 @@
 // Stand-in for Unity's device input and screen (Input, Touch, KeyCode, Screen, SystemInfo). The host sets the
-// device state (Input.SetTouches/SetKey/SetAxis/SetJoystickNames, Screen.SetResolution).
+// device state (Input.SetTouches/SetKey/SetButton/SetAxis/SetJoystickNames, Screen.SetResolution).
 using System;
 using System.Collections.Generic;
 
@@ -35,7 +35,7 @@ namespace UnityEngine
 	/// </summary>
 	public static class Input
 	{
-		static HashSet<string> keys = new HashSet<string> (), prevKeys = new HashSet<string> ();
+		static HashSet<string> keys = new HashSet<string> (), prevKeys = new HashSet<string> (), buttons = new HashSet<string> ();
 		static Dictionary<string, float> axes = new Dictionary<string, float> ();
 		static Touch[] touchList = new Touch[0];
 		static string[] joysticks = new string[0];
@@ -45,7 +45,7 @@ namespace UnityEngine
 
 		internal static void Reset ()
 		{
-			keys.Clear (); prevKeys.Clear (); axes.Clear ();
+			keys.Clear (); prevKeys.Clear (); buttons.Clear (); axes.Clear ();
 			touchList = new Touch[0]; joysticks = new string[0];
 			acceleration = Vector3.zero; deviceOrientation = DeviceOrientation.Unknown;
 		}
@@ -67,6 +67,7 @@ namespace UnityEngine
 		public static void SetTouches (params Touch[] touches) { touchList = touches == null ? new Touch[0] : (Touch[])touches.Clone (); }
 		public static void SetKey (KeyCode key, bool down) { SetKey (KeyName (key), down); }
 		public static void SetKey (string name, bool down) { if (down) keys.Add (name); else keys.Remove (name); }
+		public static void SetButton (string name, bool down) { if (down) buttons.Add (name); else buttons.Remove (name); }
 		public static void SetAxis (string name, float value) { axes [name] = value; }
 		public static void SetJoystickNames (params string[] names) { joysticks = names == null ? new string[0] : (string[])names.Clone (); }
 
@@ -79,8 +80,8 @@ namespace UnityEngine
 		public static bool GetKey (string name) { return keys.Contains (name); }
 		public static bool GetKeyDown (KeyCode key) { return GetKeyDown (KeyName (key)); }
 		public static bool GetKeyDown (string name) { return keys.Contains (name) && !prevKeys.Contains (name); }
-		/// <summary>No button is set by the host, so none is down.</summary>
-		public static bool GetButton (string name) { return false; }
+		/// <summary>A virtual button of the Input Manager ("Jump", ...), down while the host holds it.</summary>
+		public static bool GetButton (string name) { return buttons.Contains (name); }
 		public static float GetAxis (string name) { float v; return axes.TryGetValue (name, out v) ? v : 0f; }
 
 		/// <summary>Unity's name of a key ("return", "escape", "enter", "joystick button 0", ...).</summary>
