@@ -96,6 +96,13 @@ public static class Program
 			Scenes.Tap ("NextScreen");
 			PlayResultClips (results, events, 20);
 		}
+		// the upgrade shop's intro ends: the portal prize meter takes the level's portals
+		Animation intro = Game.game.shopUpgrades.GetComponent<Animation> ();
+		if (intro.IsPlaying (Scenes.UpgradeShopIntro)) {
+			intro.Stop ();
+			Game.game.shopUpgrades.GetComponent<GUIScreen> ().FinishUpgradeShopIntro ();
+			Console.WriteLine ("upgrade shop: portals toward the next prize (" + SaveSystem.GetTotalPortalsClosedCurrentPrizeName () + ") " + SaveSystem.TotalPortalsClosedForCurrentPrize ());
+		}
 		Scenes.Tap ("Menu");
 		StepUntil (() => Application.loadedLevelName == "menu", 30);
 		Engine.Run (5, dt);

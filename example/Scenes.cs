@@ -10,7 +10,7 @@ using UnityEngine;
 /// scene (ChapterScenes), the level buttons "Level_1".."Level_10" under "LevelButtons/Levels_Group", and what
 /// MenuScreens lists (the CN menu and its screens, the back buttons, the pad's selections).
 /// Chapter (one builder for the five chapter scenes, with each chapter's level data): "Main Camera", "Game",
-/// "SpawnController" (a prefab of every enemy type), "PickupManager" (pickups, the hot dog guy; in chapter 5 the boss),
+/// "SpawnController" (a prefab of every enemy type), "PickupManager" (pickups, the critical hit and Death's fire, the hot dog guy; in chapter 5 the boss),
 /// "PortalGreen", "PortalPurple" (a prefab of every character and the golf cart), a projectile prototype
 /// "Projectile<Type>" for each character who shoots, "Floor", "PlayerSpawn", the pads "PadMove"/"PadFire"/"PadJump",
 /// the HUD with its power-up and "Pause" buttons, the screens "ResultsScreen" (its "Menu", "Retry", "Next", its next
@@ -163,6 +163,7 @@ public static class Scenes
 			card.scrollerIndex = ScoreSystem.IndexForCharacter (name);
 			card.transform.localPosition = new Vector3 (card.scrollerIndex * roster.pageWidth, 0, 0);
 			card.exclamationMark = Obj ("New", card.gameObject);
+			card.exclamationMark.SetActive (false);
 			GameObject group = Obj ("Group", card.gameObject);
 			GameObject model = Obj ("PlayerModel", group);
 			model.AddComponent<Costume> ();
@@ -183,6 +184,7 @@ public static class Scenes
 		shop.upgradeShopMorePortalsText = Text ("MorePortals", shop.gameObject);
 		shop.upgradeShopUntilNextText = Text ("UntilNext", shop.gameObject);
 		shop.upgradeShopNextPrize = Sprite ("NextPrize", shop.gameObject);
+		shop.gameObject.AddComponent<Animation> ().clip = new AnimationClip { name = UpgradeShopIntro };   // plays when shown
 		game.shopUpgrades = Screen (shop).gameObject;
 
 		game.shopPlayerUpgrades = Upgrades (gui).gameObject;
@@ -195,6 +197,9 @@ public static class Scenes
 		Counters (game);
 		game.iapScreen = IAPScreen (gui);
 	}
+
+	/// <summary>The upgrade shop's intro clip, whose end calls its GUIScreen.FinishUpgradeShopIntro (the portal prize meter).</summary>
+	public const string UpgradeShopIntro = "UpgradeShop_Intro";
 
 	/// <summary>The settings screen "SettingsScreen": the control options settingsScreenControlOption1..4 that it switches,
 	/// a SettingsButton named after each type that SettingsButton acts on, with its label (the music and sound buttons
@@ -387,7 +392,8 @@ public static class Scenes
 	static PopsBoxScreen PopsBox (GameObject parent)
 	{
 		PopsBoxScreen p = Add<PopsBoxScreen> ("PopsBoxScreen", parent);
-		p.gameObject.AddComponent<Animation> ();
+		Animation clips = p.gameObject.AddComponent<Animation> ();
+		foreach (string c in new [] { "PopsBox_Idle_BeforePress", "PopsBox_reward", "PopsBox_Outro" }) clips.AddClip (new AnimationClip { name = c }, c);
 		p.popsboxLargeButton = Button ("PopsBoxLarge", ShopButton.Type.PopsBoxOpen, p.gameObject).gameObject;
 		p.popsboxLargeButton.AddComponent<BoxCollider> ();
 		p.nextButton = Button ("MoveOn", ShopButton.Type.None, p.gameObject).gameObject;
@@ -464,7 +470,7 @@ public static class Scenes
 		game.cameraObject = cam;
 		GameParts (game);
 		game.titleScreenIntroBG = Obj ("TitleScreenIntroBG", game.gameObject);
-		game.titleScreenIntroBG.AddComponent<Animation> ();
+		game.titleScreenIntroBG.AddComponent<Animation> ().AddClip (new AnimationClip { name = "main_menu_fade_out_black" }, "main_menu_fade_out_black");
 		game.titleScreenMordecaiRigbyAnimator = Obj ("TitleScreenAnimator", game.gameObject);
 		game.titleScreenMordecaiRigbyAnimator.AddComponent<Animator> ();
 		game.titleScreenMordecaiRigbyAnimator.SetActive (false);
@@ -478,6 +484,7 @@ public static class Scenes
 	{
 		Scroller scroller = menu.scroller.GetComponent<Scroller> ();
 		scroller.maxPages = ChapterScenes.Length;
+		scroller.chapterLabel = menu.chapterLabel;
 		for (int n = 1; n <= ChapterScenes.Length; n++) {
 			GameObject chapter = Obj (ChapterScenes [n - 1], content);
 			chapter.transform.localPosition = new Vector3 ((n - 1) * scroller.pageWidth, 0, 0);
@@ -501,8 +508,8 @@ public static class Scenes
 	/// "Selection" marker on each level button;
 	/// the CN menu "CNMenuCommon/CNMenu", open at boot, with a labelled CNMenuButton of each name that CNMenuButton acts
 	/// on, its screens "CreditsScreen" and "InstructionsScreen" with their "close", the web view's "CloseWebView"; the
-	/// settings screen, the upgrade shop (with "CloseMenuShop"), its character scroller, the power-up shop and the IAP
-	/// screen are the Game's; the title screen's models "MordecaiModel" and "RigbyModel" (ResolutionAdjust) under its animator.</summary>
+	/// settings screen, the upgrade shop (with "CloseMenuShop" and "OpenPowerUpShop"), its character scroller, the
+	/// power-up shop (with the HUD's shelf, MenuShelf) and the IAP screen are the Game's; the title screen's models "MordecaiModel" and "RigbyModel" (ResolutionAdjust) under its animator.</summary>
 	static void MenuScreens (MainMenu menu, Game game)
 	{
 		Text ("StarsTotal", menu.scroller).AddComponent<TextUpdate> ().type = TextUpdate.Type.RankTotal;
@@ -534,6 +541,8 @@ public static class Scenes
 		Button ("CloseMenuShop", ShopButton.Type.CloseMainMenuUpgradeShop, game.shopUpgrades);
 		menu.UpgradeShopScroller = game.shopPlayerScroller;
 		menu.PowerUpShop = game.shop;
+		Button ("OpenPowerUpShop", ShopButton.Type.OpenPowerUpShop, game.shopUpgrades);
+		MenuShelf (game);
 		menu.IAPScreen = game.iapScreen;
 
 		foreach (string n in new [] { "Mordecai", "Rigby" }) {
@@ -543,6 +552,18 @@ public static class Scenes
 			r.sharedMaterial.mainTexture = new Texture2D (1, 1) { name = n.ToLower () + "_c1_1x" };
 			r.gameObject.AddComponent<ResolutionAdjust> ();
 		}
+	}
+
+	/// <summary>The menu's HUD "GameUI" (GameComponent): of it the power-up shop shows only its shelf "PowerUpShelf",
+	/// with the power-up counts "KeyboardCount", "GolfCartCount", "DoubleJumpCount".</summary>
+	static void MenuShelf (Game game)
+	{
+		game.gameUI = Obj ("GameUI");
+		GameObject shelf = Obj ("PowerUpShelf", game.gameUI);
+		game.gameUI.AddComponent<GameComponent> ().gameUIPowerUpShelfGroup = shelf;
+		foreach (string p in new [] { "Keyboard", "GolfCart", "DoubleJump" })
+			Text (p + "Count", shelf).AddComponent<TextUpdate> ().type = (TextUpdate.Type)Enum.Parse (typeof (TextUpdate.Type), "PowerUp" + p + "Count");
+		shelf.SetActive (false);
 	}
 
 	// ---------- the chapters ----------
@@ -640,6 +661,8 @@ public static class Scenes
 		p.disableTime = 2;
 		p.bulletSmall = Sprite ("bulletSmall", go);
 		p.bulletLarge = Sprite ("bulletLarge", go);
+		p.upgradeObject = Obj ("PowerShot", go);
+		p.upgradeObject.SetActive (false);
 		return go;
 	}
 
@@ -759,6 +782,28 @@ public static class Scenes
 		p.blinkSprite = Obj ("Blink", go);
 		if (type == Pickup.Type.DeathSandwich) p.activateCollider = Blast (go);
 		return Engine.Prefab (go);
+	}
+
+	/// <summary>An effect prefab that goes by itself after a second (SelfDestruct).</summary>
+	static GameObject Effect (string name)
+	{
+		GameObject go = Obj (name);
+		go.AddComponent<SelfDestruct> ();
+		return Engine.Prefab (go);
+	}
+
+	/// <summary>Death's attack fire "DeathAttackFire": a melee hit where the attack lands, with its fully upgraded look
+	/// "PowerShot" (off), gone after a second.</summary>
+	static GameObject DeathAttackFire ()
+	{
+		GameObject go = Effect ("DeathAttackFire");
+		go.AddComponent<Rigidbody> ().isKinematic = true;
+		Box (go, new Vector3 (30, 30, 20), true);
+		Projectile fire = go.AddComponent<Projectile> ();
+		fire.melee = true;
+		fire.upgradeObject = Obj ("PowerShot", go);
+		fire.upgradeObject.SetActive (false);
+		return go;
 	}
 
 	/// <summary>The death sandwich's blast: a melee trigger over the screen, off until the pickup.</summary>
@@ -993,6 +1038,9 @@ public static class Scenes
 		pm.prefabPowerUpStrength = PowerUp ("PowerUp_Strength", "PowerUp_Strength");
 		pm.prefabHotDogGuy = HotDogGuy ();
 		pm.prefabPicklesExplosion = Engine.Prefab (Obj ("PicklesExplosion"));
+		pm.prefabCriticalHit = Effect ("CriticalHit");
+		Text ("Text", pm.prefabCriticalHit);
+		pm.prefabDeathAttackFire = DeathAttackFire ();
 		if (chapter == 5) Boss (pm);
 
 		// HUD and screens

@@ -202,6 +202,21 @@ public class MenuTests : EngineTest
 		Assert.True (menu.UpgradeShop.activeSelf);
 		Assert.True (menu.UpgradeShopScroller.activeSelf);
 		Assert.False (menu.titleScreen.activeSelf);
+
+		// its power-up shop shows the HUD's shelf with the counts, sells, and gives the pad back to the upgrade screen
+		Scenes.Tap ("OpenPowerUpShop");
+		GameObject shelf = Game.game.gameUI.GetComponent<GameComponent> ().gameUIPowerUpShelfGroup;
+		Assert.True (menu.PowerUpShop.activeSelf && shelf.activeSelf);
+		Assert.False (menu.UpgradeShop.GetComponent<GameControllerSelection> ().enabled);
+		int keyboards = SaveSystem.GetCountForPowerUp ("Keyboard") + 3;
+		SaveSystem.AddToTotalLooseChange (250);
+		Scenes.Tap ("Keyboard3x");
+		Game.game.shopMessageBox.GetComponent<MessageBox> ().ButtonConfirmRight.GetComponent<tk2dUIItem> ().SimulateClick ();
+		Assert.Equal (keyboards, SaveSystem.GetCountForPowerUp ("Keyboard"));
+		Assert.Equal (keyboards.ToString (), MenuScene.Child (shelf, "KeyboardCount").GetComponent<tk2dTextMesh> ().text);
+		Scenes.Tap ("ClosePowerUpShop");
+		Assert.False (menu.PowerUpShop.activeSelf || shelf.activeSelf);
+		Assert.True (menu.UpgradeShop.GetComponent<GameControllerSelection> ().enabled);
 		Scenes.Tap ("CloseMenuShop");
 		Assert.False (menu.UpgradeShop.activeSelf);
 		Assert.True (menu.titleScreen.activeSelf);

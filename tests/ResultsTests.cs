@@ -171,6 +171,10 @@ public class ResultsTests : ShopSceneTest
 		Assert.True (box.popsboxLargeButton.GetComponent<BoxCollider> ().enabled);
 		Assert.False (box.popsboxButton.activeSelf);
 
+		// the second box, then "Move on": the outro, whose end leaves for the results
+		Tap (box.popsboxLargeButton);
+		Tap (box.nextButton);
+		Assert.True (game.popsBoxScreen.GetComponent<Animation> ().IsPlaying ("PopsBox_Outro"));
 		box.FinishedOutro ();
 		Assert.False (game.popsBoxScreen.activeSelf);
 		Assert.True (game.resultsScreen.activeSelf);

@@ -56,6 +56,7 @@ public class ShopTests : ShopSceneTest
 		Assert.Equal ("character", SaveSystem.GetTotalPortalsClosedCurrentPrizeName ());
 		Assert.False (SaveSystem.CheckCharacterUnlocked ("Pops"));
 
+		Assert.True (game.shopUpgrades.GetComponent<Animation> ().IsPlaying (Scenes.UpgradeShopIntro));   // its end pays
 		shop.FinishUpgradeShopIntro ();
 		Assert.True (SaveSystem.CheckCharacterUnlocked ("Pops"));
 		Assert.Equal ("40 more portals", TextOf (shop.upgradeShopMorePortalsText));

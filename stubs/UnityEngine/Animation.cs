@@ -75,10 +75,12 @@ namespace UnityEngine
 		public float normalizedTime { get; set; }
 	}
 
-	/// <summary>Legacy animation: keeps clips and states; Play records the playing state (IsPlaying until Stop).</summary>
+	/// <summary>Legacy animation: keeps clips and states; Play records the playing state (IsPlaying until Stop). With
+	/// playAutomatically its default clip plays when its object is activated.</summary>
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
+		public bool playAutomatically = true;
 		List<AnimationState> states = new List<AnimationState> ();
 
 		public AnimationState this [string name] { get { return Find (name); } }

@@ -247,7 +247,11 @@ namespace UnityEngine
 
 		internal static void ActivateTree (GameObject g)
 		{
-			foreach (Component c in g.components.ToArray ()) if (c is MonoBehaviour) Activate ((MonoBehaviour)c);
+			foreach (Component c in g.components.ToArray ()) {
+				if (c is MonoBehaviour) Activate ((MonoBehaviour)c);
+				Animation a = c as Animation;
+				if (a != null && a.playAutomatically && a.enabled && g.activeInHierarchy) a.Play ();
+			}
 			foreach (Transform ch in g.tf.children.ToArray ()) if (ch.go.active && g.activeInHierarchy) ActivateTree (ch.go);
 		}
 
