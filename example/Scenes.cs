@@ -10,10 +10,10 @@ using UnityEngine;
 /// scene (ChapterScenes), the level buttons "Level_1".."Level_10" under "LevelButtons/Levels_Group", and what
 /// MenuScreens lists (the CN menu and its screens, the back buttons, the pad's selections).
 /// Chapter (one builder for the five chapter scenes, with each chapter's level data): "Main Camera", "Game",
-/// "SpawnController" (a prefab of every enemy type), "PickupManager" (pickups, the critical hit and Death's fire, the hot dog guy; in chapter 5 the boss),
-/// "PortalGreen", "PortalPurple" (a prefab of every character and the golf cart), a projectile prototype
-/// "Projectile<Type>" for each character who shoots, "Floor", "PlayerSpawn", the pads "PadMove"/"PadFire"/"PadJump",
-/// the HUD with its power-up and "Pause" buttons, the screens "ResultsScreen" (its "Menu", "Retry", "Next", its next
+/// "SpawnController" (a prefab of every enemy type), "PickupManager" (pickups, the critical hit and Death's fire, the
+/// hot dog guy; in chapter 5 the boss), "PortalGreen", "PortalPurple" (a prefab of every character and the golf cart),
+/// a projectile prototype "Projectile<Type>" for each character who shoots (its power shot "PowerShot" off), "Floor",
+/// "PlayerSpawn", the pads "PadMove"/"PadFire"/"PadJump", the HUD with its power-up and "Pause" buttons, the screens "ResultsScreen" (its "Menu", "Retry", "Next", its next
 /// button "NextScreen", its clips ResultsClips on its animationObject), "StageClearScreen", "GameOverScreen",
 /// "AlmostThereScreen", "PauseScreen", "HotDogGuyShop", the "Tutorial", the "Background", the waypoints "WayPoints",
 /// the gameplay camera rig "Follow"/"GameplayCamera" and the level's particles "Sparks" and clips "Sign".
@@ -509,7 +509,8 @@ public static class Scenes
 	/// the CN menu "CNMenuCommon/CNMenu", open at boot, with a labelled CNMenuButton of each name that CNMenuButton acts
 	/// on, its screens "CreditsScreen" and "InstructionsScreen" with their "close", the web view's "CloseWebView"; the
 	/// settings screen, the upgrade shop (with "CloseMenuShop" and "OpenPowerUpShop"), its character scroller, the
-	/// power-up shop (with the HUD's shelf, MenuShelf) and the IAP screen are the Game's; the title screen's models "MordecaiModel" and "RigbyModel" (ResolutionAdjust) under its animator.</summary>
+	/// power-up shop (with the HUD's shelf, MenuShelf) and the IAP screen are the Game's; the title screen's models
+	/// "MordecaiModel" and "RigbyModel" (ResolutionAdjust) under its animator.</summary>
 	static void MenuScreens (MainMenu menu, Game game)
 	{
 		Text ("StarsTotal", menu.scroller).AddComponent<TextUpdate> ().type = TextUpdate.Type.RankTotal;
