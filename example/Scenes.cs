@@ -647,7 +647,8 @@ public static class Scenes
 	}
 
 	/// <summary>A projectile prototype in the scene, tagged "Attack" (the portal finds it by name and hides it), with its
-	/// small and large shots "bulletSmall" and "bulletLarge" (the large one while the strength power-up lasts).</summary>
+	/// small and large shots "bulletSmall" and "bulletLarge" (the large one while the strength power-up lasts) and the power
+	/// shot "PowerShot" (off; a fully upgraded character's shots show it).</summary>
 	public static GameObject ProjectileProto (string name)
 	{
 		GameObject go = Obj (name);
