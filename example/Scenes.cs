@@ -233,10 +233,16 @@ public static class Scenes
 	{
 		Text ("Coins", game.shopUpgrades).AddComponent<TextUpdate> ().type = TextUpdate.Type.LooseChange;
 		Text ("Coins", game.shop).AddComponent<TextUpdate> ().type = TextUpdate.Type.LooseChange;
-		Text ("KeyboardCount", game.shop).AddComponent<TextUpdate> ().type = TextUpdate.Type.PowerUpKeyboardCount;
-		Text ("GolfCartCount", game.shop).AddComponent<TextUpdate> ().type = TextUpdate.Type.PowerUpGolfCartCount;
-		Text ("DoubleJumpCount", game.shop).AddComponent<TextUpdate> ().type = TextUpdate.Type.PowerUpDoubleJumpCount;
+		PowerUpCounts (game.shop);
 		Text ("Cost", game.shopUpgrades.GetComponent<GUIScreen> ().ButtonSkip).AddComponent<TextUpdate> ().type = TextUpdate.Type.LevelSkipCost;
+	}
+
+	/// <summary>The power-up counts "KeyboardCount", "GolfCartCount", "DoubleJumpCount" (TextUpdate) under parent.</summary>
+	static void PowerUpCounts (GameObject parent)
+	{
+		Text ("KeyboardCount", parent).AddComponent<TextUpdate> ().type = TextUpdate.Type.PowerUpKeyboardCount;
+		Text ("GolfCartCount", parent).AddComponent<TextUpdate> ().type = TextUpdate.Type.PowerUpGolfCartCount;
+		Text ("DoubleJumpCount", parent).AddComponent<TextUpdate> ().type = TextUpdate.Type.PowerUpDoubleJumpCount;
 	}
 
 	/// <summary>A roster card's model shows its character's equipped costume (a textured renderer that the costume
@@ -562,8 +568,7 @@ public static class Scenes
 		game.gameUI = Obj ("GameUI");
 		GameObject shelf = Obj ("PowerUpShelf", game.gameUI);
 		game.gameUI.AddComponent<GameComponent> ().gameUIPowerUpShelfGroup = shelf;
-		foreach (string p in new [] { "Keyboard", "GolfCart", "DoubleJump" })
-			Text (p + "Count", shelf).AddComponent<TextUpdate> ().type = (TextUpdate.Type)Enum.Parse (typeof (TextUpdate.Type), "PowerUp" + p + "Count");
+		PowerUpCounts (shelf);
 		shelf.SetActive (false);
 	}
 
@@ -663,9 +668,15 @@ public static class Scenes
 		p.disableTime = 2;
 		p.bulletSmall = Sprite ("bulletSmall", go);
 		p.bulletLarge = Sprite ("bulletLarge", go);
-		p.upgradeObject = Obj ("PowerShot", go);
-		p.upgradeObject.SetActive (false);
+		PowerShot (p);
 		return go;
+	}
+
+	/// <summary>A shot's power shot "PowerShot": off, shown on a fully upgraded character's shots.</summary>
+	static void PowerShot (Projectile p)
+	{
+		p.upgradeObject = Obj ("PowerShot", p.gameObject);
+		p.upgradeObject.SetActive (false);
 	}
 
 	/// <summary>The enemy types that each chapter's waves bring, in turn (chapter 1 first).</summary>
@@ -803,8 +814,7 @@ public static class Scenes
 		Box (go, new Vector3 (30, 30, 20), true);
 		Projectile fire = go.AddComponent<Projectile> ();
 		fire.melee = true;
-		fire.upgradeObject = Obj ("PowerShot", go);
-		fire.upgradeObject.SetActive (false);
+		PowerShot (fire);
 		return go;
 	}
 
