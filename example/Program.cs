@@ -33,7 +33,8 @@ public static class Program
 		Player first = Game.game.playersInGame [0].GetComponent<Player> ();
 		Console.WriteLine ("character spawned: " + first.name + " (" + first.type + "), through the green portal: portals closed " + Game.game.portalsClosed);
 
-		// the level: stand and fire at enemies in range, jump when one is close, walk to coins and into an open green portal
+		// the level: stand and fire at enemies in range, jump when one is close, walk to coins ahead and into an open green
+		// portal on either side
 		HashSet<NPC> seen = new HashSet<NPC> ();
 		Portal green = Game.game.greenPortalPrefab.GetComponent<Portal> ();
 		bool walking = false, tutorial = Tutorial.TutorialOn ();
@@ -47,11 +48,12 @@ public static class Program
 			float target = green.collider.enabled ? green.transform.position.x : float.MaxValue;
 			foreach (Pickup p in UnityEngine.Object.FindObjectsOfType<Pickup> ())
 				if (p.type == Pickup.Type.Coin && p.transform.position.x > leader.position.x) target = Math.Min (target, p.transform.position.x);
-			bool walk = target < 350 && target > leader.position.x && nearest > 150;
+			bool walk = target < 350 && Math.Abs (target - leader.position.x) > 5 && nearest > 150;
+			Vector2 drag = new Vector2 (target < leader.position.x ? -40 : 40, 0);
 
 			List<Touch> touches = new List<Touch> ();
-			if (walk) touches.Add (new Touch (0, walking ? moveAt + new Vector2 (40, 0) : moveAt, walking ? TouchPhase.Moved : TouchPhase.Began));
-			else if (walking) touches.Add (new Touch (0, moveAt + new Vector2 (40, 0), TouchPhase.Ended));
+			if (walk) touches.Add (new Touch (0, walking ? moveAt + drag : moveAt, walking ? TouchPhase.Moved : TouchPhase.Began));
+			else if (walking) touches.Add (new Touch (0, moveAt, TouchPhase.Ended));
 			walking = walk;
 			if (nearest < 200 && f % 8 < 2) touches.Add (new Touch (1, fireAt, f % 8 == 0 ? TouchPhase.Began : TouchPhase.Ended));
 			if (nearest < 60 && f % 20 < 2) touches.Add (new Touch (2, jumpAt, f % 20 == 0 ? TouchPhase.Began : TouchPhase.Ended));
@@ -61,6 +63,7 @@ public static class Program
 				int pad = step == 3 ? 0 : step == 4 ? 2 : 1;
 				Vector2 at = new [] { moveAt, fireAt, jumpAt } [pad] + new Vector2 (f % 60 == 1 ? 40 : 0, 0);
 				touches = new List<Touch> { new Touch (pad, at, f % 60 == 0 ? TouchPhase.Began : f % 60 == 1 ? TouchPhase.Moved : TouchPhase.Ended) };
+				walking = false;   // the walking finger is lifted for the tap
 			}
 			Input.SetTouches (touches.ToArray ());
 

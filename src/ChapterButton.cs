@@ -76,7 +76,7 @@ public class ChapterButton : MonoBehaviour {
 
    if(buttonGraphic != null) buttonGraphic.transform.localScale = new Vector3(1f, 1f, 1f);
 
-   if(buttonGroup.GetComponent<tk2dUIItem>() != null) buttonGroup.GetComponent<tk2dUITweenItem>().enabled = true;
+   if(buttonGroup.GetComponent<tk2dUITweenItem>() != null) buttonGroup.GetComponent<tk2dUITweenItem>().enabled = true;
 
    uiItem.enabled = true;
   } else {

@@ -764,9 +764,9 @@ public class GUIScreen : MonoBehaviour {
 				
 				// Calculate ranks results screen
 				
-				if(setupPositions == false && isEndless){
+				if(setupPositions == false && SpawnController.endless){
 					setupPositions = true;
-					portalCountPosition = resultsScreenPortalScore.transform.position;
+					portalCountPosition = resultsScreenPortalScore.transform.localPosition;
 
 				}
 				
@@ -827,7 +827,7 @@ public class GUIScreen : MonoBehaviour {
 						resultsScreenStarThreeNumberLabel.text = resultsScreenRank3ScoreNeeded.ToString();
 						resultsScreenStarThreeNumberLabel.Commit();
 						
-						// The portal score is shifted 48 units left of the first-seen world
+						// The portal score is shifted 48 units left of the first-seen local
 						// position. This is re-applied every frame below so animations cannot move
 						// it back.
 						resultsScreenPortalScore.transform.localPosition = new Vector3(portalCountPosition.x - 48, resultsScreenPortalScore.transform.localPosition.y ,resultsScreenPortalScore.transform.localPosition.z);
@@ -1163,11 +1163,11 @@ public class GUIScreen : MonoBehaviour {
     				}
 				}
 				
-				// This block is not guarded by a once-only flag. While endless is active and star
-				// 1 is set, it re-commits the text and calls
-				// FinishedResultsScreenPortalCountUpEndless every frame.
+				// Once the endless count has finished with star 1 set, this re-commits the final
+				// text and calls FinishedResultsScreenPortalCountUpEndless every frame; before
+				// that the running count stays on show.
 				if(startResultsPortalCountUpEndless == true){
-					if(awardStar1){
+					if(awardStar1 && finishedCountUp){
 						
 						resultsScreenPortalCountUpText.text = this.portalsCountUpTarget.ToString();
 						resultsScreenPortalCountUpText.Commit();

@@ -1601,6 +1601,7 @@ public class Game : MonoBehaviour
 			portraitGroup.SetActive(true);
 			gameUI.GetComponent<GameComponent>().gameUICenterGroup.SetActive(true);
 		}else{
+			Resume();
 			gameUI.GetComponent<GameComponent>().gameUIPowerUpShelfGroup.SetActive(false);
 		}
 	}

@@ -97,9 +97,9 @@ public class GameControllerSelection : MonoBehaviour {
 						}
 					}
 				} else {
-					// Removing from the list during the for loop skips the entry after each
-					// removed null.
+					// Stepping back after the removal keeps the entry after the null.
 					selectionsVertical.Remove(t);
+					i--;
 				}
 			}
 		}
@@ -168,8 +168,9 @@ public class GameControllerSelection : MonoBehaviour {
 	void OnDisable(){
 
 
-		// Hands input back to the screen that was active before this one opened.
-		if (previousSelectionType != currentActiveType) {
+		// Hands input back to the screen that was active before this one opened, only while this
+		// screen is the active one: a screen closing behind another leaves the open one active.
+		if (currentActiveType == selectionType && previousSelectionType != currentActiveType) {
 			currentActiveType = previousSelectionType;
 		}
 
@@ -467,8 +468,7 @@ public class GameControllerSelection : MonoBehaviour {
 					MakeSelectionCurrent(selectionsFiltered[currentIndex]);
 				}
 			}
-			if (containsVertical) {
-				// Unlike the horizontal list, this index is used without checking it is in range.
+			if (containsVertical && currentIndexVertical < selectionsFilteredVertical.Count) {
 				MakeSelectionCurrentVertical (selectionsFilteredVertical [currentIndexVertical]);
 			}
 		}

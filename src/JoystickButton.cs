@@ -26,6 +26,12 @@ public class JoystickButton : MonoBehaviour {
 		uiItem.OnRelease += OnRelease;
 	}
 	
+	void OnDisable(){
+		uiItem.OnDown -= ButtonDown;
+		uiItem.OnUp -= ButtonOnUp;
+		uiItem.OnRelease -= OnRelease;
+	}
+	
 	void OnRelease(){
 		targetObject.SetActive(false);
 	}

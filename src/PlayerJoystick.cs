@@ -471,7 +471,7 @@ public class PlayerJoystick : MonoBehaviour
 
                 if (touchType == TouchType.touchFire)
                 {
-                    if (buttonA > 0f || Input.GetKey(KeyCode.KeypadEnter) || Input.GetKey("enter") || Input.GetKey("x") || Input.GetKeyDown(KeyCode.Return))
+                    if (buttonA > 0f || Input.GetKey(KeyCode.KeypadEnter) || Input.GetKey("enter") || Input.GetKey("x") || Input.GetKey(KeyCode.Return))
                     {
                         actionInputActivated = true;
                         keyboardPressed = true;
@@ -550,12 +550,14 @@ public class PlayerJoystick : MonoBehaviour
         if (count == 0)
         {
             // While a controller or key input is active, the slot indices are kept even with no
-            // touches.
+            // touches. Otherwise the finger is let go here too, as a lift that fell between two
+            // fixed steps was never seen as Ended.
             if (!keyboardPressed)
             {
                 touchMoveIndex = -1;
                 touchFireIndex = -1;
                 touchJumpIndex = -1;
+                StopMoving();
             }
         }
         else
@@ -908,11 +910,11 @@ public class PlayerJoystick : MonoBehaviour
             swipeLeftInputActivated = false;
         }
 
-        // Overwrites any actionInputActivated set earlier in this call, so only an owned slot or
-        // the keyboard keeps it on here.
+        // Overwrites any actionInputActivated set earlier in this call, so only an owned slot, the
+        // keyboard or the gamepad's button keeps it on here.
         if (touchType == TouchType.touchJump)
         {
-            if (touchJumpIndex != -1 || (Input.GetButton("Jump")))
+            if (touchJumpIndex != -1 || (Input.GetButton("Jump")) || keyboardPressed)
             {
                 actionInputActivated = true;
             }
@@ -925,7 +927,7 @@ public class PlayerJoystick : MonoBehaviour
 
         if (touchType == TouchType.touchFire)
         {
-            if (touchFireIndex != -1 || Input.GetKey(KeyCode.KeypadEnter) || Input.GetKey("enter") || Input.GetKey("x") || Input.GetKeyDown(KeyCode.Return))
+            if (touchFireIndex != -1 || Input.GetKey(KeyCode.KeypadEnter) || Input.GetKey("enter") || Input.GetKey("x") || Input.GetKey(KeyCode.Return) || keyboardPressed)
             {
                 actionInputActivated = true;
             }

@@ -218,10 +218,12 @@ public class Scroller : MonoBehaviour
 		if( scroller != null )
 		{			
 			// Sets scrollToPercentEvent with progress already at 1, so the next ScrollToPageUpdate
-			// ends at once, and scrollInstant stops the snap logic from running over it.
+			// ends at once, and scrollInstant stops the snap logic from running over it. A scroll
+			// still running is restarted, so its old target is not kept.
 			float c = -( page * pageWidth );
 			scrollToPage = page;	
 			scrollToPercentEvent = true;	
+			startedAction = false;
 			deltaLerpScrollTo = 1f;
 			scrollInstant = true;
 			scroller.contentContainer.transform.localPosition = new Vector3( c, scroller.contentContainer.transform.localPosition.y, scroller.contentContainer.transform.localPosition.z ); 		

@@ -28,6 +28,7 @@ public class tk2dAnimationAdapter : MonoBehaviour
         if (text != null)
         {
             text.color = color;
+            text.Commit();
         }
     }
 
