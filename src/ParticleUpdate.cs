@@ -67,7 +67,7 @@ public class ParticleUpdate : MonoBehaviour {
             // Renderers without ResolutionAdjust keep their texture and enabled state unchanged.
             if (renderer.transform.gameObject.GetComponent<ResolutionAdjust>() == null)
             {
-                Debug.Log("Missing Resolution Script For Material " + texture.name );
+                Debug.Log("Missing Resolution Script For Material " + (texture != null ? texture.name : "") );
                 continue;
             }
             string resolution_name = renderer.transform.gameObject.GetComponent<ResolutionAdjust>().CurrentTextureName();

@@ -50,9 +50,9 @@ public class Pickup : MonoBehaviour
 
         if (this.floats == true)
         {
-            // Adds a sine offset to the current position each frame rather than to a fixed base,
-            // so the pickup drifts by the integrated wave.
-            this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y + this.amplitude * Mathf.Sin(this.speed * Time.time), this.transform.position.z);
+            // Adds this frame's change of the sine wave to the current position, so the pickup
+            // bobs by amplitude around its path whatever the frame rate.
+            this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y + this.amplitude * (Mathf.Sin(this.speed * Time.time) - Mathf.Sin(this.speed * (Time.time - Time.deltaTime))), this.transform.position.z);
         }
     }
 

@@ -272,6 +272,11 @@ public class PickupManager : MonoBehaviour
 			AudioClip clip = (AudioClip) Resources.Load("Audio/sfx_hotdogguy_appearinstage");
 			Game.game.PlayOneShotClip(clip);
 		}
+		else
+		{
+			// No hot dog guy came, so none is showing and the timer runs again.
+			showingHotDogGuy = false;
+		}
 	}
 
 	public void SpawnCoins(Vector3 position)
@@ -654,14 +659,14 @@ public class PickupManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Picks an index with weight chances[i]. The roll is inclusive of sum, so with {50, 50} it
-	/// lands on 0..100 and index 1 wins 51 of 101 rolls. With {0, 100} index 0 can never win, and
-	/// any roll past the earlier weights falls through to the last index.
+	/// Picks an index with weight chances[i]. The roll lands on 0..sum-1, so with {50, 50} each
+	/// index wins 50 of 100 rolls. With {0, 100} index 0 can never win, and with {100, 0} index 1
+	/// can never win.
 	/// </summary>
 	static int BiasedRandom(params int[] chances)
 	{
 		int sum = Sum(chances);
-		int num = RandomRange(0, sum);
+		int num = RandomRange(0, sum - 1);
 		
 		for (int i = 0; i < chances.Length - 1; i++)
 		{

@@ -174,12 +174,13 @@ public class Portal : MonoBehaviour {
         }
       }
 
-      // In level 2 with the tutorial on, a purple cap of 0 still lets a portal open after step 8.
-      // Step 14 is excluded.
+      // In level 2 with the tutorial on, a purple cap of 0 still lets a portal open after step 8,
+      // and the tutorial moves on one step when it opens. Step 14 is excluded.
+      bool tutorialPortal = false;
       if (portalType == "Purple" && portalCap == 0 && ScoreSystem.CurrentLevel == 2 && Tutorial.TutorialOn() && Tutorial.currentStep > 8) {
         if (Tutorial.currentStep != 14) {
           canAnimate = true;
-          Tutorial.AdvanceStep();
+          tutorialPortal = true;
         }
       }
 
@@ -214,6 +215,10 @@ public class Portal : MonoBehaviour {
             animationFBX.SetActive(false);
             animationSprite.gameObject.SetActive(true);
             animationSprite.Play("Portal_" + portalType + "_Intro");
+
+            if (tutorialPortal) {
+              Tutorial.AdvanceStep();
+            }
           }
         }
       }

@@ -511,7 +511,7 @@ public class Projectile : MonoBehaviour {
 			NPC character = other.gameObject.GetComponent<NPC>();
 			hitObjects.Add(other.transform);
 
-			if(stunEnemy)
+			if(stunEnemy && character != null)
 			{
 				// Stun runs before damage, so an enemy killed by the hit has still been stunned.
 				character.Stun(stunDuration);
@@ -522,7 +522,7 @@ public class Projectile : MonoBehaviour {
 		else if(!CheckHitObjects)
 		{
 			NPC character = other.gameObject.GetComponent<NPC>();
-			if(stunEnemy)
+			if(stunEnemy && character != null)
 			{
 				character.Stun(stunDuration);
 			}

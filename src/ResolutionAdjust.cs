@@ -17,7 +17,7 @@ public class ResolutionAdjust : MonoBehaviour {
 	void OnEnable()
 	{
 		var renderer    = (Renderer)this.gameObject.GetComponent("Renderer");
-		CurrentTexture  = renderer.materials[0].mainTexture;
+		CurrentTexture  = renderer.sharedMaterial.mainTexture;
 	}
 
 	void Awake()
@@ -25,7 +25,7 @@ public class ResolutionAdjust : MonoBehaviour {
 		// Loads a copy of the texture that matches the platform by swapping its name tag, for
 		// example "hero_2x" becomes "hero_1x" on the 1x platform.
 		var renderer			= (Renderer)this.gameObject.GetComponent("Renderer");	
-		var currentTextureName 	= renderer.materials[0].mainTexture.name;
+		var currentTextureName 	= renderer.sharedMaterial.mainTexture.name;
 		var currentTexture     	= renderer.sharedMaterial.mainTexture;
 		Texture newTexture      = null;
 		
@@ -77,13 +77,13 @@ public class ResolutionAdjust : MonoBehaviour {
 			Resources.UnloadAsset(oldTexture);
 		}
 
-		CurrentTexture  = renderer.materials[0].mainTexture;
+		CurrentTexture  = renderer.sharedMaterial.mainTexture;
 	}
 
 	public string CurrentTextureName()
 	{
 		var renderer 			= (Renderer)this.gameObject.GetComponent("Renderer");
-		var currentTextureName 	= renderer.materials[0].mainTexture.name;
+		var currentTextureName 	= renderer.sharedMaterial.mainTexture.name;
 		return currentTextureName;
 	}
 }

@@ -1503,10 +1503,9 @@ public class SaveSystem : MonoBehaviour
         int total = TotalLolliPopsCollected();
 
         CryptoPlayerPrefs.SetInt("Total_Lollipops_Collected", (total + number));
-        // An exact equality test: if a single add jumps past 50, for example from 48 by 5, this
-        // check does not fire. UnlockAchievementId still stops repeats once the achievement has
-        // been saved.
-        if (TotalLolliPopsCollected() == 50)
+        // Any total from 50 on, so an add that jumps past 50, for example from 48 by 5, counts
+        // too. UnlockAchievementId stops repeats once the achievement has been saved.
+        if (TotalLolliPopsCollected() >= 50)
         {
             UnlockAchievementId(RSGT_butterscotchdelight);
         }

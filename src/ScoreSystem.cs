@@ -206,9 +206,8 @@ public class ScoreSystem : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Runs on every call. Each qualifying character is unlocked again, the unlock sound plays
-	/// again and the achievement is requested again, even if that character was already unlocked
-	/// before. The method always returns false.
+	/// Runs on every call. Each qualifying character not yet unlocked is unlocked, with the unlock
+	/// sound and the achievement request. The method always returns false.
 	/// </summary>
 	public static bool CheckCharacterUnlocks(){
 		
@@ -216,7 +215,7 @@ public class ScoreSystem : MonoBehaviour {
 		for(int i = 0; i < CharacterNames.Length; i++){
 			// Both tests must pass: the character must be in the portal-unlock list, and the
 			// closed count must reach its cost.
-			if(CheckPortalUnlockedCharacter(CharacterNames[i]) && numbPortals >= TotalPortalsNeededForCharacter(CharacterNames[i])){
+			if(CheckPortalUnlockedCharacter(CharacterNames[i]) && numbPortals >= TotalPortalsNeededForCharacter(CharacterNames[i]) && !SaveSystem.CheckCharacterUnlocked(CharacterNames[i])){
 				SaveSystem.UnlockCharacter(CharacterNames[i]);
 				
 				AudioClip audioclip = (AudioClip) Resources.Load("Audio/sfx_menus_unlockcharacter");

@@ -95,6 +95,7 @@ public class SpawnLevel {
 	public SpawnLevel Clone()
 	{
 		return new SpawnLevel() {
+            level = this.level,
             timed = this.timed,
             length = this.length,
             purplePortalInitialDelay = this.purplePortalInitialDelay,

@@ -247,7 +247,7 @@ public class Tutorial : MonoBehaviour {
 			return;
 		}
 
-		if ((ScoreSystem.CurrentChapter != 1 && ScoreSystem.CurrentLevel != 7)) {
+		if ((ScoreSystem.CurrentChapter != 1 || ScoreSystem.CurrentLevel != 7)) {
 			if (Game.gameOver || Game.gameWon) {
 				HideAll ();
 				tutorialOn = false;

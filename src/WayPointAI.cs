@@ -95,8 +95,8 @@ public class WayPoint : MonoBehaviour
     {
         if (Game.isPaused()) { return; }
 
-        //Only do a check for potentially updating lastWayPointTouched every 100ms as opposed to every frame. Should save performance and have a tiny impact on gameplay.
-        if (Time.time - lastOnStayCheckTime > 0.1f)
+        //Only do a check for potentially updating lastWayPointTouched every 100ms as opposed to every frame, for every collider inside in that same step. Should save performance and have a tiny impact on gameplay.
+        if (Time.time - lastOnStayCheckTime > 0.1f || Time.time == lastOnStayCheckTime)
         {
             lastOnStayCheckTime = Time.time;
             if (other.gameObject.tag == "Player" || other.gameObject.tag == "Follower")
