@@ -127,6 +127,16 @@ public class LevelPickupTests : EngineTest
 		Assert.Equal (1, Manager.pickupDeathSandwichCount);
 		Frames (30);
 		Assert.Single (Sandwiches ());                            // one at a time
+		// held where it is, it bobs by its amplitude
+		Pickup sandwich = Sandwiches () [0];
+		sandwich.rigidbody.isKinematic = true;
+		float low = float.MaxValue, high = float.MinValue;
+		for (int i = 0; i < 70; i++) {
+			Frames (1);
+			low = Math.Min (low, sandwich.transform.position.y);
+			high = Math.Max (high, sandwich.transform.position.y);
+		}
+		Assert.InRange (high - low, 1.5f * sandwich.amplitude, 2 * sandwich.amplitude + 0.01f);
 		NPC[] around = Enemies ();
 		Assert.NotEmpty (around);
 

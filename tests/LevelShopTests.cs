@@ -130,6 +130,20 @@ public class LevelShopTests : EngineTest
 	}
 
 	[Fact]
+	public void AFailedRollForHimLetsTheNextTryBringHim ()
+	{
+		Level ();
+		foreach (SpawnLevel l in Game.game.spawnController.levels) l.hotDogGuyCap = 2;
+		PickupManager manager = GameObject.Find ("PickupManager").GetComponent<PickupManager> ();
+		manager.npcHotDogGuyChance = 0;
+		Frames (75);
+		Assert.Null (Guy ());
+		manager.npcHotDogGuyChance = 100;
+		Frames (75);
+		Assert.NotNull (Guy ());
+	}
+
+	[Fact]
 	public void ClosingHisShopSendsHimOffAndPlayGoesOn ()
 	{
 		Level ();

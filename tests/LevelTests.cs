@@ -133,6 +133,13 @@ public class LevelTests : EngineTest
 		// then the waves go on
 		Frames (30);
 		Assert.True (Game.game.spawnController.levelTimer > timer + 0.5f);
+
+		// a lost level ends the tutorial and hides its step
+		Assert.True (tutorial.steps [6].gameObject.activeSelf);
+		Game.GameOver ();
+		Frames (1);
+		Assert.False (Tutorial.TutorialOn ());
+		Assert.False (tutorial.steps [6].gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -207,6 +214,7 @@ public class LevelTests : EngineTest
 		Vector3 d = tracker.transform.position - tracker.startingPosition;
 		Assert.Equal (1f, d.x * d.x / 100 + d.y * d.y / 25, 3);
 		Assert.True (d.y * (leader.position.y - tracker.startingPosition.y) > 0);
+		Assert.True (d.x * (leader.position.x - tracker.startingPosition.x) > 0);
 		Assert.Equal (300f - 480, camera.transform.position.x, 1);
 		Assert.Equal (60f - 320, camera.transform.position.y, 1);
 	}

@@ -262,7 +262,15 @@ public class MenuTests : EngineTest
 		Assert.False (menu.titleScreen.activeSelf);
 		Assert.True (menu.scroller.activeSelf);
 		Assert.Equal (0, PlayerPrefs.GetInt ("Game_Progress_Chapter_Dirty"));
-		Assert.Equal (1, menu.scroller.GetComponent<Scroller> ().CurrentPage ());
+		Scroller scroller = menu.scroller.GetComponent<Scroller> ();
+		Assert.Equal (1, scroller.CurrentPage ());
+
+		// an instant scroll while another scroll runs lands on its own page
+		scroller.ScrollToPage (3);
+		Frames (1);
+		scroller.ScrollToPageInstant (0);
+		Frames (10);
+		Assert.Equal (0, scroller.CurrentPage ());
 	}
 
 	[Fact]

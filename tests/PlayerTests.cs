@@ -76,6 +76,24 @@ public class PlayerTests : EngineTest
 		Frames (5);
 		Assert.Equal (x1, p.transform.position.x);
 		Assert.False (p.playerAnimator.GetBool ("Run"));
+
+		// a lift on a frame with no fixed step stops the move too, and the same finger moves the leader again
+		Touch (0, 300, TouchPhase.Began);
+		Frames (1);
+		Touch (0, 250, TouchPhase.Moved);
+		Frames (3);
+		Touch (0, 250, TouchPhase.Ended);
+		Frames (1, 0f);
+		Input.SetTouches ();
+		Frames (2);
+		x1 = p.transform.position.x;
+		Frames (5);
+		Assert.Equal (x1, p.transform.position.x);
+		Touch (0, 300, TouchPhase.Began);
+		Frames (1);
+		Touch (0, 350, TouchPhase.Moved);
+		Frames (5);
+		Assert.True (p.transform.position.x > x1 + 10, "x " + p.transform.position.x);
 	}
 
 	[Fact]

@@ -195,6 +195,22 @@ public class ResultsTests : ShopSceneTest
 	}
 
 	[Fact]
+	public void TheEndlessCountUpShowsItsRunningCountPastStarOneAndEndsOnTheScore ()
+	{
+		Game game = Chapter (10);
+		game.portalsClosed = 15;                                  // star 1 at 10
+		Game.GameOver ();
+		Frames (30);
+		GUIScreen results = game.resultsScreen.GetComponent<GUIScreen> ();
+		game.FinishedResultsScreenIntro ();
+		Frames (40);                                              // 1 a tenth of a second after a short delay
+		Assert.True (results.awardStar1);
+		Assert.InRange (int.Parse (results.resultsScreenPortalCountUpText.text), 10, 14);
+		Frames (30);
+		Assert.Equal ("15", results.resultsScreenPortalCountUpText.text);
+	}
+
+	[Fact]
 	public void BiasedRandomNeverPicksAZeroWeight ()
 	{
 		Random.seed = 1;
