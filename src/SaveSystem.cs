@@ -1503,9 +1503,8 @@ public class SaveSystem : MonoBehaviour
         int total = TotalLolliPopsCollected();
 
         CryptoPlayerPrefs.SetInt("Total_Lollipops_Collected", (total + number));
-        // Any total from 50 on, so an add that jumps past 50, for example from 48 by 5, counts
-        // too. UnlockAchievementId stops repeats once the achievement has been saved.
-        if (TotalLolliPopsCollected() >= 50)
+        // The add that reaches 50 or passes it, for example from 48 by 5, unlocks it, once.
+        if (total < 50 && TotalLolliPopsCollected() >= 50)
         {
             UnlockAchievementId(RSGT_butterscotchdelight);
         }
