@@ -81,8 +81,8 @@ public class ShopButton : MonoBehaviour
             {
                 base.transform.parent.parent.gameObject.GetComponent<GUIScreen>().Squirt();
             }
-            AudioClip audioClip = Resources.Load("Audio/sfx_hotdogguy_mustardpress") as AudioClip;
-            Game.game.PlayOneShotClip(audioClip);
+            AudioClip clip = Resources.Load("Audio/sfx_hotdogguy_mustardpress") as AudioClip;
+            Game.game.PlayOneShotClip(clip);
         }
         // Confirm serves two roles: with a pending power-up purchase it completes that purchase,
         // otherwise it is handed to the game as a plain confirm.
@@ -94,8 +94,8 @@ public class ShopButton : MonoBehaviour
             if (ShopButton.powerUpShopPurchaseIsDirty)
             {
                 ShopButton.powerUpShopPurchaseIsDirty = false;
-                AudioClip clip2 = Resources.Load("Audio/sfx_menus_iappurchased") as AudioClip;
-                Game.game.PlayOneShotClip(clip2);
+                AudioClip clip = Resources.Load("Audio/sfx_menus_iappurchased") as AudioClip;
+                Game.game.PlayOneShotClip(clip);
                 Game.game.CloseMessageBox();
                 // Coins are checked again at confirm time because the balance may have changed
                 // after the confirm box was opened; if it falls short now, the box still closes
@@ -114,74 +114,74 @@ public class ShopButton : MonoBehaviour
                 }
                 if (powerupPurchaseType == ShopButton.Type.PurchasePowerUpKeyboard15x)
                 {
-                    int num2 = SaveSystem.GetCostForItem("PurchasePowerUpKeyboard15x");
-                    if (SaveSystem.TotalLooseChange() >= num2)
+                    int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpKeyboard15x");
+                    if (SaveSystem.TotalLooseChange() >= costForItem)
                     {
                         SaveSystem.AddToPowerup(15, "Keyboard");
-                        SaveSystem.SubtractFromLooseChange(num2);
+                        SaveSystem.SubtractFromLooseChange(costForItem);
                     }
                 }
                 if (powerupPurchaseType == ShopButton.Type.PurchasePowerUpKeyboard50x)
                 {
-                    int num3 = SaveSystem.GetCostForItem("PurchasePowerUpKeyboard50x");
-                    if (SaveSystem.TotalLooseChange() >= num3)
+                    int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpKeyboard50x");
+                    if (SaveSystem.TotalLooseChange() >= costForItem)
                     {
                         SaveSystem.AddToPowerup(50, "Keyboard");
-                        SaveSystem.SubtractFromLooseChange(num3);
+                        SaveSystem.SubtractFromLooseChange(costForItem);
                     }
                 }
                 if (powerupPurchaseType == ShopButton.Type.PurchasePowerUpGolfCart3x)
                 {
-                    int num4 = SaveSystem.GetCostForItem("PurchasePowerUpGolfCart3x");
-                    if (SaveSystem.TotalLooseChange() >= num4)
+                    int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpGolfCart3x");
+                    if (SaveSystem.TotalLooseChange() >= costForItem)
                     {
                         SaveSystem.AddToPowerup(3, "GolfCart");
-                        SaveSystem.SubtractFromLooseChange(num4);
+                        SaveSystem.SubtractFromLooseChange(costForItem);
                     }
                 }
                 if (powerupPurchaseType == ShopButton.Type.PurchasePowerUpGolfCart15x)
                 {
-                    int num5 = SaveSystem.GetCostForItem("PurchasePowerUpGolfCart15x");
-                    if (SaveSystem.TotalLooseChange() >= num5)
+                    int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpGolfCart15x");
+                    if (SaveSystem.TotalLooseChange() >= costForItem)
                     {
                         SaveSystem.AddToPowerup(15, "GolfCart");
-                        SaveSystem.SubtractFromLooseChange(num5);
+                        SaveSystem.SubtractFromLooseChange(costForItem);
                     }
                 }
                 if (powerupPurchaseType == ShopButton.Type.PurchasePowerUpGolfCart50x)
                 {
-                    int num6 = SaveSystem.GetCostForItem("PurchasePowerUpGolfCart50x");
-                    if (SaveSystem.TotalLooseChange() >= num6)
+                    int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpGolfCart50x");
+                    if (SaveSystem.TotalLooseChange() >= costForItem)
                     {
                         SaveSystem.AddToPowerup(50, "GolfCart");
-                        SaveSystem.SubtractFromLooseChange(num6);
+                        SaveSystem.SubtractFromLooseChange(costForItem);
                     }
                 }
                 if (powerupPurchaseType == ShopButton.Type.PurchasePowerUpDoubleJump3x)
                 {
-                    int num7 = SaveSystem.GetCostForItem("PurchasePowerUpDoubleJump3x");
-                    if (SaveSystem.TotalLooseChange() >= num7)
+                    int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpDoubleJump3x");
+                    if (SaveSystem.TotalLooseChange() >= costForItem)
                     {
                         SaveSystem.AddToPowerup(3, "DoubleJump");
-                        SaveSystem.SubtractFromLooseChange(num7);
+                        SaveSystem.SubtractFromLooseChange(costForItem);
                     }
                 }
                 if (powerupPurchaseType == ShopButton.Type.PurchasePowerUpDoubleJump15x)
                 {
-                    int num8 = SaveSystem.GetCostForItem("PurchasePowerUpDoubleJump15x");
-                    if (SaveSystem.TotalLooseChange() >= num8)
+                    int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpDoubleJump15x");
+                    if (SaveSystem.TotalLooseChange() >= costForItem)
                     {
                         SaveSystem.AddToPowerup(15, "DoubleJump");
-                        SaveSystem.SubtractFromLooseChange(num8);
+                        SaveSystem.SubtractFromLooseChange(costForItem);
                     }
                 }
                 if (powerupPurchaseType == ShopButton.Type.PurchasePowerUpDoubleJump50x)
                 {
-                    int num9 = SaveSystem.GetCostForItem("PurchasePowerUpDoubleJump50x");
-                    if (SaveSystem.TotalLooseChange() >= num9)
+                    int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpDoubleJump50x");
+                    if (SaveSystem.TotalLooseChange() >= costForItem)
                     {
                         SaveSystem.AddToPowerup(50, "DoubleJump");
-                        SaveSystem.SubtractFromLooseChange(num9);
+                        SaveSystem.SubtractFromLooseChange(costForItem);
                     }
                 }
             }
@@ -278,12 +278,12 @@ public class ShopButton : MonoBehaviour
                     SaveSystem.SubtractFromLooseChange(costForCharacter);
                     SaveSystem.UnlockCharacter(this.characterName);
                     PlayerUpgrade.isDirty = true;
-                    AudioClip clip3 = Resources.Load("Audio/sfx_menus_unlockcharacter") as AudioClip;
-                    SoundManager.PlaySFX(clip3, Game.sfxVolume);
+                    AudioClip clip = Resources.Load("Audio/sfx_menus_unlockcharacter") as AudioClip;
+                    SoundManager.PlaySFX(clip, Game.sfxVolume);
                     // The voice clip path is built from the character name, e.g. a name "Rigby"
                     // gives "Audio/Rigby/sfx_rigby_taggedin1".
-                    AudioClip clip4 = Resources.Load("Audio/" + this.characterName + "/sfx_" + this.characterName.ToLower() + "_taggedin1") as AudioClip;
-                    SoundManager.PlaySFX(clip4, Game.sfxVolume);
+                    AudioClip voiceClip = Resources.Load("Audio/" + this.characterName + "/sfx_" + this.characterName.ToLower() + "_taggedin1") as AudioClip;
+                    SoundManager.PlaySFX(voiceClip, Game.sfxVolume);
                 }
             }
             else
@@ -320,11 +320,11 @@ public class ShopButton : MonoBehaviour
         }
         if (this.type == ShopButton.Type.PurchasePowerUpKeyboard15x)
         {
-            int num14 = SaveSystem.GetCostForItem("PurchasePowerUpKeyboard15x");
-            if (SaveSystem.TotalLooseChange() >= num14)
+            int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpKeyboard15x");
+            if (SaveSystem.TotalLooseChange() >= costForItem)
             {
                 ShopButton.powerUpShopPurchaseIsDirty = true;
-                Game.game.ActivateMessageBox(Language.Get("PowerUp_Purchase_Header"), Language.Get("PowerUps_Confirm_Keyboards15x"), num14, Game.MessageBoxType.MessageBoxCancelConfirm);
+                Game.game.ActivateMessageBox(Language.Get("PowerUp_Purchase_Header"), Language.Get("PowerUps_Confirm_Keyboards15x"), costForItem, Game.MessageBoxType.MessageBoxCancelConfirm);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().powerUpPlaceHolder.SetActive(true);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().UpdatePowerUpPlaceHolder("Keyboard", 15);
                 ShopButton.powerupPurchaseType = ShopButton.Type.PurchasePowerUpKeyboard15x;
@@ -332,18 +332,18 @@ public class ShopButton : MonoBehaviour
             else
             {
                 Game.game.shopMessageBox.GetComponent<MessageBox>().itemPlaceHolder.SetActive(false);
-                Game.game.ActivateMessageBox(Language.Get("CostumeBonusSlot_NotEnoughCoins"), Language.Get("To_IAP_Screen_NotEnoughCoins"), num14, Game.MessageBoxType.MessageBoxCancelGetMoreCoins);
+                Game.game.ActivateMessageBox(Language.Get("CostumeBonusSlot_NotEnoughCoins"), Language.Get("To_IAP_Screen_NotEnoughCoins"), costForItem, Game.MessageBoxType.MessageBoxCancelGetMoreCoins);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().powerUpPlaceHolder.SetActive(true);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().UpdatePowerUpPlaceHolder("Keyboard", 15);
             }
         }
         if (this.type == ShopButton.Type.PurchasePowerUpKeyboard50x)
         {
-            int num15 = SaveSystem.GetCostForItem("PurchasePowerUpKeyboard50x");
-            if (SaveSystem.TotalLooseChange() >= num15)
+            int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpKeyboard50x");
+            if (SaveSystem.TotalLooseChange() >= costForItem)
             {
                 ShopButton.powerUpShopPurchaseIsDirty = true;
-                Game.game.ActivateMessageBox(Language.Get("PowerUp_Purchase_Header"), Language.Get("PowerUps_Confirm_Keyboards50x"), num15, Game.MessageBoxType.MessageBoxCancelConfirm);
+                Game.game.ActivateMessageBox(Language.Get("PowerUp_Purchase_Header"), Language.Get("PowerUps_Confirm_Keyboards50x"), costForItem, Game.MessageBoxType.MessageBoxCancelConfirm);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().powerUpPlaceHolder.SetActive(true);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().UpdatePowerUpPlaceHolder("Keyboard", 50);
                 ShopButton.powerupPurchaseType = ShopButton.Type.PurchasePowerUpKeyboard50x;
@@ -351,18 +351,18 @@ public class ShopButton : MonoBehaviour
             else
             {
                 Game.game.shopMessageBox.GetComponent<MessageBox>().itemPlaceHolder.SetActive(false);
-                Game.game.ActivateMessageBox(Language.Get("CostumeBonusSlot_NotEnoughCoins"), Language.Get("To_IAP_Screen_NotEnoughCoins"), num15, Game.MessageBoxType.MessageBoxCancelGetMoreCoins);
+                Game.game.ActivateMessageBox(Language.Get("CostumeBonusSlot_NotEnoughCoins"), Language.Get("To_IAP_Screen_NotEnoughCoins"), costForItem, Game.MessageBoxType.MessageBoxCancelGetMoreCoins);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().powerUpPlaceHolder.SetActive(true);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().UpdatePowerUpPlaceHolder("Keyboard", 50);
             }
         }
         if (this.type == ShopButton.Type.PurchasePowerUpGolfCart3x)
         {
-            int num16 = SaveSystem.GetCostForItem("PurchasePowerUpGolfCart3x");
-            if (SaveSystem.TotalLooseChange() >= num16)
+            int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpGolfCart3x");
+            if (SaveSystem.TotalLooseChange() >= costForItem)
             {
                 ShopButton.powerUpShopPurchaseIsDirty = true;
-                Game.game.ActivateMessageBox(Language.Get("PowerUp_Purchase_Header"), Language.Get("PowerUps_Confirm_GolfCarts3x"), num16, Game.MessageBoxType.MessageBoxCancelConfirm);
+                Game.game.ActivateMessageBox(Language.Get("PowerUp_Purchase_Header"), Language.Get("PowerUps_Confirm_GolfCarts3x"), costForItem, Game.MessageBoxType.MessageBoxCancelConfirm);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().powerUpPlaceHolder.SetActive(true);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().UpdatePowerUpPlaceHolder("GolfCart", 3);
                 ShopButton.powerupPurchaseType = ShopButton.Type.PurchasePowerUpGolfCart3x;
@@ -370,18 +370,18 @@ public class ShopButton : MonoBehaviour
             else
             {
                 Game.game.shopMessageBox.GetComponent<MessageBox>().itemPlaceHolder.SetActive(false);
-                Game.game.ActivateMessageBox(Language.Get("CostumeBonusSlot_NotEnoughCoins"), Language.Get("To_IAP_Screen_NotEnoughCoins"), num16, Game.MessageBoxType.MessageBoxCancelGetMoreCoins);
+                Game.game.ActivateMessageBox(Language.Get("CostumeBonusSlot_NotEnoughCoins"), Language.Get("To_IAP_Screen_NotEnoughCoins"), costForItem, Game.MessageBoxType.MessageBoxCancelGetMoreCoins);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().powerUpPlaceHolder.SetActive(true);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().UpdatePowerUpPlaceHolder("GolfCart", 3);
             }
         }
         if (this.type == ShopButton.Type.PurchasePowerUpGolfCart15x)
         {
-            int num17 = SaveSystem.GetCostForItem("PurchasePowerUpGolfCart15x");
-            if (SaveSystem.TotalLooseChange() >= num17)
+            int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpGolfCart15x");
+            if (SaveSystem.TotalLooseChange() >= costForItem)
             {
                 ShopButton.powerUpShopPurchaseIsDirty = true;
-                Game.game.ActivateMessageBox(Language.Get("PowerUp_Purchase_Header"), Language.Get("PowerUps_Confirm_GolfCarts15x"), num17, Game.MessageBoxType.MessageBoxCancelConfirm);
+                Game.game.ActivateMessageBox(Language.Get("PowerUp_Purchase_Header"), Language.Get("PowerUps_Confirm_GolfCarts15x"), costForItem, Game.MessageBoxType.MessageBoxCancelConfirm);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().powerUpPlaceHolder.SetActive(true);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().UpdatePowerUpPlaceHolder("GolfCart", 15);
                 ShopButton.powerupPurchaseType = ShopButton.Type.PurchasePowerUpGolfCart15x;
@@ -389,18 +389,18 @@ public class ShopButton : MonoBehaviour
             else
             {
                 Game.game.shopMessageBox.GetComponent<MessageBox>().itemPlaceHolder.SetActive(false);
-                Game.game.ActivateMessageBox(Language.Get("CostumeBonusSlot_NotEnoughCoins"), Language.Get("To_IAP_Screen_NotEnoughCoins"), num17, Game.MessageBoxType.MessageBoxCancelGetMoreCoins);
+                Game.game.ActivateMessageBox(Language.Get("CostumeBonusSlot_NotEnoughCoins"), Language.Get("To_IAP_Screen_NotEnoughCoins"), costForItem, Game.MessageBoxType.MessageBoxCancelGetMoreCoins);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().powerUpPlaceHolder.SetActive(true);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().UpdatePowerUpPlaceHolder("GolfCart", 15);
             }
         }
         if (this.type == ShopButton.Type.PurchasePowerUpGolfCart50x)
         {
-            int num18 = SaveSystem.GetCostForItem("PurchasePowerUpGolfCart50x");
-            if (SaveSystem.TotalLooseChange() >= num18)
+            int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpGolfCart50x");
+            if (SaveSystem.TotalLooseChange() >= costForItem)
             {
                 ShopButton.powerUpShopPurchaseIsDirty = true;
-                Game.game.ActivateMessageBox(Language.Get("PowerUp_Purchase_Header"), Language.Get("PowerUps_Confirm_GolfCarts50x"), num18, Game.MessageBoxType.MessageBoxCancelConfirm);
+                Game.game.ActivateMessageBox(Language.Get("PowerUp_Purchase_Header"), Language.Get("PowerUps_Confirm_GolfCarts50x"), costForItem, Game.MessageBoxType.MessageBoxCancelConfirm);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().powerUpPlaceHolder.SetActive(true);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().UpdatePowerUpPlaceHolder("GolfCart", 50);
                 ShopButton.powerupPurchaseType = ShopButton.Type.PurchasePowerUpGolfCart50x;
@@ -408,18 +408,18 @@ public class ShopButton : MonoBehaviour
             else
             {
                 Game.game.shopMessageBox.GetComponent<MessageBox>().itemPlaceHolder.SetActive(false);
-                Game.game.ActivateMessageBox(Language.Get("CostumeBonusSlot_NotEnoughCoins"), Language.Get("To_IAP_Screen_NotEnoughCoins"), num18, Game.MessageBoxType.MessageBoxCancelGetMoreCoins);
+                Game.game.ActivateMessageBox(Language.Get("CostumeBonusSlot_NotEnoughCoins"), Language.Get("To_IAP_Screen_NotEnoughCoins"), costForItem, Game.MessageBoxType.MessageBoxCancelGetMoreCoins);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().powerUpPlaceHolder.SetActive(true);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().UpdatePowerUpPlaceHolder("GolfCart", 50);
             }
         }
         if (this.type == ShopButton.Type.PurchasePowerUpDoubleJump3x)
         {
-            int num19 = SaveSystem.GetCostForItem("PurchasePowerUpDoubleJump3x");
-            if (SaveSystem.TotalLooseChange() >= num19)
+            int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpDoubleJump3x");
+            if (SaveSystem.TotalLooseChange() >= costForItem)
             {
                 ShopButton.powerUpShopPurchaseIsDirty = true;
-                Game.game.ActivateMessageBox(Language.Get("PowerUp_Purchase_Header"), Language.Get("PowerUps_Confirm_DoubleJumps3x"), num19, Game.MessageBoxType.MessageBoxCancelConfirm);
+                Game.game.ActivateMessageBox(Language.Get("PowerUp_Purchase_Header"), Language.Get("PowerUps_Confirm_DoubleJumps3x"), costForItem, Game.MessageBoxType.MessageBoxCancelConfirm);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().powerUpPlaceHolder.SetActive(true);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().UpdatePowerUpPlaceHolder("DoubleJump", 3);
                 ShopButton.powerupPurchaseType = ShopButton.Type.PurchasePowerUpDoubleJump3x;
@@ -427,18 +427,18 @@ public class ShopButton : MonoBehaviour
             else
             {
                 Game.game.shopMessageBox.GetComponent<MessageBox>().itemPlaceHolder.SetActive(false);
-                Game.game.ActivateMessageBox(Language.Get("CostumeBonusSlot_NotEnoughCoins"), Language.Get("To_IAP_Screen_NotEnoughCoins"), num19, Game.MessageBoxType.MessageBoxCancelGetMoreCoins);
+                Game.game.ActivateMessageBox(Language.Get("CostumeBonusSlot_NotEnoughCoins"), Language.Get("To_IAP_Screen_NotEnoughCoins"), costForItem, Game.MessageBoxType.MessageBoxCancelGetMoreCoins);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().powerUpPlaceHolder.SetActive(true);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().UpdatePowerUpPlaceHolder("DoubleJump", 3);
             }
         }
         if (this.type == ShopButton.Type.PurchasePowerUpDoubleJump15x)
         {
-            int num20 = SaveSystem.GetCostForItem("PurchasePowerUpDoubleJump15x");
-            if (SaveSystem.TotalLooseChange() >= num20)
+            int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpDoubleJump15x");
+            if (SaveSystem.TotalLooseChange() >= costForItem)
             {
                 ShopButton.powerUpShopPurchaseIsDirty = true;
-                Game.game.ActivateMessageBox(Language.Get("PowerUp_Purchase_Header"), Language.Get("PowerUps_Confirm_DoubleJumps15x"), num20, Game.MessageBoxType.MessageBoxCancelConfirm);
+                Game.game.ActivateMessageBox(Language.Get("PowerUp_Purchase_Header"), Language.Get("PowerUps_Confirm_DoubleJumps15x"), costForItem, Game.MessageBoxType.MessageBoxCancelConfirm);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().powerUpPlaceHolder.SetActive(true);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().UpdatePowerUpPlaceHolder("DoubleJump", 15);
                 ShopButton.powerupPurchaseType = ShopButton.Type.PurchasePowerUpDoubleJump15x;
@@ -446,18 +446,18 @@ public class ShopButton : MonoBehaviour
             else
             {
                 Game.game.shopMessageBox.GetComponent<MessageBox>().itemPlaceHolder.SetActive(false);
-                Game.game.ActivateMessageBox(Language.Get("CostumeBonusSlot_NotEnoughCoins"), Language.Get("To_IAP_Screen_NotEnoughCoins"), num20, Game.MessageBoxType.MessageBoxCancelGetMoreCoins);
+                Game.game.ActivateMessageBox(Language.Get("CostumeBonusSlot_NotEnoughCoins"), Language.Get("To_IAP_Screen_NotEnoughCoins"), costForItem, Game.MessageBoxType.MessageBoxCancelGetMoreCoins);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().powerUpPlaceHolder.SetActive(true);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().UpdatePowerUpPlaceHolder("DoubleJump", 15);
             }
         }
         if (this.type == ShopButton.Type.PurchasePowerUpDoubleJump50x)
         {
-            int num21 = SaveSystem.GetCostForItem("PurchasePowerUpDoubleJump50x");
-            if (SaveSystem.TotalLooseChange() >= num21)
+            int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpDoubleJump50x");
+            if (SaveSystem.TotalLooseChange() >= costForItem)
             {
                 ShopButton.powerUpShopPurchaseIsDirty = true;
-                Game.game.ActivateMessageBox(Language.Get("PowerUp_Purchase_Header"), Language.Get("PowerUps_Confirm_DoubleJumps50x"), num21, Game.MessageBoxType.MessageBoxCancelConfirm);
+                Game.game.ActivateMessageBox(Language.Get("PowerUp_Purchase_Header"), Language.Get("PowerUps_Confirm_DoubleJumps50x"), costForItem, Game.MessageBoxType.MessageBoxCancelConfirm);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().powerUpPlaceHolder.SetActive(true);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().UpdatePowerUpPlaceHolder("DoubleJump", 50);
                 ShopButton.powerupPurchaseType = ShopButton.Type.PurchasePowerUpDoubleJump50x;
@@ -465,7 +465,7 @@ public class ShopButton : MonoBehaviour
             else
             {
                 Game.game.shopMessageBox.GetComponent<MessageBox>().itemPlaceHolder.SetActive(false);
-                Game.game.ActivateMessageBox(Language.Get("CostumeBonusSlot_NotEnoughCoins"), Language.Get("To_IAP_Screen_NotEnoughCoins"), num21, Game.MessageBoxType.MessageBoxCancelGetMoreCoins);
+                Game.game.ActivateMessageBox(Language.Get("CostumeBonusSlot_NotEnoughCoins"), Language.Get("To_IAP_Screen_NotEnoughCoins"), costForItem, Game.MessageBoxType.MessageBoxCancelGetMoreCoins);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().powerUpPlaceHolder.SetActive(true);
                 Game.game.shopMessageBox.GetComponent<MessageBox>().UpdatePowerUpPlaceHolder("DoubleJump", 50);
             }
@@ -486,8 +486,7 @@ public class ShopButton : MonoBehaviour
         // Moves to the next unlocked character, wrapping to index 0 after the last one.
         if (this.type == ShopButton.Type.NextPlayer)
         {
-            int num27 = ScoreSystem.IndexForCharacter(CurrentCharacterName);
-            int index = num27 + 1;
+            int index = ScoreSystem.IndexForCharacter(CurrentCharacterName) + 1;
             if (index > (ScoreSystem.CharacterNames.Length - 1))
             {
                 index = 0;
@@ -500,16 +499,16 @@ public class ShopButton : MonoBehaviour
             // always available.
             if (!SaveSystem.CheckCharacterUnlocked(ScoreSystem.CharacterNames[index]))
             {
-                int num29 = 0;
+                int nextUnlocked = 0;
                 for (int i = 0; i < ScoreSystem.CharacterNames.Length; i++)
                 {
-                    if ((SaveSystem.CheckCharacterUnlocked(ScoreSystem.CharacterNames[i]) && (i > num29)) && (i > index))
+                    if ((SaveSystem.CheckCharacterUnlocked(ScoreSystem.CharacterNames[i]) && (i > nextUnlocked)) && (i > index))
                     {
-                        num29 = i;
+                        nextUnlocked = i;
                         break;
                     }
                 }
-                index = num29;
+                index = nextUnlocked;
             }
             CurrentCharacterName = ScoreSystem.CharacterNames[index];
             // The matching scroller entry, found by GameObject name, supplies the model for the
@@ -530,53 +529,52 @@ public class ShopButton : MonoBehaviour
             PlayerUpgrade.forceRelayout = true;
             Game.game.shopPlayerUpgrades.GetComponent<PlayerUpgrade>().UpdateLabels();
             Game.game.ActivateShopPlayerUpgrade();
-            AudioClip clip5 = Resources.Load("Audio/sfx_menus_upgradescreen_scroll") as AudioClip;
-            SoundManager.PlaySFX(clip5, Game.sfxVolume);
+            AudioClip clip = Resources.Load("Audio/sfx_menus_upgradescreen_scroll") as AudioClip;
+            SoundManager.PlaySFX(clip, Game.sfxVolume);
         }
         if (this.type == ShopButton.Type.PreviousPlayer)
         {
-            int num30 = ScoreSystem.IndexForCharacter(CurrentCharacterName);
-            int num31 = num30 - 1;
+            int index = ScoreSystem.IndexForCharacter(CurrentCharacterName) - 1;
             // Going back from the first character wraps to the highest unlocked index, or 0 if no
             // later one is unlocked.
-            if (num31 < 0)
+            if (index < 0)
             {
-                int num32 = 0;
+                int lastUnlocked = 0;
                 for (int j = ScoreSystem.CharacterNames.Length - 1; j >= 0; j--)
                 {
-                    if (SaveSystem.CheckCharacterUnlocked(ScoreSystem.CharacterNames[j]) && (j > num32))
+                    if (SaveSystem.CheckCharacterUnlocked(ScoreSystem.CharacterNames[j]) && (j > lastUnlocked))
                     {
-                        num32 = j;
+                        lastUnlocked = j;
                         break;
                     }
                 }
-                num31 = num32;
+                index = lastUnlocked;
             }
             else
             {
                 // The index is already at least 0 here, so the clamp has no effect; a locked
                 // character then falls back to the nearest unlocked one below it, ending at 0.
-                num31 = Mathf.Max(0, num31);
-                if (!SaveSystem.CheckCharacterUnlocked(ScoreSystem.CharacterNames[num31]))
+                index = Mathf.Max(0, index);
+                if (!SaveSystem.CheckCharacterUnlocked(ScoreSystem.CharacterNames[index]))
                 {
-                    int num34 = 0;
-                    for (int k = num31; k >= 0; k--)
+                    int previousUnlocked = 0;
+                    for (int k = index; k >= 0; k--)
                     {
-                        if (SaveSystem.CheckCharacterUnlocked(ScoreSystem.CharacterNames[k]) && (k > num34))
+                        if (SaveSystem.CheckCharacterUnlocked(ScoreSystem.CharacterNames[k]) && (k > previousUnlocked))
                         {
-                            num34 = k;
+                            previousUnlocked = k;
                             break;
                         }
                     }
-                    num31 = num34;
+                    index = previousUnlocked;
                 }
             }
-            CurrentCharacterName = ScoreSystem.CharacterNames[num31];
-            foreach (Transform transform2 in Game.game.shopPlayerScroller.GetComponent<tk2dUIScrollableArea>().contentContainer.transform)
+            CurrentCharacterName = ScoreSystem.CharacterNames[index];
+            foreach (Transform child in Game.game.shopPlayerScroller.GetComponent<tk2dUIScrollableArea>().contentContainer.transform)
             {
-                if (transform2.gameObject.name == CurrentCharacterName)
+                if (child.gameObject.name == CurrentCharacterName)
                 {
-                    this.playerModel = transform2.gameObject.GetComponent<ShopButton>().playerModel;
+                    this.playerModel = child.gameObject.GetComponent<ShopButton>().playerModel;
                     if (this.playerModel != null)
                     {
                         Game.game.shopPlayerUpgrades.GetComponent<PlayerUpgrade>().playerModel = this.playerModel;
@@ -586,12 +584,12 @@ public class ShopButton : MonoBehaviour
             PlayerUpgrade.forceRelayout = true;
             Game.game.shopPlayerUpgrades.GetComponent<PlayerUpgrade>().UpdateLabels();
             Game.game.ActivateShopPlayerUpgrade();
-            AudioClip clip6 = Resources.Load("Audio/sfx_menus_upgradescreen_scroll") as AudioClip;
-            SoundManager.PlaySFX(clip6, Game.sfxVolume);
+            AudioClip clip = Resources.Load("Audio/sfx_menus_upgradescreen_scroll") as AudioClip;
+            SoundManager.PlaySFX(clip, Game.sfxVolume);
         }
         if (this.type == ShopButton.Type.ScrollToObject)
         {
-            Scroller component = this.scroller.transform.gameObject.GetComponent<Scroller>();
+            Scroller pageScroller = this.scroller.transform.gameObject.GetComponent<Scroller>();
             if (base.transform.gameObject.GetComponent<UpgradeCostume>() != null)
             {
                 // costumeNumber counts from 1 and scroller pages from 0, so costume 2 sits on page
@@ -599,7 +597,7 @@ public class ShopButton : MonoBehaviour
                 this.scrollerIndex = base.transform.gameObject.GetComponent<UpgradeCostume>().costumeNumber - 1;
                 // The locked-costume message appears only when the tapped costume is already the
                 // centred page; a tap on an off-centre costume just scrolls to it.
-                if (((component.CurrentPage() == this.scrollerIndex) && !SaveSystem.CheckCharacterCostumeUnlocked(CurrentCharacterName, base.transform.gameObject.GetComponent<UpgradeCostume>().costumeNumber)))
+                if (((pageScroller.CurrentPage() == this.scrollerIndex) && !SaveSystem.CheckCharacterCostumeUnlocked(CurrentCharacterName, base.transform.gameObject.GetComponent<UpgradeCostume>().costumeNumber)))
                 {
                     Game.game.shopMessageBox.GetComponent<MessageBox>().itemPlaceHolder.SetActive(false);
                     // Costumes 3 and 4 have fixed explanatory texts; other locked costumes get an
@@ -625,21 +623,21 @@ public class ShopButton : MonoBehaviour
             }
             // A scroll is started only when the scroller is moving at less than 5 units, so a tap
             // during a fling does not interrupt it.
-            if ((Mathf.Abs(this.scroller.swipeCurrVelocity) < 5f) && (component.CurrentPage() != this.scrollerIndex))
+            if ((Mathf.Abs(this.scroller.swipeCurrVelocity) < 5f) && (pageScroller.CurrentPage() != this.scrollerIndex))
             {
-                component.ScrollToPage(this.scrollerIndex);
+                pageScroller.ScrollToPage(this.scrollerIndex);
             }
         }
         if (this.type == ShopButton.Type.UpgradeCharacter)
         {
-            Scroller component2 = Game.game.shopPlayerScroller.GetComponent<Scroller>();
+            Scroller pageScroller = Game.game.shopPlayerScroller.GetComponent<Scroller>();
             // The same speed limit keeps a swipe from being read as a tap. The first tap centres
             // the character, and only a tap on the centred one opens its upgrades.
             if (Mathf.Abs(this.scroller.swipeCurrVelocity) < 5f)
             {
-                if (component2.CurrentPage() != this.scrollerIndex)
+                if (pageScroller.CurrentPage() != this.scrollerIndex)
                 {
-                    component2.ScrollToPage(this.scrollerIndex);
+                    pageScroller.ScrollToPage(this.scrollerIndex);
                 }
                 else if (SaveSystem.CheckCharacterUnlocked(this.characterName))
                 {
@@ -691,8 +689,8 @@ public class ShopButton : MonoBehaviour
                 SaveSystem.SubtractFromLooseChange(upgradeCostFor);
                 PlayerUpgrade.isDirty = true;
                 Game.game.shopPlayerUpgrades.GetComponent<PlayerUpgrade>().ShowCharacterUpgradeText();
-                AudioClip clip7 = Resources.Load("Audio/sfx_menus_levelup") as AudioClip;
-                SoundManager.PlaySFX(clip7, Game.sfxVolume);
+                AudioClip clip = Resources.Load("Audio/sfx_menus_levelup") as AudioClip;
+                SoundManager.PlaySFX(clip, Game.sfxVolume);
             }
             else
             {
@@ -761,10 +759,10 @@ public class ShopButton : MonoBehaviour
             // Equipping also centres the scroller on that costume, using the same 1-based to
             // 0-based mapping as ScrollToObject.
             this.scrollerIndex = this.currentCostume - 1;
-            Scroller component3 = this.scroller.transform.gameObject.GetComponent<Scroller>();
-            if (component3.CurrentPage() != this.scrollerIndex)
+            Scroller pageScroller = this.scroller.transform.gameObject.GetComponent<Scroller>();
+            if (pageScroller.CurrentPage() != this.scrollerIndex)
             {
-                component3.ScrollToPage(this.scrollerIndex);
+                pageScroller.ScrollToPage(this.scrollerIndex);
             }
         }
         if (this.type == ShopButton.Type.UnlockCostume)
@@ -781,8 +779,8 @@ public class ShopButton : MonoBehaviour
                     {
                         this.exclamationMark.SetActive(false);
                     }
-                    AudioClip clip8 = Resources.Load("Audio/sfx_menus_unlockcharacter") as AudioClip;
-                    SoundManager.PlaySFX(clip8, Game.sfxVolume);
+                    AudioClip clip = Resources.Load("Audio/sfx_menus_unlockcharacter") as AudioClip;
+                    SoundManager.PlaySFX(clip, Game.sfxVolume);
                 }
             }
             else
@@ -1012,50 +1010,50 @@ public class ShopButton : MonoBehaviour
         }
         if (this.type == ShopButton.Type.PurchasePowerUpKeyboard15x)
         {
-            int num2 = SaveSystem.GetCostForItem("PurchasePowerUpKeyboard15x");
-            this.priceText.GetComponent<tk2dTextMesh>().text = num2.ToString();
+            int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpKeyboard15x");
+            this.priceText.GetComponent<tk2dTextMesh>().text = costForItem.ToString();
             this.priceText.GetComponent<tk2dTextMesh>().Commit();
         }
         if (this.type == ShopButton.Type.PurchasePowerUpKeyboard50x)
         {
-            int num3 = SaveSystem.GetCostForItem("PurchasePowerUpKeyboard50x");
-            this.priceText.GetComponent<tk2dTextMesh>().text = num3.ToString();
+            int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpKeyboard50x");
+            this.priceText.GetComponent<tk2dTextMesh>().text = costForItem.ToString();
             this.priceText.GetComponent<tk2dTextMesh>().Commit();
         }
         if (this.type == ShopButton.Type.PurchasePowerUpGolfCart3x)
         {
-            int num4 = SaveSystem.GetCostForItem("PurchasePowerUpGolfCart3x");
-            this.priceText.GetComponent<tk2dTextMesh>().text = num4.ToString();
+            int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpGolfCart3x");
+            this.priceText.GetComponent<tk2dTextMesh>().text = costForItem.ToString();
             this.priceText.GetComponent<tk2dTextMesh>().Commit();
         }
         if (this.type == ShopButton.Type.PurchasePowerUpGolfCart15x)
         {
-            int num5 = SaveSystem.GetCostForItem("PurchasePowerUpGolfCart15x");
-            this.priceText.GetComponent<tk2dTextMesh>().text = num5.ToString();
+            int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpGolfCart15x");
+            this.priceText.GetComponent<tk2dTextMesh>().text = costForItem.ToString();
             this.priceText.GetComponent<tk2dTextMesh>().Commit();
         }
         if (this.type == ShopButton.Type.PurchasePowerUpGolfCart50x)
         {
-            int num6 = SaveSystem.GetCostForItem("PurchasePowerUpGolfCart50x");
-            this.priceText.GetComponent<tk2dTextMesh>().text = num6.ToString();
+            int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpGolfCart50x");
+            this.priceText.GetComponent<tk2dTextMesh>().text = costForItem.ToString();
             this.priceText.GetComponent<tk2dTextMesh>().Commit();
         }
         if (this.type == ShopButton.Type.PurchasePowerUpDoubleJump3x)
         {
-            int num7 = SaveSystem.GetCostForItem("PurchasePowerUpDoubleJump3x");
-            this.priceText.GetComponent<tk2dTextMesh>().text = num7.ToString();
+            int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpDoubleJump3x");
+            this.priceText.GetComponent<tk2dTextMesh>().text = costForItem.ToString();
             this.priceText.GetComponent<tk2dTextMesh>().Commit();
         }
         if (this.type == ShopButton.Type.PurchasePowerUpDoubleJump15x)
         {
-            int num8 = SaveSystem.GetCostForItem("PurchasePowerUpDoubleJump15x");
-            this.priceText.GetComponent<tk2dTextMesh>().text = num8.ToString();
+            int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpDoubleJump15x");
+            this.priceText.GetComponent<tk2dTextMesh>().text = costForItem.ToString();
             this.priceText.GetComponent<tk2dTextMesh>().Commit();
         }
         if (this.type == ShopButton.Type.PurchasePowerUpDoubleJump50x)
         {
-            int num9 = SaveSystem.GetCostForItem("PurchasePowerUpDoubleJump50x");
-            this.priceText.GetComponent<tk2dTextMesh>().text = num9.ToString();
+            int costForItem = SaveSystem.GetCostForItem("PurchasePowerUpDoubleJump50x");
+            this.priceText.GetComponent<tk2dTextMesh>().text = costForItem.ToString();
             this.priceText.GetComponent<tk2dTextMesh>().Commit();
         }
         // The model and the level label are found by child names "Group", "PlayerModel" and
@@ -1071,16 +1069,16 @@ public class ShopButton : MonoBehaviour
             }
             if (this.playerGroup != null)
             {
-                foreach (Transform transform2 in this.playerGroup)
+                foreach (Transform child in this.playerGroup)
                 {
-                    if (transform2.gameObject.name == "PlayerModel")
+                    if (child.gameObject.name == "PlayerModel")
                     {
-                        this.playerModel = transform2.gameObject;
+                        this.playerModel = child.gameObject;
                         this.playerModelStartPosition = this.playerModel.transform.localPosition;
                     }
-                    if (transform2.gameObject.name == "Level")
+                    if (child.gameObject.name == "Level")
                     {
-                        this.playerLevel = transform2.gameObject.GetComponent<tk2dTextMesh>();
+                        this.playerLevel = child.gameObject.GetComponent<tk2dTextMesh>();
                     }
                 }
             }
@@ -1232,13 +1230,13 @@ public class ShopButton : MonoBehaviour
     {
         if ((this.scroller != null) && (this.type == ShopButton.Type.UpgradeCharacter))
         {
-            Scroller component = base.transform.parent.parent.gameObject.GetComponent<Scroller>();
-            if (component)
+            Scroller pageScroller = base.transform.parent.parent.gameObject.GetComponent<Scroller>();
+            if (pageScroller)
             {
                 // The page comes from the card's x offset: x of 450 with a page width of 150 gives
                 // page 3. The cast truncates toward zero.
-                int page = (int) (base.transform.localPosition.x / component.pageWidth);
-                component.ScrollToPage(page);
+                int page = (int) (base.transform.localPosition.x / pageScroller.pageWidth);
+                pageScroller.ScrollToPage(page);
             }
         }
     }
@@ -1279,16 +1277,16 @@ public class ShopButton : MonoBehaviour
             }
             if (this.playerGroup != null)
             {
-                foreach (Transform transform2 in this.playerGroup)
+                foreach (Transform child in this.playerGroup)
                 {
-                    if (transform2.gameObject.name == "PlayerModel")
+                    if (child.gameObject.name == "PlayerModel")
                     {
-                        this.playerModel = transform2.gameObject;
+                        this.playerModel = child.gameObject;
                         this.playerModelStartPosition = this.playerModel.transform.localPosition;
                     }
-                    if (transform2.gameObject.name == "Level")
+                    if (child.gameObject.name == "Level")
                     {
-                        this.playerLevel = transform2.gameObject.GetComponent<tk2dTextMesh>();
+                        this.playerLevel = child.gameObject.GetComponent<tk2dTextMesh>();
                     }
                 }
             }
