@@ -528,8 +528,8 @@ public class PickupManager : MonoBehaviour
 
 	private void ShowBossForm2()
 	{
-		AudioClip clip2 = (AudioClip) Resources.Load("Audio/sfx_jebediah_platform_warning");
-		Game.game.PlayOneShotClip(clip2);
+		AudioClip clip = (AudioClip) Resources.Load("Audio/sfx_jebediah_platform_warning");
+		Game.game.PlayOneShotClip(clip);
 	}
 
 	private void ShowBossForm3()
@@ -666,16 +666,16 @@ public class PickupManager : MonoBehaviour
 	static int BiasedRandom(params int[] chances)
 	{
 		int sum = Sum(chances);
-		int num = RandomRange(0, sum - 1);
+		int roll = RandomRange(0, sum - 1);
 		
 		for (int i = 0; i < chances.Length - 1; i++)
 		{
-			if (num < chances[i])
+			if (roll < chances[i])
 			{
 				return i;
 			}
 			
-			num -= chances[i];
+			roll -= chances[i];
 		}
 		
 		return chances.Length - 1;

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Playing a level (issue 11, items 1-4): portals, coins and the death sandwich, the hot-dog-guy shop, shelf power-ups.</summary>
+/// <summary>Playing a level: portals, coins and the death sandwich, the hot-dog-guy shop, shelf power-ups.</summary>
 public class LevelPickupTests : EngineTest
 {
 	// chapter 1 level 7 (no tutorial); the enemies' path runs high above the floor, out of the leader's reach

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The hot dog guy's shop in a level (issue 11, item 3): he comes by the level's rate, touching him opens his
+/// <summary>The hot dog guy's shop in a level: he comes by the level's rate, touching him opens his
 /// shop, a slot sells a power-up for coins, and the power-up acts on the leader until it runs out.</summary>
 public class LevelShopTests : EngineTest
 {

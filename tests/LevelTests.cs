@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Playing a level (issue 11, items 5-8): pause, tutorial, enemies, the chapter 5 boss.</summary>
+/// <summary>Playing a level: pause, tutorial, enemies, the chapter 5 boss.</summary>
 public class LevelTests : EngineTest
 {
 	/// <summary>A chapter's scene at a level (shared by the level test files); waves false clears its waves.</summary>
