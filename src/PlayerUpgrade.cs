@@ -246,11 +246,11 @@ public class PlayerUpgrade : MonoBehaviour
 	{
 		// Old cards are destroyed before the rebuild. Destroy is deferred to the end of the frame,
 		// so the old and new cards coexist briefly.
-		foreach (Transform transform in this.UpgradeCostumes)
+		foreach (Transform oldCard in this.UpgradeCostumes)
 		{
-			if (transform != null)
+			if (oldCard != null)
 			{
-				UnityEngine.Object.Destroy(transform.gameObject);
+				UnityEngine.Object.Destroy(oldCard.gameObject);
 			}
 		}
 		this.UpgradeCostumes.Clear();
@@ -347,11 +347,11 @@ public class PlayerUpgrade : MonoBehaviour
 	{
 		int levelFor = SaveSystem.GetLevelFor(this.PlayerCharacterName());
 		UpgradeButton prototype = this.upgradeButtonPrototype.GetComponent<UpgradeButton>();
-		foreach (Transform transform in this.UpgradeButtons)
+		foreach (Transform oldRow in this.UpgradeButtons)
 		{
-			if (transform != null)
+			if (oldRow != null)
 			{
-				UnityEngine.Object.Destroy(transform.gameObject);
+				UnityEngine.Object.Destroy(oldRow.gameObject);
 			}
 		}
 		this.UpgradeButtons.Clear();

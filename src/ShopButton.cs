@@ -513,11 +513,11 @@ public class ShopButton : MonoBehaviour
             CurrentCharacterName = ScoreSystem.CharacterNames[index];
             // The matching scroller entry, found by GameObject name, supplies the model for the
             // upgrade screen; a null model keeps the one already shown.
-            foreach (Transform transform in Game.game.shopPlayerScroller.GetComponent<tk2dUIScrollableArea>().contentContainer.transform)
+            foreach (Transform child in Game.game.shopPlayerScroller.GetComponent<tk2dUIScrollableArea>().contentContainer.transform)
             {
-                if (transform.gameObject.name == CurrentCharacterName)
+                if (child.gameObject.name == CurrentCharacterName)
                 {
-                    this.playerModel = transform.gameObject.GetComponent<ShopButton>().playerModel;
+                    this.playerModel = child.gameObject.GetComponent<ShopButton>().playerModel;
                     if (this.playerModel != null)
                     {
                         Game.game.shopPlayerUpgrades.GetComponent<PlayerUpgrade>().playerModel = this.playerModel;
@@ -1060,11 +1060,11 @@ public class ShopButton : MonoBehaviour
         // "Level"; a card missing "Level" throws when its label is written below.
         if (this.type == ShopButton.Type.UpgradeCharacter)
         {
-            foreach (Transform transform in base.transform)
+            foreach (Transform child in base.transform)
             {
-                if (transform.gameObject.name == "Group")
+                if (child.gameObject.name == "Group")
                 {
-                    this.playerGroup = transform;
+                    this.playerGroup = child;
                 }
             }
             if (this.playerGroup != null)
@@ -1268,11 +1268,11 @@ public class ShopButton : MonoBehaviour
         }
         if (this.type == ShopButton.Type.UpgradeCharacter)
         {
-            foreach (Transform transform in base.transform)
+            foreach (Transform child in base.transform)
             {
-                if (transform.gameObject.name == "Group")
+                if (child.gameObject.name == "Group")
                 {
-                    this.playerGroup = transform;
+                    this.playerGroup = child;
                 }
             }
             if (this.playerGroup != null)
