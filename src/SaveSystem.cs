@@ -13,18 +13,6 @@ public class SaveSystem : MonoBehaviour
 
     public static  LanguageCode currentLanguage;
 
-    private static  Dictionary<string, int> pX2_required_uv_indicators;
-    private static  Dictionary<string, int> pX2_required_uv_labels;
-    
-    private static  Dictionary<string, int> pX4_required_uv_indicators;
-    private static  Dictionary<string, int> pX4_required_uv_labels;
-
-    private static  Dictionary<string, int> pHD_required_uv_indicators;
-    private static  Dictionary<string, int> pHD_required_uv_labels;
-
-    private static  Dictionary<string, int> pRequired_uv_extra;
-    
-
     int coinpack1 = 2500;
     int coinpack2 = 7000;
     int coinpack3 = 15000;
